@@ -1,0 +1,17 @@
+internal sealed class MuaModeValidator : ProcessorBase {
+    public MuaModeValidator() {
+    }
+
+    /// <summary>
+    /// Valid only while the owner's current index equals this processor's index.
+    /// </summary>
+    public override bool IsValid()
+    {
+        if (owner.GetCurrentIndex() == index)
+        {
+            return true;
+        }
+        return false;
+    }
+
+}

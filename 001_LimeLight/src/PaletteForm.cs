@@ -1,0 +1,8 @@
+internal sealed class PaletteForm : FixtureChannelsForm
+
+{
+	/// <summary>
+	/// Fixed to the Gobo frame kind with a set title.
+	/// </summary>
+	public PaletteForm() : base(PaletteFrameKind.Gobo,"Xbox 360 Manager") { }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// No state or behaviour.
+/// </summary>
+internal sealed class Placeholder
+{
+    public Placeholder() { }
+}

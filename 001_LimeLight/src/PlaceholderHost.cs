@@ -1,0 +1,9 @@
+/// <summary>
+/// Host that adds nothing to HostBase.
+/// </summary>
+public sealed class PlaceholderHost : HostBase
+{
+	public PlaceholderHost()
+	{
+	}
+}

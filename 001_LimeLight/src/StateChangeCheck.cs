@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+
+using LimeLight;
+using LimeLight.LLDataStructure;
+
+/// <summary>
+/// Reports a change when the owner's current value differs from the stored index.
+/// </summary>
+internal sealed class StateChangeCheck : ProcessorBase
+{
+	public override bool __nbe7d06bbce4eb75dc1ed4d83()
+	{
+		bool changed = false;
+		if (this.owner.__n8579ef3c39556ce720b7d64c() != this.index)
+		{
+			changed = true;
+		}
+		return changed;
+	}
+}

@@ -1,0 +1,16 @@
+internal sealed class WindowCheck : ProcessorBase
+{
+    public WindowCheck()
+    {
+    }
+
+    public override bool Check()
+    {
+        // Passes only when the owner's value is strictly below index.
+        if (owner.GetValue() < index)
+        {
+            return true;
+        }
+        return false;
+    }
+}
