@@ -678,31 +678,31 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
         if (LookupTables.NameIdMapSix.TryGetValue(axisName, out index)) {
             switch (index) {
             case 0:
-                slider.axis = ChannelSlider.__Axis.Red;
+                slider.axis = ChannelSlider.Axis.Red;
                 break;
             case 1:
-                slider.axis = ChannelSlider.__Axis.Green;
+                slider.axis = ChannelSlider.Axis.Green;
                 break;
             case 2:
-                slider.axis = ChannelSlider.__Axis.Blue;
+                slider.axis = ChannelSlider.Axis.Blue;
                 break;
             case 3:
-                slider.axis = ChannelSlider.__Axis.Cyan;
+                slider.axis = ChannelSlider.Axis.Cyan;
                 break;
             case 4:
-                slider.axis = ChannelSlider.__Axis.Magenta;
+                slider.axis = ChannelSlider.Axis.Magenta;
                 break;
             case 5:
-                slider.axis = ChannelSlider.__Axis.Yellow;
+                slider.axis = ChannelSlider.Axis.Yellow;
                 break;
             case 6:
-                slider.axis = ChannelSlider.__Axis.Hue;
+                slider.axis = ChannelSlider.Axis.Hue;
                 break;
             case 7:
-                slider.axis = ChannelSlider.__Axis.Saturation;
+                slider.axis = ChannelSlider.Axis.Saturation;
                 break;
             case 8:
-                slider.axis = ChannelSlider.__Axis.Lightness;
+                slider.axis = ChannelSlider.Axis.Lightness;
                 break;
             }
         }
@@ -1091,5 +1091,6 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
         Other = 32,
         Lamp = 64,
         Reset = 128,
+        All = 255,
     }
 }

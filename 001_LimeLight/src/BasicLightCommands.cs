@@ -435,7 +435,7 @@ public sealed class FixtureRefreshWorker {
                 // This sleep sets the refresh rate. When the display is hidden, the second sleep
                 // below makes each pass about 240 ms.
                 System.Threading.Thread.Sleep(120);
-                if (worker.WaitWhilePaused() == ThreadWorker.WaitResult.Stopped) {
+                if (worker.WaitWhilePaused() == ThreadWorker.WaitResult.TerminationSignaled) {
                     watchdogTimer.Stop();
                     AppController.LogMessage(LimeLight.LogDetail.Normal, StringDecoder.DecryptString(-580134359), StringDecoder.DecryptString(-580134525));
                     break;

@@ -449,43 +449,43 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
     /// An axis only reports a state when its mode is the current one; axes of other modes always
     /// read Off.
     /// </summary>
-    public FixtureAttribApplier.BindingTarget GetAxisMode(ChannelSlider.__Axis regType)
+    public FixtureAttribApplier.BindingTarget GetAxisMode(ChannelSlider.Axis regType)
     {
         switch (regType)
         {
-            case ChannelSlider.__Axis.Red:
+            case ChannelSlider.Axis.Red:
                 if (mCurrentSelection != 0)
                     return FixtureAttribApplier.BindingTarget.Off;
                 return selectorButton.GetState();
-            case ChannelSlider.__Axis.Green:
+            case ChannelSlider.Axis.Green:
                 if (mCurrentSelection != 0)
                     return FixtureAttribApplier.BindingTarget.Off;
                 return ctlRate.GetState();
-            case ChannelSlider.__Axis.Blue:
+            case ChannelSlider.Axis.Blue:
                 if (mCurrentSelection != 0)
                     return FixtureAttribApplier.BindingTarget.Off;
                 return ctlMix.GetState();
-            case ChannelSlider.__Axis.Cyan:
+            case ChannelSlider.Axis.Cyan:
                 if (mCurrentSelection != 1)
                     return FixtureAttribApplier.BindingTarget.Off;
                 return selectorButton.GetState();
-            case ChannelSlider.__Axis.Magenta:
+            case ChannelSlider.Axis.Magenta:
                 if (mCurrentSelection != 1)
                     return FixtureAttribApplier.BindingTarget.Off;
                 return ctlRate.GetState();
-            case ChannelSlider.__Axis.Yellow:
+            case ChannelSlider.Axis.Yellow:
                 if (mCurrentSelection != 1)
                     return FixtureAttribApplier.BindingTarget.Off;
                 return ctlMix.GetState();
-            case ChannelSlider.__Axis.Hue:
+            case ChannelSlider.Axis.Hue:
                 if (mCurrentSelection != 2)
                     return FixtureAttribApplier.BindingTarget.Off;
                 return selectorButton.GetState();
-            case ChannelSlider.__Axis.Saturation:
+            case ChannelSlider.Axis.Saturation:
                 if (mCurrentSelection != 2)
                     return FixtureAttribApplier.BindingTarget.Off;
                 return ctlRate.GetState();
-            case ChannelSlider.__Axis.Lightness:
+            case ChannelSlider.Axis.Lightness:
                 if (mCurrentSelection != 2)
                     return FixtureAttribApplier.BindingTarget.Off;
                 return ctlMix.GetState();
@@ -496,7 +496,7 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
     /// Assumes axis values run in the same nine-slot order as mTable: axis/3 gives the mode and
     /// axis%3 the button. Example: 7 gives mode 2, button 1. An Off state changes nothing.
     /// </summary>
-    public void SetAxisMode(ChannelSlider.__Axis axis, FixtureAttribApplier.BindingTarget state)
+    public void SetAxisMode(ChannelSlider.Axis axis, FixtureAttribApplier.BindingTarget state)
     {
         int selection = (int)axis / 3;
         int select2 = (int)axis % 3;

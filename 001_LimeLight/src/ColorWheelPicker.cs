@@ -760,36 +760,36 @@ public sealed partial class ColorWheelPicker : UserControl
 		return 0;
 	}
 
-	internal void SetComponent(ChannelSlider.__Axis a, float b)
+	internal void SetComponent(ChannelSlider.Axis a, float b)
 	{
-		ChannelSlider.__Axis key = a;
+		ChannelSlider.Axis key = a;
 		switch (key)
 		{
-			case ChannelSlider.__Axis.Red:
+			case ChannelSlider.Axis.Red:
 				this.Red = b;
 				return;
-			case ChannelSlider.__Axis.Green:
+			case ChannelSlider.Axis.Green:
 				this.Green = b;
 				return;
-			case ChannelSlider.__Axis.Blue:
+			case ChannelSlider.Axis.Blue:
 				this.Blue = b;
 				return;
-			case ChannelSlider.__Axis.Cyan:
+			case ChannelSlider.Axis.Cyan:
 				this.Cyan = b;
 				return;
-			case ChannelSlider.__Axis.Magenta:
+			case ChannelSlider.Axis.Magenta:
 				this.Magenta = b;
 				return;
-			case ChannelSlider.__Axis.Yellow:
+			case ChannelSlider.Axis.Yellow:
 				this.Yellow = b;
 				return;
-			case ChannelSlider.__Axis.Hue:
+			case ChannelSlider.Axis.Hue:
 				this.Hue = b;
 				return;
-			case ChannelSlider.__Axis.Saturation:
+			case ChannelSlider.Axis.Saturation:
 				this.Saturation = b;
 				return;
-			case ChannelSlider.__Axis.Lightness:
+			case ChannelSlider.Axis.Lightness:
 				this.Lightness = b;
 				return;
 			default:

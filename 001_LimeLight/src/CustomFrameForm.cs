@@ -1311,7 +1311,7 @@ public partial class CustomFrameForm : System.Windows.Forms.Form, INamed
     {
         if (valueChanged != null)
         {
-            valueChanged(this, new IndexedEventArgs(messageType, (object)wordCode));
+            valueChanged(this, new ObjectIndexEventArgs((object)wordCode, messageType));
         }
     }
 
@@ -1319,7 +1319,7 @@ public partial class CustomFrameForm : System.Windows.Forms.Form, INamed
     {
         if (valueChanged != null)
         {
-            valueChanged(this, new IndexedEventArgs(messageType, arguments));
+            valueChanged(this, new ObjectIndexEventArgs(arguments, messageType));
         }
     }
 

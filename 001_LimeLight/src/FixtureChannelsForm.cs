@@ -20,7 +20,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 
 	private EventHandler FixtureSelHandler;
 
-	private ChannelGroup.PaletteFrameKind pluginFram;
+	private AttributeGroup.PaletteFrameKind pluginFram;
 
 	private Fixture inFix;
 
@@ -43,14 +43,14 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 	/// <summary>
 	/// Parameterless form for the designer and default use: kind Other with a stored title.
 	/// </summary>
-	public FixtureChannelsForm() : this(ChannelGroup.PaletteFrameKind.Other, StringDecoder.DecryptString(-580154691))
+	public FixtureChannelsForm() : this(AttributeGroup.PaletteFrameKind.Other, StringDecoder.DecryptString(-580154691))
 	{
 	}
 
 	/// <summary>
 	/// Selection-following form; the palette icon and Random are only set up outside design time.
 	/// </summary>
-	public FixtureChannelsForm(ChannelGroup.PaletteFrameKind pf, string title)
+	public FixtureChannelsForm(AttributeGroup.PaletteFrameKind pf, string title)
 	{
 		InitializeComponent();
 		guiup = new RefreshHandler(RefreshFixture);
@@ -74,7 +74,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 	/// Fixed-fixture form: no refresh delegate is created here, so Stop and Configure reject this
 	/// form by throwing.
 	/// </summary>
-	public FixtureChannelsForm(ChannelGroup.PaletteFrameKind pf, string title, Fixture f)
+	public FixtureChannelsForm(AttributeGroup.PaletteFrameKind pf, string title, Fixture f)
 	{
 		InitializeComponent();
 		Text = title;

@@ -644,15 +644,15 @@ public class FixtureDefinition
 
 				switch (slider.axis)
 				{
-					case ChannelSlider.__Axis.Red: group.NamedAttributeSlot1 = channel; break;
-					case ChannelSlider.__Axis.Green: group.NamedAttributeSlot2 = channel; break;
-					case ChannelSlider.__Axis.Blue: group.NamedAttributeSlot3 = channel; break;
-					case ChannelSlider.__Axis.Cyan: group.NamedAttributeSlot4 = channel; break;
-					case ChannelSlider.__Axis.Magenta: group.NamedAttributeSlot5 = channel; break;
-					case ChannelSlider.__Axis.Yellow: group.NamedAttributeSlot6 = channel; break;
-					case ChannelSlider.__Axis.Hue: group.NamedAttributeSlot7 = channel; break;
-					case ChannelSlider.__Axis.Saturation: group.NamedAttributeSlot8 = channel; break;
-					case ChannelSlider.__Axis.Lightness: group.NamedAttributeSlot9 = channel; break;
+					case ChannelSlider.Axis.Red: group.NamedAttributeSlot1 = channel; break;
+					case ChannelSlider.Axis.Green: group.NamedAttributeSlot2 = channel; break;
+					case ChannelSlider.Axis.Blue: group.NamedAttributeSlot3 = channel; break;
+					case ChannelSlider.Axis.Cyan: group.NamedAttributeSlot4 = channel; break;
+					case ChannelSlider.Axis.Magenta: group.NamedAttributeSlot5 = channel; break;
+					case ChannelSlider.Axis.Yellow: group.NamedAttributeSlot6 = channel; break;
+					case ChannelSlider.Axis.Hue: group.NamedAttributeSlot7 = channel; break;
+					case ChannelSlider.Axis.Saturation: group.NamedAttributeSlot8 = channel; break;
+					case ChannelSlider.Axis.Lightness: group.NamedAttributeSlot9 = channel; break;
 				}
 			}
 		}
@@ -815,15 +815,15 @@ public class FixtureDefinition
 
 		switch (axis)
 		{
-			case 'r': slider.axis = ChannelSlider.__Axis.Red; break;
-			case 'g': slider.axis = ChannelSlider.__Axis.Green; break;
-			case 'b': slider.axis = ChannelSlider.__Axis.Blue; break;
-			case 'c': slider.axis = ChannelSlider.__Axis.Cyan; break;
-			case 'm': slider.axis = ChannelSlider.__Axis.Magenta; break;
-			case 'y': slider.axis = ChannelSlider.__Axis.Yellow; break;
-			case 'h': slider.axis = ChannelSlider.__Axis.Hue; break;
-			case 's': slider.axis = ChannelSlider.__Axis.Saturation; break;
-			case 'l': slider.axis = ChannelSlider.__Axis.Lightness; break;
+			case 'r': slider.axis = ChannelSlider.Axis.Red; break;
+			case 'g': slider.axis = ChannelSlider.Axis.Green; break;
+			case 'b': slider.axis = ChannelSlider.Axis.Blue; break;
+			case 'c': slider.axis = ChannelSlider.Axis.Cyan; break;
+			case 'm': slider.axis = ChannelSlider.Axis.Magenta; break;
+			case 'y': slider.axis = ChannelSlider.Axis.Yellow; break;
+			case 'h': slider.axis = ChannelSlider.Axis.Hue; break;
+			case 's': slider.axis = ChannelSlider.Axis.Saturation; break;
+			case 'l': slider.axis = ChannelSlider.Axis.Lightness; break;
 		}
 	}
 

@@ -171,7 +171,7 @@ public sealed class FrameRateMonitor
 
 		for (;;)
 		{
-			if (worker.WaitWhilePaused() == ThreadWorker.WaitResult.Cancel)
+			if (worker.WaitWhilePaused() == ThreadWorker.WaitResult.TerminationSignaled)
 			{
 				break;   // ネストを抜ける
 			}

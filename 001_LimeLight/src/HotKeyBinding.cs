@@ -316,4 +316,15 @@ public sealed partial class HotKeyBinding : IComparable
             throw new LightingException(StringDecoder.DecryptString(-580250239));
         return this.Key.CompareTo((object) other);
     }
+
+    /// <summary>
+    /// State of a flash binding: released (Off), held on (On) or flashed for a time (Timed).
+    /// </summary>
+    public enum BindingTarget
+    {
+        Off = 0,
+        None = Off,
+        On = 1,
+        Timed = 2,
+    }
 }

@@ -705,4 +705,32 @@ public partial class ImageLabel : Control, INamed
     private delegate void VoidAction();
 
     private delegate void TextAction(string value);
+
+    /// <summary>
+    /// Placement of the image relative to the text. The other names are the ones the forms use
+    /// for the same placements.
+    /// </summary>
+    public enum ImageLayout2
+    {
+        /// <summary>No image is drawn; the text fills the content area.</summary>
+        None = 0,
+        /// <summary>Image left of the text, the pair centred.</summary>
+        ImageLeft = 1,
+        Left = ImageLeft,
+        /// <summary>Image above the text.</summary>
+        ImageAbove = 2,
+        ImageTop = ImageAbove,
+        Top = ImageAbove,
+        /// <summary>Image only, the text is not drawn.</summary>
+        ImageOnly = 3,
+        /// <summary>Image only, the text is shown as a tooltip.</summary>
+        ToolTipText = 4,
+        Center = ToolTipText,
+        Zoom = ToolTipText,
+        Stretch = ToolTipText,
+        standard = ToolTipText,
+        /// <summary>Image left of the text, the tooltip text shown on hover.</summary>
+        ImageLeftToolTip = 5,
+        Locked = ImageLeftToolTip
+    }
 }

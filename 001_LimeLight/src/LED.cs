@@ -336,7 +336,7 @@ sealed class ColorPaletteControl : Control
 sealed class PaletteColumn : FixtureChannelsForm
 {
 	public PaletteColumn()
-		: base(PaletteFrameKind.Col, StringDecoder.DecryptString(-580174111))
+		: base(AttributeGroup.PaletteFrameKind.Col, StringDecoder.DecryptString(-580174111))
 	{
 	}
 }

@@ -19,6 +19,42 @@ public sealed partial class MessageDialog : CustomFrameForm {
     private PointF textLocation = new Point(6, 6); //Where to display the string.
     private Point iconLocation = new Point(6, 6); //Where to display the icon.
 
+    /// <summary>
+    /// What ShowMessage returns: the bit of the clicked button, with DoNotAskAgain OR-ed on when
+    /// the box is ticked; None when the form is closed without a button.
+    /// </summary>
+    [Flags]
+    public enum MessageResult {
+        None = 0,
+        UTKN = None,
+        Button1 = 1,
+        BTN1 = Button1,
+        Yes = Button1,
+        ok = Button1,
+        Button2 = 2,
+        No = Button2,
+        Button3 = 4,
+        JustCancel = Button3,
+        Cancel = Button3,
+        DoNotAskAgain = 8,
+        DontAskAgain = DoNotAskAgain,
+        Remember = DoNotAskAgain,
+        Checked = DoNotAskAgain
+    }
+
+    /// <summary>The icon drawn beside the message.</summary>
+    public enum IconKind {
+        None = 0,
+        Information = 1,
+        Warning = 2,
+        Question = 3,
+        ASK_EITHER = Question,
+        btnOkCancel = Question,
+        Stop = 4,
+        RealWorld = 5,
+        QuickMode = 6
+    }
+
     private string message;
     private IconKind icon;
     private MessageResult result;

@@ -3,7 +3,7 @@
 /// </summary>
 internal sealed class MovePaletteForm : FixtureChannelsForm
 {
-    public MovePaletteForm() : base(PaletteFrameKind.Movement, StringDecoder.DecryptString(-580170620))
+    public MovePaletteForm() : base(AttributeGroup.PaletteFrameKind.Movement, StringDecoder.DecryptString(-580170620))
     {
     }
 }

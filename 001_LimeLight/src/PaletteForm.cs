@@ -4,5 +4,5 @@ internal sealed class PaletteForm : FixtureChannelsForm
 	/// <summary>
 	/// Fixed to the Gobo frame kind with a set title.
 	/// </summary>
-	public PaletteForm() : base(PaletteFrameKind.Gobo,"Xbox 360 Manager") { }
+	public PaletteForm() : base(AttributeGroup.PaletteFrameKind.Gobo,"Xbox 360 Manager") { }
 }

@@ -17,7 +17,7 @@ public sealed class PaletteGridPanel : UserControl
     private int formItemYPos;
     public ChannelGroup SelectedItem;
 
-    private PaletteFrameKind paletteFrame;
+    private AttributeGroup.PaletteFrameKind paletteFrame;
 
     private List<PaletteItemPanel> itemList = new List<PaletteItemPanel>();
 
@@ -29,7 +29,7 @@ public sealed class PaletteGridPanel : UserControl
     {
         formItemYPos = 0;
         InitialiseComponent();
-        paletteFrame = PaletteFrameKind.All;
+        paletteFrame = AttributeGroup.PaletteFrameKind.All;
         if (AppController.ActiveProject() != null)
         {
             UpdateData();
@@ -184,12 +184,12 @@ public sealed class PaletteGridPanel : UserControl
         UpdateData();
     }
 
-    public PaletteFrameKind GetPaletteFrame()
+    public AttributeGroup.PaletteFrameKind GetPaletteFrame()
     {
         return paletteFrame;
     }
 
-    public void SetPaletteFrame(PaletteFrameKind frame)
+    public void SetPaletteFrame(AttributeGroup.PaletteFrameKind frame)
     {
         paletteFrame = frame;
         UpdateData();

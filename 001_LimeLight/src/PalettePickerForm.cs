@@ -10,7 +10,7 @@ public sealed class PalettePickerForm : CustomFrameForm
     /// The grid treats palette kinds as bit flags. This value sets every bit in the low byte, so it
     /// stands for showing all kinds together.
     /// </summary>
-    private const PaletteFrameKind AllFrameKinds = (PaletteFrameKind)255;
+    private const AttributeGroup.PaletteFrameKind AllFrameKinds = (AttributeGroup.PaletteFrameKind)255;
 
     private const ImageLabel.ImageLayout2 DeleteIconLayout = (ImageLabel.ImageLayout2)4;
 
@@ -56,12 +56,12 @@ public sealed class PalettePickerForm : CustomFrameForm
         // The all button is added first, so it comes after its label and before the kind buttons
         // in the filter panel.
         this.AddAllFilterButton();
-        this.AddFilterButton(StringDecoder.DecryptString(-580125323), StringDecoder.DecryptString(-580170497), new EventHandler(this.FilterButton_Click), PaletteFrameKind.Intensity);
-        this.AddFilterButton(StringDecoder.DecryptString(-580125430), StringDecoder.DecryptString(-580170603), new EventHandler(this.FilterButton_Click), PaletteFrameKind.Movement);
-        this.AddFilterButton(StringDecoder.DecryptString(-580125408), StringDecoder.DecryptString(-580162407), new EventHandler(this.FilterButton_Click), PaletteFrameKind.Col);
-        this.AddFilterButton(StringDecoder.DecryptString(-580125384), StringDecoder.DecryptString(-580162385), new EventHandler(this.FilterButton_Click), PaletteFrameKind.Gobo);
-        this.AddFilterButton(StringDecoder.DecryptString(-580125486), StringDecoder.DecryptString(-580162379), new EventHandler(this.FilterButton_Click), PaletteFrameKind.Beam);
-        this.AddFilterButton(StringDecoder.DecryptString(-580170578), StringDecoder.DecryptString(-580162374), new EventHandler(this.FilterButton_Click), PaletteFrameKind.Other);
+        this.AddFilterButton(StringDecoder.DecryptString(-580125323), StringDecoder.DecryptString(-580170497), new EventHandler(this.FilterButton_Click), AttributeGroup.PaletteFrameKind.Intensity);
+        this.AddFilterButton(StringDecoder.DecryptString(-580125430), StringDecoder.DecryptString(-580170603), new EventHandler(this.FilterButton_Click), AttributeGroup.PaletteFrameKind.Movement);
+        this.AddFilterButton(StringDecoder.DecryptString(-580125408), StringDecoder.DecryptString(-580162407), new EventHandler(this.FilterButton_Click), AttributeGroup.PaletteFrameKind.Col);
+        this.AddFilterButton(StringDecoder.DecryptString(-580125384), StringDecoder.DecryptString(-580162385), new EventHandler(this.FilterButton_Click), AttributeGroup.PaletteFrameKind.Gobo);
+        this.AddFilterButton(StringDecoder.DecryptString(-580125486), StringDecoder.DecryptString(-580162379), new EventHandler(this.FilterButton_Click), AttributeGroup.PaletteFrameKind.Beam);
+        this.AddFilterButton(StringDecoder.DecryptString(-580170578), StringDecoder.DecryptString(-580162374), new EventHandler(this.FilterButton_Click), AttributeGroup.PaletteFrameKind.Other);
         // Every kind button starts active to match the full mask set below. The all button is
         // skipped because it is not a kind toggle.
         foreach (Control current in this.filterPanel.Controls)
@@ -279,7 +279,7 @@ public sealed class PalettePickerForm : CustomFrameForm
         this.allFilterButton.SetExternalToolTip(this.toolTip);
     }
 
-    private ImageToggleButton AddFilterButton(string imageName, string toolTipText, EventHandler clickHandler, PaletteFrameKind frameKind)
+    private ImageToggleButton AddFilterButton(string imageName, string toolTipText, EventHandler clickHandler, AttributeGroup.PaletteFrameKind frameKind)
     {
         // The tooltip text goes to the shared form tooltip, and the kind is stored on the new
         // button for the click handler.
@@ -306,7 +306,7 @@ public sealed class PalettePickerForm : CustomFrameForm
         ImageToggleButton clickedButton = (ImageToggleButton)sender;
         // Kind buttons carry their PaletteFrameKind in Tag. A button added here without that tag
         // would make this cast throw.
-        PaletteFrameKind frameKind = (PaletteFrameKind)clickedButton.Tag;
+        AttributeGroup.PaletteFrameKind frameKind = (AttributeGroup.PaletteFrameKind)clickedButton.Tag;
         // The active state is flipped first, and the new state then picks whether the kind's bit
         // is added or removed.
         clickedButton.SetActiveState(!clickedButton.GetActiveState());

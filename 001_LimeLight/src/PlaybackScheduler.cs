@@ -41,7 +41,7 @@ public sealed class PlaybackScheduler {
 
 	private void PollLoop() {
 		pollWorker.RecordThreadId();
-		while (pollWorker.WaitWhilePaused() != ThreadWorker.WaitResult.Stop) {
+		while (pollWorker.WaitWhilePaused() != ThreadWorker.WaitResult.TerminationSignaled) {
 			DateTime started = DateTime.Now;
 			for (int i = 0; i < slots.Count; i++) {
 				PlaybackTrack track = (PlaybackTrack)slots[i];
@@ -128,7 +128,7 @@ public sealed class PlaybackScheduler {
 
 	private void FaderLoop() {
 		faderWorker.RecordThreadId();
-		while (faderWorker.WaitWhilePaused() != ThreadWorker.WaitResult.Stop) {
+		while (faderWorker.WaitWhilePaused() != ThreadWorker.WaitResult.TerminationSignaled) {
 			for (int i = 0; i < faders.Count; i++) {
 				Fader fader = (Fader)faders[i];
 				if (!fader.IsRunning()) {

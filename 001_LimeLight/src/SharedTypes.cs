@@ -292,7 +292,7 @@ public delegate void EventArgsHandler(object sender, EventArgs e);
 
 public delegate void HrEventHandler(object sender, LevelChangedEventArgs2 e);
 
-public delegate void AbzEventHandler(object sender, IndexedEventArgs e);
+public delegate void AbzEventHandler(object sender, ObjectIndexEventArgs e);
 
 internal interface IFixtureSettings
 {

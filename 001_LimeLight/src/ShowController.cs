@@ -790,7 +790,7 @@ public sealed partial class ShowController
         {
             // A Stop result ends the loop. Pausing blocks here between frames, never in the middle
             // of a frame.
-            if (_OutputWorker.WaitWhilePaused() == ThreadWorker.WaitResult.Stop)
+            if (_OutputWorker.WaitWhilePaused() == ThreadWorker.WaitResult.TerminationSignaled)
             {
                 break;
             }

@@ -60,7 +60,7 @@ internal sealed class PaletteEntry
 	public static PaletteEntry[]
 		Entries;
 
-	public PaletteFrameKind
+	public AttributeGroup.PaletteFrameKind
 		form;
 
 	public string
@@ -68,7 +68,7 @@ internal sealed class PaletteEntry
 	public Image
 		image;
 
-	public PaletteEntry(PaletteFrameKind target, string name, Image graphic)
+	public PaletteEntry(AttributeGroup.PaletteFrameKind target, string name, Image graphic)
 	{
 		this.form
 			= target;
@@ -89,30 +89,30 @@ internal sealed class PaletteEntry
 
 		// write the palettes.
 		Entries[0] = new PaletteEntry(
-			PaletteFrameKind.Intensity, "int.gif",
+			AttributeGroup.PaletteFrameKind.Intensity, "int.gif",
 			GetResourceObject("int.gif"));
 		Entries[1] = new PaletteEntry(
-			PaletteFrameKind.Movement, "mov.gif",
+			AttributeGroup.PaletteFrameKind.Movement, "mov.gif",
 			GetResourceObject("mov.gif")
 			);
 		Entries[2] = new PaletteEntry(
-			PaletteFrameKind.Col, "col.gif",
+			AttributeGroup.PaletteFrameKind.Col, "col.gif",
 			GetResourceObject("col.gif"));
 		Entries[3] = new PaletteEntry(
-			PaletteFrameKind.Gobo, "gob.gif",
+			AttributeGroup.PaletteFrameKind.Gobo, "gob.gif",
 			GetResourceObject("gob.gif"));
 		Entries[4] = new PaletteEntry(
-			PaletteFrameKind.Beam, "beam.gif",
+			AttributeGroup.PaletteFrameKind.Beam, "beam.gif",
 			GetResourceObject("beam.gif"));
 		Entries[5] = new PaletteEntry(
-			PaletteFrameKind.Other, "other.gif",
+			AttributeGroup.PaletteFrameKind.Other, "other.gif",
 			GetResourceObject("other.gif"));
 		Entries[6] = new PaletteEntry(
-			PaletteFrameKind.Lamp, "lamp.png",
+			AttributeGroup.PaletteFrameKind.Lamp, "lamp.png",
 			GetResourceObject("lamp.png"));
 		// The Reset entry is labelled with one file name but loads its image from another.
 		Entries[7] = new PaletteEntry(
-			PaletteFrameKind.Reset, "rst.png",
+			AttributeGroup.PaletteFrameKind.Reset, "rst.png",
 			GetResourceObject("default_state.png"));
 	}
 
@@ -148,7 +148,7 @@ internal sealed class PaletteEntry
 	}
 
 	public static PaletteEntry FindByForm(
-		PaletteFrameKind target)
+		AttributeGroup.PaletteFrameKind target)
 	{
 		// The first entry with a matching kind wins; a kind not in the table returns null.
 		foreach (PaletteEntry entry in Entries)

@@ -198,7 +198,7 @@ public sealed partial class SyncHub
 		this.worker = new ThreadWorker(delegate
 		{
 			this.worker.RecordThreadId();
-			while (this.worker.WaitWhilePaused() != ThreadWorker.WaitResult.Stop)
+			while (this.worker.WaitWhilePaused() != ThreadWorker.WaitResult.TerminationSignaled)
 			{
 				this.UpdateClients();
 				// Renders every client about every 25 ms, roughly 40 updates a second plus the

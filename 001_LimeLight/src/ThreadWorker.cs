@@ -256,4 +256,13 @@ public sealed partial class ThreadWorker
     {
         return this.managedThreadId;
     }
+
+    /// <summary>
+    /// What WaitWhilePaused found once the thread may run: whether termination was signaled.
+    /// </summary>
+    public enum WaitResult
+    {
+        TerminationNotSignaled = 0,
+        TerminationSignaled = 1,
+    }
 }

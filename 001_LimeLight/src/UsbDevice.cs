@@ -151,7 +151,7 @@ public sealed class UsbDevice
         byte* buffer = stackalloc byte[2];
         this.worker.RecordThreadId ();
         // Loops until the worker is told to stop; pauses block inside WaitWhilePaused.
-        while (this.worker.WaitWhilePaused () != ThreadWorker.WaitResult.Stop) {
+        while (this.worker.WaitWhilePaused () != ThreadWorker.WaitResult.TerminationSignaled) {
             uint dwMilliseconds = 1000u;
             // Only a successful read of a full two bytes is raised; short reads and timeouts after
             // 1000 ms are dropped.

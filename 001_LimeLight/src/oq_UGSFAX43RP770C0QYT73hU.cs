@@ -508,7 +508,7 @@ public sealed class MainForm3 : ControlSurfaceBase {
 }
 
 internal sealed class LampDialog : FixtureChannelsForm {
-  public LampDialog() : base(PaletteFrameKind.Lamp, StringDecoder.DecryptString(-580162575)) {}
+  public LampDialog() : base(AttributeGroup.PaletteFrameKind.Lamp, StringDecoder.DecryptString(-580162575)) {}
 }
 
 public sealed class ImageStripPanel : SequenceStrip {

@@ -977,11 +977,11 @@ public sealed class FormHost
             this.savedBounds.Width = this.form.Width;
         }
     }
-    private void OnFormValueChanged(object sender, IndexedEventArgs e)
+    private void OnFormValueChanged(object sender, ObjectIndexEventArgs e)
     {
-        if (this.savedValues != null && e.Index < this.savedValues.Length)
+        if (this.savedValues != null && e.Position < this.savedValues.Length)
         {
-            this.savedValues[e.Index] = e.Item;
+            this.savedValues[e.Position] = e.Item;
         }
     }
     public void PushValuesToForm()

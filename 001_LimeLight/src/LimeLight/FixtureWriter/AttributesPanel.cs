@@ -1501,7 +1501,7 @@ namespace LimeLight.FixtureWriter
 			}
 			else if (attribute is ChannelSlider)
 			{
-				name = Enum.GetName(typeof(ChannelSlider.__Axis), ((ChannelSlider)attribute).axis);
+				name = Enum.GetName(typeof(ChannelSlider.Axis), ((ChannelSlider)attribute).axis);
 			}
 			else if (name == String.Empty)
 			{
@@ -1726,15 +1726,15 @@ namespace LimeLight.FixtureWriter
 							if (group < 0)
 							{
 								group = sliderGroup;
-								AddLinkItem(Enum.GetName(typeof(ChannelSlider.__Axis), (ChannelSlider.__Axis)firstAxis), null);
-								AddLinkItem(Enum.GetName(typeof(ChannelSlider.__Axis), (ChannelSlider.__Axis)(firstAxis + 1)), null);
-								AddLinkItem(Enum.GetName(typeof(ChannelSlider.__Axis), (ChannelSlider.__Axis)(firstAxis + 2)), null);
+								AddLinkItem(Enum.GetName(typeof(ChannelSlider.Axis), (ChannelSlider.Axis)firstAxis), null);
+								AddLinkItem(Enum.GetName(typeof(ChannelSlider.Axis), (ChannelSlider.Axis)(firstAxis + 1)), null);
+								AddLinkItem(Enum.GetName(typeof(ChannelSlider.Axis), (ChannelSlider.Axis)(firstAxis + 2)), null);
 							}
 
 							if (sliderGroup == group)
 							{
 								ListItem item = (ListItem)_linkComboBox.Items[position];
-								string axisName = Enum.GetName(typeof(ChannelSlider.__Axis), (ChannelSlider.__Axis)(firstAxis + position));
+								string axisName = Enum.GetName(typeof(ChannelSlider.Axis), (ChannelSlider.Axis)(firstAxis + position));
 								item.Caption = FormatLinkCaption(axisName, slider == attribute ? String.Empty : title);
 								item.Value = slider;
 								item.IsChecked = !(slider == attribute);
@@ -1750,7 +1750,7 @@ namespace LimeLight.FixtureWriter
 				int groupStart = group * 3;
 				for (int i = 0; i < 3; i++)
 				{
-					groupNames += Enum.GetName(typeof(ChannelSlider.__Axis), (ChannelSlider.__Axis)(groupStart + i));
+					groupNames += Enum.GetName(typeof(ChannelSlider.Axis), (ChannelSlider.Axis)(groupStart + i));
 				}
 			}
 
@@ -1761,7 +1761,7 @@ namespace LimeLight.FixtureWriter
 			{
 				if (i / 3 != group)
 				{
-					AddLinkItem(Enum.GetName(typeof(ChannelSlider.__Axis), (ChannelSlider.__Axis)i), null, null, group >= 0, group >= 0 ? StringDecoder.DecryptString(-580157861) + groupNames + StringDecoder.DecryptString(-580157842) : String.Empty);
+					AddLinkItem(Enum.GetName(typeof(ChannelSlider.Axis), (ChannelSlider.Axis)i), null, null, group >= 0, group >= 0 ? StringDecoder.DecryptString(-580157861) + groupNames + StringDecoder.DecryptString(-580157842) : String.Empty);
 				}
 			}
 		}
@@ -2445,7 +2445,7 @@ namespace LimeLight.FixtureWriter
 					{
 						try
 						{
-							slider.axis = (ChannelSlider.__Axis)Enum.Parse(typeof(ChannelSlider.__Axis), axisName);
+							slider.axis = (ChannelSlider.Axis)Enum.Parse(typeof(ChannelSlider.Axis), axisName);
 						}
 						catch
 						{
