@@ -103,6 +103,7 @@ public static class AppController
             Logs = 0x80,
             Export = 0x100,
             Projects = 0x200,
+            All = ConfigFile | Arguments | Scripts | Fixtures | Images | Templates | UserData | Logs | Export | Projects,
         }
 
         public enum PathType

@@ -835,7 +835,7 @@ public sealed class PluginLoader {
         // A missing folder gets one attempt at creating the paths. If it still does not exist, a
         // ProcessingException is thrown.
         if (!folder.Exists) {
-            AppController.Paths.ApplyPathFlags(AppController.Paths.PathFlags.CreateMissing);
+            AppController.Paths.ApplyPathFlags(AppController.Paths.PathFlags.Export);
             folder = new System.IO.DirectoryInfo(AppController.Paths.GetExportFolder());
             if (!folder.Exists) {
                 throw new ProcessingException(StringDecoder.DecryptString(-580193808));

@@ -16,8 +16,8 @@ public sealed class ConfigLoader
 		// writing.
 		if (!fi.Exists)
 		{
-			// It doesn't.  Write out default values.
-			AppController.Paths.ApplyPathFlags(AppController.Paths.PathFlags.ColorConfig);
+			// It doesn't.  Go back to the default user data folder, where the default file ships.
+			AppController.Paths.ApplyPathFlags(AppController.Paths.PathFlags.UserData);
 			fi = new FileInfo(AppController.Paths.GetBackupsFolder());
 
 			// Make sure the default one exists.

@@ -557,7 +557,7 @@ public sealed class FixtureDisplayState : UserControl
 		{
 			return;
 		}
-		if (c.Page != PageEventArgs.GfxChangeKind.GFX_CACHE)
+		if (c.Page != PageEventArgs.PageTarget.GFX_CACHE)
 		{
 			this.RedrawFixture((fixtureDisplay)b);
 		}

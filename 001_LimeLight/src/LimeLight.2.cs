@@ -617,7 +617,7 @@ public abstract class AttributeEditorBase
 	private EventHandler refreshRequested;
 	private volatile bool pending;
 	private Channel boundTarget;
-	private FixtureDocument document;
+	private AttributeGroup document;
 	public Fraction parentNode;
 	public bool autoSize;
 	public bool isLocked;
@@ -725,12 +725,12 @@ public abstract class AttributeEditorBase
 		return document.GetParentShow().FindAttributeIn(boundTarget, fixture);
 	}
 	
-	public virtual void SetDocument(FixtureDocument doc)
+	public virtual void SetDocument(AttributeGroup doc)
 	{
 		document = doc;
 	}
 	
-	public virtual FixtureDocument GetDocument()
+	public virtual AttributeGroup GetDocument()
 	{
 		return document;
 	}

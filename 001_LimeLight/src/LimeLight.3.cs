@@ -13,8 +13,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Schema;
 using Sanford.Multimedia;
-using Sanford.Multimedia.Timers;
-using Sanford.Threading;
 using LLPluginBase;
 using System.Web;
 using System.Management;
@@ -655,6 +653,10 @@ internal static partial class StringDecoder
 					chars = -90463405 + seedA ^ seedB;
 					nameBuilder.Append((char)chars);
 					Stream resourceStream = assembly.GetManifestResourceStream(nameBuilder.ToString());
+					if (resourceStream == null)
+					{
+						return "_" + id;
+					}
 					int skipFrames = 1;
 					StackTrace stackTrace = new StackTrace(skipFrames);
 					state ^= (seedA ^ -92034589) + seedB | skipFrames;

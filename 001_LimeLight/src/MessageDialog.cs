@@ -35,6 +35,7 @@ public sealed partial class MessageDialog : CustomFrameForm {
         No = Button2,
         Button3 = 4,
         JustCancel = Button3,
+        Ignore = Button3,
         Cancel = Button3,
         DoNotAskAgain = 8,
         DontAskAgain = DoNotAskAgain,

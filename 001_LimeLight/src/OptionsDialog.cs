@@ -124,7 +124,7 @@ public sealed class OptionsDialog : CustomFrameForm {
         this.zoomLimitSlider.SetValue(100F);
         this.zoomLimitSlider.AddSecondaryScrollHandler(new System.Windows.Forms.ScrollEventHandler((object sender, ScrollEventArgs me) => {
             fixturesRadio.Checked = true;
-            zoomLimitSlider.Text = string.Format(LimeLight.Properties.LimeLightResources.ResizerOptions_jrb_Text_Format, zoomLimitSlider.GetValue());
+            zoomLimitSlider.Text = string.Format(LimeLight.Properties.Resources.ResizerOptions_jrb_Text_Format, zoomLimitSlider.GetValue());
             sliderValue = (int)zoomLimitSlider.GetValue();
         }));
         // fixturesRadio

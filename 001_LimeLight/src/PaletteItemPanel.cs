@@ -20,7 +20,7 @@ public sealed class PaletteItemPanel : GradientToggleControl, IComparable
 	private ImageToggleButton beamControls;
 	private ImageToggleButton gobControls;
 	private ChannelGroup groupDefinition;
-	public ChannelSource.PaletteFrameKind paletteCategory;
+	public AttributeGroup.PaletteFrameKind paletteCategory;
 	private StateChangedHandler stateChanged;
 	private List<Channel> AllChannels = new List<Channel>();
 	private List<Channel> Intensities = new List<Channel>();
@@ -250,31 +250,31 @@ public sealed class PaletteItemPanel : GradientToggleControl, IComparable
 			paletteCategory |= channel.GetSource().GetFrameKind();
 			switch (channel.GetSource().GetFrameKind())
 			{
-				case ChannelSource.PaletteFrameKind.Intensity:
+				case AttributeGroup.PaletteFrameKind.Intensity:
 					Intensities.Add(channel);
 					intControls.Visible = true;
 					break;
-				case ChannelSource.PaletteFrameKind.Movement:
+				case AttributeGroup.PaletteFrameKind.Movement:
 					Movements.Add(channel);
 					movControls.Visible = true;
 					break;
-				case ChannelSource.PaletteFrameKind.Col:
+				case AttributeGroup.PaletteFrameKind.Col:
 					Colors.Add(channel);
 					colControls.Visible = true;
 					break;
-				case ChannelSource.PaletteFrameKind.Gobo:
+				case AttributeGroup.PaletteFrameKind.Gobo:
 					Gobos.Add(channel);
 					gobControls.Visible = true;
 					break;
-				case ChannelSource.PaletteFrameKind.Beam:
+				case AttributeGroup.PaletteFrameKind.Beam:
 					Beams.Add(channel);
 					beamControls.Visible = true;
 					break;
 				// Other, Lamp and Reset all go to the one miscellaneous button. Kinds not listed
 				// here are counted only in the all-channels list.
-				case ChannelSource.PaletteFrameKind.Other:
-				case ChannelSource.PaletteFrameKind.Lamp:
-				case ChannelSource.PaletteFrameKind.Reset:
+				case AttributeGroup.PaletteFrameKind.Other:
+				case AttributeGroup.PaletteFrameKind.Lamp:
+				case AttributeGroup.PaletteFrameKind.Reset:
 					Miscellaneous.Add(channel);
 					miscControls.Visible = true;
 					break;

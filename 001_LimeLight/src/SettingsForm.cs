@@ -347,7 +347,7 @@ public sealed class SettingsForm : CustomFrameForm
 		base.Controls.Add(this.flowLayoutPanel1);
 		base.Icon = (Icon)componentResourceManager.GetObject("$this.Icon");
 		base.Name = "formHotkeys";
-		base.gir(new Size(527, 570));
+		base.SetRestoredSize(new Size(527, 570));
 		base.Text = "Hotkeys";
 		base.Load += new EventHandler(this.OnLoadForm);
 		this.flowLayoutPanel1.ResumeLayout(false);

@@ -54,7 +54,7 @@ public static class SettingsStore
     public static void LoadFromXml(System.Xml.XmlNode config, StoreScope profile)
     {
         // Any other root element is rejected before anything is stored.
-        if (config.Name != "AmpedUp") throw new LightingException("Non-AmpedUp XML node");
+        if (config.Name != StringDecoder.DecryptString(-580156971)) throw new LightingException("Non-AmpedUp XML node");
         foreach (System.Xml.XmlNode node in config)
         {
             if (node.Name == "Config")
@@ -107,7 +107,7 @@ public static class SettingsStore
     /// </summary>
     public static void SaveToXml(System.Xml.XmlTextWriter writer, StoreScope profile)
     {
-        writer.WriteStartElement("AmpedUp");
+        writer.WriteStartElement(StringDecoder.DecryptString(-580156971));
 
         foreach (NamedValue v in mRecords)
         {

@@ -156,7 +156,7 @@ public struct ShapeData
                             // That shared instance replaces it; otherwise loading fails.
                             Shape = new PluginReference(n);
                             bool success = false;
-                            foreach (PluginReference testsetting in AppController.Bus.buc)
+                            foreach (PluginReference testsetting in AppController.Bus.plugins)
                             {
                                 if (Shape.Equals(testsetting))
                                 {

@@ -274,7 +274,7 @@ public sealed class ShapeGeneratorForm : CustomFrameForm
 
 	private void FillShapes()
 	{
-		foreach (PluginReference current in AppController.Bus.Plugins)
+		foreach (PluginReference current in AppController.Bus.plugins)
 		{
 			this.shapeComboBox.Items.Add(current);
 		}

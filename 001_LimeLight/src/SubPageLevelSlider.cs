@@ -200,13 +200,13 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 	}
 	private void ApplyStatus(ItemEventArgs2 args)
 	{
-		if (args != null && args.Source == ScrollChangeKind.Fade)
+		if (args != null && args.Source == VerticalScrollBar.ScrollChangeKind.Fade)
 		{
 			this.fader.Go(this.GetLevel(), args.Target);
 		}
 		else
 		{
-			if (args != null && args.Source != ScrollChangeKind.Remote)
+			if (args != null && args.Source != VerticalScrollBar.ScrollChangeKind.Remote)
 			{
 				this.fader.Go(this.GetLevel(), Fader.FadeCommand.Direct);
 			}
@@ -218,7 +218,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 			this.lastLevel = this.GetLevel();
 			// args is dereferenced here without the null checks used above, so a null args throws
 			// when the level has changed.
-			if (args.Source != ScrollChangeKind.Remote)
+			if (args.Source != VerticalScrollBar.ScrollChangeKind.Remote)
 			{
 				this.UpdateLevelDisplay(true);
 			}

@@ -41,7 +41,7 @@ public sealed class TimeSourcePluginLoader
 
 		if (!di.Exists)
 		{
-			AppController.Paths.ApplyPathFlags(AppController.Paths.PathFlags.PluginDefinitions);
+			AppController.Paths.ApplyPathFlags(AppController.Paths.PathFlags.Logs);
 			di = new DirectoryInfo(AppController.Paths.GetLogsFolder());
 			if (!di.Exists)
 				throw new ProcessingException("Can't find timecode source path");
@@ -73,10 +73,9 @@ public sealed class TimeSourcePluginLoader
 			if (type.IsPublic && !type.IsAbstract)
 			{
 				// Check to see if it implements our interface:
-				Type t = type.GetInterface("ILLTimeSource", true);
+				Type t = type.GetInterface("ILLTimeSourcePlugin", true);
 
-				// The interface is matched by name, ignoring case, but the instance is cast to
-				// ILLTimeSourcePlugin, so a type without that interface throws here.
+				// The interface is matched by name, ignoring case, and the instance is cast to it.
 				if (t != null)
 				{
 					// Make an instance of the type:

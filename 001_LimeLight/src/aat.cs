@@ -865,7 +865,7 @@ internal sealed partial class LevelTrackControl : StateIndicator, IChannelContro
 
   private Fader fader;
 
-  private LevelTrackControl.TrackMode mode;
+  private ItemBinder.CellState mode;
 
   public MainForm3 parentPanel;
 
@@ -1051,14 +1051,14 @@ internal sealed partial class LevelTrackControl : StateIndicator, IChannelContro
       return;
   }
 
-  public void SetMode(LevelTrackControl.TrackMode value)
+  public void SetMode(ItemBinder.CellState value)
   {
       this.mode = value;
       this.Rebind();
       return;
   }
 
-  public LevelTrackControl.TrackMode GetMode()
+  public ItemBinder.CellState GetMode()
   {
       return this.mode;
   }
