@@ -1439,7 +1439,7 @@ public static class AppController
         ShutdownDevices();
         if ((Show != null))
         {
-            Show.Scenes.StopAll();
+            Show.TimedItems.Clear();
         }
         // RetryCount must be reset before StopThreads, because StopThreads stops retrying after
         // six attempts.
@@ -2042,7 +2042,7 @@ public static class AppController
     {
         if (ProgressWindow != null && ProgressWindow.Disposing == false && ProgressWindow.IsDisposed == false)
         {
-            ProgressWindow.SetResult(e.Success);
+            ProgressWindow.ApplyState(e.Success);
         }
         else
         {

@@ -30,7 +30,7 @@ internal sealed partial class ArtNetInterface : Interface
 	/// Creates a new Generic ArtNet configurator.
 	/// </summary>
 	public ArtNetInterface(string subSysId, IPAddress ip)
-		: base(-1, subSysId, -1L, Universe.UnivDeviceType.DMX512)
+		: base(-1, subSysId, -1L, Universe.AllocMode.DMX512)
 	{
 		//-------------------------------------------------------
 		// LimeLight setup
@@ -158,7 +158,7 @@ internal sealed partial class ArtNetInterface : Interface
 							int universeID = Spec.Count - count;    // Universe ID being built
 
 							// Allocate the universe
-							Universe Univ = new Universe(512, universeID, this, Universe.UnivDeviceType.DMX512);
+							Universe Univ = new Universe(512, universeID, this, Universe.AllocMode.DMX512);
 							UniverseBinding DataBlock = new UniverseBinding(Spec, universeID);
 
 							DataBlock.AllocateBuffer();
@@ -238,6 +238,33 @@ internal sealed partial class ArtNetInterface : Interface
 		nodes.Clear();
 		transport.Close();
 		transport.Connect();
+	}
+
+	//-------------------------------------------------------------------------------------
+
+	/// <summary>
+	/// A node reported its DMX ports: a new node, or a known one whose universe count or name
+	/// changed, rebuilds the universes. A known node keeps its NodeEndpoint, so its universes keep
+	/// their buffers.
+	/// </summary>
+	void dmxEventAction(IPAddress address, byte universeCount, string name)
+	{
+		foreach (NodeEndpoint Spec in nodes)
+		{
+			if (Spec != null && Spec.Equals(address))
+			{
+				if (Spec.Count == universeCount && Spec.Name == name)
+				{
+					return;
+				}
+				Spec.Count = universeCount;
+				Spec.Name = name;
+				BuildLightPads();
+				return;
+			}
+		}
+		nodes.Add(new NodeEndpoint(address, universeCount, name));
+		BuildLightPads();
 	}
 
 	//-------------------------------------------------------------------------------------
@@ -352,6 +379,14 @@ internal sealed partial class ArtNetInterface : Interface
 		public IntPtr GetBufferPointer()
 		{
 			return BuiltPacket;
+		}
+
+		/// <summary>
+		/// The 512 levels inside the packet buffer.
+		/// </summary>
+		public unsafe byte* LightPad()
+		{
+			return ((ArtNetTransport.ArtDmxPacket*)BuiltPacket)->Data;
 		}
 	}
 

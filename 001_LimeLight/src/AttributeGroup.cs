@@ -609,7 +609,7 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
     /// axis attribute is required.
     /// </summary>
     public void ReadPanTilt(System.Xml.XmlNode node, Channel channel) {
-        PanTiltSlider slider = new PanTiltSlider();
+        CurveAxisItem slider = new CurveAxisItem();
         ApplyCommonAttributes(slider, node);
         ReadElement(node, slider, channel);
         string axisName = string.Empty;
@@ -631,9 +631,9 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
         slider.Key = entry;
         entry.Children.Add(slider);
         if (axisName == StringDecoder.DecryptString(-580179046)) {
-            slider.orientation = PanTiltSlider.__Axis.Horizontal;
+            slider.orientation = CurveAxisItem.__Axis.Horizontal;
         } else if (axisName == StringDecoder.DecryptString(-580147063)) {
-            slider.orientation = PanTiltSlider.__Axis.Vertical;
+            slider.orientation = CurveAxisItem.__Axis.Vertical;
         }
         auxiliaryItems.Add(slider);
     }
@@ -1077,6 +1077,18 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
                 element.MarkDataReady();
             }
         }
+    }
+    /// <summary>
+    /// The editor ReadElementOfKind makes: Low a scroll bar, High a slider and All a scroll bar
+    /// adapter, as Channel.LoadFromXml names them.
+    /// </summary>
+    public enum ElementKind {
+        ScrollBar = 0,
+        Slider = 1,
+        ScrollAdapter = 2,
+        Low = ScrollBar,
+        High = Slider,
+        All = ScrollAdapter,
     }
     /// <summary>
     /// The values are distinct powers of two, so kinds can be combined as bit flags.

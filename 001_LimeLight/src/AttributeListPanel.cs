@@ -156,7 +156,7 @@ public sealed class AttributeListPanel : UserControl, IToggleable
 				Controls.Add(slider);
 			}
 		}
-		row.__nf480726acae19a7d559bdf4c(valueChangedHandler);
+		row.AddFixtureChangedListener(valueChangedHandler);
 		row.AddModeChangedListener(modeChangedHandler);
 		row.AddSpecChangedListener(specChangedHandler);
 		row.SetLabel(param.ShortLabel);
@@ -249,7 +249,7 @@ public sealed class AttributeListPanel : UserControl, IToggleable
 			}
 			if (row != null)
 			{
-				row.__nbc638c32e5bcbe599f7b25f3(size);
+				row.SetSize(size);
 				row.SetLocation(new Point(0, i));
 			}
 			else
@@ -302,8 +302,8 @@ public sealed class AttributeListPanel : UserControl, IToggleable
 		{
 			// The first row shrinks by the button width plus a 1-pixel gap; for example, 300
 			// becomes 269.
-			first.__nbc638c32e5bcbe599f7b25f3(new Size(first.GetSize().Width - size.Width - 1, first.GetSize().Height));
-			second.__nbc638c32e5bcbe599f7b25f3(first.GetSize());
+			first.SetSize(new Size(first.GetSize().Width - size.Width - 1, first.GetSize().Height));
+			second.SetSize(first.GetSize());
 			linkButton.Location = new Point(first.GetLocation().X + first.GetSize().Width + 1, first.GetLocation().Y);
 			linkButton.Size = size;
 			linkButton.Visible = true;
@@ -527,7 +527,7 @@ public sealed class AttributeListPanel : UserControl, IToggleable
 
 	private void ApplyRow(IFixtureSettings row)
 	{
-		FixtureAttribApplier.ApplyNamedAttribWithValue(preset.GetParameter(row.__n000621f2330b4ebbb8fbceca()).ToInput(row.GetIntensity()), row.GetTitle(), row.GetMode(), AttributeKeys.iyk());
+		FixtureAttribApplier.ApplyNamedAttribWithValue(preset.GetParameter(row.GetId()).ToInput(row.GetIntensity()), row.GetTitle(), row.GetMode(), AttributeKeys.iyk());
 	}
 
 	public void SetFixture(Fixture value)
@@ -558,7 +558,7 @@ public sealed class AttributeListPanel : UserControl, IToggleable
 		{
 			// When linked, the second slider is disabled and shows a fixed label; unlinking
 			// restores the saved label.
-			slider.__n228cdf5ac597fafe52f58fdb(linked ? DimmerControl.DisplayMode.Unlocked : DimmerControl.DisplayMode.Locked);
+			slider.SetSpec(linked ? DimmerControl.DisplayMode.Unlocked : DimmerControl.DisplayMode.Locked);
 			slider.SetLabel(linked ? StringDecoder.DecryptString(-580153585) : linkedLabel);
 			slider.SetShowSuffix(!linked);
 			slider.Enabled = !linked;

@@ -2,7 +2,7 @@
 /// Palette window for beam channels.
 /// </summary>
 internal sealed class BeamControl : FixtureChannelsForm {
-	public BeamControl() : base(PaletteFrameData.PaletteFrameKind.Beam, StringDecoder.DecryptString(-580162600)) {
+	public BeamControl() : base(AttributeGroup.PaletteFrameKind.Beam, StringDecoder.DecryptString(-580162600)) {
 	}
 }
 

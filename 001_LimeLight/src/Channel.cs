@@ -123,7 +123,7 @@ public class Channel : FixtureBase, IComparable
     /// <summary>
     /// A record of this channel's parent object
     /// </summary>
-    private ChannelTemplate template = null;
+    private AttributeGroup template = null;
 
     private bool goboFlag = false;
 
@@ -286,15 +286,15 @@ public class Channel : FixtureBase, IComparable
         {
             // Operands are swapped for this fixture's attribute of the same title before
             // resolving, which is why this must wait for the sheet to load.
-            if (am.NeedsResolve())
+            if (am.IsEnabled())
             {
                 int a = 0;
-                foreach (Channel cchan in am.Operands)
+                foreach (Channel cchan in am.operands)
                 {
-                    am.Operands[a] = this.Target.GetAttrib(cchan.GetTitle());
+                    am.operands[a] = this.Target.GetAttrib(cchan.GetTitle());
                     a++;
                 }
-                am.Resolve();
+                am.Disable();
             }
         }
     }
@@ -376,15 +376,15 @@ public class Channel : FixtureBase, IComparable
                         continue;
 
                     case "output":
-                        this.template.ReadElementOfKind(cn, this, ChannelTemplate.ElementKind.Low);
+                        this.template.ReadElementOfKind(cn, this, AttributeGroup.ElementKind.Low);
                         continue;
 
                     case "fineoutput":
-                        this.template.ReadElementOfKind(cn, this, ChannelTemplate.ElementKind.High);
+                        this.template.ReadElementOfKind(cn, this, AttributeGroup.ElementKind.High);
                         continue;
 
                     case "channel":
-                        this.template.ReadElementOfKind(cn, this, ChannelTemplate.ElementKind.All);
+                        this.template.ReadElementOfKind(cn, this, AttributeGroup.ElementKind.All);
                         continue;
 
                     case "usage":
@@ -592,21 +592,21 @@ public class Channel : FixtureBase, IComparable
     public ChannelOperation CreateOperation(Channel b, string c)
     {
         ChannelOperation ag = new ChannelOperation();
-        ag.Operands = new Channel[1];
-        ag.Operands[0] = b;
+        ag.operands = new Channel[1];
+        ag.operands[0] = b;
         switch (c)
         {
             case "or":
-                ag.Mode = ChannelOperation.OperationMode.Or;
+                ag.operation = ChannelOperation.OperationMode.Or;
                 break;
             case "and":
-                ag.Mode = ChannelOperation.OperationMode.And;
+                ag.operation = ChannelOperation.OperationMode.And;
                 break;
             case "xor":
-                ag.Mode = ChannelOperation.OperationMode.Xor;
+                ag.operation = ChannelOperation.OperationMode.Xor;
                 break;
             default:
-                ag.Mode = ChannelOperation.OperationMode.None;
+                ag.operation = ChannelOperation.OperationMode.None;
                 break;
         }
         this.operations.Add(ag);
@@ -684,7 +684,7 @@ public class Channel : FixtureBase, IComparable
         ChannelOperation ag = CreateOperation(b, c);
         // Marked unresolved so the refresh below rebinds the operand to the target's own attribute
         // of that name.
-        ag.MarkUnresolved();
+        ag.Enable();
         this.RefreshOperations();
     }
 
@@ -1028,12 +1028,12 @@ public class Channel : FixtureBase, IComparable
     /// fixture.
     /// </summary>
     /// <returns></returns>
-    public ChannelTemplate GetSource()
+    public AttributeGroup GetSource()
     {
         return this.template;
     }
 
-    public void SetSource(ChannelTemplate b)
+    public void SetSource(AttributeGroup b)
     {
         this.template = b;
     }
@@ -1490,7 +1490,7 @@ public class Channel : FixtureBase, IComparable
         foreach (ChannelOperation f in this.operations)
         {
             // or/and/xor
-            tm = f.Apply(tm);
+            tm = f.Compute(tm);
 
         }
 
@@ -2275,9 +2275,9 @@ public class Channel : FixtureBase, IComparable
 
             sdg.Locked = GetBlendMode() == AttribLevelType.Master ? true : false;
 
-            if (hi is ChannelPad)
+            if (hi is CurveAxisItem)
             {
-                sdg.group = (hi as ChannelPad).orientation.ToString();
+                sdg.group = (hi as CurveAxisItem).orientation.ToString();
             }
             else if (hi is ChannelSlider)
             {

@@ -311,9 +311,9 @@ internal sealed class ChannelGridPanel : UserControl
 	{
 		if (AppController.ActiveProject() != null)
 		{
-			for (int i = 0; i < AppController.ActiveProject().pim(); i++)
+			for (int i = 0; i < AppController.ActiveProject().GetTotalUniverseCount(); i++)
 			{
-				Universe universe = AppController.ActiveProject().pit(i);
+				Universe universe = AppController.ActiveProject().GetFirstUniverse(i);
 				if (universe != null)
 				{
 					for (int j = 0; j < universe.ChannelCount; j++)

@@ -114,6 +114,6 @@ public sealed class ChannelMessageValue : ChannelValueBase {
 
     public override MessageKind GetHeader()
     {
-        return MessageKind.ChannelMessageEvent;
+        return MessageKind.Channel;
     }
 }

@@ -11,7 +11,7 @@ public sealed partial class ChannelOperation
 	/// <summary>
 	/// Gets the operations that will act upon the specified ControlValues.
 	/// </summary>
-	public OperationType operation;
+	public OperationMode operation;
 
 	/// <summary>
 	/// Any override whose value is not -2 makes Compute return its input unchanged. Null means
@@ -138,13 +138,13 @@ public sealed partial class ChannelOperation
 		switch (this.operation)
 		{
 			// Example: 0.8 with operands 0.5 and 0.5 gives 0.2.
-			case OperationType.Multiply:
+			case OperationMode.Multiply:
 				foreach (Channel operand in this.operands)
 				{
 					computedValue *= operand.GetValue();
 				}
 				break;
-			case OperationType.Contrast:
+			case OperationMode.Contrast:
 				// Scales the distance from 0.5. Example: 0.7 with operand 2 gives (0.7 - 0.5) * 2
 				// + 0.5 = 0.9, and an input of exactly 0.5 never changes.
 				computedValue -= .50f;
@@ -154,7 +154,7 @@ public sealed partial class ChannelOperation
 				}
 				computedValue += .50f;
 				break;
-			case OperationType.Set:
+			case OperationMode.Set:
 				// Only the first operand is used.
 				Channel firstOperand = this.operands[0];
 				if (firstOperand.GetValue() != 2f)
@@ -162,12 +162,12 @@ public sealed partial class ChannelOperation
 					computedValue = firstOperand.GetValue();
 				}
 				break;
-			case OperationType.CmyToRed:
-			case OperationType.CmyToGreen:
-			case OperationType.CmyToBlue:
-			case OperationType.CmyToHue:
-			case OperationType.CmyToSaturation:
-			case OperationType.CmyToValue:
+			case OperationMode.CmyToRed:
+			case OperationMode.CmyToGreen:
+			case OperationMode.CmyToBlue:
+			case OperationMode.CmyToHue:
+			case OperationMode.CmyToSaturation:
+			case OperationMode.CmyToValue:
 				// The first three operands are read in order as the source channels. With fewer
 				// than three the input is returned unchanged, and the same holds for the HSV and
 				// RGB cases.
@@ -178,33 +178,33 @@ public sealed partial class ChannelOperation
 					color.SetInverseBlueFraction(this.operands[2].GetValue());
 					switch (this.operation)
 					{
-						case OperationType.CmyToRed:
+						case OperationMode.CmyToRed:
 							computedValue = color.GetRedFraction();
 							break;
-						case OperationType.CmyToGreen:
+						case OperationMode.CmyToGreen:
 							computedValue = color.GetGreenFraction();
 							break;
-						case OperationType.CmyToBlue:
+						case OperationMode.CmyToBlue:
 							computedValue = color.GetBlueFraction();
 							break;
-						case OperationType.CmyToHue:
+						case OperationMode.CmyToHue:
 							computedValue = color.GetHueFraction();
 							break;
-						case OperationType.CmyToSaturation:
+						case OperationMode.CmyToSaturation:
 							computedValue = color.GetSaturationFraction();
 							break;
-						case OperationType.CmyToValue:
+						case OperationMode.CmyToValue:
 							computedValue = color.GetValueFraction();
 							break;
 					}
 				}
 				break;
-			case OperationType.HsvToRed:
-			case OperationType.HsvToGreen:
-			case OperationType.HsvToBlue:
-			case OperationType.HsvToCyan:
-			case OperationType.HsvToMagenta:
-			case OperationType.HsvToYellow:
+			case OperationMode.HsvToRed:
+			case OperationMode.HsvToGreen:
+			case OperationMode.HsvToBlue:
+			case OperationMode.HsvToCyan:
+			case OperationMode.HsvToMagenta:
+			case OperationMode.HsvToYellow:
 				if (this.operands.Length >= 3)
 				{
 					color.SetHueFraction(this.operands[0].GetValue());
@@ -212,33 +212,33 @@ public sealed partial class ChannelOperation
 					color.SetValueFraction(this.operands[2].GetValue());
 					switch (this.operation)
 					{
-						case OperationType.HsvToRed:
+						case OperationMode.HsvToRed:
 							computedValue = color.GetRedFraction();
 							break;
-						case OperationType.HsvToGreen:
+						case OperationMode.HsvToGreen:
 							computedValue = color.GetGreenFraction();
 							break;
-						case OperationType.HsvToBlue:
+						case OperationMode.HsvToBlue:
 							computedValue = color.GetBlueFraction();
 							break;
-						case OperationType.HsvToCyan:
+						case OperationMode.HsvToCyan:
 							computedValue = color.GetInverseRedFraction();
 							break;
-						case OperationType.HsvToMagenta:
+						case OperationMode.HsvToMagenta:
 							computedValue = color.GetInverseGreenFraction();
 							break;
-						case OperationType.HsvToYellow:
+						case OperationMode.HsvToYellow:
 							computedValue = color.GetInverseBlueFraction();
 							break;
 					}
 				}
 				break;
-			case OperationType.RgbToCyan:
-			case OperationType.RgbToMagenta:
-			case OperationType.RgbToYellow:
-			case OperationType.RgbToHue:
-			case OperationType.RgbToSaturation:
-			case OperationType.RgbToValue:
+			case OperationMode.RgbToCyan:
+			case OperationMode.RgbToMagenta:
+			case OperationMode.RgbToYellow:
+			case OperationMode.RgbToHue:
+			case OperationMode.RgbToSaturation:
+			case OperationMode.RgbToValue:
 				if (this.operands.Length >= 3)
 				{
 					color.SetRedFraction(this.operands[0].GetValue());
@@ -246,22 +246,22 @@ public sealed partial class ChannelOperation
 					color.SetBlueFraction(this.operands[2].GetValue());
 					switch (this.operation)
 					{
-						case OperationType.RgbToCyan:
+						case OperationMode.RgbToCyan:
 							computedValue = color.GetInverseRedFraction();
 							break;
-						case OperationType.RgbToMagenta:
+						case OperationMode.RgbToMagenta:
 							computedValue = color.GetInverseGreenFraction();
 							break;
-						case OperationType.RgbToYellow:
+						case OperationMode.RgbToYellow:
 							computedValue = color.GetInverseBlueFraction();
 							break;
-						case OperationType.RgbToHue:
+						case OperationMode.RgbToHue:
 							computedValue = color.GetHueFraction();
 							break;
-						case OperationType.RgbToSaturation:
+						case OperationMode.RgbToSaturation:
 							computedValue = color.GetSaturationFraction();
 							break;
-						case OperationType.RgbToValue:
+						case OperationMode.RgbToValue:
 							computedValue = color.GetValueFraction();
 							break;
 					}

@@ -203,7 +203,7 @@ public sealed class ChannelPanel : CustomFrameForm, IToggleable
 				// Set the controllers settings or it will be mad at us!
 				tempChanCtrlr.SetWidth(0f);
 				tempChanCtrlr.SetHeight(255f);
-				tempChanCtrlr.SetDisplayMode(DimmerControl.DisplayMode.Normal);
+				tempChanCtrlr.SetSpec(DimmerControl.DisplayMode.Normal);
 				
 				/// Add the controller to our array list
 				channelControllerIDs.Add(tempChanCtrlr);

@@ -25,13 +25,13 @@ public partial class ChannelPanelControl : System.Windows.Forms.UserControl {
         this.titleLabel.MouseDown += new System.Windows.Forms.MouseEventHandler(delegate(object b, System.Windows.Forms.MouseEventArgs c) {
             if (c.Button == System.Windows.Forms.MouseButtons.Right)
             {
-                var e = new AttributeMenuForm();
+                var e = new PatchPickerForm();
                 e.TopMost = true;
                 e.Location = this.PointToScreen(c.Location);
-                // A selection of None is replaced by the project default before entries are built.
-                if (this.selectorButton.GetSelection() == FixtureAttribApplier.BindingTarget.None)
+                // A selection of Off is replaced by the project default before entries are built.
+                if (this.selectorButton.GetState() == FixtureAttribApplier.BindingTarget.Off)
                 {
-                    this.selectorButton.SetSelection(AppController.ActiveProject().GetDefaultSelection());
+                    this.selectorButton.SetState(AppController.ActiveProject().GetDefaultSelection());
                 }
                 var f = 0;
                 AttributeEditorBase g;
@@ -42,7 +42,7 @@ public partial class ChannelPanelControl : System.Windows.Forms.UserControl {
                 while ((g = this.fixtureList.GetItem(f++)) != null) {
                     if (false == g is ScalarLevel)
                     {
-                        h += e.AddEntries(g.ResolveTarget().GetKind(), this.selectorButton.GetSelection());
+                        h += e.ShowPatches(g.ResolveTarget().GetKind(), this.selectorButton.GetState());
                     }
                 }
                 if (h > 0)
@@ -102,24 +102,24 @@ public partial class ChannelPanelControl : System.Windows.Forms.UserControl {
         this.selectorButton.SetNormalColor(System.Drawing.Color.Lime);
         this.selectorButton.SetColorScheme(StateIndicator.ColorScheme.Digital);
         this.selectorButton.SetContentBounds(new System.Drawing.Rectangle(4, 4, 42, 32));
-        this.selectorButton.SetCornerRadius(1);
+        this.selectorButton.SetBorderWidth(1);
         this.selectorButton.SetFocusOnClick(true);
         this.selectorButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 6.5f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
         this.selectorButton.ForeColor = System.Drawing.Color.Transparent;
         this.selectorButton.SetDisplayStyle(ImageToggleButton.DisplayStyle.Left);
         this.selectorButton.SetAccentColor(System.Drawing.Color.Lime);
         this.selectorButton.SetImage(null);
-        this.selectorButton.SetAttribScheme(FixtureAttribApplier.ColorScheme.OnOff);
+        this.selectorButton.SetTheme(StateButton.ColorScheme.OnOff);
         this.selectorButton.Location = new System.Drawing.Point(5, 5);
-        this.selectorButton.SetMinimumSize(new System.Drawing.Size(48, 38));
-        this.selectorButton.SetSelection(FixtureAttribApplier.BindingTarget.Off);
+        this.selectorButton.SetImageSize(new System.Drawing.Size(48, 38));
+        this.selectorButton.SetState(FixtureAttribApplier.BindingTarget.Off);
         this.selectorButton.Name = "ledPanel";
-        this.selectorButton.SetInnerPadding(1);
-        this.selectorButton.SetShowState(true);
+        this.selectorButton.SetStateCount(1);
+        this.selectorButton.SetShowStateText(true);
         this.selectorButton.Size = new System.Drawing.Size(50, 40);
         this.selectorButton.TabIndex = 1;
         this.selectorButton.Text = "ledPanel1";
-        this.selectorButton.SetShape(StateButton.ButtonShape.Square);
+        this.selectorButton.SetButtonStyle(StateButton.ButtonStyle.Square);
         this.selectorButton.AddStateChanged(new AjnEventHandler(this.OnSelectorChanged));
         this.sidebar.BackColor = System.Drawing.Color.Transparent;
         this.sidebar.SetContentBounds(new System.Drawing.Rectangle(3, 2, 54, 146));
@@ -214,7 +214,7 @@ public partial class ChannelPanelControl : System.Windows.Forms.UserControl {
 
     public FixtureAttribApplier.BindingTarget GetSelection()
     {
-        return this.selectorButton.GetSelection();
+        return this.selectorButton.GetState();
     }
 
     /// <summary>
@@ -222,9 +222,9 @@ public partial class ChannelPanelControl : System.Windows.Forms.UserControl {
     /// </summary>
     private void ApplySelection(FixtureAttribApplier.BindingTarget b)
     {
-        if (this.selectorButton.GetSelection() != b)
+        if (this.selectorButton.GetState() != b)
         {
-            this.selectorButton.SetSelection(b);
+            this.selectorButton.SetState(b);
         }
     }
 

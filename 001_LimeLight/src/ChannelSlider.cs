@@ -42,24 +42,24 @@ public sealed class ChannelSlider : SortableItem3 {
         if (picker != null) {
             b = GetAxisFraction(picker.GetCurrentColor());
         }
-        // Maps the 0..1 fraction onto the first segment's integer range, e.g. 0.5 over azn=0,
-        // azo=255 gives (int)127.5 = 127, truncated rather than rounded.
-        return (int)(b * (GetFirstSegment().azo - GetFirstSegment().azn)) + GetFirstSegment().azn;
+        // Maps the 0..1 fraction onto the first segment's integer range, e.g. 0.5 over StartValue=0,
+        // EndValue=255 gives (int)127.5 = 127, truncated rather than rounded.
+        return (int)(b * (GetFirstSegment().EndValue - GetFirstSegment().StartValue)) + GetFirstSegment().StartValue;
     }
-    public override float __nadf08ddb01092ea020c3b4c9() {
+    public override float GetValue() {
         float b = 0f;
         if (picker != null) {
             b = GetAxisFraction(picker.GetCurrentColor());
         }
         // Same mapping as GetChannelCount but onto the first segment's float range, with no
         // truncation.
-        return b * (GetFirstSegment().azq - GetFirstSegment().azp) + GetFirstSegment().azp;
+        return b * (GetFirstSegment().EndFloat - GetFirstSegment().StartFloat) + GetFirstSegment().StartFloat;
     }
     public override void OnRefreshRequired() {
-        if (!ResolveTarget().cfy()) {
+        if (!ResolveTarget().IsSupported()) {
             return;
         }
-        float b = ResolveTarget().ceo();
+        float b = ResolveTarget().GetValue();
         // Skips repeated readings so the picker is only rewritten when the channel value really
         // changes, which also stops a write from bouncing back through OnColorChanged unchanged.
         if (b != lastValue) {

@@ -59,6 +59,11 @@ public sealed class ClipInfo : IComparable
 	/// </summary>
 	public string note = string.Empty;
 	/// <summary>
+	/// Separates the text part of a label from a glyph that is drawn with the symbol font
+	/// (AttributeKeys.ParseQuantity builds such labels).
+	/// </summary>
+	public const string fontawesomeMarker = "\u0001";
+	/// <summary>
 	/// Create a default instance of a device.
 	/// </summary>
 	public ClipInfo() {}

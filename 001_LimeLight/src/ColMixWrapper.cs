@@ -14,7 +14,7 @@ public sealed class ColMixWrapper
 	/// </summary>
 	public ColMixWrapper(CueEntry entry)
 	{
-		Channel channel = AppController.ActiveProject().GetChannel(entry.GetCueIndex());
+		Channel channel = AppController.ActiveProject().GetChannelAttribute(entry.GetCueIndex());
 		if (channel != null)
 			ColMix = channel.GetColourMix();
 		else

@@ -103,14 +103,14 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
         this.ctlRate.SetSourceName(string.Empty);
         this.ctlRate.SetAccentColor(System.Drawing.Color.Lime);
         this.ctlRate.SetTransparencyKey(System.Drawing.Color.Transparent);
-        this.ctlRate.SetTheme(FixtureAttribApplier.ColorScheme.None);
+        this.ctlRate.SetTheme(StateButton.ColorScheme.None);
         this.ctlRate.Location = new System.Drawing.Point(3, 181);
         this.ctlRate.SetImageSize(new System.Drawing.Size(48, 38));
         this.ctlRate.SetState(FixtureAttribApplier.BindingTarget.Off);
         this.ctlRate.Name = "ctlRate";
         this.ctlRate.SetExternalToolTip(null);
-        this.ctlRate.SetImagePadding(1);
-        this.ctlRate.SetShowImage(true);
+        this.ctlRate.SetStateCount(1);
+        this.ctlRate.SetShowStateText(true);
         this.ctlRate.Size = new System.Drawing.Size(50, 20);
         this.ctlRate.TabIndex = 4;
         this.ctlRate.Text = "Off";
@@ -141,14 +141,14 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
         this.ctlMix.SetSourceName(string.Empty);
         this.ctlMix.SetAccentColor(System.Drawing.Color.Lime);
         this.ctlMix.SetTransparencyKey(System.Drawing.Color.Transparent);
-        this.ctlMix.SetTheme(FixtureAttribApplier.ColorScheme.None);
+        this.ctlMix.SetTheme(StateButton.ColorScheme.None);
         this.ctlMix.Location = new System.Drawing.Point(4, 220);
         this.ctlMix.SetImageSize(new System.Drawing.Size(48, 38));
         this.ctlMix.SetState(FixtureAttribApplier.BindingTarget.Off);
         this.ctlMix.Name = "ctlMix";
         this.ctlMix.SetExternalToolTip(null);
-        this.ctlMix.SetImagePadding(1);
-        this.ctlMix.SetShowImage(true);
+        this.ctlMix.SetStateCount(1);
+        this.ctlMix.SetShowStateText(true);
         this.ctlMix.Size = new System.Drawing.Size(50, 20);
         this.ctlMix.TabIndex = 5;
         this.ctlMix.Text = "Off";
@@ -279,13 +279,13 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
     protected override void OnResize(System.EventArgs e)
     {
         sidebar.Height = Height;
-        if (!fixtureList.IsDrawn())
+        if (!fixtureList.GetAutoSize())
             fixtureList.Size = new Size(Width - sidebar.Width, Height);
 
         if (!mResizeAlreadyFixed)
             return;
 
-        if (!fixtureList.IsDrawn())
+        if (!fixtureList.GetAutoSize())
             fixtureList.Size = new Size(Width - sidebar.Width, Height);
     }
     protected override void OnPaint(PaintEventArgs e)

@@ -149,7 +149,7 @@ public sealed class FixtureBrowserDialog : CustomFrameForm
 		this.tvAvailAttr.ForeColor = System.Drawing.Color.Black;
 		this.tvAvailAttr.Location = new System.Drawing.Point(12, 103);
 		this.tvAvailAttr.Name = "tvAvailAttr";
-		this.tvAvailAttr.SetLineColor(System.Drawing.Color.FromArgb(((System.Byte)(40)), ((System.Byte)(79)), ((System.Byte)(63))));
+		this.tvAvailAttr.SetSelectionColor(System.Drawing.Color.FromArgb(((System.Byte)(40)), ((System.Byte)(79)), ((System.Byte)(63))));
 		this.tvAvailAttr.ShowLines = false;
 		this.tvAvailAttr.ShowRootLines = false;
 		this.tvAvailAttr.Size = new System.Drawing.Size(359, 243);

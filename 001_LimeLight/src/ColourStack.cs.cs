@@ -94,20 +94,20 @@ public void SetChannel(ColMixWrapper b) {
     if (b.Target.GetFixture().Start != -2) {
         LimeLight.LLDataStructure.__colMixPart c = b.ColMix;
         switch (c) {
-        case LimeLight.LLDataStructure.__colMixPart.r:
-        case LimeLight.LLDataStructure.__colMixPart.g:
-        case LimeLight.LLDataStructure.__colMixPart.b:
+        case LimeLight.LLDataStructure.__colMixPart.Red:
+        case LimeLight.LLDataStructure.__colMixPart.Green:
+        case LimeLight.LLDataStructure.__colMixPart.Blue:
             this.ColourSpace = LimeLight.LLDataStructure.ColourStack.__ColSpace.rgb;
             break;
-        case LimeLight.LLDataStructure.__colMixPart.c:
-        case LimeLight.LLDataStructure.__colMixPart.m:
-        case LimeLight.LLDataStructure.__colMixPart.y:
-            this.ColourSpace = LimeLight.LLDataStructure.ColourStack.__ColSpace.cmy;
+        case LimeLight.LLDataStructure.__colMixPart.Cyan:
+        case LimeLight.LLDataStructure.__colMixPart.Magenta:
+        case LimeLight.LLDataStructure.__colMixPart.Yellow:
+            this.ColourSpace = LimeLight.LLDataStructure.ColourStack.__ColSpace.Cmy;
             break;
-        case LimeLight.LLDataStructure.__colMixPart.h:
-        case LimeLight.LLDataStructure.__colMixPart.s:
-        case LimeLight.LLDataStructure.__colMixPart.l:
-            this.ColourSpace = LimeLight.LLDataStructure.ColourStack.__ColSpace.hsl;
+        case LimeLight.LLDataStructure.__colMixPart.Hue:
+        case LimeLight.LLDataStructure.__colMixPart.Saturation:
+        case LimeLight.LLDataStructure.__colMixPart.Lightness:
+            this.ColourSpace = LimeLight.LLDataStructure.ColourStack.__ColSpace.Hsl;
             break;
         }
         // Any part outside the nine listed values falls through the default and leaves the slots
@@ -115,19 +115,19 @@ public void SetChannel(ColMixWrapper b) {
         switch (b.ColMix) {
         default:
             break;
-        case LimeLight.LLDataStructure.__colMixPart.r:
-        case LimeLight.LLDataStructure.__colMixPart.c:
-        case LimeLight.LLDataStructure.__colMixPart.h:
+        case LimeLight.LLDataStructure.__colMixPart.Red:
+        case LimeLight.LLDataStructure.__colMixPart.Cyan:
+        case LimeLight.LLDataStructure.__colMixPart.Hue:
             Channels[0] = b;
             break;
-        case LimeLight.LLDataStructure.__colMixPart.g:
-        case LimeLight.LLDataStructure.__colMixPart.m:
-        case LimeLight.LLDataStructure.__colMixPart.s:
+        case LimeLight.LLDataStructure.__colMixPart.Green:
+        case LimeLight.LLDataStructure.__colMixPart.Magenta:
+        case LimeLight.LLDataStructure.__colMixPart.Saturation:
             Channels[1] = b;
             break;
-        case LimeLight.LLDataStructure.__colMixPart.b:
-        case LimeLight.LLDataStructure.__colMixPart.y:
-        case LimeLight.LLDataStructure.__colMixPart.l:
+        case LimeLight.LLDataStructure.__colMixPart.Blue:
+        case LimeLight.LLDataStructure.__colMixPart.Yellow:
+        case LimeLight.LLDataStructure.__colMixPart.Lightness:
             Channels[2] = b;
             break;
         }

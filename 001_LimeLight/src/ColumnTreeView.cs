@@ -56,7 +56,7 @@ public partial class ColumnTreeView : FocusablePanel
         this.Columns = new ColumnList(this);
         this.Items = new ItemCollection(this);
         this.redrawCallback = RedrawNow;
-        GlobalOptions.nkj = true;
+        Skin.SkipFill = true;
         this.UpdateMetrics();
         this.CreateScrollBars();
         this.TabStop = true;
@@ -361,7 +361,7 @@ public partial class ColumnTreeView : FocusablePanel
         {
             if (column.IsHidden)
             {
-                column.cpu = null;
+                column.Display = null;
                 continue;
             }
 
@@ -375,7 +375,7 @@ public partial class ColumnTreeView : FocusablePanel
             headerLabel.Font = this.Font;
 
             left = left + column.Order;
-            column.cpu = headerLabel;
+            column.Display = headerLabel;
         }
 
         // If the columns end before the right edge, a filler header covers the rest of the header
@@ -419,7 +419,7 @@ public partial class ColumnTreeView : FocusablePanel
 
         foreach (LabelItem column in this.Columns)
         {
-            headerLabel = column.cpu;
+            headerLabel = column.Display;
 
             if (headerLabel != null)
             {
@@ -628,37 +628,37 @@ public partial class ColumnTreeView : FocusablePanel
 
         foreach (LabelItem column in this.Columns)
         {
-            if (!(this.IsColumnVisible(column)) || (column.cpu == null))
+            if (!(this.IsColumnVisible(column)) || (column.Display == null))
             {
                 continue;
             }
 
-            column.cpu.Font = this.Font;
-            column.cpu.RaiseResize();
+            column.Display.Font = this.Font;
+            column.Display.RaiseResize();
 
-            Point point1 = column.cpu.Location;
+            Point point1 = column.Display.Location;
             point1.X -= scrollX;
 
             // A header that overhangs the right edge is trimmed. Only the header's Width is
             // changed; the column's Order is not.
-            if ((point1.X + column.cpu.Width) > this.ContentPadding.Width)
+            if ((point1.X + column.Display.Width) > this.ContentPadding.Width)
             {
-                column.cpu.Width = this.ContentPadding.Width - point1.X;
+                column.Display.Width = this.ContentPadding.Width - point1.X;
             }
 
 
             // A header scrolled fully past the edge ends up with a width of zero or less. A Bitmap
             // cannot be made at that size, so it is skipped.
-            if (column.cpu.Width > 0)
+            if (column.Display.Width > 0)
             {
-                Bitmap bitmap1 = new Bitmap(column.cpu.Width, column.cpu.Height);
-                column.cpu.DrawToBitmap(bitmap1, column.cpu.ClientRectangle);
+                Bitmap bitmap1 = new Bitmap(column.Display.Width, column.Display.Height);
+                column.Display.DrawToBitmap(bitmap1, column.Display.ClientRectangle);
                 b.DrawImage(bitmap1, point1);
             }
 
-            if (column.cpu.Right > rightmost)
+            if (column.Display.Right > rightmost)
             {
-                rightmost = column.cpu.Right;
+                rightmost = column.Display.Right;
             }
         }
 
@@ -744,15 +744,15 @@ public partial class ColumnTreeView : FocusablePanel
 
     private bool IsColumnVisible(LabelItem b)
     {
-        if (b.cpu == null)
+        if (b.Display == null)
         {
             return false;
         }
-        if (b.cpu.Right < (this.GetContentPadding().Left - 1))
+        if (b.Display.Right < (this.GetContentPadding().Left - 1))
         {
             return false;
         }
-        return (b.cpu.Left < (this.GetContentPadding().Right + 1));
+        return (b.Display.Left < (this.GetContentPadding().Right + 1));
     }
 
     protected override void OnDragEnter(DragEventArgs b)
@@ -1047,11 +1047,11 @@ public partial class ColumnTreeView : FocusablePanel
 
                 foreach (LabelItem column in Columns)
                 {
-                    if (column.cpu == null)
+                    if (column.Display == null)
                     {
                         continue;
                     }
-                    ImageLabel headerLabel = column.cpu;
+                    ImageLabel headerLabel = column.Display;
                     // A header edge grabs within 3 pixels on either side of a column boundary.
                     // Grabbing the left edge of a column means resizing the column before it. The
                     // first column's left edge resizes nothing.

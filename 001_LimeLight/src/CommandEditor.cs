@@ -132,14 +132,14 @@ public sealed partial class CommandEditor : UserControl
 		{
 			return false;
 		}
-		return visItm.Enumerated is Sanford.Multimedia.Midi.ChannelCommand;
+		return visItm.Tag is Sanford.Multimedia.Midi.ChannelCommand;
 	}
 
 	public Sanford.Multimedia.Midi.ChannelCommand GetCommand()
 	{
 		ListItem s = eventTypeCombo.SelectedItem as ListItem;
-		if (s != null && s.Enumerated is Sanford.Multimedia.Midi.ChannelCommand)
-			return (Sanford.Multimedia.Midi.ChannelCommand) s.Enumerated;
+		if (s != null && s.Tag is Sanford.Multimedia.Midi.ChannelCommand)
+			return (Sanford.Multimedia.Midi.ChannelCommand) s.Tag;
 		else
 			return Sanford.Multimedia.Midi.ChannelCommand.NoteOff;
 	}
@@ -191,7 +191,7 @@ public sealed partial class CommandEditor : UserControl
 	{
 		DataSourceKind kind = DataSourceKind.None;
 		ListItem visItm = this.eventTypeCombo.SelectedItem as ListItem;
-		object selected = visItm == null ? null : visItm.Enumerated;
+		object selected = visItm == null ? null : visItm.Tag;
 		bool noData = true;
 
 		if (selected is Sanford.Multimedia.Midi.ChannelCommand)

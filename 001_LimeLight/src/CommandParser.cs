@@ -773,9 +773,9 @@ return;
 if (ra.__n88848e00fdea76bd9b040af3() == StringDecoder.DecryptString(-580178991))
 {
 if (val == 0)
-val = ((AttributeEditorBase)ra.GetLayers()[0]).__nadf08ddb01092ea020c3b4c9();
+val = ((AttributeEditorBase)ra.GetLayers()[0]).GetValue();
 else
-val = ((AttributeEditorBase)ra.GetLayers()[1]).__nadf08ddb01092ea020c3b4c9();
+val = ((AttributeEditorBase)ra.GetLayers()[1]).GetValue();
 }
 else // not a state
 val = ra.GetValueAt((int)(val * 255)); // convert the given value to a dmx representing value

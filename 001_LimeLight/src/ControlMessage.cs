@@ -62,6 +62,6 @@ public sealed class ControlMessage : ChannelValueBase {
 
     public override MessageKind GetHeader()
     {
-        return MessageKind.NarrowPreregistered;
+        return MessageKind.SystemCommon;
     }
 }

@@ -115,7 +115,7 @@ public class ControlSurfaceBase : CustomFrameForm
         if (!AppController.LicenseGate.HasMode(AccessLevel2.PAGE_TALKBACK))
         {
             if (FormManager.GetMainWindow() != null)
-                FormManager.GetMainWindow().hox("Subpage FX Tie", "Your layout does not support fixtures tied to pages!");
+                FormManager.GetMainWindow().SetStatus("Subpage FX Tie", "Your layout does not support fixtures tied to pages!");
             return;
         }
 
@@ -215,7 +215,7 @@ public class ControlSurfaceBase : CustomFrameForm
         // across all groups wins.
         if (SelectedControl == null || SelectedControl.Name != arguments[1].ToString())
         {
-            foreach (ControlGroup d in AppController.ActiveProject().pnh())
+            foreach (ControlGroup d in AppController.ActiveProject().GetPresets())
             {
                 foreach (DeviceControl o in d.MappableControls)
                 {

@@ -288,7 +288,7 @@ public sealed class DisplayGroup : IEnumerable
 		{
 			foreach (XmlNode xmlNode in fl)
 			{
-				cl_all_fixts.Add(AppController.ActiveProject().GetFixtureById(int.Parse(xmlNode.InnerText)));
+				cl_all_fixts.Add(AppController.ActiveProject().FindFixtureById(int.Parse(xmlNode.InnerText)));
 			}
 		}
 		catch (Exception ex)

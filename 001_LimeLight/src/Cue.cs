@@ -641,6 +641,17 @@ public string GetDisplayLabel() {
 }
 #region LightRef Manipulation
 ///<summary>
+///The columns of the cue's data row that UpdateRow writes; combined as flags.
+///</summary>
+[Flags]
+public enum RowFields {
+    Name = 1,
+    Timing = 2,
+    Offset = 4,
+    Order = 8,
+    State = 16,
+}
+///<summary>
 ///Updates the datarow with its data
 ///<remarks>
 ///It's used to update the datarow properties of the cue when the network changes

@@ -84,11 +84,11 @@ public class CueEntry : System.IComparable {
             cueIndex = b;
             if (cueIndex >= 0)
             {
-                var c = AppController.ActiveProject().GetChannel(cueIndex);
+                var c = AppController.ActiveProject().GetChannelAttribute(cueIndex);
 
                 if (c != null)
                 {
-                    name = c.GetName();
+                    name = c.GetTitle();
                     isAvailable = c.IsFlagTwo() ? FadeCurve.Yes : FadeCurve.No;
                 }
                 else
@@ -120,7 +120,7 @@ public class CueEntry : System.IComparable {
         {
             return fixture;
         }
-        fixture.Start = AppController.ActiveProject().GetSubscriptionStart(this.GetCueIndex(), this.subscriptionId);
+        fixture.Start = AppController.ActiveProject().GetLevel(this.GetCueIndex(), this.subscriptionId);
         return fixture;
     }
 
@@ -149,7 +149,7 @@ public class CueEntry : System.IComparable {
 
     public override string ToString()
     {
-        var b = AppController.ActiveProject().GetChannel(cueIndex);
+        var b = AppController.ActiveProject().GetChannelAttribute(cueIndex);
 
         return "" + this.GetCueIndex() + ":" + b.GetTarget().FixtureId + ":" + name + ":" + this.GetFixture();
     }
@@ -169,7 +169,7 @@ public class CueEntry : System.IComparable {
         {
             if (c == RemovalReason.Success)
             {
-                fixture.Start = AppController.ActiveProject().GetSubscriptionStart(cueIndex, subscriptionId);
+                fixture.Start = AppController.ActiveProject().GetLevel(cueIndex, subscriptionId);
             }
             subscriptionId = -1;
             this.OnUnsubscribed();

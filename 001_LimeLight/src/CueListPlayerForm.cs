@@ -495,7 +495,7 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 				// keeps the chase running.
 				if (!e.Cancel)
 					if (cuechaser != null)
-						AppController.Show.StopPlayback (cuechaser);
+						AppController.Show.RemoveCueEntry (cuechaser);
 			}
 		);
 		this.waitMenu.ResumeLayout (false);
@@ -648,8 +648,8 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 
 		// previewLS is the show's live output state. Clearing or merging it below changes what is
 		// on stage, and StoreCurrentCue copies from it.
-		previewLS = AppController.Show.OutputState;
-		AppController.Show.ResetOutput ();
+		previewLS = AppController.Show.ActiveState;
+		AppController.Show.ClearAll ();
 
 		if (cuelist.CueListSize > 0)
 		{
@@ -666,7 +666,7 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 
 		// Floored, so the cue fractions from GetCueLevel start on the next free whole level. Cue
 		// levels derive from this, so it must be set before new cues are created later.
-		baseLevel = (long)Math.Floor (AppController.ActiveProject ().GetNextFreeLevel ());
+		baseLevel = (long)Math.Floor (AppController.ActiveProject ().GetNextStaticStateNumber ());
 	}
 
 	private void OnCueStateChanged (object sender, StateChangedEventArgs2 e)
@@ -726,7 +726,7 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 		{
 			// The base level is taken again at save time, so saved cues land on the project's
 			// current next free level.
-			baseLevel = (long)Math.Floor (AppController.ActiveProject ().GetNextFreeLevel ());
+			baseLevel = (long)Math.Floor (AppController.ActiveProject ().GetNextStaticStateNumber ());
 			// Saving is suppressed during the batch of additions and turned back on before the
 			// single autosave check.
 			AppController.SetSaveSuppressed (true);
@@ -746,13 +746,13 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 				binding.RefreshFromSource ();
 				// Each source is cast to StaticState here, so every cue source is expected to be a
 				// static state by this point.
-				AppController.ActiveProject ().AddState ((LLDataStructure.StaticState)cuelist.GetItem (i).GetResolvedSource ());
+				AppController.ActiveProject ().AddStaticState ((LLDataStructure.StaticState)cuelist.GetItem (i).GetResolvedSource ());
 			}
 
 			AppController.ActiveProject ().AddCueList (cuelist);
 
 			if (result == DialogResult.Yes)
-				AppController.Show.ResetOutput ();
+				AppController.Show.ClearAll ();
 
 			AppController.SetSaveSuppressed (false);
 			AppController.AutoSaveIfNeeded ();
@@ -773,7 +773,7 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 		for (int i = cue_position + 1; i < cuelist.CueListSize; i++)
 		{
 			CueBinding binding = cuelist.GetItem (i);
-			if (!AppController.ActiveProject ().ChangeLevel (binding.GetResolvedSource ().GetElementName (),
+			if (!AppController.ActiveProject ().MoveItemTime (binding.GetResolvedSource ().GetElementName (),
 				binding.GetResolvedSource ().GetLevel (), GetCueLevel (i)))
 			{
 				binding.GetResolvedSource ().SetLevel (GetCueLevel (i));
@@ -867,7 +867,7 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 	private void CaptureSnapshot ()
 	{
 		previewer.Clear ();
-		previewer.MergeStaticState (AppController.Show.OutputState);
+		previewer.MergeStaticState (AppController.Show.ActiveState);
 	}
 
 	private void SetPlaybackMode (PlaybackMode mode)
@@ -968,20 +968,20 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 			StoreCurrentCue ();
 			previewLS.Clear ();
 
-			cuechaser = AppController.Show.StartPlayback (cueTracker, true);
+			cuechaser = AppController.Show.AddCueFromItem (cueTracker, true);
 
 			cue_position++;
 			if (cue_position >= cuelist.CueListSize)
 				cue_position = 0;
 
-			cueTracker.SetPosition (cue_position, true);
+			cueTracker.GoToWithFlag (cue_position, true);
 		}
 		else if (cuechaser != null)
 		{
 			// When stopping, the tracker is marked for refresh before playback stops. The edited
 			// cue is then shown again on the output.
 			cueTracker.MarkRefresh ();
-			AppController.Show.StopPlayback (cuechaser);
+			AppController.Show.RemoveCueEntry (cuechaser);
 			ShowCurrentCue ();
 		}
 

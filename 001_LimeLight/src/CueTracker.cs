@@ -183,7 +183,7 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 	protected void OnCueStarted(object sender, TrackEventArgs e) {
 		pendingCue = PeekNextCue();
 		waitingForTime = pendingCue.GetOffset() >= 0L;
-		if (e.Track.IsPaused() || waitingForTime) {
+		if (e.Target.IsHolding() || waitingForTime) {
 			if (waitingForTime) {
 				timeSourceArmed = false;
 				timeSource = FindCueByName(pendingCue.GetOffsetLabel());
@@ -277,19 +277,19 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 					bool changed = false;
 					if (currentCueItem.GetResolvedSource().GetDataReadyFlag().TestAndClear()) {
 						currentCueItem.GetResolvedSource().UpdateOutput();
-						playback.SetSourceStates(((IStateSource)currentCueItem.GetResolvedSource()).GetAllStates(), cueList.TrackingMode);
+						playback.LoadFrom(((IStateSource)currentCueItem.GetResolvedSource()).GetAllStates(), cueList.TrackingMode);
 						changed = true;
 					}
 					if (nextCueItem.GetResolvedSource().GetDataReadyFlag().TestAndClear()) {
 						nextCueItem.GetResolvedSource().UpdateOutput();
-						playback.SetTargetStates(((IStateSource)nextCueItem.GetResolvedSource()).GetAllStates());
+						playback.LoadTo(((IStateSource)nextCueItem.GetResolvedSource()).GetAllStates());
 						changed = true;
 					}
 					// Timing and fade data are rebuilt only when either side actually produced new
 					// output.
 					if (changed) {
-						playback.UpdateTiming(ScaleTimeCode(nextCueItem.GetSettings()), nextCueItem.GetChildren());
-						playback.Rebuild();
+						playback.ApplyKeyframe(ScaleTimeCode(nextCueItem.GetSettings()), nextCueItem.GetChildren());
+						playback.Commit();
 					}
 				}
 			}
@@ -298,10 +298,10 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 			}
 			// A stopped track in tracking mode shows the cumulative states up to the committed
 			// cue; otherwise the fade output is used, keeping the last states if it returns null.
-			if (!playback.IsPlaying() && cueList.TrackingMode) {
+			if (!playback.IsActive() && cueList.TrackingMode) {
 				allStates = BuildTrackingStates();
 			} else {
-				FixtureList states = playback.GetOutputStates();
+				FixtureList states = playback.GetOutput();
 				if (states != null) {
 					allStates = states;
 				}
@@ -388,32 +388,32 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 				}
 				// Each playback gets a fresh or recycled scheduler slot; the track is fed from
 				// allStates so the fade starts from what was last output.
-				playbackHandle = AppController.Show.GetScheduler().AllocateSlot();
-				playback = AppController.Show.GetScheduler().GetSlot(playbackHandle);
-				playback.AddStartedHandler(new UnEventHandler(OnCueStarted));
-				playback.AddEndedHandler(new UnEventHandler(OnCueEnded));
+				playbackHandle = AppController.Show.GetSceneIndex().AllocateSlot();
+				playback = AppController.Show.GetSceneIndex().GetSlot(playbackHandle);
+				playback.AddHandlerOnStarted(new UnEventHandler(OnCueStarted));
+				playback.AddHandlerHoldFinished(new UnEventHandler(OnCueEnded));
 				playback.AddDataReadyHandler(new UnEventHandler(OnCueDataReady));
 				if (currentCueItem.GetResolvedSource().GetDataReadyFlag().TestAndClear()) {
 					currentCueItem.GetResolvedSource().UpdateOutput();
 				}
 				if (!skipTiming) {
-					playback.SetAngle(nextCueItem.GetSettings().GetAngle());
+					playback.SetSnapLevel(nextCueItem.GetSettings().GetAngle());
 				} else {
-					playback.SetAngle(0f);
+					playback.SetSnapLevel(0f);
 				}
-				playback.SetSourceStates(allStates, cueList.TrackingMode);
+				playback.LoadFrom(allStates, cueList.TrackingMode);
 				if (nextCueItem.GetResolvedSource().GetDataReadyFlag().TestAndClear()) {
 					nextCueItem.GetResolvedSource().UpdateOutput();
 				}
-				playback.SetTarget((MeasureSetting)nextCueItem.GetResolvedSource());
+				playback.LoadTo((MeasureSetting)nextCueItem.GetResolvedSource());
 				if (!skipTiming) {
-					playback.SetTiming(ScaleTimeCode(nextCueItem.GetSettings()), nextCueItem.GetChildren(), flag);
+					playback.ApplyKeyframe(ScaleTimeCode(nextCueItem.GetSettings()), nextCueItem.GetChildren(), flag);
 				} else {
-					playback.SetTiming(new Keyframe(0L), nextCueItem.GetChildren(), flag);
+					playback.ApplyKeyframe(new Keyframe(0L), nextCueItem.GetChildren(), flag);
 				}
-				playback.Rebuild();
+				playback.Commit();
 			}
-			AppController.Show.GetScheduler().ActivateSlot(playbackHandle);
+			AppController.Show.GetSceneIndex().ActivateSlot(playbackHandle);
 			// The target index becomes current once the fade starts, not when it finishes.
 			currentIndex = nextIndex;
 			playState = PlayState.Playing;
@@ -439,8 +439,8 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 			return;
 		}
 		playback.Stop();
-		playback.RemoveStartedHandler(new UnEventHandler(OnCueStarted));
-		playback.RemoveEndedHandler(new UnEventHandler(OnCueEnded));
+		playback.RemoveHandlerOnStarted(new UnEventHandler(OnCueStarted));
+		playback.RemoveHandlerHoldFinished(new UnEventHandler(OnCueEnded));
 		playback.RemoveDataReadyHandler(new UnEventHandler(OnCueDataReady));
 	}
 
@@ -483,10 +483,10 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 
 	public PlayState GetPlayStatus() {
 		if (playback != null) {
-			if (playback.IsPlaying()) {
+			if (playback.IsActive()) {
 				return PlayState.Playing;
 			}
-			if (playback.IsPaused()) {
+			if (playback.IsHolding()) {
 				return PlayState.Paused;
 			}
 			return PlayState.Stopped;
@@ -544,7 +544,7 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 	/// </summary>
 	public bool TogglePause() {
 		if (pausedHandle >= 0) {
-			AppController.Show.GetScheduler().DisableSlot(playbackHandle);
+			AppController.Show.GetSceneIndex().DisableSlot(playbackHandle);
 			pausedHandle = -1;
 			if (stateChanged != null) {
 				stateChanged(this, new StateChangedEventArgs2(PlayState.Playing, currentIndex, nextIndex));
@@ -552,7 +552,7 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 			return false;
 		}
 		pausedHandle = playbackHandle;
-		AppController.Show.GetScheduler().EnableSlot(playbackHandle);
+		AppController.Show.GetSceneIndex().EnableSlot(playbackHandle);
 		if (stateChanged != null) {
 			stateChanged(this, new StateChangedEventArgs2(PlayState.Paused, currentIndex, nextIndex));
 		}

@@ -42,37 +42,37 @@ public sealed class CurveEditorPanel : UserControl
 		TreeGridRow firstChild = new TreeGridRow(StringDecoder.DecryptString(-580227814));
 		firstChild.GetCells().Add(new ImageOrText(StringDecoder.DecryptString(-580227786)));
 		
-		setsTree.Items.AddRow(firstRow);
-		firstRow.GetChildren().Append(firstChild);
+		setsTree.Items.AddItem(firstRow);
+		firstRow.GetChildren().AddRow(firstChild);
 		
 		TreeGridRow secondChild = new TreeGridRow(StringDecoder.DecryptString(-580227784));
-		firstRow.GetChildren().Append(secondChild);
+		firstRow.GetChildren().AddRow(secondChild);
 		
 		TreeGridRow secondRow = new TreeGridRow(StringDecoder.DecryptString(-580227896));
 		secondRow.GetCells().Add(new ImageOrText(StringDecoder.DecryptString(-580227866)));
 		secondRow.GetCells().Add(new ImageOrText(StringDecoder.DecryptString(-580227862)));
 		
-		setsTree.Items.AddRow(secondRow);
+		setsTree.Items.AddItem(secondRow);
 		
 		// BeginUpdate and EndUpdate wrap the thirteen flat rows, so the tree relays out once
 		// instead of after every row.
-		setsTree.Items.BeginUpdate();
+		setsTree.Items.BeginBulkUpdate();
 		
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580227847)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580227945)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580227931)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580227917)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580228031)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580228001)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580227987)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580227973)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580228088)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580228059)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580228046)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580234289)));
-		setsTree.Items.AddRow(new TreeGridRow(StringDecoder.DecryptString(-580234276)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580227847)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580227945)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580227931)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580227917)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580228031)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580228001)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580227987)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580227973)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580228088)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580228059)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580228046)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580234289)));
+		setsTree.Items.AddItem(new TreeGridRow(StringDecoder.DecryptString(-580234276)));
 		
-		setsTree.Items.EndUpdate();
+		setsTree.Items.EndBulkUpdate();
 		
 		// Rows can be reordered inside the tree, dragged out of it, and it accepts drops.
 		setsTree.SetAllowReorder(true);
@@ -88,13 +88,13 @@ public sealed class CurveEditorPanel : UserControl
 		SwitchBarControl firstSwitch = new SwitchBarControl(StringDecoder.DecryptString(-580234243));
 		firstSwitch.GetCells().Add(new ImageOrText(StringDecoder.DecryptString(-580234367)));
 		firstSwitch.GetCells().Add(new ImageOrText(StringDecoder.DecryptString(-580227325)));
-		videoList.Items.AddRow(firstSwitch);
-		firstSwitch.GetChildren().Append(new SwitchBarControl(StringDecoder.DecryptString(-580234346)));
+		videoList.Items.AddItem(firstSwitch);
+		firstSwitch.GetChildren().AddRow(new SwitchBarControl(StringDecoder.DecryptString(-580234346)));
 		
 		SwitchBarControl secondSwitch = new SwitchBarControl(StringDecoder.DecryptString(-580234332));
 		secondSwitch.GetCells().Add(new ImageOrText(StringDecoder.DecryptString(-580234367)));
 		secondSwitch.GetCells().Add(new ImageOrText(StringDecoder.DecryptString(-580227325)));
-		videoList.Items.AddRow(secondSwitch);
+		videoList.Items.AddItem(secondSwitch);
 		// This thumb is never added to Controls. It is drawn only by OnPaint through PaintTo, and
 		// its value is set from hScrollBar.
 		previewThumb = new ThumbScrollBar(this);

@@ -118,7 +118,7 @@ public sealed class DeviceSelectDialog : CustomFrameForm
         MaximizeBox = false;
         MinimizeBox = false;
         Name = "MidiEdit";
-        SetMinimumSize(new System.Drawing.Size(372, 187));
+        SetRestoredSize(new System.Drawing.Size(372, 187));
         Text = "MIDI device";
         TopMost = true;
         ResumeLayout(false);

@@ -71,14 +71,14 @@ public sealed partial class DimmerControl : System.Windows.Forms.UserControl, IF
         this.tabBtn1.SetDisplayStyle(ImageToggleButton.DisplayStyle.Vertical);
         this.tabBtn1.Location = new System.Drawing.Point(0, 0);
         this.tabBtn1.SetImageSize(new System.Drawing.Size(48, 38));
-        this.tabBtn1.SetChannelMode(FixtureAttribApplier.BindingTarget.Off);
+        this.tabBtn1.SetState(FixtureAttribApplier.BindingTarget.Off);
         this.tabBtn1.Name = StringDecoder.DecryptString(-580170107);
         this.tabBtn1.SetStateCount(1);
         this.tabBtn1.SetCycleStates(true);
         this.tabBtn1.Size = new System.Drawing.Size(48, 25);
         this.tabBtn1.TabIndex = 3;
         this.tabBtn1.Text = StringDecoder.DecryptString(-580170089);
-        this.tabBtn1.SetDialogCallBack(new AjnEventHandler(tabBtn1_Click));
+        this.tabBtn1.AddStateChanged(new AjnEventHandler(tabBtn1_Click));
         // 
         // DimmerControl
         // 
@@ -248,12 +248,12 @@ public sealed partial class DimmerControl : System.Windows.Forms.UserControl, IF
 
     public void SetMode(FixtureAttribApplier.BindingTarget mode)
     {
-        this.tabBtn1.SetChannelMode(mode);
+        this.tabBtn1.SetState(mode);
     }
 
     public FixtureAttribApplier.BindingTarget GetMode()
     {
-        return this.tabBtn1.GetChannelMode();
+        return this.tabBtn1.GetState();
     }
 
     private int connectedChannelMode;
@@ -293,7 +293,7 @@ public sealed partial class DimmerControl : System.Windows.Forms.UserControl, IF
     {
         if (this.GetFixture() != null)
         {
-            this.GetFixture().SetChannelMode(this.GetId(), this.tabBtn1.GetChannelMode());
+            this.GetFixture().SetChannelMode(this.GetId(), this.tabBtn1.GetState());
         }
         if (channelModeChanged != null)
         {

@@ -21,6 +21,53 @@ internal sealed partial class DmxDevice : LimeLight.LLDataStructure.Interface, I
     }
 
     /// <summary>
+    /// Opens USB device e of product b (the model) under vendor f. Each universe's levels live in
+    /// 16 records of 32 channels in one unmanaged buffer, the records the hardware update writes.
+    /// </summary>
+    public unsafe DmxDevice(int b, string c, long e, int f)
+        : base((DmxDevice.DeviceModel) b == DmxDevice.DeviceModel.Midecon4 ? 1 : 2, c, e, LimeLight.LLDataStructure.Universe.AllocMode.No)
+    {
+        model = (DmxDevice.DeviceModel) b;
+        interfaceType = c;
+        deviceId = e;
+        entries = new System.Collections.ArrayList();
+        counters = new NamedIndex[2];
+        counters[0].Name = "Writes";
+        counters[1].Name = "Failed writes";
+        InitParameters();
+        bufferCount = UniverseCount * 16;
+        bufferHandle = System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(PackedRecord) * bufferCount);
+        buffer = (PackedRecord*) bufferHandle;
+        for (var g = 0; g < bufferCount; g++)
+        {
+            buffer[g].Header = (ushort) g;
+            for (var h = 0; h < 32; h++)
+            {
+                buffer[g].BodyField[h] = 0;
+            }
+        }
+        for (var u = 0; u < UniverseCount; u++)
+        {
+            for (var g = 0; g < 16; g++)
+            {
+                Universes[u].SetLevelPointerBlock(g * 32, buffer[u * 16 + g].BodyField, 32);
+            }
+            Universes[u].SetupBlockFlags(16);
+        }
+        device = new MpUsbDevice(f, b, e, 1);
+        RetryConnect();
+    }
+
+    /// <summary>
+    /// The USB product: Midecon4 (product 1) has one universe, the other model two.
+    /// </summary>
+    public enum DeviceModel
+    {
+        Midecon4 = 1,
+        DualUniverse = 2,
+    }
+
+    /// <summary>
     /// The unmanaged record buffer is released here, so no pointer into it may be used after
     /// finalization.
     /// </summary>
@@ -57,12 +104,12 @@ internal sealed partial class DmxDevice : LimeLight.LLDataStructure.Interface, I
     {
         var b = device.Open();
 
-        if (b == MpUsbDevice.OpenResult.Success)
+        if (b == MpUsbDevice.DriverResult.Success)
         {
             Load();
         }
 
-        if (b == MpUsbDevice.OpenResult.ErrorInvalidPassword)
+        if (b == MpUsbDevice.DriverResult.ErrorInvalidPassword)
         {
             AppController.LogMessage(LimeLight.LogDetail.Important, this, "Midecon 1.5 keys are no longer supported");
             System.Windows.Forms.MessageBox.Show("Midecon 1.5 keys are no longer supported, please contact api-support@device-vendor.example", "Midecon 1.5", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);

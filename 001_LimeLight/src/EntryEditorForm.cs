@@ -198,7 +198,7 @@ public sealed class EntryEditorForm : CustomFrameForm
 		}
 
 		// Without a key list the combo stays empty.
-		foreach( ClipInfo info in _jokeManager.GetKeys() )
+		foreach( ClipInfo info in _jokeManager.GetEntries() )
 		{
 			if( showAll || info.key.ToLower().StartsWith( key ) )
 			{
@@ -229,19 +229,19 @@ public sealed class EntryEditorForm : CustomFrameForm
 		foreach( Entry entry in _hornet.GetEntries() )
 		{
 			// A folder is listed once, however many entries it holds.
-			if( listGroups.Items.Contains( entry.Folder ) == false )
+			if( listGroups.Items.Contains( entry.Pattern ) == false )
 			{
 				if( terms == null )
 				{
-					listGroups.Items.Add( entry.Folder );
+					listGroups.Items.Add( entry.Pattern );
 				}
 				else
 				{
 					foreach( string term in terms )
 					{
-						if( entry.Folder.ToLower().Contains( term ) )
+						if( entry.Pattern.ToLower().Contains( term ) )
 						{
-							listGroups.Items.Add( entry.Folder );
+							listGroups.Items.Add( entry.Pattern );
 							break;
 						}
 					}
@@ -264,7 +264,7 @@ public sealed class EntryEditorForm : CustomFrameForm
 		ArrayList entries = _hornet.PeekRange( folder );
 		foreach( Entry entry in entries )
 		{
-			listTitles.Items.Add( entry.Title );
+			listTitles.Items.Add( entry.Name );
 		}
 	}
 
@@ -292,13 +292,13 @@ public sealed class EntryEditorForm : CustomFrameForm
 		// If no entry matches, the fields stay cleared and _entry becomes null.
 		if( entry != null )
 		{
-			txtHornet.Text = entry.Folder;
-			txtTitle.Text = entry.Title;
-			txtAlbum.Text = entry.Key;
+			txtHornet.Text = entry.Pattern;
+			txtTitle.Text = entry.Name;
+			txtAlbum.Text = entry.Template;
 			cboCategory.SetTypedText( entry.Category );
 			txtYear.Text = entry.Group;
-			txtSortOrder.Text = entry.SortOrder;
-			cboNote.SetTypedText( entry.Note );
+			txtSortOrder.Text = entry.Description;
+			cboNote.SetTypedText( entry.Alias );
 			SetControlStates( ControlFlag.All, ControlState.Editable );
 			RefreshClipList();
 			UpdateKeyIcon();
@@ -316,13 +316,13 @@ public sealed class EntryEditorForm : CustomFrameForm
 			return;
 		}
 
-		if( _jokeManager.Find( txtAlbum.Text ) != null )
+		if( _jokeManager.FindEntry( txtAlbum.Text ) != null )
 		{
-			picCover.Image = FormManager.GetMainWindow().GetImageList().Images[ StringDecoder.DecryptString( -580164314 ) ];
+			picCover.Image = FormManager.GetMainWindow().getIconList().Images[ StringDecoder.DecryptString( -580164314 ) ];
 			return;
 		}
 
-		picCover.Image = FormManager.GetMainWindow().GetImageList().Images[ StringDecoder.DecryptString( -580164307 ) ];
+		picCover.Image = FormManager.GetMainWindow().getIconList().Images[ StringDecoder.DecryptString( -580164307 ) ];
 	}
 
 	/// <summary>
@@ -395,8 +395,8 @@ public sealed class EntryEditorForm : CustomFrameForm
 		_hornet.Sort();
 		_hornet.RemoveDuplicates();
 		RefreshGroups();
-		listGroups.SelectedItem = _entry.Folder;
-		listTitles.SelectedItem = _entry.Title;
+		listGroups.SelectedItem = _entry.Pattern;
+		listTitles.SelectedItem = _entry.Name;
 
 		if( chkAutoSave.Checked )
 		{
@@ -409,9 +409,9 @@ public sealed class EntryEditorForm : CustomFrameForm
 	/// </summary>
 	private void ApplyFields()
 	{
-		_entry.Folder = txtHornet.Text;
-		_entry.Title = txtTitle.Text;
-		_entry.Key = txtAlbum.Text;
+		_entry.Pattern = txtHornet.Text;
+		_entry.Name = txtTitle.Text;
+		_entry.Template = txtAlbum.Text;
 
 		if( _states[ StateIndex( ControlFlag.Category ) ] != ControlState.Inherited )
 		{
@@ -433,21 +433,21 @@ public sealed class EntryEditorForm : CustomFrameForm
 
 		if( _states[ StateIndex( ControlFlag.SortOrder ) ] != ControlState.Inherited )
 		{
-			_entry.SortOrder = txtSortOrder.Text;
+			_entry.Description = txtSortOrder.Text;
 		}
 		else
 		{
-			_entry.SortOrder = string.Empty;
+			_entry.Description = string.Empty;
 		}
 
 		// Note index 0 is treated as no note, so it is stored as empty.
 		if( cboNote.SelectedIndex == 0 || _states[ StateIndex( ControlFlag.Note ) ] == ControlState.Inherited )
 		{
-			_entry.Note = string.Empty;
+			_entry.Alias = string.Empty;
 			return;
 		}
 
-		_entry.Note = cboNote.GetTypedText();
+		_entry.Alias = cboNote.GetTypedText();
 	}
 
 	/// <summary>
@@ -959,7 +959,7 @@ public sealed class EntryEditorForm : CustomFrameForm
 						ArrayList entries = _hornet.PeekRange( folder );
 						foreach( Entry entry in entries )
 						{
-							entry.Folder = merged;
+							entry.Pattern = merged;
 						}
 						_hornet.Sort();
 					}
@@ -1011,7 +1011,7 @@ public sealed class EntryEditorForm : CustomFrameForm
 			_entry = new Entry( txtHornet.Text );
 			ApplyFields();
 
-			if( _hornet.Lookup( _entry.Folder, _entry.Title, EntryStore.EntryFilter.Exact ) != null )
+			if( _hornet.Lookup( _entry.Pattern, _entry.Name, EntryStore.EntryFilter.Exact ) != null )
 			{
 				MessageBox.Show( StringDecoder.DecryptString( -580164294 ), StringDecoder.DecryptString( -580164248 ), MessageBoxButtons.OK, MessageBoxIcon.Exclamation );
 				return;
@@ -1019,8 +1019,8 @@ public sealed class EntryEditorForm : CustomFrameForm
 
 			_hornet.AddOrReplace( _entry );
 			RefreshGroups();
-			listGroups.SelectedItem = _entry.Folder;
-			listTitles.SelectedItem = _entry.Title;
+			listGroups.SelectedItem = _entry.Pattern;
+			listTitles.SelectedItem = _entry.Name;
 
 			if( chkAutoSave.Checked )
 			{

@@ -104,35 +104,35 @@ public sealed partial class EntryStore
 											{
 												if (attrName == StringDecoder.DecryptString(-580163387))
 												{
-													entry.iqc = xmlAttribute.InnerText;
+													entry.Name = xmlAttribute.InnerText;
 												}
 												else if (attrName == StringDecoder.DecryptString(-580163384))
 												{
-													entry.iqd = xmlAttribute.InnerText;
+													entry.Template = xmlAttribute.InnerText;
 												}
 												else if (attrName == StringDecoder.DecryptString(-580163367))
 												{
-													entry.iqe = xmlAttribute.InnerText;
+													entry.Category = xmlAttribute.InnerText;
 												}
 												else if (attrName == StringDecoder.DecryptString(-580163350))
 												{
-													entry.iqf = xmlAttribute.InnerText;
+													entry.Group = xmlAttribute.InnerText;
 												}
 												else if (attrName == StringDecoder.DecryptString(-580163331))
 												{
-													entry.iqg = xmlAttribute.InnerText;
+													entry.Description = xmlAttribute.InnerText;
 												}
 												else if (attrName == StringDecoder.DecryptString(-580163454))
 												{
-													bool.TryParse(xmlAttribute.InnerText, out entry.iqh);
+													bool.TryParse(xmlAttribute.InnerText, out entry.Flagged);
 												}
 												else if (attrName == StringDecoder.DecryptString(-580163437))
 												{
-													float.TryParse(xmlAttribute.InnerText, out entry.iqi);
+													float.TryParse(xmlAttribute.InnerText, out entry.Value);
 												}
 												else if (attrName == StringDecoder.DecryptString(-580163418))
 												{
-													entry.iqj = xmlAttribute.InnerText;
+													entry.Alias = xmlAttribute.InnerText;
 												}
 											}
 										}
@@ -171,32 +171,32 @@ public sealed partial class EntryStore
 																{
 																	if (attrName2 == StringDecoder.DecryptString(-580163493))
 																	{
-																		entry2.iql = xmlAttribute2.InnerText;
+																		entry2.RangeHigh = xmlAttribute2.InnerText;
 																	}
 																}
 																else
 																{
-																	entry2.iqk = xmlAttribute2.InnerText;
+																	entry2.RangeLow = xmlAttribute2.InnerText;
 																}
 															}
 															else
 															{
-																entry2.iqf = xmlAttribute2.InnerText;
+																entry2.Group = xmlAttribute2.InnerText;
 															}
 														}
 														else
 														{
-															entry2.iqe = xmlAttribute2.InnerText;
+															entry2.Category = xmlAttribute2.InnerText;
 														}
 													}
 													else
 													{
-														entry2.iqd = xmlAttribute2.InnerText;
+														entry2.Template = xmlAttribute2.InnerText;
 													}
 												}
 												else
 												{
-													entry2.iqc = xmlAttribute2.InnerText;
+													entry2.Name = xmlAttribute2.InnerText;
 												}
 											}
 										}
@@ -280,7 +280,7 @@ public sealed partial class EntryStore
 	public Entry LookupCore(string group, string name, EntryFilter filter, out string resolvedName, bool addMissing)
 	{
 		Entry entry = new Entry(group, name);
-		resolvedName = entry.iqm;
+		resolvedName = entry.Number;
 		int num = entries.BinarySearch(entry);
 		if (num < 0)
 		{
@@ -319,7 +319,7 @@ public sealed partial class EntryStore
 		int num2 = num - 1;
 		for (; num2 >= 0; num2--)
 		{
-			if (((Entry)entries[num2]).iqb != group)
+			if (((Entry)entries[num2]).Pattern != group)
 			{
 				num2++;
 				break;
@@ -330,7 +330,7 @@ public sealed partial class EntryStore
 			num2 = 0;
 		}
 		int first = num2;
-		while (num2 < entries.Count && ((Entry)entries[num2]).iqb == group)
+		while (num2 < entries.Count && ((Entry)entries[num2]).Pattern == group)
 		{
 			arrayList.Add((Entry)entries[num2]);
 			num2++;
@@ -387,7 +387,7 @@ public sealed partial class EntryStore
 				Entry entry = (Entry)enumerator.Current;
 				// Entries are grouped by name only while equal names are adjacent, so an unsorted
 				// list would split a group into several elements.
-				if (entry.iqb != text)
+				if (entry.Pattern != text)
 				{
 					// An empty group name never opens or closes an element, so such entries sit
 					// directly under the root.
@@ -395,15 +395,15 @@ public sealed partial class EntryStore
 					{
 						xmlTextWriter.WriteEndElement();
 					}
-					text = entry.iqb;
+					text = entry.Pattern;
 					xmlTextWriter.WriteStartElement(StringDecoder.DecryptString(-580163546));
 					xmlTextWriter.WriteAttributeString(StringDecoder.DecryptString(-580163286), text);
 				}
-				if (entry.iqd == null || entry.iqd == string.Empty)
+				if (entry.Template == null || entry.Template == string.Empty)
 				{
 					xmlTextWriter.WriteComment(StringDecoder.DecryptString(-580163529));
 				}
-				entry.iqo(xmlTextWriter);
+				entry.WriteTo(xmlTextWriter);
 			}
 		}
 		finally
@@ -416,5 +416,13 @@ public sealed partial class EntryStore
 		}
 		xmlTextWriter.WriteEndElement();
 		xmlTextWriter.Close();
+	}
+
+	/// <summary>
+	/// How a lookup matches an entry.
+	/// </summary>
+	public enum EntryFilter
+	{
+		Exact = 0,
 	}
 }

@@ -88,23 +88,23 @@ public sealed class EventDispatcher
         }
         switch (msg.GetHeader())
         {
-            case MessageKind.ChannelValue:
+            case MessageKind.Channel:
                 OnRecord(new PayloadEventArgs2((ChannelMessageValue)msg));
                 break;
 
-            case MessageKind.Transfer:
+            case MessageKind.SystemExclusive:
                 OnTransfer(new TransferEventArgs((TransferMessage)msg));
                 break;
 
-            case MessageKind.Byte:
+            case MessageKind.Meta:
                 OnStatus(new ItemEventArgs4((ByteMessage)msg));
                 break;
 
-            case MessageKind.Control:
+            case MessageKind.SystemCommon:
                 OnAlert(new StateEventArgs((ControlMessage)msg));
                 break;
 
-            case MessageKind.Status:
+            case MessageKind.SystemRealtime:
                 switch (((StatusCode)msg).ToCode())
                 {
                     case (CommandCode.Record):

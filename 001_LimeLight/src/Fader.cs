@@ -314,7 +314,7 @@ public sealed partial class Fader : Fixture2, IStateSource, IColourStackSource, 
 		if (running)
 		{
 			// Only running faders are handed to the fade timer, which then drives Step.
-			AppController.Show.GetFadeTimer().AddFader(this);
+			AppController.Show.GetSceneIndex().ScheduleItem(this);
 		}
 	}
 
@@ -891,11 +891,11 @@ public sealed partial class Fader : Fixture2, IStateSource, IColourStackSource, 
 	{
 		if (level > 0f && !isRegistered)
 		{
-			AppController.Show.AddActiveFader(this);
+			AppController.Show.RegisterActiveItem(this);
 		}
 		else if (level == 0f && isRegistered)
 		{
-			AppController.Show.RemoveActiveFader(GetLevel());
+			AppController.Show.UnregisterActiveItemById(GetLevel());
 		}
 		return ApplyLevel(level, mode);
 	}

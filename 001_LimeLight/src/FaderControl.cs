@@ -399,30 +399,30 @@ public class FaderControl : UserControl
 	public StateIndicator.ColorScheme GetHeaderStyle(  ) {
 		return Header.GetColorScheme(  );
 	}
-	public void SetTheme( FixtureAttribApplier.ColorScheme b ) {
+	public void SetTheme( FaderControl.ColorScheme b ) {
 		switch( b ) {
-		case FixtureAttribApplier.ColorScheme.Default:
+		case FaderControl.ColorScheme.Default:
 			Header.BackColor = ButtonPainter.StatePalette.DefaultColor;
 			break;
-		case FixtureAttribApplier.ColorScheme.Cornflower:
+		case FaderControl.ColorScheme.Cornflower:
 			Header.BackColor = ButtonPainter.StatePalette.CornflowerStateColor;
 			break;
-		case FixtureAttribApplier.ColorScheme.Lime:
+		case FaderControl.ColorScheme.Lime:
 			Header.BackColor = ButtonPainter.StatePalette.LimeStateColor;
 			break;
 		}
 	}
-	public FixtureAttribApplier.ColorScheme GetTheme(  ) {
+	public FaderControl.ColorScheme GetTheme(  ) {
 		// Matches the header colour against the palette; any colour that is not Lime or Cornflower
 		// reads back as Default.
 		if( Header.BackColor == ButtonPainter.StatePalette.LimeStateColor ) {
-			return FixtureAttribApplier.ColorScheme.Lime;
+			return FaderControl.ColorScheme.Lime;
 		}
 		else if( Header.BackColor == ButtonPainter.StatePalette.CornflowerStateColor ) {
-			return FixtureAttribApplier.ColorScheme.Cornflower;
+			return FaderControl.ColorScheme.Cornflower;
 		}
 		else {
-			return FixtureAttribApplier.ColorScheme.Default;
+			return FaderControl.ColorScheme.Default;
 		}
 	}
 	public void SetButtonsVisible( bool b ) {
@@ -486,5 +486,18 @@ public class FaderControl : UserControl
 		this.Size = new System.Drawing.Size( 112, 232 );
 		this.Resize += new System.EventHandler( this.OnControlResize );
 		this.ResumeLayout( false );
+	}
+	/// <summary>
+	/// Header colour of the fader: grey (Default, Normal), cornflower (Cornflower, inactive) or lime
+	/// (Lime, Selected); active is the plain Default. The theme is read back from the header colour.
+	/// </summary>
+	public enum ColorScheme {
+		Default = 0,
+		Normal = Default,
+		active = Default,
+		Cornflower = 1,
+		inactive = Cornflower,
+		Lime = 2,
+		Selected = Lime
 	}
 }

@@ -61,10 +61,10 @@ internal sealed class FilterableTreeView : CheckableTreeView
         }
         if (AppController.ActiveProject() != null)
         {
-            AppController.ActiveProject().pha(new AfoCallback(Manager_OnLLVariableSetAdd));
-            AppController.ActiveProject().phc(new AfoCallback(Manager_OnLLVariableSetRemove));
-            AppController.ActiveProject().phe(new AdlCallback(Manager_OnLLVariableRename));
-            AppController.ActiveProject().phg(new AdlCallback(Manager_OnLLVariableRename));
+            AppController.ActiveProject().AddTimelineItemAdded(new AfoCallback(Manager_OnLLVariableSetAdd));
+            AppController.ActiveProject().AddTimelineItemRemoved(new AfoCallback(Manager_OnLLVariableSetRemove));
+            AppController.ActiveProject().AddTimelineItemReplaced(new AdlCallback(Manager_OnLLVariableRename));
+            AppController.ActiveProject().AddItemChanged(new AdlCallback(Manager_OnLLVariableRename));
         }
     }
 
@@ -78,10 +78,10 @@ internal sealed class FilterableTreeView : CheckableTreeView
     {
         if (AppController.ActiveProject() != null)
         {
-            AppController.ActiveProject().phb(new AfoCallback(Manager_OnLLVariableSetAdd));
-            AppController.ActiveProject().phd(new AfoCallback(Manager_OnLLVariableSetRemove));
-            AppController.ActiveProject().phf(new AdlCallback(Manager_OnLLVariableRename));
-            AppController.ActiveProject().phh(new AdlCallback(Manager_OnLLVariableRename));
+            AppController.ActiveProject().RemoveTimelineItemAdded(new AfoCallback(Manager_OnLLVariableSetAdd));
+            AppController.ActiveProject().RemoveTimelineItemRemoved(new AfoCallback(Manager_OnLLVariableSetRemove));
+            AppController.ActiveProject().RemoveTimelineItemReplaced(new AdlCallback(Manager_OnLLVariableRename));
+            AppController.ActiveProject().RemoveItemChanged(new AdlCallback(Manager_OnLLVariableRename));
         }
         base.Dispose(disposing);
     }

@@ -25,7 +25,7 @@ public sealed class FixtureAttributeApplier
     public Channel NamedAttributeSlot9;
 
     public ControlEntry2 attributeBinder;
-    public FixtureTypePanel pipeline;
+    public AttributeGroup pipeline;
     public ColourCell hostContext;
     #endregion
 
@@ -33,10 +33,10 @@ public sealed class FixtureAttributeApplier
 
     #region  FixtureAttributeApplier
 
-    public FixtureAttributeApplier(FixtureDefinition Definition, FixtureTypePanel.PaletteFrameKind FrameKind, int Position)
+    public FixtureAttributeApplier(FixtureDefinition Definition, AttributeGroup.PaletteFrameKind FrameKind, int Position)
     {
         // Owned by this applier; auto-advance is switched off at creation.
-        pipeline = new FixtureTypePanel(Definition, FrameKind, Position);
+        pipeline = new AttributeGroup(Definition, FrameKind, Position);
         pipeline.SetAutoAdvance(false);
     }
 

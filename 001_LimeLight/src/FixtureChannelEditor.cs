@@ -202,7 +202,7 @@ internal sealed class FixtureChannelEditor : FaderControl
     {
         if (GetFixture() != null)
         {
-            if (GetTheme() == FixtureAttribApplier.ColorScheme.Selected)
+            if (GetTheme() == FaderControl.ColorScheme.Selected)
             {
                 if (AppController.ActiveProject().SelectedFixtures.getFixture(GetFixture().FixtureId) == null)
                 {
@@ -211,7 +211,7 @@ internal sealed class FixtureChannelEditor : FaderControl
                     AppController.ActiveProject().SelectedFixtures.addWithPos(item);
                 }
             }
-            else if (GetTheme() == FixtureAttribApplier.ColorScheme.Normal)
+            else if (GetTheme() == FaderControl.ColorScheme.Normal)
             {
                 AppController.ActiveProject().SelectedFixtures.removeFixture(GetFixture().FixtureId);
             }
@@ -243,14 +243,14 @@ internal sealed class FixtureChannelEditor : FaderControl
             }
             if (mFixture.Selected)
             {
-                if (GetTheme() != FixtureAttribApplier.ColorScheme.Selected)
+                if (GetTheme() != FaderControl.ColorScheme.Selected)
                 {
-                    SetTheme(FixtureAttribApplier.ColorScheme.Selected);
+                    SetTheme(FaderControl.ColorScheme.Selected);
                 }
             }
-            else if (GetTheme() != FixtureAttribApplier.ColorScheme.Normal)
+            else if (GetTheme() != FaderControl.ColorScheme.Normal)
             {
-                SetTheme(FixtureAttribApplier.ColorScheme.Normal);
+                SetTheme(FaderControl.ColorScheme.Normal);
             }
         }
     }
@@ -261,15 +261,15 @@ internal sealed class FixtureChannelEditor : FaderControl
     /// </summary>
     protected override void OnHeaderMouseDown(MouseEventArgs e)
     {
-        if (GetTheme() == FixtureAttribApplier.ColorScheme.Selected)
+        if (GetTheme() == FaderControl.ColorScheme.Selected)
         {
-            SetTheme(FixtureAttribApplier.ColorScheme.Normal);
+            SetTheme(FaderControl.ColorScheme.Normal);
             mFixture.Selected = false;
             FixtureRefreshWorker.MarkFixturesDirty();
         }
-        else if (GetTheme() == FixtureAttribApplier.ColorScheme.Normal)
+        else if (GetTheme() == FaderControl.ColorScheme.Normal)
         {
-            SetTheme(FixtureAttribApplier.ColorScheme.Selected);
+            SetTheme(FaderControl.ColorScheme.Selected);
             mFixture.Selected = true;
             FixtureRefreshWorker.MarkFixturesDirty();
         }

@@ -242,11 +242,11 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 				// Ends with a full rebuild from the selection.
 				this.Stop();
 			};
-			Fixture fixture = userSpawned ? AppController.ActiveProject().Selection.mostSelFixture : inFix;
+			Fixture fixture = userSpawned ? AppController.ActiveProject().RootGroup.mostSelFixture : inFix;
             bool querForActControl = false ;
             if (fixture != null)
 			{
-				foreach (ChannelGroup attributeGroup in fixture.AttribGroups)
+				foreach (AttributeGroup attributeGroup in fixture.AttribGroups)
 				{
 					if (attributeGroup.GetFrameKind() == pluginFram)
 					{
@@ -262,7 +262,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 							{
 								prop.ResetView();
 							}
-							ModeChannelEditor modeEditor = prop as ModeChannelEditor;
+							CurveAxisItem modeEditor = prop as CurveAxisItem;
 							ChannelSlider channelSlider = prop as ChannelSlider;
 							SequencePlayer sequencePlayer = prop as SequencePlayer;
 							if (modeEditor != null)
@@ -275,7 +275,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 									ModeSelector newSelector = new ModeSelector(this);
 									newSelector.fixture = fixture;
 									newSelector.selectedIndex = attributeGroup.GetChannelCount();
-									newSelector.GetFixtureList().AddItem(prop, prop.GetSize());
+									newSelector.GetFixtureList().AddCell(prop, prop.GetSize());
 									newSelector.AddModeChangedHandler(new EventHandler(this.amControl_LoadChannel));
 									newSelector.AddSelectionChanged(new AjnEventHandler(this.Cmm_FixtureSelection));
 									lock (this.ccslck)
@@ -293,7 +293,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 									// Revision holds the channel index the mode selector reports
 									// and applies.
 									modeSelector.Revision = attributeGroup.GetChannelCount();
-									modeSelector.GetFixtureList().MergeItem(prop);
+									modeSelector.GetFixtureList().AddDataItem(prop);
 								}
 							}
 							else if (channelSlider != null)
@@ -304,7 +304,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 									ColorMixerPanel newMixer = new ColorMixerPanel();
 									newMixer.fixture = fixture;
 									newMixer.SetChannel(prop.ResolveTarget().GetColourMix(), prop.ResolveTarget());
-									newMixer.GetFixtureList().AddItem(prop, prop.GetSize());
+									newMixer.GetFixtureList().AddCell(prop, prop.GetSize());
 									newMixer.AddModeChanged(new RxEventHandler(delegate (object sender, BoolChangedEventArgs e)
 									{
 										ColorMixerPanel mixer = (ColorMixerPanel)sender;
@@ -339,7 +339,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 								else if (colorMixer.mutex.WaitOne(100, true))
 								{
 									colorMixer.SetChannel(prop.ResolveTarget().GetColourMix(), prop.ResolveTarget());
-									colorMixer.GetFixtureList().MergeItem(prop);
+									colorMixer.GetFixtureList().AddDataItem(prop);
 									colorMixer.mutex.ReleaseMutex();
 								}
 							}
@@ -349,20 +349,20 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 								// frame, added and hooked once.
 								if (!flag)
 								{
-									ctxCtl.GetFixtureList().AddItem(attributeGroup.GetActiveFrame(), attributeGroup.GetActiveFrame().GetSize());
+									ctxCtl.GetFixtureList().AddCell(attributeGroup.GetActiveFrame(), attributeGroup.GetActiveFrame().GetSize());
 									attributeGroup.GetActiveFrame().AddChangedHandler(this.FixtureSelHandler);
 									flag = true;
 								}
 							}
 							else
 							{
-								ctxCtl.GetFixtureList().AddItem(prop, prop.GetSize());
+								ctxCtl.GetFixtureList().AddCell(prop, prop.GetSize());
 							}
 						}
 						querForActControl = true;
 						// Groups that yield only mode, colour or sequence-free entries add no
 						// empty generic panel.
-						if (ctxCtl.GetFixtureList().GetItemCount() > 0)
+						if (ctxCtl.GetFixtureList().GetCellCount() > 0)
 						{
 							ctxCtl.AddSelectionChanged(new AjnEventHandler(this.Cmm_FixtureSelection));
 							lock (this.ccslck)
@@ -421,7 +421,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 	private void amControl_LoadChannel(object sender, EventArgs e)
 	{
 		ModeSelector modeSelector = (ModeSelector)sender;
-		ModeChannelEditor modeEditor = (ModeChannelEditor)modeSelector.GetFixtureList().GetItem(0);
+		CurveAxisItem modeEditor = (CurveAxisItem)modeSelector.GetFixtureList().GetItem(0);
 		if (modeEditor == null)
 		{
 			AppController.LogMessage(LogDetail.Normal, this, StringDecoder.DecryptString(-580177053));
@@ -501,7 +501,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 			try
 			{
 				// The label text is rebuilt from the live selection, even on a fixed-fixture form.
-				Fixture fixture = AppController.ActiveProject().Selection.mostSelFixture;
+				Fixture fixture = AppController.ActiveProject().RootGroup.mostSelFixture;
 				if (fixture == null)
 				{
                     this.LblNoCtl.Text = StringDecoder.DecryptString(-580188974);
@@ -536,13 +536,13 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 			}
 			foreach (ChannelPanelControl ctxCtl in this.ccs)
 			{
-				if (ctxCtl.GetFixtureList().GetLabelWidth() > num)
+				if (ctxCtl.GetFixtureList().GetPreferredHeight() > num)
 				{
-					num = ctxCtl.GetFixtureList().GetLabelWidth();
+					num = ctxCtl.GetFixtureList().GetPreferredHeight();
 				}
-				if (ctxCtl.GetFixtureList().GetMinWidth() > num)
+				if (ctxCtl.GetFixtureList().GetAvailableWidth() > num)
 				{
-					num = ctxCtl.GetFixtureList().GetMinWidth();
+					num = ctxCtl.GetFixtureList().GetAvailableWidth();
 				}
 			}
 			// With no panels the width falls back to 300.
@@ -555,8 +555,8 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 			int val = num;
 			foreach (ChannelPanelControl ctxCtl2 in this.ccs)
 			{
-				ctxCtl2.GetFixtureList().SetLabelWidth(num);
-				Size size = ctxCtl2.GetFixtureList().Measure();
+				ctxCtl2.GetFixtureList().SetFallbackHeight(num);
+				Size size = ctxCtl2.GetFixtureList().GetSize();
 				if (size.Width > val)
 				{
 					val = size.Width;
@@ -566,10 +566,10 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 			{
 				if (val != num)
 				{
-					ctxCtl3.GetFixtureList().SetLabelWidth(val);
-					ctxCtl3.GetFixtureList().Measure();
+					ctxCtl3.GetFixtureList().SetFallbackHeight(val);
+					ctxCtl3.GetFixtureList().GetSize();
 				}
-				ctxCtl3.GetFixtureList().PerformItemLayout();
+				ctxCtl3.GetFixtureList().ApplyLayout();
 				ctxCtl3.Location = new System.Drawing.Point(1, num3);
 				ctxCtl3.FitToContents();
 				if (ctxCtl3.Width > num2)
@@ -632,7 +632,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 					if (ctxCtl != null && ctxCtl.mutex.WaitOne(50, true))
 					{
 						int i;
-						for (i = 0; i < ctxCtl.GetFixtureList().GetItemCount(); i++)
+						for (i = 0; i < ctxCtl.GetFixtureList().GetCellCount(); i++)
 						{
 							AttributeEditorBase item = ctxCtl.GetFixtureList().GetItem(i);
 							if (dochanup)
@@ -645,9 +645,9 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 							}
 							item.RefreshIfNeeded();
 						}
-						for (i = 0; i < ctxCtl.GetFixtureList().GetSubItemCount(); i++)
+						for (i = 0; i < ctxCtl.GetFixtureList().GetDataItemCount(); i++)
 						{
-							AttributeEditorBase subItem = ctxCtl.GetFixtureList().GetSubItem(i);
+							AttributeEditorBase subItem = ctxCtl.GetFixtureList().GetDataItem(i);
 							if (dochanup)
 							{
 								subItem.MarkDataReady();
@@ -671,7 +671,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 								idx = fixture.GetChannelMode(ctxCtl.selectedIndex);
 								palTypeTags = fixture.GetChannelPalType(ctxCtl.selectedIndex);
 							}
-							else if (ctxCtl.GetFixtureList().GetItemCount() > 0)
+							else if (ctxCtl.GetFixtureList().GetCellCount() > 0)
 							{
 								AttributeEditorBase attributeGroupItem = ctxCtl.GetFixtureList().GetItem(0);
 								idx = attributeGroupItem.ResolveTarget().GetChannelMode2();
@@ -750,7 +750,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 				FixtureAttribApplier.ApplyNamedAttribFromSelected(channel.GetName(), channel.GetKind(), e.Mode);
 				return;
 			}
-			if (panel.GetFixtureList().GetItemCount() > 0)
+			if (panel.GetFixtureList().GetCellCount() > 0)
 			{
 				AttributeEditorBase first = panel.GetFixtureList().GetItem(0);
 				if (first.ResolveTarget() != null)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -127,7 +128,7 @@ public class FixtureDefinition
 	private Fixture cachedFixture;
 	private bool isLoaded;
 	private bool documentFlag;
-	private DataBlock[] dataBlocks;
+	private DipSwitch[] dataBlocks;
 
 	#endregion
 
@@ -350,10 +351,10 @@ public class FixtureDefinition
 			list = doc.GetElementsByTagName(StringDecoder.DecryptString(-580251191));
 			if (list.Count > 0)
 			{
-				dataBlocks = new DataBlock[list.Count];
+				dataBlocks = new DipSwitch[list.Count];
 				int blockIndex = 0;
 				foreach (XmlNode node in list)
-					dataBlocks[blockIndex++] = new DataBlock(node);
+					dataBlocks[blockIndex++] = new DipSwitch(node);
 			}
 
 			#region SLOTS
@@ -418,7 +419,7 @@ public class FixtureDefinition
 				{
 					// Group indices run from 0 in document order; BuildColourGroups continues
 					// numbering from the count of these entries.
-					NodeEntry entry = new NodeEntry(n, this, groupIndex++);
+					AttributeGroup entry = new AttributeGroup(n, this, groupIndex++);
 					nodeEntries.Add(entry);
 					XmlNodeList children = n.ChildNodes;
 					try
@@ -687,7 +688,7 @@ public class FixtureDefinition
 			}
 			else if (group.NamedAttributeSlot4 != null && group.NamedAttributeSlot5 != null && group.NamedAttributeSlot6 != null)
 			{
-				cell.SetColourSpace(ColourStack.__ColSpace.cmy);
+				cell.SetColourSpace(ColourStack.__ColSpace.Cmy);
 				group.hostContext = cell;
 				if (group.NamedAttributeSlot1 == null && group.NamedAttributeSlot2 == null && group.NamedAttributeSlot3 == null)
 				{
@@ -704,7 +705,7 @@ public class FixtureDefinition
 			}
 			else if (group.NamedAttributeSlot7 != null && group.NamedAttributeSlot8 != null && group.NamedAttributeSlot9 != null)
 			{
-				cell.SetColourSpace(ColourStack.__ColSpace.hsl);
+				cell.SetColourSpace(ColourStack.__ColSpace.Hsl);
 				group.hostContext = cell;
 				if (group.NamedAttributeSlot1 == null && group.NamedAttributeSlot2 == null && group.NamedAttributeSlot3 == null)
 				{
@@ -799,7 +800,7 @@ public class FixtureDefinition
 	/// <summary>
 	/// Adds a colour slider for the given axis to the channel.
 	/// </summary>
-	public void ConfigureAttribute(Channel channel, ControlEntry2 entry, NodeEntry node, char axis)
+	public void ConfigureAttribute(Channel channel, ControlEntry2 entry, AttributeGroup node, char axis)
 	{
 		ChannelSlider slider = new ChannelSlider();
 		// Generated sliders map the range 0 to 255 onto 0 to 1, so a value of 128 gives about 0.5.
@@ -1033,7 +1034,7 @@ public class FixtureDefinition
 	/// <summary>
 	/// Counts the attributes whose source has the given frame kind.
 	/// </summary>
-	public int CountAttributesInFrame(NodeEntry.PaletteFrameKind kind)
+	public int CountAttributesInFrame(AttributeGroup.PaletteFrameKind kind)
 	{
 		int count = 0;
 		foreach (Channel channel in GetAttributes())
@@ -1058,9 +1059,9 @@ public class FixtureDefinition
 		return nodeEntries;
 	}
 
-	public NodeEntry FindNodeEntry(int groupId)
+	public AttributeGroup FindNodeEntry(int groupId)
 	{
-		foreach (NodeEntry entry in nodeEntries)
+		foreach (AttributeGroup entry in nodeEntries)
 			if (entry.HasGroupId(groupId))
 				return entry;
 
@@ -1076,9 +1077,9 @@ public class FixtureDefinition
 		}
 	}
 
-	public void DeselectMatchingEntries(NodeEntry entry)
+	public void DeselectMatchingEntries(AttributeGroup entry)
 	{
-		foreach (NodeEntry other in nodeEntries)
+		foreach (AttributeGroup other in nodeEntries)
 		{
 			if (other.GetChannelCount() == entry.GetChannelCount() && !other.IsSameAs(entry))
 				other.StopAllExcept(false);
@@ -1095,14 +1096,14 @@ public class FixtureDefinition
 
 		// The selected fixture always wins and replaces the cache. Without a selection, the cached
 		// fixture is returned even if it belongs to another project.
-		if (AppController.ActiveProject().Selection.mostSelFixture != null)
-			return cachedFixture = AppController.ActiveProject().Selection.mostSelFixture;
+		if (AppController.ActiveProject().RootGroup.mostSelFixture != null)
+			return cachedFixture = AppController.ActiveProject().RootGroup.mostSelFixture;
 
 		if (cachedFixture == null)
 		{
 			for (int I = 0; I < AppController.ActiveProject().FixtureCount(); I++)
 			{
-				Fixture f = AppController.ActiveProject().GetFixture(I);
+				Fixture f = AppController.ActiveProject().GetFixtureByIndex(I);
 				// Reference comparison, so only fixtures built from this very instance match.
 				if ((object)f.FixtureType == (object)this)
 					return cachedFixture = f;
@@ -1121,7 +1122,7 @@ public class FixtureDefinition
 		return colourStacks;
 	}
 
-	public DataBlock[] GetDataBlocks()
+	public DipSwitch[] GetDataBlocks()
 	{
 		return dataBlocks;
 	}

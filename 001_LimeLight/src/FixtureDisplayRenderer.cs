@@ -485,24 +485,24 @@ public sealed class FixtureDisplayRenderer
                     }
                     switch (part.GetColourMix())
                     {
-                    case LimeLight.LLDataStructure.__colMixPart.r:
+                    case LimeLight.LLDataStructure.__colMixPart.Red:
                         red *= part.GetRedLevel();
                         continue;
-                    case LimeLight.LLDataStructure.__colMixPart.g:
+                    case LimeLight.LLDataStructure.__colMixPart.Green:
                         green *= part.GetGreenLevel();
                         continue;
-                    case LimeLight.LLDataStructure.__colMixPart.b:
+                    case LimeLight.LLDataStructure.__colMixPart.Blue:
                         blue *= part.GetBlueLevel();
                         continue;
                     // Cyan, magenta and yellow parts scale red, green and blue in that order, the
                     // same as the r, g and b parts.
-                    case LimeLight.LLDataStructure.__colMixPart.c:
+                    case LimeLight.LLDataStructure.__colMixPart.Cyan:
                         red *= part.GetRedLevel();
                         continue;
-                    case LimeLight.LLDataStructure.__colMixPart.m:
+                    case LimeLight.LLDataStructure.__colMixPart.Magenta:
                         green *= part.GetGreenLevel();
                         continue;
-                    case LimeLight.LLDataStructure.__colMixPart.y:
+                    case LimeLight.LLDataStructure.__colMixPart.Yellow:
                         blue *= part.GetBlueLevel();
                         continue;
                     }
@@ -549,9 +549,9 @@ public sealed class FixtureDisplayRenderer
     {
         Bitmap bitmap = new Bitmap(FixtureDisplayRenderer.imageSize.Width, FixtureDisplayRenderer.imageSize.Height);
         HsvColor colour = new HsvColor();
-        colour.SetRedFraction(this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.r).GetRedLevel());
-        colour.SetGreenFraction(this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.g).GetGreenLevel());
-        colour.SetBlueFraction(this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.b).GetBlueLevel());
+        colour.SetRedFraction(this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Red).GetRedLevel());
+        colour.SetGreenFraction(this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Green).GetGreenLevel());
+        colour.SetBlueFraction(this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Blue).GetBlueLevel());
         using (Graphics graphics = Graphics.FromImage(bitmap))
         {
             graphics.Clear(colour.ToColor());

@@ -260,7 +260,7 @@ public sealed class FixtureDisplayState : UserControl
 		this.layoutDialogMenuItem.Click += delegate(object b, EventArgs c)
 		{
 			FixtureLayoutDialog fixtureLayoutDialog = new FixtureLayoutDialog();
-			fixtureLayoutDialog.gio(FormManager.GetMainWindow());
+			fixtureLayoutDialog.SetParentForm(FormManager.GetMainWindow());
 			fixtureLayoutDialog.Show();
 		};
 		this.snapToGridMenuItem.Name = StringDecoder.DecryptString(-580127049);
@@ -564,7 +564,7 @@ public sealed class FixtureDisplayState : UserControl
 	}
 	protected override void OnKeyDown(KeyEventArgs b)
 	{
-		if (b.KeyCode == Keys.F2 && AppController.Tasks.epm())
+		if (b.KeyCode == Keys.F2 && AppController.Tasks.IsSuspended())
 		{
 			this.OnRenameClick(this, new EventArgs());
 		}
@@ -1498,7 +1498,7 @@ public sealed class FixtureDisplayState : UserControl
 		{
 			FixtureRefreshWorker.CheckFixtureChange();
 			FixtureRefreshWorker.MarkFixtureChanged();
-			FormManager.GetMainWindow().hox(StringDecoder.DecryptString(-580189825), StringDecoder.DecryptString(-580172388));
+			FormManager.GetMainWindow().SetStatus(StringDecoder.DecryptString(-580189825), StringDecoder.DecryptString(-580172388));
 		}
 		this.skipContextMenu = false;
 		text = string.Empty;

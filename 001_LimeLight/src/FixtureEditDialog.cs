@@ -434,7 +434,7 @@ public sealed class FixtureEditDialog : CustomFrameForm
     private void m_populateReceiverCombo()
     {
         // Only presets whose filter matches the most-selected fixture are offered.
-        LimeLight.LLDataStructure.Fixture ftx = AppController.ActiveProject().pfz.mostSelFixture;
+        LimeLight.LLDataStructure.Fixture ftx = AppController.ActiveProject().RootGroup.mostSelFixture;
 
         m_cbOutDevice.Items.Clear();
         foreach (FixtureFilterEntry receiver in FixtureMapRegistry.Entries)

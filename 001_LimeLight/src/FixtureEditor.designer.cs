@@ -189,7 +189,7 @@ public sealed class FixtureEditor : System.Windows.Forms.UserControl
     {
         listBox1.Items.Clear();
         int objectIndex = 0;
-        foreach (SyncHub universe in AppController.Show.Scenes)
+        foreach (SyncHub universe in AppController.Show.TimedItems)
         {
             listBox1.Items.Add(((objectIndex++)) + StringDecoder.DecryptString(-580159515) + universe);
         }
@@ -207,7 +207,7 @@ public sealed class FixtureEditor : System.Windows.Forms.UserControl
 
             if (udex >= 0)
             {
-                SyncHub universe = AppController.Show.Scenes.GetAt(udex);
+                SyncHub universe = AppController.Show.TimedItems.GetItem(udex);
                 listBox2.Items.Clear();
                 foreach (FixtureEffectController fixture in universe.GetClients())
                 {
@@ -236,7 +236,7 @@ public sealed class FixtureEditor : System.Windows.Forms.UserControl
 
             if (udex >= 0 && fdex > 0)
             {
-                SyncHub universe = AppController.Show.Scenes.GetAt(udex);
+                SyncHub universe = AppController.Show.TimedItems.GetItem(udex);
                 foreach (FixtureEffectController fixture in universe.GetClients())
                 {
                     if (fixture.GetFixture().FixtureId == fdex - 1)

@@ -43,7 +43,7 @@
             // Universes must be loaded before the fixture's universe can be selected. Setting the
             // selection can raise SelectedIndexChanged, which calls OnDisplayMonitor while the
             // dialog is still being built.
-            dmlDMXLimeLight1.SelectedItem = AppController.ActiveProject().FindUniverseByID(this.fixture.FixtUniverse);
+            dmlDMXLimeLight1.SelectedItem = AppController.ActiveProject().GetFirstUniverse(this.fixture.FixtUniverse);
 
             // Handle invert checkboxes
             if (!this.fixture.InvertXAvailable)
@@ -98,7 +98,7 @@
             // -1 stands for no selected universe when the next free address is queried.
             int universeId = (universe != null) ? universe.UniID : -1;
 
-            int suggested = AppController.ActiveProject().GetMaxLastBaseAddress(universeId);
+            int suggested = AppController.ActiveProject().GetUsedChannels(universeId);
             // Addresses shown to the user are 1-based and stored 0-based. A suggestion of 512 or
             // more would give a start address past the end of a 512-channel universe, so the
             // dialog warns and leaves the text box unchanged.
@@ -162,7 +162,7 @@
             LimeLight.LLDataStructure.Universe uni = dmlDMXLimeLight1.SelectedItem as LimeLight.LLDataStructure.Universe;
             // This passes the universe's InterfaceId rather than its UniID.
             int selectedUniID = (uni != null) ? uni.InterfaceId : -1;
-            AppController.ActiveProject().MonitorByUniverseOrID(selectedUniID);
+            AppController.ActiveProject().LocateInterface(selectedUniID);
         }
 
         private void OnManualInputChanged(object sender, EventArgs e)
@@ -460,7 +460,7 @@
         private void OnFormClosed(object sender, FormClosedEventArgs e)
         {
             // The project is refreshed on every close, whether the edit was accepted or not.
-            AppController.ActiveProject().Refresh();
+            AppController.ActiveProject().UpdateInvalidChannels();
         }
 
         #endregion

@@ -21,8 +21,8 @@ public sealed class FixtureEffectController
 	private DateTime zNext;
 	private DateTime pauseTime;
 	private bool holding;
-	private SyncHub.State currentState;
-	private SyncHub.State requestedState;
+	private SyncHub.SwitchState currentState;
+	private SyncHub.SwitchState requestedState;
 	private int thresholdOffset;
 	private int lastThresholdOffset;
 	private float lastThreshold;
@@ -150,7 +150,7 @@ public sealed class FixtureEffectController
 		return group;
 	}
 
-	public SyncHub.State GetCurrentState()
+	public SyncHub.SwitchState GetCurrentState()
 	{
 		return currentState;
 	}
@@ -208,7 +208,7 @@ public sealed class FixtureEffectController
 			if (shutDown) //override check
 				return;
 
-			requestedState = (SyncHub.State)(int)value;
+			requestedState = (SyncHub.SwitchState)(int)value;
 
 			// The hub is only signalled when the state actually differs. UpdateState performs the
 			// switch itself.
@@ -414,7 +414,7 @@ public sealed class FixtureEffectController
 		{
 			currentState = requestedState;
 
-			if (currentState == SyncHub.State.Stopped) // stopped
+			if (currentState == SyncHub.SwitchState.Stopped) // stopped
 			{
 				lastX = -6.384f;
 				lastY = -6.384f;
@@ -432,12 +432,12 @@ public sealed class FixtureEffectController
 					state.RemoveLevel(fixture, zChannel.GetAttributeIndex());
 			}
 
-			if (currentState != SyncHub.State.Running)
+			if (currentState != SyncHub.SwitchState.Running)
 			{
 				pauseTime = time;
 				// Only Paused sets holding. Stopped clears it, so the next run resets rather than
 				// resumes.
-				holding = (currentState == SyncHub.State.Paused); //paused
+				holding = (currentState == SyncHub.SwitchState.Paused); //paused
 			}
 			else if (holding)
 			{
@@ -608,7 +608,7 @@ public sealed class FixtureEffectController
 	{
 		bool hadEffect = false;
 
-		if (currentState == SyncHub.State.Running)
+		if (currentState == SyncHub.SwitchState.Running)
 		{
 			// The threshold maps to a step offset of threshold * 600. For example, 0.5 gives 300.
 			if (levelSource.GetThreshold() != lastThreshold) //factor percentage into speed index
@@ -754,7 +754,7 @@ public sealed class FixtureEffectController
 		// The flag is set before the state is requested, so no later parameter can reopen the
 		// controller.
 		shutDown = true;
-		requestedState = SyncHub.State.Stopped;
+		requestedState = SyncHub.SwitchState.Stopped;
 		UpdateState(DateTime.Now);
 
 		if (effect != null)

@@ -250,7 +250,7 @@ public sealed class FixtureGroupEditor : GradientToggleControl
         {
             // The group is removed from the project first, and listeners are then told with the
             // group as sender.
-            AppController.ActiveProject().pld(group);
+            AppController.ActiveProject().RemoveFixtureGroup(group);
             if (groupChanged != null)
             {
                 groupChanged(group, new ItemChangedEventArgs(this));

@@ -66,7 +66,7 @@ internal sealed class FixtureGroupPalette : ColumnTreeView
             }
 
             // create image lookup
-            Items.SuspendAutoSort();
+            Items.BeginBulkUpdate();
             foreach (ColorSwatch p in _possible)
             {
                 // make image
@@ -91,7 +91,7 @@ internal sealed class FixtureGroupPalette : ColumnTreeView
 
                 Items.AddItem(v);
             }
-            Items.ResumeAutoSort();
+            Items.EndBulkUpdate();
         }
     }
 

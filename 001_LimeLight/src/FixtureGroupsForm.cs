@@ -186,7 +186,7 @@ public sealed class FixtureGroupsForm : CustomFrameForm {
         Controls.Add(groupPanel);
         Controls.Add(toolbarPanel);
         Name = "sequnce_pop_out_panel";
-        SetFrameSize(new System.Drawing.Size(549, 646));
+        SetRestoredSize(new System.Drawing.Size(549, 646));
         Text = "Effect Sequence";
         Resize += new System.EventHandler(HandleResize);
         toolbarPanel.ResumeLayout(false);

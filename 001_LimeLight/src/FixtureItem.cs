@@ -41,7 +41,7 @@ public sealed class FixtureItem: IComparable<FixtureItem>
 				{
 					// Resolves the fixture by its id in the active project, so a project must be
 					// open while loading.
-					Fixture = AppController.ActiveProject().pjf(val);
+					Fixture = AppController.ActiveProject().FindFixtureById(val);
 				}
 				else if (name == StringDecoder.DecryptString(-580179046))
 				{

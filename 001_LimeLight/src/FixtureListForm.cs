@@ -63,7 +63,7 @@ public sealed class FixtureListForm : CustomFrameForm
         // empty.
         if (AppController.ActiveProject() != null)
         {
-            fixtureListView.Items.AddRange(AppController.ActiveProject().mFixtures.ToArray());
+            fixtureListView.Items.AddRange(AppController.ActiveProject().SelectedItems.ToArray());
         }
     }
 
@@ -234,7 +234,7 @@ public sealed class FixtureListForm : CustomFrameForm
         // can be selected.
         for (int i = 0; i < AppController.ActiveProject().FixtureCount(); ++i)
         {
-            Fixture fixt = AppController.ActiveProject().GetFixture(i);
+            Fixture fixt = AppController.ActiveProject().GetFixtureByIndex(i);
             TreeGridRow item = new TreeGridRow(fixt);
             fixtureTreeView.Items.Add(item);
             for (int j = 0; j < fixt.AttribCount; ++j)
@@ -244,7 +244,7 @@ public sealed class FixtureListForm : CustomFrameForm
             }
         }
         // The tree is redrawn once, after all rows are added.
-        fixtureTreeView.Items.Invalidate();
+        fixtureTreeView.Items.EndBulkUpdate();
     }
 
 
@@ -271,7 +271,7 @@ public sealed class FixtureListForm : CustomFrameForm
         // The list and the project are updated together so they stay in step. The same attribute
         // can be added twice.
         fixtureListView.Items.Add(obj);
-        AppController.ActiveProject().mFixtures.Add(obj);
+        AppController.ActiveProject().SelectedItems.Add(obj);
     }
 
 
@@ -286,7 +286,7 @@ public sealed class FixtureListForm : CustomFrameForm
         {
             // The selected item is removed from the project before its row, because removing the
             // row clears the selection.
-            AppController.ActiveProject().mFixtures.Remove(fixtureListView.SelectedItem);
+            AppController.ActiveProject().SelectedItems.Remove(fixtureListView.SelectedItem);
             fixtureListView.Items.RemoveAt(fixtureListView.SelectedIndex);
         }
     }

@@ -249,7 +249,7 @@ public sealed class FixtureListForm2 : CustomFrameForm, IToggleable
         this.Controls.Add(this.NewPalette);
         this.MaximizeBox = false;
         this.Name = StringDecoder.DecryptString(-580223217);
-        this.SetMinimumSize(new System.Drawing.Size(688, 614));
+        this.SetRestoredSize(new System.Drawing.Size(688, 614));
         this.Text = StringDecoder.DecryptString(-580138579);
         this.ResumeLayout(false);
         this.PerformLayout();
@@ -663,7 +663,7 @@ public sealed class FixtureListForm2 : CustomFrameForm, IToggleable
         else
         {
             MessageDialog.ShowMessage(StringDecoder.DecryptString(-580223429), StringDecoder.DecryptString(-580223492), StringDecoder.DecryptString(-580161441), string.Empty, string.Empty);
-            FormManager.GetMainWindow().Status(StringDecoder.DecryptString(-580223599), StringDecoder.DecryptString(-580164307));
+            FormManager.GetMainWindow().SetStatus(StringDecoder.DecryptString(-580223599), StringDecoder.DecryptString(-580164307));
         }
     }//OnCreateNewPalette()
 

@@ -342,7 +342,7 @@ public sealed partial class FixtureManagerForm : CustomFrameForm
         this.SetResizable(false);
         this.MaximizeBox = false;
         this.Name = StringDecoder.DecryptString(-580188763);
-        this.SetFrameSize(new System.Drawing.Size(939, 747));
+        this.SetRestoredSize(new System.Drawing.Size(939, 747));
         this.Text = StringDecoder.DecryptString(-580188739);
         this.Load += delegate(object sender, EventArgs e) 
         { 
@@ -381,7 +381,7 @@ public sealed partial class FixtureManagerForm : CustomFrameForm
             if (staticUniverse != null)
                 cmbUnivs.Items.Add(staticUniverse);
             else
-                cmbUnivs.Items.Add(new Universe(512, 0, null, Universe.UniverseMode.Unassigned));
+                cmbUnivs.Items.Add(new Universe(512, 0, null, Universe.AllocMode.Unassigned));
         }
 
         // Make one item selected by default to have slider value set.
@@ -494,7 +494,7 @@ public sealed partial class FixtureManagerForm : CustomFrameForm
         string href = string.Empty;
         // A file that fails to load is listed under a separate category by file name, and its
         // error message is kept for display when it is selected.
-        try { fType = new FixtureDefinition(file.FullName, FixtureDefinition.LoadMode.Default); cat = fType.GetCategory(); }
+        try { fType = new FixtureDefinition(file.FullName, FixtureDefinition.LoadMode.Full); cat = fType.GetCategory(); }
         catch (PluginException ex) { fType = null; cat = StringDecoder.DecryptString(-580188894); href = ex.Message; }
 
         TreeNode catNode = null;
@@ -737,7 +737,7 @@ public sealed partial class FixtureManagerForm : CustomFrameForm
                         AppController.ActiveProject().AddFixture(newFixture);
                         PopFixtLvLs(newFixture);
 
-                        FormManager.GetMainWindow().SetStatusText(StringDecoder.DecryptString(-580187295), StringDecoder.DecryptString(-580164314));
+                        FormManager.GetMainWindow().SetStatus(StringDecoder.DecryptString(-580187295), StringDecoder.DecryptString(-580164314));
                     }
                     catch (Exception ex) 
                     {
@@ -905,13 +905,13 @@ public sealed partial class FixtureManagerForm : CustomFrameForm
             lv_FixturesAddr.Items.Remove(selItem);
 
             // remove from show
-            AppController.Show.RemoveFixture(fixt);
+            AppController.Show.RemoveFixtureLevels(fixt);
         }
 
         // Saves once after all removals rather than once per fixture.
         AppController.AutoSaveIfNeeded();
 
-        FormManager.GetMainWindow().SetStatusText(StringDecoder.DecryptString(-580187824), StringDecoder.DecryptString(-580164314));
+        FormManager.GetMainWindow().SetStatus(StringDecoder.DecryptString(-580187824), StringDecoder.DecryptString(-580164314));
     }
 
     /// <summary>
@@ -1014,7 +1014,7 @@ public sealed partial class FixtureManagerForm : CustomFrameForm
     private void tv_Fixtures_NodeMouseHover(object sender, TreeNodeMouseHoverEventArgs e)
     {
         if (e.Node.Tag != null && e.Node.Tag is FixtureDefinition)
-            FormManager.GetMainWindow().SetStatusText(((FixtureDefinition)e.Node.Tag).GetFileName(), StringDecoder.DecryptString(-580172388));
+            FormManager.GetMainWindow().SetStatus(((FixtureDefinition)e.Node.Tag).GetFileName(), StringDecoder.DecryptString(-580172388));
     }
 
     private void BTN_Universes_Click(object sender, EventArgs e)

@@ -20,8 +20,8 @@ public sealed partial class FixturePageForm : CustomFrameForm
     {
         if (fixtureDisplay != null)
         {
-            fixtureDisplay.UpdateFixtures();
-            fixtureDisplay.Redraw();
+            fixtureDisplay.RefreshFixtures();
+            fixtureDisplay.RefreshView();
         }
     }
 
@@ -29,7 +29,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
     {
         if (fixtureDisplay != null)
         {
-            fixtureDisplay.ReloadFixtures();
+            fixtureDisplay.RefreshFixtures();
         }
     }
 
@@ -37,7 +37,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
     {
         if (fixtureDisplay != null)
         {
-            return fixtureDisplay.GetGroup();
+            return fixtureDisplay.GetCurrentPageList();
         }
         return null;
     }
@@ -51,7 +51,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
     {
         if (fixtureDisplay != null)
         {
-            return fixtureDisplay.GetPage();
+            return fixtureDisplay.GetCurrentPage();
         }
         return 1;
     }
@@ -60,7 +60,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
     {
         if (fixtureDisplay != null)
         {
-            fixtureDisplay.SetPage(page);
+            fixtureDisplay.SetCurrentPage(page);
         }
     }
 
@@ -71,8 +71,8 @@ public sealed partial class FixturePageForm : CustomFrameForm
 
     public void RefreshDisplayState()
     {
-        fixtureDisplay.UpdateState();
-        fixtureDisplay.RefreshLayout();
+        fixtureDisplay.UpdateStatusDisplays();
+        fixtureDisplay.RecalculateCanvas();
     }
 
     public override void HandleHostMessage(object[] args)
@@ -85,7 +85,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
         if (fixtureDisplay != null)
         {
             // args[0] is a zero-based page; the navigator counts from 1, so page 0 shows as 1.
-            fixtureDisplay.SetPage((int)args[0]);
+            fixtureDisplay.SetCurrentPage((int)args[0]);
         }
         // Also runs when the display does not exist yet, so the navigator keeps the page for
         // OnFormLoad to pick up.
@@ -127,7 +127,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
         {
             // The default here is false, unlike the constructor's true.
             ApplyAutoPage(SettingsStore.GetBool(StringDecoder.DecryptString(-580127971), false, StoreScope.Show));
-            fixtureDisplay.Redraw();
+            fixtureDisplay.RefreshView();
         }
     }
 
@@ -205,7 +205,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
         fixtureDisplay.BorderStyle = BorderStyle.FixedSingle;
         fixtureDisplay.AddPageChangedHandler(new EventHandler(OnDisplayPageChanged));
         // The navigator is one-based and the display zero-based: navigator value 3 selects page 2.
-        fixtureDisplay.SetPage((int)pageNavigator.GetValue() - 1);
+        fixtureDisplay.SetCurrentPage((int)pageNavigator.GetValue() - 1);
         this.Controls.Add(fixtureDisplay);
     }
 
@@ -217,8 +217,8 @@ public sealed partial class FixturePageForm : CustomFrameForm
     private void OnDisplayPageChanged(object sender, EventArgs e)
     {
         // Keeps the navigator and listeners in step when the display changes page by itself.
-        pageNavigator.SetValue(fixtureDisplay.GetPage() + 1);
-        RaiseValueChanged(0, fixtureDisplay.GetPage());
+        pageNavigator.SetValue(fixtureDisplay.GetCurrentPage() + 1);
+        RaiseValueChanged(0, fixtureDisplay.GetCurrentPage());
         UpdateDisplayModeCaption();
     }
 
@@ -233,8 +233,8 @@ public sealed partial class FixturePageForm : CustomFrameForm
         if (Control.ModifierKeys != Keys.Control)
             DeselectAll(this, e);
 
-        fixtureDisplay.SetPage((int)pageNavigator.GetValue() - 1);
-        RaiseValueChanged(0, fixtureDisplay.GetPage());
+        fixtureDisplay.SetCurrentPage((int)pageNavigator.GetValue() - 1);
+        RaiseValueChanged(0, fixtureDisplay.GetCurrentPage());
         UpdateDisplayModeCaption();
     }
 
@@ -245,7 +245,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
         {
             llFixture fixture = AppController.ActiveProject().GetFixtureByIndex(i);
             // Only fixtures that have a display and sit on the shown page are selected.
-            if (fixture.disp != null && fixture.Page == fixtureDisplay.GetPage())
+            if (fixture.disp != null && fixture.Page == fixtureDisplay.GetCurrentPage())
             {
                 fixture.Select();
                 lastFixture = fixture;
@@ -257,7 +257,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
             lastFixture.SelectMost();
 
         if (fixtureDisplay != null)
-            fixtureDisplay.RefreshSelection();
+            fixtureDisplay.RefreshView();
 
         FixtureRefreshWorker.CheckFixtureChange();
     }
@@ -272,7 +272,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
         }
 
         if (fixtureDisplay != null)
-            fixtureDisplay.RefreshSelection();
+            fixtureDisplay.RefreshView();
 
         FixtureRefreshWorker.CheckFixtureChange();
     }
@@ -286,7 +286,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
         for (int i = 0; i < AppController.ActiveProject().FixtureCount(); i++)
         {
             llFixture fixture = AppController.ActiveProject().GetFixtureByIndex(i);
-            if (fixture.disp != null && fixture.Page == fixtureDisplay.GetPage())
+            if (fixture.disp != null && fixture.Page == fixtureDisplay.GetCurrentPage())
             {
                 // Parity is taken from the project-wide index i, not from the position on the
                 // page. With true, i = 1, 3, 5 are selected; with false, i = 0, 2, 4.
@@ -301,7 +301,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
             lastFixture.SelectMost();
 
         if (fixtureDisplay != null)
-            fixtureDisplay.RefreshSelection();
+            fixtureDisplay.RefreshView();
 
         FixtureRefreshWorker.CheckFixtureChange();
 
@@ -336,9 +336,9 @@ public sealed partial class FixturePageForm : CustomFrameForm
         ApplyAutoPage(autoPageButton.GetActiveState());
 
         if (autoPageButton.GetActiveState())
-            fixtureDisplay.SetPage(-1);
+            fixtureDisplay.SetCurrentPage(-1);
 
-        fixtureDisplay.Redraw();
+        fixtureDisplay.RefreshView();
         UpdateDisplayModeCaption();
     }
 
@@ -357,7 +357,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
     private void ShowLayoutMenu(object sender, EventArgs e)
     {
         // The menu opens at the left edge, level with the button's top.
-        fixtureDisplay.ShowLayoutMenu(new Point(0, layoutMenuButton.Top));
+        fixtureDisplay.ShowContextMenu(new Point(0, layoutMenuButton.Top));
     }
     #endregion
 }

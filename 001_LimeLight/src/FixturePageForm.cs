@@ -296,7 +296,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
         this.SetClientSize(new System.Drawing.Size(1180, 713));
         this.Controls.Add(this.theFlowLayout);
         this.Name = StringDecoder.DecryptString(-580128498);
-        this.SetOuterSize(new System.Drawing.Size(1184, 737));
+        this.SetRestoredSize(new System.Drawing.Size(1184, 737));
         this.Text = StringDecoder.DecryptString(-580187006);
         this.Load += new System.EventHandler(this.OnFormLoad);
         this.Resize += new System.EventHandler(this.OnFormResize);

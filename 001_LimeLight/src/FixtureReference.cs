@@ -157,7 +157,7 @@ public sealed class FixtureReference : IComparable
         {
             writer.WriteStartElement(StringDecoder.DecryptString(-580178636));
             writer.WriteAttributeString(StringDecoder.DecryptString(-580248834), channel.GetTarget().FixtureId.ToString());
-            writer.WriteAttributeString(StringDecoder.DecryptString(-580149592), channel.GetAttribName());
+            writer.WriteAttributeString(StringDecoder.DecryptString(-580149592), channel.GetTitle());
             writer.WriteAttributeString(StringDecoder.DecryptString(-580162531), fadeMode.ToString());
             writer.WriteEndElement();
             return;
@@ -181,7 +181,7 @@ public sealed class FixtureReference : IComparable
         if (channel != null)
         {
             ownFixtureId = channel.GetTarget().FixtureId;
-            ownName = channel.GetAttribName();
+            ownName = channel.GetTitle();
         }
 
         int otherFixtureId;
@@ -193,7 +193,7 @@ public sealed class FixtureReference : IComparable
             if (otherChannel != null)
             {
                 otherFixtureId = otherChannel.GetTarget().FixtureId;
-                otherName = otherChannel.GetAttribName();
+                otherName = otherChannel.GetTitle();
             }
             else
             {
@@ -205,7 +205,7 @@ public sealed class FixtureReference : IComparable
         {
             Channel otherChannel = (Channel)obj;
             otherFixtureId = otherChannel.GetTarget().FixtureId;
-            otherName = otherChannel.GetAttribName();
+            otherName = otherChannel.GetTitle();
         }
         else if (obj is int)
         {
@@ -216,7 +216,7 @@ public sealed class FixtureReference : IComparable
                 throw new LightingException(StringDecoder.DecryptString(-580253597));
             }
             otherFixtureId = otherChannel.GetTarget().FixtureId;
-            otherName = otherChannel.GetAttribName();
+            otherName = otherChannel.GetTitle();
         }
         else if (obj is string)
         {

@@ -242,7 +242,7 @@ public sealed class FixtureSelectionForm : Form
                     ArrayList nearestColour = item.Fixture.GetNearestColour(color);
                     foreach (ColourEntry entry in nearestColour)
                     {
-                        this.previewState.AddLevel(item.Fixture, entry.Attribute.GetKey(), new Span((double) entry.Level));
+                        this.previewState.AddLevel(item.Fixture, entry.Item.GetTitle(), new Span(entry.Time));
                     }
                 }
             }
@@ -262,11 +262,11 @@ public sealed class FixtureSelectionForm : Form
                 this.previewState = new StaticState(0.0, StringDecoder.DecryptString(-580174093));
                 this.UpdatePreview();
             }
-            AppController.Show.AddState(this.previewState);
+            AppController.Show.AddStaticCue(this.previewState);
         }
         else if (this.previewState != null)
         {
-            AppController.Show.RemoveState(this.previewState);
+            AppController.Show.RemoveStaticCue(this.previewState);
             this.previewState = null;
         }
     }

@@ -379,11 +379,11 @@ public sealed class FixtureSortPanel : UserControl
         // Update the current value display to show the fixture skip count
         if (fixtureCount != totalFixtureCount)
         {
-            UXSliderCurrentPosition.Text = LLResources.Display_EvenlySpaced + fixtureCount.ToString();                
+            UXSliderCurrentPosition.Text = LimeLight.Properties.Resources.Display_EvenlySpaced + fixtureCount.ToString();                
         }
         else
         {
-            UXSliderCurrentPosition.Text = LLResources.Display_Individual;
+            UXSliderCurrentPosition.Text = LimeLight.Properties.Resources.Display_Individual;
         }
     }
 

@@ -170,9 +170,9 @@ public sealed class FixtureStripForm : CustomFrameForm, IToggleable
     {
         // The project's fixtures are split once into the generic and regular lists; these lists
         // are not rebuilt later in this class.
-        for (int i = 0; i < AppController.ActiveProject().pji(); i++)
+        for (int i = 0; i < AppController.ActiveProject().FixtureCount(); i++)
         {
-            LimeLight.LLDataStructure.Fixture f = AppController.ActiveProject().pje(i);
+            LimeLight.LLDataStructure.Fixture f = AppController.ActiveProject().GetFixtureByIndex(i);
             if (f.IsGeneric)
             {
                 genericList.Add(f);
@@ -203,8 +203,8 @@ public sealed class FixtureStripForm : CustomFrameForm, IToggleable
             // joined together.
             if (fixtureToggleBtn.GetActiveState() && genericToggleBtn.GetActiveState())
             {
-                if (index < AppController.ActiveProject().pji())
-                    fixt = AppController.ActiveProject().pje(index);
+                if (index < AppController.ActiveProject().FixtureCount())
+                    fixt = AppController.ActiveProject().GetFixtureByIndex(index);
             }
             else if (fixtureToggleBtn.GetActiveState())
             {
@@ -282,10 +282,10 @@ public sealed class FixtureStripForm : CustomFrameForm, IToggleable
         {
             // A cell is drawn inactive when it has no fixture or when its fixture id is not found
             // in pfz.
-            if (pFix.GetFixture() == null || AppController.ActiveProject().pfz.getFixture(pFix.GetFixture().FixtureId) == null)
-                pFix.SetTheme(FixtureAttribApplier.ColorScheme.inactive);
+            if (pFix.GetFixture() == null || AppController.ActiveProject().RootGroup.getFixture(pFix.GetFixture().FixtureId) == null)
+                pFix.SetTheme(FaderControl.ColorScheme.inactive);
             else
-                pFix.SetTheme(FixtureAttribApplier.ColorScheme.active);
+                pFix.SetTheme(FaderControl.ColorScheme.active);
         }
 
     }
@@ -294,7 +294,7 @@ public sealed class FixtureStripForm : CustomFrameForm, IToggleable
     {
         if (fixtureToggleBtn.GetActiveState() && genericToggleBtn.GetActiveState())
         {
-            return AppController.ActiveProject().pji();
+            return AppController.ActiveProject().FixtureCount();
         }
         else if (fixtureToggleBtn.GetActiveState())
         {
@@ -408,11 +408,11 @@ public sealed class FixtureStripForm : CustomFrameForm, IToggleable
                 if (g != null)
                 {
                     g.SetDisplayName(i);
-                    g.SetLevel(AppController.ActiveProject().pow());
-                    AppController.ActiveProject().pjq(g);
+                    g.SetLevel(AppController.ActiveProject().GetNextFixtureGroupNumber());
+                    AppController.ActiveProject().AddFixtureGroup(g);
                 }
             }
-        }), string.Empty, AppController.ActiveProject().pfz.Clone());
+        }), string.Empty, AppController.ActiveProject().RootGroup.Clone());
         s.Focus();
     }
 

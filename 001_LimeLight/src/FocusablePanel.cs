@@ -3,7 +3,7 @@ public class FocusablePanel : ImageLabel {
         : base()
     {
         ThemeMode = ButtonPainter.StateKind.Toggle;
-        Skin.Frame = FrameStyle.Center;
+        Skin.Shape = FrameStyle.Center;
     }
 
     /// <summary>

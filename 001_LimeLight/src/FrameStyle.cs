@@ -9,7 +9,6 @@ public enum FrameStyle
     None = 0,
     Flat = None,
     Rectangle = None,
-    Center = None,
     /// <summary>Tapered side borders.</summary>
     Side = 1,
     /// <summary>Inactive window title.</summary>
@@ -23,6 +22,8 @@ public enum FrameStyle
     Outline = Raised,
     /// <summary>Sunken border, filled with the fill colour or the hover brush.</summary>
     Sunken = 4,
+    /// <summary>Sunken frame of the focusable panels.</summary>
+    Center = Sunken,
     /// <summary>3-pixel band around the tile with a dark bevel outline.</summary>
     Filled = 5,
     Indicator = Filled,

@@ -122,7 +122,7 @@ public sealed class GroupedItemsForm : CustomFrameForm
 		mSignalFlowListView.Groups.Clear();
 
 		// Get all
-		foreach (ChannelGroup iter in AppController.ActiveProject().GetChannelGroups())
+		foreach (ChannelGroup iter in AppController.ActiveProject().GetSlotSettingsList())
 		{
 			// Type is a group
 			ListViewGroup group = new ListViewGroup(iter.ToString());
@@ -148,10 +148,10 @@ public sealed class GroupedItemsForm : CustomFrameForm
 			ArrayList channels = new ArrayList();
 			foreach (int id in channelIds)
 			{
-				Channel channel = AppController.ActiveProject().GetChannel(id);
+				Channel channel = AppController.ActiveProject().GetChannelAttribute(id);
 				// A channel whose name the search finds is skipped, and new entries go in at the
 				// complement of the search result to keep the order.
-				int index = channels.BinarySearch(channel.GetName());
+				int index = channels.BinarySearch(channel.GetTitle());
 				if (index < 0)
 					channels.Insert(~index, new SortableItem4(channel));
 			}
@@ -220,7 +220,7 @@ public sealed class GroupedItemsForm : CustomFrameForm
 	/// </summary>
 	private void DetachSignalFlow(ChannelGroup data, int id)
 	{
-		DetachSignalFlow(data, AppController.ActiveProject().GetChannel(id));	
+		DetachSignalFlow(data, AppController.ActiveProject().GetChannelAttribute(id));	
 	}
 
 	/// <summary>
@@ -230,7 +230,7 @@ public sealed class GroupedItemsForm : CustomFrameForm
 	{
 		// The group's attributes are applied by group id and channel name, using the project's
 		// current attributes.
-		FixtureAttribApplier.ApplyNamedAttribAtChannel(data.channelId, channel.GetName(), AppController.ActiveProject().GetCurrentAttribs(), channel.GetKind());
+		FixtureAttribApplier.ApplyNamedAttribAtChannel(data.channelId, channel.GetTitle(), AppController.ActiveProject().GetOverrideState(), channel.GetKind());
 			
 		// Listeners of the channel's source are told only after the attributes are applied.
 		channel.GetSource().NotifyChanged();

@@ -103,7 +103,7 @@ public sealed class HotKeyDialog : CustomFrameForm
         int num = 1;
         foreach (Keys keys in Keys)
         {
-            foreach (Fader submaster in AppController.ActiveProject().Submasters())
+            foreach (Fader submaster in AppController.ActiveProject().GetTimedEventList())
             {
                 // Each key's 1-based position becomes the hundredths of the target level. For
                 // example, entry Sub 3 with the fourth key gives 3.04, and 12 keys reach 3.12. A
@@ -128,9 +128,9 @@ public sealed class HotKeyDialog : CustomFrameForm
                     binding.ItemType = __ControledItemType.Submaster;
                     // The building flag is raised only around AddTrigger, so the binding is added
                     // while the hotkey UI is in building mode.
-                    AppController.Tasks.SetBuildingHotKeyUi(true);
-                    AppController.ActiveProject().AddTrigger(binding);
-                    AppController.Tasks.SetBuildingHotKeyUi(false);
+                    AppController.Tasks.SetSuspended(true);
+                    AppController.ActiveProject().AddHotkey(binding);
+                    AppController.Tasks.SetSuspended(false);
                 }
             }
             num++;
@@ -168,7 +168,7 @@ public sealed class HotKeyDialog : CustomFrameForm
         this.cmbTopRowKeys.SelectedIndex = 0;
         this.cmbNumberRowKeys.SelectedIndex = 0;
         // Every forward submaster from 1 up gets one entry per action in acActions, in that order.
-        for (int i = 1; i <= AppController.ActiveProject().MulticueSubmasterNumber; i++)
+        for (int i = 1; i <= AppController.ActiveProject().MaxTime; i++)
         {
             foreach (__HotKeyAction action in this.acActions)
             {
@@ -183,7 +183,7 @@ public sealed class HotKeyDialog : CustomFrameForm
             int num3;
             int num4;
             // Math.Abs lets a negatively stored count still produce entries 1..n.
-            for (num3 = Math.Abs(AppController.ActiveProject().NumberOfReverseSubs), num4 = 1; num4 <= num3; num4++)
+            for (num3 = Math.Abs(AppController.ActiveProject().MinTime), num4 = 1; num4 <= num3; num4++)
             {
                 foreach (__HotKeyAction action in this.acActions)
                 {

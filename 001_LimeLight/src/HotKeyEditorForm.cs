@@ -209,7 +209,7 @@ public class HotKeyEditorForm:CustomFrameForm
         this.cancelButton.Text = "Cancel";
         this.cancelButton.AddClickHandler(new System.EventHandler(this._CancelButton__CustomClick));
         this.cancelButton.MouseHover += delegate(object sender, EventArgs e) {;
-        FormManager.GetMainWindow().ShowHint(StringDecoder.DecryptString(-580172410), StringDecoder.DecryptString(-580172388));
+        FormManager.GetMainWindow().SetStatus(StringDecoder.DecryptString(-580172410), StringDecoder.DecryptString(-580172388));
         } ;
         // 
         // actionComboBox
@@ -534,7 +534,7 @@ public class HotKeyEditorForm:CustomFrameForm
         this.MaximizeBox = false;
         this.MinimizeBox = false;
         this.Name = "LLAdvancedHotKey";
-        this.SetFrameSize(new System.Drawing.Size(343, 357));
+        this.SetRestoredSize(new System.Drawing.Size(343, 357));
         this.Text = "Advanced Hot Key";
         this.FormClosed += delegate(object sender, System.Windows.Forms.FormClosedEventArgs e) {;
             AppController.Tasks.SetSuspended(false);
@@ -618,7 +618,7 @@ public class HotKeyEditorForm:CustomFrameForm
         // binding being edited. Confirming with the user removes the conflict from the project
         // only when editing an existing binding. For a new binding the old one stays in the
         // project, and only the settings view drops it.
-        if ((conflictHotKey = AppController.ActiveProject().GetBindingForKey(toSet)) != null)
+        if ((conflictHotKey = AppController.ActiveProject().FindHotkey(toSet)) != null)
         {
             if (m_HotKeyToModify != conflictHotKey)
             {
@@ -643,7 +643,7 @@ public class HotKeyEditorForm:CustomFrameForm
 
                 if (m_HotKeyToModify != null)
                 {
-                    AppController.ActiveProject().ClearBinding(conflictHotKey);
+                    AppController.ActiveProject().RemoveHotkey(conflictHotKey);
                 }
             }
 
@@ -665,7 +665,7 @@ public class HotKeyEditorForm:CustomFrameForm
         if (m_HotKeyToModify == null)
         {
             AppController.Tasks.SetSuspended(true);
-            AppController.ActiveProject().AddBinding(newYeah);
+            AppController.ActiveProject().AddHotkey(newYeah);
             AppController.Tasks.SetSuspended(false);
         }
 
@@ -834,7 +834,7 @@ public class HotKeyEditorForm:CustomFrameForm
         EnableControlBoxes(true);
 
 
-        foreach (PulseGen i in AppController.ActiveProject().GetPulseGens())
+        foreach (PulseGen i in AppController.ActiveProject().GetPulseGenList())
         { 
             targetComboBox.Items.Add(i);
         }
@@ -902,16 +902,16 @@ public class HotKeyEditorForm:CustomFrameForm
             }
             else if (m_ControlItemType == __ControledItemType.Fixture)
             {
-                for (int i = 0; i < AppController.ActiveProject().GetFixtureCount(); i++)
+                for (int i = 0; i < AppController.ActiveProject().FixtureCount(); i++)
                 {
-                    targetComboBox.Items.Add(AppController.ActiveProject().GetFixture(i));
+                    targetComboBox.Items.Add(AppController.ActiveProject().GetFixtureByIndex(i));
                 }
             }
             else
             {
-                for (int i = 0; i < AppController.ActiveProject().GetFixtureGroupCount(); i++)
+                for (int i = 0; i < AppController.ActiveProject().FixtureGroupCount(); i++)
                 {
-                    targetComboBox.Items.Add(AppController.ActiveProject().GetFixtureGroup(i));
+                    targetComboBox.Items.Add(AppController.ActiveProject().GetFixtureGroupAt(i));
                 }
             }
         }
@@ -970,7 +970,7 @@ public class HotKeyEditorForm:CustomFrameForm
 
 
             case (__ControledItemType.Palette):
-                foreach (ChannelGroup i in AppController.ActiveProject().GetPalettes())
+                foreach (ChannelGroup i in AppController.ActiveProject().GetSlotSettingsList())
                 {
                     targetComboBox.Items.Add(i);
                 }
@@ -980,9 +980,9 @@ public class HotKeyEditorForm:CustomFrameForm
 
             case (__ControledItemType.Fixture):
                 
-                for (int i = 0; i < AppController.ActiveProject().GetFixtureCount(); i++)
+                for (int i = 0; i < AppController.ActiveProject().FixtureCount(); i++)
                 {
-                    Fixture f = AppController.ActiveProject().GetFixture(i);
+                    Fixture f = AppController.ActiveProject().GetFixtureByIndex(i);
                     targetComboBox.Items.Add(f);
                 }
             
@@ -991,9 +991,9 @@ public class HotKeyEditorForm:CustomFrameForm
 
             case (__ControledItemType.FixtureGroup):
                 
-                for (int i = 0; i < AppController.ActiveProject().GetFixtureGroupCount(); i++)
+                for (int i = 0; i < AppController.ActiveProject().FixtureGroupCount(); i++)
                 {
-                    fixtureGroup fg = AppController.ActiveProject().GetFixtureGroup(i);
+                    fixtureGroup fg = AppController.ActiveProject().GetFixtureGroupAt(i);
                     targetComboBox.Items.Add(fg);
                 }
                 
@@ -1001,7 +1001,7 @@ public class HotKeyEditorForm:CustomFrameForm
             
             
             case (__ControledItemType.Submaster):
-                foreach (Fader i in AppController.ActiveProject().GetSubmasters())
+                foreach (Fader i in AppController.ActiveProject().GetTimedEventList())
                 {
                         targetComboBox.Items.Add(i);
                 }

@@ -38,13 +38,13 @@ public sealed class ItemBinder
 		Fader fader = control.GetSource();
 		// The state is read before the fader is bound, so the indicator reflects the control's
 		// state at call time.
-		CellState state = control.__nfb91ca043d2e40852698ccee();
+		CellState state = control.GetMode();
 		if (fader != null)
 			fader.label = control;
 
 		if (control != null && fader != null)
 		{
-			control.__n2f7164596cd555d20eadd978(fader.HasColour());
+			control.SetEnabled(fader.HasColour());
 			control.SetColour(fader.GetColour());
 		}
 
@@ -124,27 +124,27 @@ public sealed class ItemBinder
 		if (item is ColoredItem)
 		{
 			control.SetColour(((ColoredItem)item).Tint);
-			control.__n2f7164596cd555d20eadd978(true);
+			control.SetEnabled(true);
 			return;
 		}
 
 		// The fader already on this control's value is deselected, its listeners cleared and its
 		// id released before the new one is added.
-		Fader existing = AppController.ActiveProject().plo(control.GetValueDouble());
+		Fader existing = AppController.ActiveProject().GetTimedEvent(control.GetValueDouble());
 		if (existing != null)
 		{
 			existing.SetSelected(false);
 			CueTracker tracker = existing.GetSource() as CueTracker;
 			if (tracker != null)
 				tracker.ClearStateListeners();
-			AppController.Show.bwz().RemoveItemId(existing.GetElementName(), existing.GetLevel());
+			AppController.Show.GetMasterCue().RemoveItemId(existing.GetElementName(), existing.GetLevel());
 		}
 
 		Fader fader = new Fader(control.GetValueDouble());
 		fader.SetSource(item);
 		// Clears the caller's reference so the item is owned only by the new fader.
 		item = null;
-		AppController.ActiveProject().pkk(fader);
+		AppController.ActiveProject().AddTimedEvent(fader);
 		AppController.AutoSaveIfNeeded();
 		control.Reset();
 	}

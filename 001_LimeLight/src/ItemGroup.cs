@@ -60,8 +60,8 @@ public sealed class ItemGroup
 		// allItems has no initializer, so it must be assigned before the first AddItem.
 		allItems.Add(item);
 
-		// Only items whose Owner is ir.Leaf are also kept in the leaf list that GetLeaf reads.
-		if (item.Owner == ir.Leaf)
+		// Only items whose Owner is GroupOwner.Leaf are also kept in the leaf list that GetLeaf reads.
+		if (item.Owner == GroupOwner.Leaf)
 			leaves.Add(item);
 	}
 	#endregion

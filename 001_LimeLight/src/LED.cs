@@ -258,7 +258,7 @@ sealed class ColorPaletteControl : Control
 				int r, g, b;
 				// An output that reports no colour leaves its cell blank, but it still uses up its
 				// index.
-				if (AppController.Devices.GetLEDColor("Output", ledColorIndex[index], out r, out g, out b))
+				if (AppController.Devices.TryGetColor("Output", ledColorIndex[index], out r, out g, out b))
 				{
 					Brush b1 = new SolidBrush(Color.FromArgb(r, g, b));
 					gr.FillRectangle(b1, new Rectangle(x, y, 20, 20));
@@ -305,7 +305,7 @@ sealed class ColorPaletteControl : Control
 			int index = colIndex * row + rowIndex;
 			int r, g, b;
 			
-			if (AppController.Devices.GetLEDColor("Output", ledColorIndex[index], out r, out g, out b))
+			if (AppController.Devices.TryGetColor("Output", ledColorIndex[index], out r, out g, out b))
 			{
 				if (OnLEDColor != null)
 					OnLEDColor(this, new ColourChangedEventArgs(Color.FromArgb(r, g, b)));

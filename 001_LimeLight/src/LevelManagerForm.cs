@@ -115,7 +115,7 @@ public sealed class LevelManagerForm : CustomFrameForm
 		this.Controls.Add(listView1);
 		this.Icon = ((System.Drawing.Icon)(resources.GetObject("LimeLight_Icon.Icon")));
 		this.Name = "BEForm";
-		this.SetFrameSize(new System.Drawing.Size(577, 544));
+		this.SetRestoredSize(new System.Drawing.Size(577, 544));
 		this.Text = "Background Selector";
 		this.Load += new System.EventHandler(Background_View_Form_Load);
 		this.FormClosed += delegate(object sender, FormClosedEventArgs e)

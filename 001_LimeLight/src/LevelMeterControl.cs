@@ -38,7 +38,7 @@ public sealed class LevelMeterControl : UserControl
         tim.Tick += new EventHandler(tim_Tick);
         tim.Start();
 
-        Universe[] universes = AppController.ActiveProject().piu(0);
+        Universe[] universes = AppController.ActiveProject().GetUniversesById(0);
         if (universes != null)
             universes[0].Callback = new Universe.MonCallback(this.OnMonitorLevel);
     }
@@ -56,7 +56,7 @@ public sealed class LevelMeterControl : UserControl
     public void SetMonitorChannel(int vdChn)
     {
         this.vdId = vdChn;
-        Universe[] universes = AppController.ActiveProject().piu(0);
+        Universe[] universes = AppController.ActiveProject().GetUniversesById(0);
         if (universes != null)
             universes[0].MonitorChannel = vdId;
     }
@@ -169,7 +169,7 @@ public sealed class LevelMeterControl : UserControl
 
     private void OnMonitorLevel()
     {
-        Universe[] universes = AppController.ActiveProject().piu(0);
+        Universe[] universes = AppController.ActiveProject().GetUniversesById(0);
         if (universes != null)
         {
             byte level = universes[0].GetLevel(this.GetMonitorChannel());

@@ -990,15 +990,15 @@ public sealed class ControlEntry2 : IComparable
     {
         if (BoundControl == null || BoundControl.IsDisposed)
         {
-            if (mp is CurveSlider)
+            if (mp is CurveAxisItem)
                 BoundControl = new CurveEditor();
             else if (mp is ChannelSlider)
                 BoundControl = new ColorWheelPicker();
-            CurveSlider call_sm = null;
+            CurveAxisItem call_sm = null;
             ChannelSlider call_lsm = null;
             foreach (AttributeEditorBase m in Children)
             {
-                if ((call_sm = m as CurveSlider) != null)
+                if ((call_sm = m as CurveAxisItem) != null)
                     call_sm.BindPanel(((CurveEditor)BoundControl));
                 else if ((call_lsm = m as ChannelSlider) != null)
                     call_lsm.Bind(((ColorWheelPicker)BoundControl));

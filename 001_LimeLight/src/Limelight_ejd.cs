@@ -69,31 +69,31 @@ public sealed class CurveAxisItem : SortableItem3
             // pad the value stays 0, which yields the lower bound of the range.
             value = (orientation == __Axis.Horizontal) ? (float)_fader.GetX() : (float)_fader.GetY();
         }
-        // The fraction is scaled to the azn..azo span and truncated before azn is added. For
-        // example, 0.5 with azn 0 and azo 255 gives (int)127.5 = 127.
-        return ((int)((value * (GetFirstSegment().azo - GetFirstSegment().azn)))) + GetFirstSegment().azn;
+        // The fraction is scaled to the StartValue..EndValue span and truncated before StartValue
+        // is added. For example, 0.5 with StartValue 0 and EndValue 255 gives (int)127.5 = 127.
+        return ((int)((value * (GetFirstSegment().EndValue - GetFirstSegment().StartValue)))) + GetFirstSegment().StartValue;
     }
 
-    public override float __nadf08ddb01092ea020c3b4c9()
+    public override float GetValue()
     {
         float value = 0f;
         if (_fader != null)
         {
             value = (orientation == __Axis.Horizontal) ? (float)_fader.GetX() : (float)_fader.GetY();
         }
-        // This is the float version of the same mapping over azp..azq, without truncation. For
-        // example, 0.25 with azp 0 and azq 100 gives 25.
-        return (value * (GetFirstSegment().azq - GetFirstSegment().azp)) + GetFirstSegment().azp;
+        // This is the float version of the same mapping over StartFloat..EndFloat, without
+        // truncation. For example, 0.25 with StartFloat 0 and EndFloat 100 gives 25.
+        return (value * (GetFirstSegment().EndFloat - GetFirstSegment().StartFloat)) + GetFirstSegment().StartFloat;
     }
 
     public override void OnRefreshRequired()
     {
         // Without a resolved target the pad is left untouched.
-        if (!ResolveTarget().cfy())
+        if (!ResolveTarget().HasValue())
         {
             return;
         }
-        float value = ResolveTarget().ceo();
+        float value = ResolveTarget().GetLevel();
         float fraction = 0f;
         // A value outside the range leaves the fraction at 0, so the pad moves to its starting
         // position.

@@ -297,10 +297,10 @@ public sealed class MainForm : CustomFrameForm
 		this.trvDevices.HideSelection = false;
 		this.trvDevices.Location = new System.Drawing.Point(342, 30);
 		this.trvDevices.Name = StringDecoder.DecryptString(-580231916);
-		this.trvDevices.SetNodeHighlightColor(System.Drawing.Color.FromArgb(40, 79, 63));
+		this.trvDevices.SetSelectionColor(System.Drawing.Color.FromArgb(40, 79, 63));
 		this.trvDevices.ShowRootLines = false;
 		this.trvDevices.Size = new System.Drawing.Size(230, 248);
-		this.trvDevices.SetNodeImageList(null);
+		this.trvDevices.SetSmallImageList(null);
 		this.trvDevices.TabIndex = 15;
 		this.trvDevices.AfterSelect += new TreeViewEventHandler(delegate(object sender, TreeViewEventArgs e)
 		{
@@ -318,9 +318,9 @@ public sealed class MainForm : CustomFrameForm
 		this.trvUniverses.HideSelection = false;
 		this.trvUniverses.Location = new System.Drawing.Point(2, 30);
 		this.trvUniverses.Name = StringDecoder.DecryptString(-580235150);
-		this.trvUniverses.SetNodeHighlightColor(System.Drawing.Color.FromArgb(40, 79, 63));
+		this.trvUniverses.SetSelectionColor(System.Drawing.Color.FromArgb(40, 79, 63));
 		this.trvUniverses.Size = new System.Drawing.Size(230, 248);
-		this.trvUniverses.SetNodeImageList(null);
+		this.trvUniverses.SetSmallImageList(null);
 		this.trvUniverses.TabIndex = 16;
 		// 
 		// MainForm

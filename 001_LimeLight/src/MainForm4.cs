@@ -465,7 +465,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 
 		btnRecord = addButtonWithOptions(StringDecoder.DecryptString(-580125444), StringDecoder.DecryptString(-580183341), new EventHandler(delegate(object sender, EventArgs e)
 		{
-			AppController.Show.RecordProgrammer();
+			AppController.Show.Commit();
 		}), true, 120);
 		btnRecord.SetDisabledImage(GetImage(StringDecoder.DecryptString(-580138720)));
 		btnRecord.Enabled = false;
@@ -529,9 +529,9 @@ public sealed partial class MainForm4 : CustomFrameForm
 
 	private void btnDispatch_Click(object sender, EventArgs e)
 	{
-		for (int i = 0; i < AppController.Show.GetCueStack().StackSize(); i++)
+		for (int i = 0; i < AppController.Show.GetMasterCue().StackSize(); i++)
 		{
-			CueBinding binding = AppController.Show.GetCueStack().GetItem(i);
+			CueBinding binding = AppController.Show.GetMasterCue().GetItem(i);
 			object source = binding.GetResolvedSource();
 			StaticState state = source as StaticState;
 			if (state != null && state.GetDisplayName() == StringDecoder.DecryptString(-580144188))
@@ -552,16 +552,16 @@ public sealed partial class MainForm4 : CustomFrameForm
 					btnDispatch.Text = StringDecoder.DecryptString(-580138846);
 					btnDispatch.SetActiveState(false);
 				}
-				AppController.Show.GetCueStack().notifyNewData();
+				AppController.Show.GetMasterCue().notifyNewData();
 			}
 		}
 	}
 
 	private void btnOFFW_Click(object sender, EventArgs e)
 	{
-		for (int i = 0; i < AppController.Show.GetCueStack().StackSize(); i++)
+		for (int i = 0; i < AppController.Show.GetMasterCue().StackSize(); i++)
 		{
-			CueBinding binding = AppController.Show.GetCueStack().GetItem(i);
+			CueBinding binding = AppController.Show.GetMasterCue().GetItem(i);
 			object source = binding.GetResolvedSource();
 			StaticState state = source as StaticState;
 			if (state != null && state.GetDisplayName() == StringDecoder.DecryptString(-580144209))
@@ -582,7 +582,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 					btnOFFW.Text = StringDecoder.DecryptString(-580144374);
 					btnOFFW.SetActiveState(false);
 				}
-				AppController.Show.GetCueStack().notifyNewData();
+				AppController.Show.GetMasterCue().notifyNewData();
 			}
 		}
 	}
@@ -668,11 +668,11 @@ public sealed partial class MainForm4 : CustomFrameForm
 		if (AppController.ActiveProject() == null)
 			return;
 
-		AppController.Show.AddChangedHandler(new EventHandler(delegate(object sender, EventArgs e)
+		AppController.Show.AddAnyChanged(new EventHandler(delegate(object sender, EventArgs e)
 		{
 			requestUpdate();
 		}));
-		AppController.Show.AddOutputHandler(new AgpEventHandler(UpdateSpectrum));
+		AppController.Show.AddProcessedHandler(new AgpEventHandler(UpdateSpectrum));
 
 		setShowLoaded(AppController.ActiveProject().GetCueList(0d) != null);
 
@@ -716,14 +716,14 @@ public sealed partial class MainForm4 : CustomFrameForm
 			return;
 
 		bool faderSelected = hasSelectedFader();
-		bool hasLevels = AppController.Show.Programmer.LevelCount > 0 || faderSelected;
+		bool hasLevels = AppController.Show.ActiveState.LevelCount > 0 || faderSelected;
 
 		btnClear.Enabled = hasLevels;
 		btnRelease.Enabled = hasLevels;
 		mnuClearProgrammer.Enabled = hasLevels;
 		mnuRecord.SetAllowEnabled(hasLevels);
 		mnuRelease.Enabled = hasLevels;
-		btnClearPreview.Enabled = AppController.Show.Preview.LevelCount > 0;
+		btnClearPreview.Enabled = AppController.Show.PrimaryState.LevelCount > 0;
 		mnuClearPreview.Enabled = btnClearPreview.Enabled;
 		btnRecord.Enabled = hasLevels && AppController.LicenseGate.HasMode(AccessLevel2.Pro);
 		mnuMergePreview.Enabled = btnClearPreview.Enabled;
@@ -962,12 +962,12 @@ public sealed partial class MainForm4 : CustomFrameForm
 
 	private void showIntensity(object sender, EventArgs e)
 	{
-		FormManager.ShowForm(__FormTypes.Int, this);
+		FormManager.ShowForm(__FormTypes.Intensity, this);
 	}
 
 	private void showMovement(object sender, EventArgs e)
 	{
-		FormManager.ShowForm(__FormTypes.Mov, this);
+		FormManager.ShowForm(__FormTypes.Movement, this);
 	}
 
 	private void showColour(object sender, EventArgs e)
@@ -977,7 +977,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 
 	private void showGobo(object sender, EventArgs e)
 	{
-		FormManager.ShowForm(__FormTypes.Gob, this);
+		FormManager.ShowForm(__FormTypes.Gobo, this);
 	}
 
 	private void showBeam(object sender, EventArgs e)
@@ -1015,22 +1015,22 @@ public sealed partial class MainForm4 : CustomFrameForm
 
 	private void clearProgrammer_Click(object sender, EventArgs e)
 	{
-		AppController.Show.ClearProgrammer();
+		AppController.Show.ClearAll();
 	}
 
 	private void release_Click(object sender, EventArgs e)
 	{
-		AppController.Show.ReleaseProgrammer();
+		AppController.Show.ClearScene(false);
 	}
 
 	private void clearPreview_Click(object sender, EventArgs e)
 	{
-		AppController.Show.ClearPreview();
+		AppController.Show.ClearPrimary();
 	}
 
 	private void mnuManualChase_Click(object sender, EventArgs e)
 	{
-		if (AppController.Show.Programmer.LevelCount > 0)
+		if (AppController.Show.ActiveState.LevelCount > 0)
 		{
 			MessageDialog.MessageResult result = MessageDialog.ShowMessage(StringDecoder.DecryptString(-580137634), StringDecoder.DecryptString(-580158364), StringDecoder.DecryptString(-580158109), StringDecoder.DecryptString(-580158103), StringDecoder.DecryptString(-580161352), MessageDialog.IconKind.Warning);
 			if (result == MessageDialog.MessageResult.Cancel)
@@ -1241,7 +1241,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 
 	private void mnuPreviewLevels_Click(object sender, EventArgs e)
 	{
-		LevelManagerForm levels = new LevelManagerForm(AppController.Show.Preview);
+		LevelManagerForm levels = new LevelManagerForm(AppController.Show.PrimaryState);
 		levels.SetParentForm(this);
 		levels.Show();
 	}
@@ -2019,7 +2019,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 			{
 				if (action == ActionArgs.Ok)
 				{
-					AppController.Show.RecordProgrammer();
+					AppController.Show.Commit();
 				}
 			}), string.Empty);
 		}));
@@ -2055,8 +2055,8 @@ public sealed partial class MainForm4 : CustomFrameForm
 		this.mnuMergePreview.Text = StringDecoder.DecryptString(-580141292);
 		this.mnuMergePreview.Click += new EventHandler(delegate(object sender, EventArgs e)
 		{
-			AppController.Show.Programmer.MergeStaticState(AppController.Show.Preview);
-			AppController.Show.ClearPreview();
+			AppController.Show.ActiveState.MergeStaticState(AppController.Show.PrimaryState);
+			AppController.Show.ClearPrimary();
 		});
 		// 
 		// sepProgrammer3
@@ -2071,7 +2071,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 		this.mnuProgrammerLevels.Text = StringDecoder.DecryptString(-580141439);
 		this.mnuProgrammerLevels.Click += new EventHandler(delegate(object sender, EventArgs e)
 		{
-			LevelManagerForm levels = new LevelManagerForm(AppController.Show.Programmer);
+			LevelManagerForm levels = new LevelManagerForm(AppController.Show.ActiveState);
 			levels.SetParentForm(this);
 			levels.Show();
 		});
@@ -2781,7 +2781,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 		this.KeyPreview = true;
 		this.MainMenuStrip = this.menuStrip;
 		this.Name = StringDecoder.DecryptString(-580146565);
-		this.SetFormSize(new Size(1632, 1047));
+		this.SetRestoredSize(new Size(1632, 1047));
 		this.Text = StringDecoder.DecryptString(-580140214);
 		this.Shown += new EventHandler(this.MainForm_Shown);
 		this.Move += new EventHandler(this.MainForm_LayoutChanged);

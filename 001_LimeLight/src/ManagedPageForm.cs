@@ -560,7 +560,7 @@ public class ManagedPageForm : CustomFrameForm
 		this.Controls.Add(this.__FooterPanel);
 		this.Controls.Add(this.__ToolBarPanel);
 		this.Name = StringDecoder.DecryptString(-580139807);
-		this.SetFrameSize(new System.Drawing.Size(936, 952));
+		this.SetRestoredSize(new System.Drawing.Size(936, 952));
 		this.Text = StringDecoder.DecryptString(-580139782);
 		((System.ComponentModel.ISupportInitialize)(this.PageGrid)).EndInit();
 		this.__FooterPanel.ResumeLayout(false);

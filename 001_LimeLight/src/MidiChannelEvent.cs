@@ -19,7 +19,7 @@ public sealed class MidiChannelEvent : IRefreshable
 	/// </summary>
 	public MidiChannelEvent()
 	{
-		SetCommand(__ChannelCommand.Controller);
+		SetCommand(ChannelCommand.Controller);
 		SetChannel(0);
 		SetFirstData(120);
 		SetSecondData(0);
@@ -63,7 +63,7 @@ public sealed class MidiChannelEvent : IRefreshable
 		this.data = value;
 	}
 	
-	public __ChannelCommand GetCommand()
+	public ChannelCommand GetCommand()
 	{
 		return ChannelMessageValue.CommandFromData(this.data);
 	}
@@ -71,7 +71,7 @@ public sealed class MidiChannelEvent : IRefreshable
 	/// <summary>
 	/// The setters only change data. GetMessage reflects them only after Refresh.
 	/// </summary>
-	public void SetCommand(__ChannelCommand command)
+	public void SetCommand(ChannelCommand command)
 	{
 		this.data = ChannelMessageValue.WithCommand(this.data, command);
 	}

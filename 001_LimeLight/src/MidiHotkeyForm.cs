@@ -98,7 +98,7 @@ public sealed class MidiHotkeyForm : HotKeyEditorForm
 
         // Commands with a single data field hide the unused text box and its label.
         textboxNote.Visible = labelMaster.Visible = data.enabled;
-        textBoxVelocity.Visible = labelValue.Visible = data.valueVisible;
+        textBoxVelocity.Visible = labelValue.Visible = data.isToggle;
     }
 
     private void InitializeHotkeyActions()
@@ -212,17 +212,17 @@ public sealed class MidiHotkeyForm : HotKeyEditorForm
         // Action name gets an "_Index" suffix only when the binding has a first parameter, e.g. a
         // parameter of 3 gives "_Index3".
         string s2 = formDetails.GetFirstParameter() == null ? string.Empty : "_Index" + formDetails.GetFirstParameter().ToString();
-        string s = System.Enum.GetName(typeof(HotKeyAction), formDetails.Action) + s2;
+        string s = System.Enum.GetName(typeof(__HotKeyAction), formDetails.Action) + s2;
 
         // Flash is stored as Toggle with no target; the dialog choice decides whether a button
         // number or a key string goes into the control map.
-        if (formDetails.Action == HotKeyAction.Flash)
+        if (formDetails.Action == __HotKeyAction.Flash)
         {
             OptionsDialog flashForm = new OptionsDialog();
             // The secondary option is offered only when the code text contains "VK_".
             flashForm.SetSecondaryShown(keyTextBox.Text.Contains("VK_"));
             flashForm.ShowDialog();
-            formDetails.Action = HotKeyAction.Toggle;
+            formDetails.Action = __HotKeyAction.Toggle;
             formDetails.target = HotKeyBinding.BindingTarget.None;
 
             switch (flashForm.GetChoice())
@@ -250,7 +250,7 @@ public sealed class MidiHotkeyForm : HotKeyEditorForm
 
         AddKeyboardCommand(controlMap);
 
-        AppController.ActiveProject().AddHotKeyBinding(formDetails);
+        AppController.ActiveProject().AddHotkey(formDetails);
         return true;
     }
 
@@ -261,12 +261,12 @@ public sealed class MidiHotkeyForm : HotKeyEditorForm
 
     private void AddMidiMasterButton(object sender, EventArgs e)
     {
-        FormManager.ShowForm(FormTypes.MidiSubmasters, FormManager.GetMainWindow());
+        FormManager.ShowForm(__FormTypes.MidiSubmasters, FormManager.GetMainWindow());
     }
 
     private void RefreshMidiMasters(object sender, EventArgs e)
     {
-        AppController.ActiveProject().RefreshControlGroups();
+        AppController.RefreshDevices();
         // The list is cleared first so refreshed devices are not appended after the old ones.
         midiMasterSelect.Items.Clear();
         midiMasterSelect.Items.AddRange(AppController.activeDevices.ToArray());
@@ -545,7 +545,7 @@ public sealed class MidiHotkeyForm : HotKeyEditorForm
         this.Controls.Add(this.groupBoxXBox);
         this.Name = StringDecoder.DecryptString(-580125252);
         this.ShowInTaskbar = false;
-        this.SetFormSize(new Size(509, 546));
+        this.SetClientSize(new Size(509, 546));
         this.Text = StringDecoder.DecryptString(-580125347);
         this.TopMost = true;
         this.Controls.SetChildIndex(this.groupBoxXBox, 0);

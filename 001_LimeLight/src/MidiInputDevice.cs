@@ -53,7 +53,7 @@ public sealed class MidiInputDevice : ControlGroup
     public MidiInputDevice(int id)
     {
         deviceID = id;
-        if (id >= DeviceCounter.ojl())
+        if (id >= DeviceCounter.GetDeviceCount())
         {
             return;
         }
@@ -104,11 +104,11 @@ public sealed class MidiInputDevice : ControlGroup
 
     private bool loadDevice(int devID)
     {
-        if (devID < DeviceCounter.ojl())
+        if (devID < DeviceCounter.GetDeviceCount())
         {
             try
             {
-                name = DeviceCounter.oji(devID).aow;
+                name = DeviceCounter.GetDeviceCaps(devID).Label;
                 //Retrieve input
 
                 try
@@ -129,9 +129,9 @@ public sealed class MidiInputDevice : ControlGroup
                     new EventHandler<ErrorEventArgs>(inDevice_Error);
                 //Retrieve output
 
-                for (int x = 0; x < OutputDeviceList.izz(); x++)
+                for (int x = 0; x < OutputDeviceList.GetDeviceCount(); x++)
                 {
-                    if (OutputDeviceList.izx(x).pdh == name)
+                    if (OutputDeviceList.GetDeviceCaps(x).Label == name)
                     {
                         talkBackDevice = new MidiOutput(x);
                         talkBackDevice.Error += new EventHandler<ErrorEventArgs>(talkBackDevice_Error);
@@ -186,7 +186,7 @@ public sealed class MidiInputDevice : ControlGroup
     /// </summary>
     private void inDevice_ChannelMessageReceived(object sender, PayloadEventArgs2 e)
     {
-        string name = System.Enum.GetName(typeof(__ChannelCommand),
+        string name = System.Enum.GetName(typeof(ChannelCommand),
                 e.GetPayload().GetChannelCommand()) + StringDecoder.DecryptString(-580237086) + e.GetPayload().GetData() +
                 StringDecoder.DecryptString(-580237080) + e.GetPayload().GetData1();
 
@@ -195,7 +195,7 @@ public sealed class MidiInputDevice : ControlGroup
             mc.ProcessMessage(name, e.GetPayload().GetData2()/127.0f);
         }
         notifyInputReceived(new ControlChangedEventArgs(name, e.GetPayload().GetData2(), new ChannelMessageSpec(
-            System.Enum.GetName(typeof(__ChannelCommand), e.GetPayload().GetChannelCommand()),
+            System.Enum.GetName(typeof(ChannelCommand), e.GetPayload().GetChannelCommand()),
             e.GetPayload().GetData(),
             e.GetPayload().GetData1(),
             e.GetPayload().GetData2())));
@@ -250,7 +250,7 @@ public sealed class MidiInputDevice : ControlGroup
         {
             ChannelMessageSpec talkBackTobj = b as ChannelMessageSpec;
 
-            talkBackDevice.__nfab3afb7752c8fb240536fad(
+            talkBackDevice.Send(
                     new ChannelMessageValue(talkBackTobj.ParseCommand(),
                         talkBackTobj.FirstData, talkBackTobj.SecondData,
                         talkBackTobj.Velocity));

@@ -11,14 +11,14 @@ public sealed class MidiOutput : OutputDeviceList
 	/// <summary>
 	/// Kept in a field so the delegate stays alive while the native side still holds it.
 	/// </summary>
-	private OutputDeviceList.MidiOutProc callback;
+	private OutputDeviceList.ShortMessageCallback callback;
 
 	private bool runningStatusEnabled;
 
 	private int runningStatus;
 
 	[DllImport("winmm.dll", EntryPoint = "midiOutOpen")]
-	private static extern int MidiOutOpen(ref int handle, int deviceId, OutputDeviceList.MidiOutProc proc, int instance, int flags);
+	private static extern int MidiOutOpen(ref int handle, int deviceId, OutputDeviceList.ShortMessageCallback proc, int instance, int flags);
 
 	[DllImport("winmm.dll", EntryPoint = "midiOutClose")]
 	private static extern int MidiOutClose(int handle);
@@ -29,7 +29,7 @@ public sealed class MidiOutput : OutputDeviceList
 	/// </summary>
 	public MidiOutput(int deviceId) : base(deviceId)
 	{
-		callback = new OutputDeviceList.MidiOutProc(HandleMessage);
+		callback = new OutputDeviceList.ShortMessageCallback(HandleMessage);
 		int result = 1;
 		byte attempt = 0;
 		do
@@ -37,7 +37,7 @@ public sealed class MidiOutput : OutputDeviceList
 			result = MidiOutOpen(ref deviceHandle, deviceId, callback, 0, CallbackFunction);
 			if (result == 4)
 			{
-				OutputDeviceList.ReleaseDevice(deviceId);
+				OutputDeviceList.midiOutReset(deviceId);
 			}
 			if (result == 0 || result == 7)
 			{
@@ -56,7 +56,7 @@ public sealed class MidiOutput : OutputDeviceList
 	{
 		if (disposing)
 		{
-			lock (lockObject)
+			lock (syncRoot)
 			{
 				Reset();
 				int result = MidiOutClose(Handle);
@@ -68,7 +68,7 @@ public sealed class MidiOutput : OutputDeviceList
 		}
 		else
 		{
-			OutputDeviceList.ReleaseDevice(Handle);
+			OutputDeviceList.midiOutReset(Handle);
 			MidiOutClose(Handle);
 		}
 		base.Dispose(disposing);
@@ -103,23 +103,23 @@ public sealed class MidiOutput : OutputDeviceList
 		{
 			throw new ObjectDisposedException(GetType().Name);
 		}
-		lock (lockObject)
+		lock (syncRoot)
 		{
 			if (runningStatusEnabled)
 			{
 				if (message.GetCount() == runningStatus)
 				{
-					SendShortMessage(message.GetValue() >> 8);
+					SendRaw(message.GetValue() >> 8);
 				}
 				else
 				{
-					SendShortMessage(message.GetValue());
+					SendRaw(message.GetValue());
 					runningStatus = message.GetCount();
 				}
 			}
 			else
 			{
-				SendShortMessage(message.GetValue());
+				SendRaw(message.GetValue());
 			}
 		}
 	}
@@ -127,20 +127,20 @@ public sealed class MidiOutput : OutputDeviceList
 	/// <summary>
 	/// Long and control messages clear the stored status so the next short message is sent whole.
 	/// </summary>
-	public override void SendLongMessage(TransferMessage message)
+	public override void SendLong(TransferMessage message)
 	{
 		runningStatus = 0;
-		base.SendLongMessage(message);
+		base.SendLong(message);
 	}
 
-	public override void SendControlMessage(ControlMessage message)
+	public override void Send(ControlMessage message)
 	{
 		if (IsDisposed)
 		{
 			throw new ObjectDisposedException(GetType().Name);
 		}
 		runningStatus = 0;
-		base.SendControlMessage(message);
+		base.Send(message);
 	}
 
 	public bool IsRunningStatusEnabled()

@@ -290,7 +290,7 @@ internal sealed class RecordReader
         mcomm.SetPrimary((PrimaryKind)rstat);
         switch((PrimaryKind)rstat)
         {
-            case PrimaryKind.TimeCode:	// MTC Quarterframe
+            case PrimaryKind.MidiTimeCode:	// MTC Quarterframe
                 mcomm.SetSecondary(stream[sp]);
                 sp++;
                 break;

@@ -38,9 +38,9 @@ public sealed class MidiManagerForm : CustomFrameForm
         dtree.FullRowSelect = true;
         dtree.Location = new System.Drawing.Point(0, 0);
         dtree.Name = StringDecoder.DecryptString(-580153282);
-        dtree.SetSelectedColor(System.Drawing.Color.FromArgb(40, 79, 63));
+        dtree.SetSelectionColor(System.Drawing.Color.FromArgb(40, 79, 63));
         dtree.Size = new System.Drawing.Size(593, 390);
-        dtree.SetNodeImages(null);
+        dtree.SetSmallImageList(null);
         dtree.TabIndex = 0;
         
         // MidiManagerForm

@@ -36,16 +36,16 @@ public sealed class ModeSelector : ChannelPanelControl
 	{
 		initialized = true;
 		SetupComponent();
-		terrain.gkr(new AjnEventHandler(OnTerrainChanged));
+		terrain.AddStateChanged(new AjnEventHandler(OnTerrainChanged));
 
-		fixtureList.awk(new AcsEventHandler(delegate(object sender, ChangeEventArgs args)
+		fixtureList.AddSelectionChanged(new AcsEventHandler(delegate(object sender, ChangeEventArgs args)
 		{
 			// While interception is enabled, the panel follows the active view's lock mode. While
 			// it is disabled, only the stored mode is cleared to None; the buttons and images keep
 			// their old state until the next SetMode.
 			if (ToolSelectInterceptEnable)
 			{
-				dje_qU9ED3APS3EKP34M6GKKGA2SQL2GS5Y3CBUQFUCZ2M7RFJDQ72KLH3NUARE377TKAFLHNDJL425BTF_ejd os = args.Change as dje_qU9ED3APS3EKP34M6GKKGA2SQL2GS5Y3CBUQFUCZ2M7RFJDQ72KLH3NUARE377TKAFLHNDJL425BTF_ejd;
+				CurveAxisItem os = args.Change as CurveAxisItem;
 				// Changes of any other type, and views that are not a CurveEditor, leave the mode
 				// untouched.
 				if (os != null)
@@ -123,7 +123,7 @@ public sealed class ModeSelector : ChannelPanelControl
 		// Protect against Resizes before full initialization
 		if (!initialized) return;
 
-		if (!fixtureList.ayc())
+		if (!fixtureList.GetAutoSize())
 		{
 			fixtureList.Size = new Size(Width - sidebar.Width, Height);
 		}
@@ -284,14 +284,14 @@ public sealed class ModeSelector : ChannelPanelControl
 	{
 		// Writes only on a real change, so re-setting the same state does not re-trigger the
 		// button's own update.
-		if (terrain.gky() != value)
+		if (terrain.GetState() != value)
 		{
-			terrain.gkx(value);
+			terrain.SetState(value);
 		}
 	}
 
 	public FixtureAttribApplier.BindingTarget GetPowerState()
-	{ return terrain.gky(); }
+	{ return terrain.GetState(); }
 
 	/// <summary>
 	/// The indicator is redrawn only when the value actually changes. Any value besides the three
@@ -438,7 +438,7 @@ public sealed class ModeSelector : ChannelPanelControl
 		terrain.SetNormalColor(Color.Lime);
 		terrain.SetColorScheme(StateIndicator.ColorScheme.Default);
 		terrain.SetContentBounds(new Rectangle(4, 4, 42, 32));
-		terrain.__n4432f242d6af749c2b4ba280(1);
+		terrain.SetBorderWidth(1);
 		terrain.SetRelativeTextArea((RectangleF) resources.GetObject(StringDecoder.DecryptString(-580177346)));
 		terrain.SetFocusOnClick(true);
 		terrain.Font = new Font(StringDecoder.DecryptString(-580160540), 6.5F);
@@ -446,20 +446,20 @@ public sealed class ModeSelector : ChannelPanelControl
 		terrain.SetDisplayStyle(ImageToggleButton.DisplayStyle.Image);
 		terrain.SetSourceName(string.Empty);
 		terrain.SetTransparencyKey(Color.Transparent);
-		terrain.gkz(FixtureAttribApplier.ColorScheme.Darkish);
+		terrain.SetTheme(StateButton.ColorScheme.Darkish);
 		terrain.Location = new Point(5, 75);
-		terrain.__nd5f2625782096ce00f89c0c6(new Size(48, 38));
+		terrain.SetImageSize(new Size(48, 38));
 		// The power button always starts Off. Callers change it through SetPowerState.
-		terrain.gkx(FixtureAttribApplier.BindingTarget.Off);
+		terrain.SetState(FixtureAttribApplier.BindingTarget.Off);
 		terrain.Name = StringDecoder.DecryptString(-580170157);
 		terrain.SetAccentColor2(Color.Empty);
 		terrain.SetExternalToolTip(null);
-		terrain.__nd96f57e66929c0e94666bb12(1);
-		terrain.__nffcb20b197182fe4a12b7011(true);
+		terrain.SetStateCount(1);
+		terrain.SetShowStateText(true);
 		terrain.Size = new Size(50, 40);
 		terrain.TabIndex = 4;
 		terrain.Text = StringDecoder.DecryptString(-580170089);
-		terrain.glb(StateButton.ph.Small);
+		terrain.SetButtonStyle(StateButton.ButtonStyle.Small);
 		terrain.SetAlternate(false);
 		baseLayerLabel.AutoSize = true;
 		baseLayerLabel.Font = new Font(StringDecoder.DecryptString(-580160540), 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte) (0)));
@@ -506,7 +506,7 @@ public sealed class ModeSelector : ChannelPanelControl
 		// CurveEditor is logged and the click is ignored.
 		brightnessButton.AddClickHandler(delegate(object sender, EventArgs e)
 		{
-			dje_qU9ED3APS3EKP34M6GKKGA2SQL2GS5Y3CBUQFUCZ2M7RFJDQ72KLH3NUARE377TKAFLHNDJL425BTF_ejd board_file = (dje_qU9ED3APS3EKP34M6GKKGA2SQL2GS5Y3CBUQFUCZ2M7RFJDQ72KLH3NUARE377TKAFLHNDJL425BTF_ejd) GetFixtureList().axx(0x0);
+			CurveAxisItem board_file = (CurveAxisItem) GetFixtureList().GetItem(0x0);
 			if (board_file == null)
 			{
 				AppController.LogMessage(LimeLight.LogDetail.Normal, this, StringDecoder.DecryptString(-580177053));

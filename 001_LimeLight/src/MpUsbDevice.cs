@@ -19,7 +19,8 @@ public sealed class MpUsbDevice
         Success,
         Failed,
         Error,
-        NotOpen
+        NotOpen,
+        ErrorInvalidPassword
     }
 
     #region dll imports
@@ -182,7 +183,7 @@ public sealed class MpUsbDevice
         PackedCell* pkt = (PackedCell*)tempPacket;
         pkt->LowWord = 128;
         pkt->HighWord = command;
-        return DriverResult.Success;
+        return SendPacket(tempPacket, (uint)sizeof(PackedCell), 0);
     }
 
     /// send out a command with two parameter bytes
@@ -194,6 +195,33 @@ public sealed class MpUsbDevice
         pkt->LowByte = rate;
         pkt->HighByte = size;
         return SendPacket(tempPacket, (uint)sizeof(PackedSlot), 0);
+    }
+
+    /// <summary>
+    /// Reads one reply of up to length bytes from channel 0, waiting up to 100 ms. On success
+    /// length holds the bytes read; null when nothing was read or the device is not open.
+    /// </summary>
+    public unsafe byte[] ReadResponse(ref uint length)
+    {
+        if (handlesOpen == false) { return null; }
+        byte[] data = new byte[length];
+        uint dwBytesRead = 0;
+        uint tResult;
+        try
+        {
+            fixed (byte* pData = data)
+            {
+                tResult = _MPUSBRead(readHandles[0], pData, length, &dwBytesRead, 100);
+            }
+        }
+        catch (System.Exception e1)
+        {
+            AppController.TryLog(this, "Unable to read a response, driver responded with", e1.Message);
+            return null;
+        }
+        if (tResult != 1) { return null; }
+        length = dwBytesRead;
+        return data;
     }
 
     /// ask if the connection is open

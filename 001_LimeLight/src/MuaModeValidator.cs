@@ -5,9 +5,9 @@ internal sealed class MuaModeValidator : ProcessorBase {
     /// <summary>
     /// Valid only while the owner's current index equals this processor's index.
     /// </summary>
-    public override bool IsValid()
+    public override bool __nbe7d06bbce4eb75dc1ed4d83()
     {
-        if (owner.GetCurrentIndex() == index)
+        if (owner.GetValue() == index)
         {
             return true;
         }

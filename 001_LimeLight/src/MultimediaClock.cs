@@ -76,7 +76,7 @@ public sealed class MultimediaClock : TickSource, IComponent, IDisposable
 
 		_timer.Stop();
 		isRunning = false;
-		OnHalted(EventArgs.Empty);
+		OnSelectionChanged(EventArgs.Empty);
 	}
 
 	public void Seek(int position)

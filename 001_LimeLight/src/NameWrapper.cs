@@ -23,7 +23,7 @@ public sealed class NameWrapper
 	/// </summary>
 	public static string GetDisplayName(FixtureSetting value)
 	{
-		Channel zi = AppController.ActiveProject().pob(value.GetIndex());
+		Channel zi = AppController.ActiveProject().GetChannelAttribute(value.GetIndex());
 		if (zi != null)
 		{
 			if (zi.GetDisplayName() != null && zi.GetDisplayName() != string.Empty)
@@ -32,7 +32,7 @@ public sealed class NameWrapper
 			}
 			else
 			{
-				string tmp = AppController.Cache.iym(value.AttribName);
+				string tmp = AppController.Cache.GetEntryName(value.AttribName);
 				if (tmp != string.Empty)
 				{
 					return tmp;

@@ -67,16 +67,16 @@ internal sealed class NativeBuffer
 
 	public void ReadFrom(TransferMessage efdBuffer)
 	{
-		fz enmSTC = efdBuffer.efj();
-		int intTotal = efdBuffer.efi();
+		StatusByteKind enmSTC = efdBuffer.GetStatusByte();
+		int intTotal = efdBuffer.Length();
 
-		if (enmSTC == fz.DataLengthSet)
+		if (enmSTC == StatusByteKind.Start)
 		{
 			Allocate(intTotal);
 
 			for (int i = 0; i < GetLength(); i++)
 			{
-				_aryData[i] = efdBuffer.efh(i);
+				_aryData[i] = efdBuffer.GetByte(i);
 			}
 		}
 		else
@@ -87,7 +87,7 @@ internal sealed class NativeBuffer
 
 			for (int i = 0; i < GetLength(); i++)
 			{
-				_aryData[i] = efdBuffer.efh(i + 1);
+				_aryData[i] = efdBuffer.GetByte(i + 1);
 			}
 		}
 	}

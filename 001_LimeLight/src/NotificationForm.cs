@@ -378,8 +378,8 @@ public sealed class NotificationForm : Form
 	public void PositionWindow()
 	{
 		// Computed in both cases but used only without an MDI parent.
-		Point loc = new Point( FormManager.GetMainWindow().Left + FormManager.GetMainWindow().ghw().Right - this.Width, 
-							   FormManager.GetMainWindow().Top +  FormManager.GetMainWindow().hgx.Top - this.Height + FormManager.GetMainWindow().gie().nvm  ); // bottom bar height, will not be updated here,
+		Point loc = new Point( FormManager.GetMainWindow().Left + FormManager.GetMainWindow().GetContentBounds().Right - this.Width, 
+							   FormManager.GetMainWindow().Top +  FormManager.GetMainWindow().statusStrip.Top - this.Height + FormManager.GetMainWindow().GetFrameInsets().Top  ); // bottom bar height, will not be updated here,
                                                                                                                                                           // since it's quite unlikely to change frequently
 		
 		if ( MdiParent == null )
@@ -388,9 +388,9 @@ public sealed class NotificationForm : Form
 		}
 		else
 		{
-			// Inside an MDI parent the popup sits 1 pixel from the lower right of hlm()'s size:
-			// 800 x 600 with a 200 x 150 popup gives (599, 449).
-			Size size = FormManager.GetMainWindow().hlm();
+			// Inside an MDI parent the popup sits 1 pixel from the lower right of the main window's
+			// client size: 800 x 600 with a 200 x 150 popup gives (599, 449).
+			Size size = FormManager.GetMainWindow().GetClientSize();
 			Location = new Point( size.Width - this.Width - distanceToFrame,
 				size.Height - this.Height - distanceToFrame );
 		}
@@ -868,7 +868,7 @@ public sealed class TrackEventArgs : EventArgs
 			for (int i = 0; i < factory.GetChannelAttributeCount(); ++i)
 			{
 				Channel item = factory.GetChannelAttribute(i);
-				if (item.__n88848e00fdea76bd9b040af3() == resourceName)
+				if (item.GetTitle() == resourceName)
 					return new ClipInfo(resourceName, item.GetDisplayName());
 			}
 		}
@@ -1468,7 +1468,7 @@ public abstract class OutputDeviceList : MidiDeviceBase
 		if (this.IsDisposed == true)
 			throw new ObjectDisposedException(GetType().Name);
 
-		this.SendRaw(message.nqd());
+		this.SendRaw(message.GetValue());
 	}
 
     /// <summary> Sends a long message. </summary>
@@ -1532,7 +1532,7 @@ public abstract class OutputDeviceList : MidiDeviceBase
         throw new ObjectDisposedException(this.GetType().Name);
       }
 
-		this.SendRaw(message.nqd());
+		this.SendRaw(message.GetValue());
 	}
 
     /// <summary> Sends a status message. </summary>
@@ -1547,7 +1547,7 @@ public abstract class OutputDeviceList : MidiDeviceBase
         throw new ObjectDisposedException(this.GetType().Name);
       }
 
-		this.SendRaw(message.nqd());
+		this.SendRaw(message.GetValue());
 	}
 
     /// <summary> Resets the output device, turning off all notes. </summary>

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 public sealed class OutputSelectionDialog : CustomFrameForm
 {
 	private IContainer components;
-	private ColorPanelControl outputTree;
+	private CheckableTreeView outputTree;
 	private Label labelLegend;
 	private PictureBox pictureChecked;
 	private Label labelChecked;
@@ -52,7 +52,7 @@ public sealed class OutputSelectionDialog : CustomFrameForm
 	{
 		this.components = new Container();
 		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(OutputSelectionDialog));
-		this.outputTree = new ColorPanelControl();
+		this.outputTree = new CheckableTreeView();
 		this.labelLegend = new Label();
 		this.pictureChecked = new PictureBox();
 		this.labelChecked = new Label();

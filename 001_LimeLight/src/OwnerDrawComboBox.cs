@@ -72,7 +72,7 @@ public class OwnerDrawComboBox : ComboBox
 			object obj = base.Items[i];
 			if (obj is ListItem)
 			{
-				obj = ((ListItem)obj).Value;
+				obj = ((ListItem)obj).Tag;
 			}
 			if (obj is string && value is string)
 			{
@@ -150,7 +150,7 @@ public class OwnerDrawComboBox : ComboBox
 	{
 		foreach (object current in base.Items)
 		{
-			if (current is ListItem && ((ListItem)current).Value.Equals(value))
+			if (current is ListItem && ((ListItem)current).Tag.Equals(value))
 			{
 				this.SelectedItem = current;
 				break;

@@ -18,11 +18,11 @@ public sealed class PackedRecord2 : IRefreshable
 	private static readonly Hashtable cache = Hashtable.Synchronized(new Hashtable());
 
 	/// <summary>
-	/// Starts with the primary kind set to All in the low byte.
+	/// Starts with the primary kind set to TuneRequest (a message with no data bytes) in the low byte.
 	/// </summary>
 	public PackedRecord2()
 	{
-		this.SetPrimary(PrimaryKind.All);
+		this.SetPrimary(PrimaryKind.TuneRequest);
 	}
 
 	public PackedRecord2(ControlMessage message)

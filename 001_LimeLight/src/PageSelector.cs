@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Collections;
-using Sanford.Threading;
 using System.Runtime.CompilerServices;
 
 /// <summary>

@@ -21,7 +21,7 @@ internal sealed class PercentScaleBar : FocusablePanel
 
     public PercentScaleBar()
     {
-        Skin.nkj = true;
+        Skin.SkipFill = true;
         backgroundColor = ButtonPainter.GetBorderDarkColor();
         headerColor = ButtonPainter.GetBorderMidColor();
         labelFont = new Font(Font.FontFamily, 8f, FontStyle.Regular);

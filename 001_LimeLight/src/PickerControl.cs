@@ -179,7 +179,7 @@ public sealed class PickerControl : Control
 		this.tvStandards.HideSelection = false;
 		this.tvStandards.Location = new System.Drawing.Point(12, 98);
 		this.tvStandards.Name = "tvStandards";
-		this.tvStandards.SetBorderColor(System.Drawing.Color.FromArgb(40, 79, 63));
+		this.tvStandards.SetSelectionColor(System.Drawing.Color.FromArgb(40, 79, 63));
 		this.tvStandards.Size = new System.Drawing.Size(180, 169);
 		this.tvStandards.TabIndex = 0;
 		this.tvStandards.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvStandards_AfterSelect);
@@ -227,7 +227,7 @@ public sealed class PickerControl : Control
 		this.tvModules.ForeColor = System.Drawing.Color.Black;
 		this.tvModules.Location = new System.Drawing.Point(198, 98);
 		this.tvModules.Name = "tvModules";
-		this.tvModules.SetBorderColor(System.Drawing.Color.FromArgb(40, 79, 63));
+		this.tvModules.SetSelectionColor(System.Drawing.Color.FromArgb(40, 79, 63));
 		this.tvModules.Size = new System.Drawing.Size(324, 169);
 		this.tvModules.TabIndex = 4;
 		this.tvModules.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvModules_AfterSelect);
@@ -258,7 +258,7 @@ public sealed class PickerControl : Control
 		this.tvSearch.ForeColor = System.Drawing.Color.Black;
 		this.tvSearch.Location = new System.Drawing.Point(12, 48);
 		this.tvSearch.Name = "tvSearch";
-		this.tvSearch.SetBorderColor(System.Drawing.Color.FromArgb(40, 79, 63));
+		this.tvSearch.SetSelectionColor(System.Drawing.Color.FromArgb(40, 79, 63));
 		this.tvSearch.Size = new System.Drawing.Size(510, 10);
 		this.tvSearch.TabIndex = 7;
 		this.tvSearch.Visible = false;

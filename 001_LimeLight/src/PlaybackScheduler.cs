@@ -45,11 +45,11 @@ public sealed class PlaybackScheduler {
 			DateTime started = DateTime.Now;
 			for (int i = 0; i < slots.Count; i++) {
 				PlaybackTrack track = (PlaybackTrack)slots[i];
-				if (track.IsPlaying()) {
-					track.StepFrame();
-					track.PublishFrame();
-				} else if (track.IsPaused()) {
-					track.KeepAlive();
+				if (track.IsActive()) {
+					track.Step();
+					track.Update();
+				} else if (track.IsHolding()) {
+					track.HoldTick();
 				}
 			}
 			if (pollCompleted != null) {
@@ -71,7 +71,7 @@ public sealed class PlaybackScheduler {
 			return;
 		}
 		PlaybackTrack track = (PlaybackTrack)slots[index];
-		track.Begin();
+		track.Start();
 		lock (pollWorker) {
 			// A stopped worker cannot restart, so a new one is created before starting.
 			if (pollWorker.GetState() == ThreadState.Stopped) {
@@ -84,11 +84,11 @@ public sealed class PlaybackScheduler {
 	}
 
 	public void EnableSlot(int index) {
-		((PlaybackTrack)slots[index]).SetPaused(true);
+		((PlaybackTrack)slots[index]).SetSuspended(true);
 	}
 
 	public void DisableSlot(int index) {
-		((PlaybackTrack)slots[index]).SetPaused(false);
+		((PlaybackTrack)slots[index]).SetSuspended(false);
 	}
 
 	public PlaybackTrack GetSlot(int index) {

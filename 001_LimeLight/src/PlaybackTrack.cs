@@ -15,6 +15,7 @@ public sealed class PlaybackTrack
 	private UnEventHandler _onStarted;
 	private UnEventHandler _onFadeFinished;
 	private UnEventHandler _onHoldFinished;
+	private UnEventHandler _onDataReady;
 	#endregion
 	private bool _suspended;
 	private long _fadeCount;
@@ -89,6 +90,13 @@ public sealed class PlaybackTrack
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void RemoveHandlerHoldFinished(UnEventHandler value)
 	{ _onHoldFinished -= value; }
+
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	public void AddDataReadyHandler(UnEventHandler value)
+	{ _onDataReady += value; }
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	public void RemoveDataReadyHandler(UnEventHandler value)
+	{ _onDataReady -= value; }
 
 	public void RaiseStarted()
 	{
@@ -192,7 +200,7 @@ public sealed class PlaybackTrack
 				start += this._fades[i].StepVector.Start;
 				// For curved fades the start value wraps into 0 to 1; for example 0.9 plus a step
 				// of 0.2 gives 1.1, which wraps to 0.1.
-				if (this._fades[i].Curve)
+				if (this._fades[i].Curve != FadeCurve.Direct)
 				{
 					if (start > 1f)
 						start--;
@@ -268,8 +276,13 @@ public sealed class PlaybackTrack
 		AppController.LogMessage(LogDetail.Debug, this, StringDecoder.DecryptString(-580251921));
 	}
 
+	/// <summary>
+	/// Tells the data-ready listeners that a step made new output.
+	/// </summary>
 	public void Update()
 	{
+		if (this._onDataReady != null)
+			this._onDataReady(this, new TrackEventArgs(this));
 	}
 
 	public void SetSnapLevel(float level)
@@ -286,6 +299,7 @@ public sealed class PlaybackTrack
 		this._started = true;
 		this._holding = false;
 		this._running = true;
+		RaiseStarted();
 	}
 
 	public void Stop()
@@ -509,9 +523,9 @@ public sealed class PlaybackTrack
 						// Fades are started fresh before the track starts and recalculated while
 						// it runs; after it finishes they are copied unchanged.
 						if (!this._started)
-							this._fades[i].Start(AppController.Show.GetClock().GetFrameInterval());
+							this._fades[i].Start(AppController.Show.GetSceneIndex().GetPollInterval());
 						else if (this._running)
-							this._fades[i].Recalculate(AppController.Show.GetClock().GetFrameInterval());
+							this._fades[i].Recalculate(AppController.Show.GetSceneIndex().GetPollInterval());
 					}
 				}
 			}
@@ -615,7 +629,7 @@ public sealed class PlaybackTrack
 			// with a 2000 duration and a frame interval of 20 gives 3000 and 150 ticks.
 			this._holdTime = keyframe.GetSeed() - duration;
 			this._totalTime = keyframe.GetSeed();
-			this._holdTicks = this._holdTime / AppController.Show.GetClock().GetFrameInterval();
+			this._holdTicks = this._holdTime / AppController.Show.GetSceneIndex().GetPollInterval();
 		}
 		else
 		{

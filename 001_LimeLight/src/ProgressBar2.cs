@@ -22,18 +22,10 @@ public sealed class ProgressBar2 : ImageLabel
     }
 
     /// <summary>
-    /// Sets the filled fraction, kept within 0 to 1, and repaints.
+    /// Sets the filled fraction as given and repaints; the fill drawn is kept within 0 to 1.
     /// </summary>
     public void SetFraction(float value)
     {
-        if (value < 0f)
-        {
-            value = 0f;
-        }
-        else if (value > 1f)
-        {
-            value = 1f;
-        }
         fraction = value;
         Refresh();
     }
@@ -71,17 +63,18 @@ public sealed class ProgressBar2 : ImageLabel
         }
         Rectangle content = ContentPadding;
         content.Offset(offset);
+        float shown = fraction < 0f || float.IsNaN(fraction) ? 0f : (fraction > 1f ? 1f : fraction);
         if (content.Width > 0 && content.Height > 0)
         {
             Rectangle fill;
             if (orientation == Orientation.Horizontal)
             {
-                int width = (int)(content.Width * fraction);
+                int width = (int)(content.Width * shown);
                 fill = new Rectangle(content.X, content.Y, width, content.Height);
             }
             else
             {
-                int height = (int)(content.Height * fraction);
+                int height = (int)(content.Height * shown);
                 fill = new Rectangle(content.X, content.Bottom - height, content.Width, height);
             }
             if (fill.Width > 0 && fill.Height > 0)

@@ -456,8 +456,8 @@ public sealed class ProgressForm2 : Form
 	{
 		interfaceBox.Items.Clear();
 
-		for (int i = 0; i < AppController.ActiveProject().pie(); i++)
-			interfaceBox.Items.Add(AppController.ActiveProject().pic(i));
+		for (int i = 0; i < AppController.ActiveProject().GetInterfaceCount(); i++)
+			interfaceBox.Items.Add(AppController.ActiveProject().GetInterface(i));
 
 		// The previous choice is reselected when still possible; otherwise the first interface is
 		// picked.

@@ -264,10 +264,10 @@ public sealed class PulseGenControl : UserControl
 		{
 			this.multiplierCombo.Visible = true;
 			int num = -1;
-			int count = AppController.ActiveProject().GetPulseGens().Count;
+			int count = AppController.ActiveProject().GetPulseGenList().Count;
 			for (int i = 0; i < count; i++)
 			{
-				if (AppController.ActiveProject().GetPulseGens()[i] == this.pulseGen.SourceGen)
+				if (AppController.ActiveProject().GetPulseGenList()[i] == this.pulseGen.SourceGen)
 				{
 					num = i;
 				}
@@ -351,7 +351,7 @@ public sealed class PulseGenControl : UserControl
 		this.sourceCombo.Items.Clear();
 		this.sourceCombo.Items.Add(StringDecoder.DecryptString(-580227485));
 		this.sourceCombo.Items.Add(StringDecoder.DecryptString(-580227467));
-		foreach (PulseGen current in AppController.ActiveProject().GetPulseGens())
+		foreach (PulseGen current in AppController.ActiveProject().GetPulseGenList())
 		{
 			if (current != this.pulseGen)
 			{
@@ -441,10 +441,10 @@ public sealed class PulseGenControl : UserControl
 			// Maps the combo position back to the project list; this ignores the self entry
 			// omitted in RefreshSourceItems.
 			int num = this.sourceCombo.SelectedIndex - 2;
-			if (num < AppController.ActiveProject().GetPulseGens().Count && num >= 0)
+			if (num < AppController.ActiveProject().GetPulseGenList().Count && num >= 0)
 			{
 				PulseGen sourceGen = this.pulseGen.SourceGen;
-				this.pulseGen.SourceGen = (PulseGen)AppController.ActiveProject().GetPulseGens()[num];
+				this.pulseGen.SourceGen = (PulseGen)AppController.ActiveProject().GetPulseGenList()[num];
 				this.pulseGen.Source = PulseGen.__SourceEnum.SourceGen;
 				if (sourceGen != null)
 				{
@@ -477,13 +477,13 @@ public sealed class PulseGenControl : UserControl
 		float scale = dialog.GetScale();
 		// Assumes FindShape returns a controller for every project fixture; a null result would
 		// throw here.
-		for (int i = 0; i < AppController.ActiveProject().Fixtures.fixtureCount; i++)
+		for (int i = 0; i < AppController.ActiveProject().RootGroup.fixtureCount; i++)
 		{
-			FixtureEffectController controller = this.fixtureGroup.FindShape(AppController.ActiveProject().Fixtures.getFixtureAt(i));
+			FixtureEffectController controller = this.fixtureGroup.FindShape(AppController.ActiveProject().RootGroup.getFixtureAt(i));
 			controller.tempoScale = scale;
 			controller.SetPulseGenerator(this.pulseGen);
 		}
-		FormManager.GetMainWindow().ShowStatus(StringDecoder.DecryptString(-580227566), StringDecoder.DecryptString(-580164314));
+		FormManager.GetMainWindow().SetStatus(StringDecoder.DecryptString(-580227566), StringDecoder.DecryptString(-580164314));
 		base.ParentForm.Close();
 	}
 	private void OnActiveClick(object sender, EventArgs e)

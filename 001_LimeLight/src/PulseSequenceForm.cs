@@ -502,7 +502,7 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
         this.Controls.Add(this.mainframeSidePanel);
         this.DoubleBuffered = true;
         this.Name = "Mainframe_LimeLight_Window";
-        this.SetMinimumClientSize(new System.Drawing.Size(1752, 1101));
+        this.SetRestoredSize(new System.Drawing.Size(1752, 1101));
         this.Text = "LimeLight";
         this.Activated += new System.EventHandler(this.Child_GotFocus);
         this.FormClosing += new FormClosingEventHandler((object sender, FormClosingEventArgs e) =>
@@ -617,11 +617,11 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
             // "(Blank)" items, so pulse generator k sits at index k + 2. Existing entries are
             // never rebuilt or removed, so a later rename or removal of a generator is not
             // reflected here.
-            for (int i = menucount; i < AppController.ActiveProject().GetPulseGens().Count + 2; i++)
+            for (int i = menucount; i < AppController.ActiveProject().GetPulseGenList().Count + 2; i++)
             {
                 // Each added entry shares the same click handler as the two fixed items, which
                 // maps the clicked position back to a generator by subtracting 2.
-                tsitPulses.DropDownItems.Add(((PulseGen)AppController.ActiveProject().GetPulseGens()[i - 2]).ToString(), null, eventHandle);
+                tsitPulses.DropDownItems.Add(((PulseGen)AppController.ActiveProject().GetPulseGenList()[i - 2]).ToString(), null, eventHandle);
             }
 
             /**
@@ -741,7 +741,7 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
             MessageDialog.ShowMessage(StringDecoder.DecryptString(-580230027), StringDecoder.DecryptString(-580228150), StringDecoder.DecryptString(-580164314), string.Empty, string.Empty);
         }
 
-        string title = AppController.ActiveProject().GetPageName(page);
+        string title = AppController.ActiveProject().GetSlotLabel(page);
         if (title != string.Empty && title != null)
         {
             title = "Mainframe : Page " + title;
@@ -793,7 +793,7 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
         if (tagItemIdx >= 0)
         {
             neuroButtons[tagItemIdx].SetLevel2(0f);
-            AppController.ActiveProject().ClearFader(neuroButtons[tagItemIdx].GetChannelForLevel());
+            AppController.ActiveProject().RemoveTimedEvent(neuroButtons[tagItemIdx].GetChannelForLevel());
             neuroButtons[tagItemIdx].Reset();
         }
     }
@@ -869,7 +869,7 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
                 fader.SetPulseGen(null);
                 return;
             }
-            fader.SetPulseGen((PulseGen)AppController.ActiveProject().GetPulseGens()[selectedIndex - 2]);
+            fader.SetPulseGen((PulseGen)AppController.ActiveProject().GetPulseGenList()[selectedIndex - 2]);
         }
     }
 
@@ -960,12 +960,12 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
         reloadItem.Tag = StringDecoder.DecryptString(-580153616);
         contPooler_ctMenu.Items.Add(reloadItem);
 
-        if (AppController.ActiveProject().GetControlGroups().Count > 0)
+        if (AppController.ActiveProject().GetPresets().Count > 0)
         {
             contPooler_ctMenu.Items.Add(StringDecoder.DecryptString(-580178652));
             List<string> addedNames = new List<string>();
             ToolStripItem controlItem;
-            foreach (ControlGroup group in AppController.ActiveProject().GetControlGroups())
+            foreach (ControlGroup group in AppController.ActiveProject().GetPresets())
             {
                 foreach (DeviceControl control in group.MappableControls)
                 {
@@ -1058,7 +1058,7 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
         return result;
     }
 
-    public override bool LoadSubPages(string value, StaticState ss, Fader timeStamp)
+    public override bool SubpageKeysUpdatedEvent(string value, StaticState ss, Fader timeStamp)
     {
         bool result = false;
         foreach (SubPageLevelSlider _neuroButtons in neuroButtons)
@@ -1068,7 +1068,7 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
         return result;
     }
 
-    public override bool MarkCellsPending()
+    public override bool LLOProjectOpenedEvent()
     {
         bool result = false;
         foreach (SubPageLevelSlider _neuroButtons in neuroButtons)
@@ -1113,7 +1113,7 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
         {
             // The page name is keyed by the pager value, the same one-based page used for titles
             // in UpdatePageDisplay.
-            AppController.ActiveProject().SetPageName((int)Pager.GetValue(), value);
+            AppController.ActiveProject().SetSlotLabel((int)Pager.GetValue(), value);
 
             Text = "Mainframe : Page " + value;
         }

@@ -189,7 +189,7 @@ public sealed class RecordFile : ICollection<Record>, IEnumerable<Record>, IEnum
 			for (num = 0; num < newHeader.GetTrackCount(); num = checked(num + 1))
 			{
 				reader.Read(fileStream);
-				list.Add(reader.GetRecord());
+				list.Add(reader.GetResult());
 			}
 			header = newHeader;
 			records = list;
@@ -273,7 +273,7 @@ public sealed class RecordFile : ICollection<Record>, IEnumerable<Record>, IEnum
 	}
 
 	/// <summary>
-	/// Returns the largest GetLength over all tracks, or 0 when there are none.
+	/// Returns the largest Length over all tracks, or 0 when there are none.
 	/// </summary>
 	public int GetMaxItemLength()
 	{
@@ -284,9 +284,9 @@ public sealed class RecordFile : ICollection<Record>, IEnumerable<Record>, IEnum
 		int num = 0;
 		foreach (Record item in this)
 		{
-			if (item.GetLength() > num)
+			if (item.Length() > num)
 			{
-				num = item.GetLength();
+				num = item.Length();
 			}
 		}
 		return num;
@@ -323,7 +323,7 @@ public sealed class RecordFile : ICollection<Record>, IEnumerable<Record>, IEnum
 			for (num = 0; num < newHeader.GetTrackCount() && !loadWorker.CancellationPending; num = checked(num + 1))
 			{
 				reader.Read(fileStream);
-				list.Add(reader.GetRecord());
+				list.Add(reader.GetResult());
 				// The track index is zero-based, so one is added to report the share completed.
 				// For example, with 3 tracks, finishing the second gives 2/3, which becomes 66
 				// after truncation.

@@ -82,7 +82,7 @@ public sealed class ScrollBarAdapter : AttributeEditorBase
 		return 0;
 	}
 
-	public override float __nadf08ddb01092ea020c3b4c9() 
+	public override float GetValue() 
 	{
 		if (_scrollBar != null)
 		{
@@ -124,11 +124,11 @@ public sealed class ScrollBarAdapter : AttributeEditorBase
 	/// </summary>
 	public override void OnRefreshRequired() 
 	{
-		if (!ResolveTarget().cfy())
+		if (!ResolveTarget().IsSupported())
         {
             return;
         }
-		float value = ResolveTarget().ceo();
+		float value = ResolveTarget().GetValue();
 		ValueRange slot = FindSegmentAt(value);
         if (slot != null)
 		{

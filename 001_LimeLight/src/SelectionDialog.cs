@@ -150,7 +150,7 @@ public sealed class SelectionDialog : CustomFrameForm
 		groupCombo.Items.Clear();
 
 		int i = 0;
-		foreach (ChannelGroup ds in AppController.ActiveProject().pnv())
+		foreach (ChannelGroup ds in AppController.ActiveProject().GetSlotSettingsList())
 		{
 			groupCombo.Items.Add(ds);
 			if (ds.channelId == defaultDSID)

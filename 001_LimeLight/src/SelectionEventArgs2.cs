@@ -15,4 +15,13 @@ public sealed partial class SelectionEventArgs2 : EventArgs
     {
         this.Selection = selection;
     } 
+
+    /// <summary>
+    /// What ended a selection: the item was set without a click, or the picker popup was closed.
+    /// </summary>
+    public enum SelectionAction
+    {
+        NoneClicked,
+        Closed,
+    }
 }

@@ -37,7 +37,7 @@ public class SequenceStrip : FocusablePanel
 		// Cached so DoIt can marshal a repaint from a worker thread without allocating a delegate
 		// each time.
 		refreshDelegate = new RefreshDelegate(Refresh);
-		GlobalOptions.nkj = true;
+		Skin.SkipFill = true;
 		InitializeComponent();
 		// Runs after InitializeComponent so the null-sequence size rule in SetBoundsCore replaces
 		// the designer size.

@@ -84,7 +84,7 @@ public sealed class SettingsForm : CustomFrameForm
 		this.treeKeys.BeginUpdate();
 		// Each binding is added to the group whose Tag equals its text, otherwise a new group is
 		// created.
-		foreach (HotKeyBinding binding in AppController.ActiveProject().pnd())
+		foreach (HotKeyBinding binding in AppController.ActiveProject().GetHotkeyList())
 		{
 			string str = binding.ToString();
 			bool found = false;
@@ -161,7 +161,7 @@ public sealed class SettingsForm : CustomFrameForm
 
 	private void OnMainWindowClick(object b, EventArgs c)
 	{
-		FormManager.GetMainWindow().hox("", "");
+		FormManager.GetMainWindow().SetStatus("", "");
 	}
 
 	protected override void Dispose(bool b)
@@ -255,9 +255,9 @@ public sealed class SettingsForm : CustomFrameForm
 					str = string.Concat(str, "?");
 					if (MessageDialog.ShowMessage(str, "Remove Hotkey", "No", "Yes", "", MessageDialog.IconKind.Warning) == MessageDialog.MessageResult.Button2)
 					{
-						AppController.Tasks.epn(true);
-						AppController.ActiveProject().pkt(tag);
-						AppController.Tasks.epn(false);
+						AppController.Tasks.SetSuspended(true);
+						AppController.ActiveProject().RemoveHotkey(tag);
+						AppController.Tasks.SetSuspended(false);
 						this.RemoveBinding(tag);
 					}
 				}
@@ -271,9 +271,9 @@ public sealed class SettingsForm : CustomFrameForm
 		this.treeKeys.Name = "treeKeys";
 		this.treeKeys.lvz(true);
 		this.treeKeys.lwb(6);
-		this.treeKeys.lvv(Color.FromArgb(40, 79, 63));
+		this.treeKeys.SetSelectionColor(Color.FromArgb(40, 79, 63));
 		this.treeKeys.Size = new System.Drawing.Size(523, 514);
-		this.treeKeys.lvs(null);
+		this.treeKeys.SetSmallImageList(null);
 		this.treeKeys.TabIndex = 9;
 		this.treeKeys.NodeMouseDoubleClick += (object b, TreeNodeMouseClickEventArgs c) => {
 				if (c.Node.Parent != null)
@@ -283,7 +283,7 @@ public sealed class SettingsForm : CustomFrameForm
 					{
 						HotKeyEditorForm hotkeyForm = new HotKeyEditorForm(this, tag);
 						hotkeyForm.SetParentForm(this.GetParentForm());
-						AppController.Tasks.epn(true);
+						AppController.Tasks.SetSuspended(true);
 						hotkeyForm.Show();
 					}
 				}
@@ -307,7 +307,7 @@ public sealed class SettingsForm : CustomFrameForm
 		{
 			HotKeyEditorForm hotkeyForm = new HotKeyEditorForm(this);
 			hotkeyForm.SetParentForm(this.GetParentForm());
-			AppController.Tasks.epn(true);
+			AppController.Tasks.SetSuspended(true);
 			hotkeyForm.Show();
 		});
 		this.listFixtureNew.BackColor = Color.Transparent;

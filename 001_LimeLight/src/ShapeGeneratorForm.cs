@@ -132,7 +132,7 @@ public sealed class ShapeGeneratorForm : CustomFrameForm
 	/// <summary>
 	/// This default is replaced with the project's AllFixtures group in the constructor.
 	/// </summary>
-	private fixtureGroup selectedGroup = new fixtureGroup(AppController.ActiveProject().GetFixtures());
+	private fixtureGroup selectedGroup = new fixtureGroup(AppController.ActiveProject().GetNextFixtureGroupNumber());
 
 	public ShapeGeneratorForm()
 	{
@@ -140,14 +140,14 @@ public sealed class ShapeGeneratorForm : CustomFrameForm
 		this.Size = new Size(654, 491);
 		this.Icon = ButtonPainter.GetResourceIcon(StringDecoder.DecryptString(-580177912));
 		this.shapeComboBox.Items.Clear();
-		this.selectedGroup = AppController.ActiveProject().AllFixtures;
+		this.selectedGroup = AppController.ActiveProject().RootGroup;
 		this.FillGroups();
 		this.FillActions();
 		this.FillShapes();
 		this.FillOrders();
 		// This subscription makes membership changes to the all-fixtures group reset the sliders.
 		// onGroupChanged removes it when leaving that group.
-		AppController.ActiveProject().AllFixtures.MembersChanged += new EventHandler(this.onAllFixturesMembersChanged);
+		AppController.ActiveProject().RootGroup.MembersChanged += new EventHandler(this.onAllFixturesMembersChanged);
 		this.lengthSlider.Click += new EventHandler(this.onLengthSliderClick);
 	}
 
@@ -206,11 +206,11 @@ public sealed class ShapeGeneratorForm : CustomFrameForm
 
 	private void FillGroups()
 	{
-		AppController.ActiveProject().AllFixtures.SetName(StringDecoder.DecryptString(-580175952));
-		this.groupComboBox.Items.Add(AppController.ActiveProject().AllFixtures);
-		for (int i = 0; i < AppController.ActiveProject().GetGroupCount(); i++)
+		AppController.ActiveProject().RootGroup.SetName(StringDecoder.DecryptString(-580175952));
+		this.groupComboBox.Items.Add(AppController.ActiveProject().RootGroup);
+		for (int i = 0; i < AppController.ActiveProject().FixtureGroupCount(); i++)
 		{
-			this.groupComboBox.Items.Add(AppController.ActiveProject().GetGroup(i));
+			this.groupComboBox.Items.Add(AppController.ActiveProject().GetFixtureGroupAt(i));
 		}
 	}
 
@@ -257,7 +257,7 @@ public sealed class ShapeGeneratorForm : CustomFrameForm
 			foreach (object entry in this.attributeComboBox.Items)
 			{
 				SortableItem4 candidate = entry as SortableItem4;
-				bool isSame = candidate != null && candidate.item.GetKind() == previous.item.GetKind() && candidate.item.GetAttributeName() == previous.item.GetAttributeName();
+				bool isSame = candidate != null && candidate.item.GetKind() == previous.item.GetKind() && candidate.item.GetTitle() == previous.item.GetTitle();
 				if (isSame)
 				{
 					this.attributeComboBox.SelectedItem = candidate;
@@ -313,10 +313,10 @@ public sealed class ShapeGeneratorForm : CustomFrameForm
 		// the constructor is removed too, so a later membership change there no longer resets the
 		// sliders once another group has been picked. Removing a handler that was never added does
 		// nothing.
-		bool isAllFixtures = this.selectedGroup == AppController.ActiveProject().AllFixtures;
+		bool isAllFixtures = this.selectedGroup == AppController.ActiveProject().RootGroup;
 		if (isAllFixtures)
 		{
-			AppController.ActiveProject().AllFixtures.MembersChanged -= new EventHandler(this.onAllFixturesMembersChanged);
+			AppController.ActiveProject().RootGroup.MembersChanged -= new EventHandler(this.onAllFixturesMembersChanged);
 		}
 		bool hadGroup = this.selectedGroup != null;
 		if (hadGroup)
@@ -506,7 +506,7 @@ public sealed class ShapeGeneratorForm : CustomFrameForm
 			result.Visible = false;
 			result.Title = string.Empty;
 			result.Comment = string.Empty;
-			result.Tag = ((SortableItem4)this.attributeComboBox.SelectedItem).item.GetAttributeName();
+			result.Tag = ((SortableItem4)this.attributeComboBox.SelectedItem).item.GetTitle();
 			result.StartAction = this.startAction;
 			result.EndAction = this.endAction;
 		}
@@ -743,7 +743,7 @@ public sealed class ShapeGeneratorForm : CustomFrameForm
 			{
 				// The first two characters of the command are dropped, and the rest is passed as
 				// the help topic.
-				FormManager.GetMainWindow().ShowHelpTopic(command.Remove(0, 2), StringDecoder.DecryptString(-580164307));
+				FormManager.GetMainWindow().SetStatus(command.Remove(0, 2), StringDecoder.DecryptString(-580164307));
 				result = true;
 			}
 			else

@@ -79,13 +79,13 @@ EffectPreset tmp= EffectPreset.CreateProfile(mode);
 if (tmp==null) {
 return;
 }
-m_offsetX=tmp.FifthParam.lpb;
-m_offsetY=tmp.SixthParam.lpb;
-m_scale=tmp.SeventhParam.lpb;
-m_secondWeight=tmp.FourthParam.lpb;
-m_firstWeight=tmp.ThirdParam.lpb;
-m_alphaStart=tmp.FirstParam.lpb;
-m_alphaEnd=tmp.SecondParam.lpb;
+m_offsetX=tmp.FifthParam.Current;
+m_offsetY=tmp.SixthParam.Current;
+m_scale=tmp.SeventhParam.Current;
+m_secondWeight=tmp.FourthParam.Current;
+m_firstWeight=tmp.ThirdParam.Current;
+m_alphaStart=tmp.FirstParam.Current;
+m_alphaEnd=tmp.SecondParam.Current;
 }
 
 [MethodImpl(MethodImplOptions.Synchronized)]

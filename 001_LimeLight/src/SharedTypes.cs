@@ -383,7 +383,7 @@ internal interface IObjectArrayProvider
 public struct PointAnchor
 {
 	public Point Position;
-	public AnchorKind Anchor;
+	public NotificationForm.AnchorMode Anchor;
 	public IntPtr Handle;
 }
 

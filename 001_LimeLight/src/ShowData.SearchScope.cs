@@ -21,6 +21,7 @@ public sealed partial class ShowData
         cmdCue = Cues,
         CueLists = 16,
         cmdCueList = CueLists,
+        cmdFixtureOrGroup = Fixtures | FixtureGroups,
         cmdId = Fixtures | FixtureGroups | StaticStates | Cues | CueLists,
     }
 }

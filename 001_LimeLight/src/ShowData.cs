@@ -2767,6 +2767,16 @@ public sealed partial class ShowData
         return hotkeyMaps;
     }
 
+    /// <summary>
+    /// A new hotkey map joins the maps read from the file, and is saved with the extra objects as
+    /// those are.
+    /// </summary>
+    public void AddControlMap(HotkeyControlMap map)
+    {
+        hotkeyMaps.Add(map);
+        AddExtraObject(map);
+    }
+
     public void AddExtraObject(object item)
     {
         extraObjects.Add(item);
@@ -2777,7 +2787,7 @@ public sealed partial class ShowData
         return timeSources;
     }
 
-    public List<ControlGroup> GetPresets()
+    public List<ControlGroup> GetControlGroups()
     {
         return presets;
     }
@@ -3417,6 +3427,19 @@ public sealed partial class ShowData
         return nl.Count > 0;
     }
 
+    /// <summary>
+    /// How the programmer's levels meet the playback: Override (latest takes precedence, Ltp) or
+    /// Include (highest takes precedence, Htp), the BindingTarget of the same name
+    /// (GetOverrideState). Until one is set the mode is neither, and the state is Off.
+    /// </summary>
+    public enum OverrideMode
+    {
+        Override = 1,
+        Include = 2,
+        Ltp = Override,
+        Htp = Include,
+    }
+
     OverrideMode overrideMode;
     public void SetOverrideMode(OverrideMode frz)
     {
@@ -3508,7 +3531,7 @@ public sealed partial class ShowData
                 {
                     // An ID with no physical universe gets an empty 512-channel universe, so
                     // lookups by that ID never return null.
-                    universes[i] = new Universe[] { new Universe(512, 0, null, Universe.amd.settingUniNoStateChange) };
+                    universes[i] = new Universe[] { new Universe(512, 0, null, Universe.AllocMode.settingUniNoStateChange) };
                     universes[i][0].UniID = i;
                 }
             }

@@ -283,7 +283,7 @@ writer.WriteEndElement();
 }
 }// for
 }  // if slots!=null
-foreach (dje_qQLFX6SUNTPJC8Y9U47UTPC9RMG5VM8UEXH7XF6UTR323A9TJBR24DK2ANY7ME6M35A8WTUR7HM9FX_ejd entry in nodeEntries) {
+foreach (AttributeGroup entry in nodeEntries) {
 writer.WriteStartElement(StringDecoder.DecryptString(-580166082));
 writer.WriteAttributeString(StringDecoder.DecryptString(-580166196), entry.GetFrameKind().ToString().ToLower());
 foreach(object o in entry.GetPendingSources()) {
@@ -399,7 +399,7 @@ if (editor.segments.Count>0) {
 foreach (ValueRange range in editor.segments) {
 writeRange(writer, string.Empty, range);
 }
-writer.WriteElementString(StringDecoder.DecryptString(-580166541), ((TimeSourceToolItem)editor).__nadf08ddb01092ea020c3b4c9().ToString());
+writer.WriteElementString(StringDecoder.DecryptString(-580166541), ((TimeSourceToolItem)editor).GetValue().ToString());
 }
 } else if (editor is ScrollBarItem) {
 writeCaption(writer, editor);
@@ -419,8 +419,8 @@ writeRange(writer, StringDecoder.DecryptString(-580162429), adapter.GetCenterMar
 } else if (editor is SortableItem3) {
 SortableItem3 item= editor as SortableItem3;
 writer.WriteAttributeString(StringDecoder.DecryptString(-580161849), item.Key.cwz);
-if (item is dje_qU9ED3APS3EKP34M6GKKGA2SQL2GS5Y3CBUQFUCZ2M7RFJDQ72KLH3NUARE377TKAFLHNDJL425BTF_ejd) {
-writer.WriteAttributeString(StringDecoder.DecryptString(-580163331), ((dje_qU9ED3APS3EKP34M6GKKGA2SQL2GS5Y3CBUQFUCZ2M7RFJDQ72KLH3NUARE377TKAFLHNDJL425BTF_ejd)item).orientation.ToString());
+if (item is CurveAxisItem) {
+writer.WriteAttributeString(StringDecoder.DecryptString(-580163331), ((CurveAxisItem)item).orientation.ToString());
 } else if (item is ChannelSlider) {
 writer.WriteAttributeString(StringDecoder.DecryptString(-580163331), ((ChannelSlider)item).axis.ToString());
 }
@@ -623,7 +623,7 @@ return StringDecoder.DecryptString(-580159963);
 return StringDecoder.DecryptString(-580159948);
 } else if (editor is CheckboxItem) {
 return StringDecoder.DecryptString(-580162964);
-} else if (editor is dje_qU9ED3APS3EKP34M6GKKGA2SQL2GS5Y3CBUQFUCZ2M7RFJDQ72KLH3NUARE377TKAFLHNDJL425BTF_ejd) {
+} else if (editor is CurveAxisItem) {
 return StringDecoder.DecryptString(-580164182);
 } else if (editor is ChannelSlider) {
 return StringDecoder.DecryptString(-580164165);
@@ -670,7 +670,7 @@ public static AttributeEditorBase CreateShape(string type) {
 return CreateShapeOfTag(type, null);
 }
 
-public static AttributeEditorBase CreateShapeOfTag(string type, dje_qQLFX6SUNTPJC8Y9U47UTPC9RMG5VM8UEXH7XF6UTR323A9TJBR24DK2ANY7ME6M35A8WTUR7HM9FX_ejd document) {
+public static AttributeEditorBase CreateShapeOfTag(string type, AttributeGroup document) {
 if (type==null) {
 return null;
 }
@@ -695,7 +695,7 @@ return player;
 } else if (type==StringDecoder.DecryptString(-580162964) || type==StringDecoder.DecryptString(-580160058)) {
 return new CheckboxItem();
 } else if (type==StringDecoder.DecryptString(-580164182) || type==StringDecoder.DecryptString(-580160036)) {
-return new dje_qU9ED3APS3EKP34M6GKKGA2SQL2GS5Y3CBUQFUCZ2M7RFJDQ72KLH3NUARE377TKAFLHNDJL425BTF_ejd();
+return new CurveAxisItem();
 } else if (type==StringDecoder.DecryptString(-580164165) || type==StringDecoder.DecryptString(-580160023)) {
 return new ChannelSlider();
 } else if (type==StringDecoder.DecryptString(-580160007)) {

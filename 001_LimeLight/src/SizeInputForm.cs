@@ -174,7 +174,7 @@ public sealed class SizeInputForm : CustomFrameForm
     {
         // float.Parse throws on an empty box. The key filter also rejects '.' and '-', so only
         // whole non-negative numbers can be typed.
-        Span span = new Span((double) float.Parse(this.startTextBox.Text), (double) float.Parse(this.lengthTextBox.Text));
+        Span span = new Span(float.Parse(this.startTextBox.Text), float.Parse(this.lengthTextBox.Text));
         this.setting.SetFixture(span);
         // Throws if no handler was added through AddCompleted, because the delegate is invoked
         // without a null check.

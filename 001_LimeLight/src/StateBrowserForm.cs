@@ -388,9 +388,9 @@ public sealed class StateBrowserForm : CustomFrameForm, IFixtureList
 		this.treeView.SetItems(null);
 		this.treeView.Location = new Point(0, 32);
 		this.treeView.Name = StringDecoder.DecryptString(-580149458);
-		this.treeView.SetHighlightColor(Color.FromArgb(40, 79, 63));
+		this.treeView.SetSelectionColor(Color.FromArgb(40, 79, 63));
 		this.treeView.Size = new Size(690, 451);
-		this.treeView.SetStateImages(null);
+		this.treeView.SetSmallImageList(null);
 		this.treeView.TabIndex = 6;
 		this.treeView.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e)
 		{
@@ -643,9 +643,9 @@ public sealed class StateBrowserForm : CustomFrameForm, IFixtureList
 		// skips clearing the foreground.
 		if (toolStripItem.Text.StartsWith("Bring to front"))
 		{
-			AppController.Show.ClearForeground();
+			AppController.Show.ClearAll();
 		}
-		AppController.Show.BringToFront(this, (StaticState)this.selectedItem);
+		AppController.Show.MergePendingState(this, (StaticState)this.selectedItem);
 		// Remembered so GetItems can name the current state by its level.
 		this.lastState = (StaticState)this.selectedItem;
 	}
@@ -667,9 +667,9 @@ public sealed class StateBrowserForm : CustomFrameForm, IFixtureList
 		}
 		if (toolStripItem.Text.StartsWith("Bring to front"))
 		{
-			AppController.Show.ClearBackground();
+			AppController.Show.ClearPrimary();
 		}
-		AppController.Show.BackgroundSet.MergeStaticState((StaticState)this.selectedItem);
+		AppController.Show.PrimaryState.MergeStaticState((StaticState)this.selectedItem);
 	}
 
 	private void OnStoreInto(object sender, EventArgs e)
@@ -772,19 +772,19 @@ public sealed class StateBrowserForm : CustomFrameForm, IFixtureList
 			MessageDialog.MessageResult dialogResult2 = MessageDialog.ShowMessage("Merge into ??? or overwrite existing states???", "Merge or Overwrite", "Merge", "Overwrite", StringDecoder.DecryptString(-580156575));
 			if (dialogResult2 == MessageDialog.MessageResult.Button1)
 			{
-				AppController.Show.ForegroundSet.MergeStaticState((StaticState)this.selectedItem);
+				AppController.Show.ActiveState.MergeStaticState((StaticState)this.selectedItem);
 				return;
 			}
 			if (dialogResult2 == MessageDialog.MessageResult.Button2)
 			{
-				AppController.Show.ClearForeground();
-				AppController.Show.ForegroundSet.MergeStaticState((StaticState)this.selectedItem);
+				AppController.Show.ClearAll();
+				AppController.Show.ActiveState.MergeStaticState((StaticState)this.selectedItem);
 				return;
 			}
 			if (dialogResult2 == MessageDialog.MessageResult.Button3)
 			{
-				AppController.Show.ClearBackground();
-				AppController.Show.BackgroundSet.MergeStaticState((StaticState)this.selectedItem);
+				AppController.Show.ClearPrimary();
+				AppController.Show.PrimaryState.MergeStaticState((StaticState)this.selectedItem);
 			}
 		}
 	}

@@ -11,7 +11,7 @@ internal sealed class StateChangeCheck : ProcessorBase
 	public override bool __nbe7d06bbce4eb75dc1ed4d83()
 	{
 		bool changed = false;
-		if (this.owner.__n8579ef3c39556ce720b7d64c() != this.index)
+		if (this.owner.GetValue() != this.index)
 		{
 			changed = true;
 		}

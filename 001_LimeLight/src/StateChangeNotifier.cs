@@ -6,7 +6,7 @@ using System;
 public sealed class StateChangeNotifier : StatusColourBar
 {
 	private EventHandler settingsChangedHandler;
-	private FixtureAttribApplier.ColorScheme theSettings;
+	private StateChangeNotifier.ColorScheme theSettings;
 
 	public StateChangeNotifier()
 	{
@@ -34,11 +34,11 @@ public sealed class StateChangeNotifier : StatusColourBar
 	/// Raises the changed event on every call, even when the scheme is unchanged. Custom shows the
 	/// strip as Active and any other scheme shows it as Normal.
 	/// </summary>
-	public void SetState(FixtureAttribApplier.ColorScheme value)
+	public void SetState(StateChangeNotifier.ColorScheme value)
 	{
 		this.theSettings = value;
 		this.SetStripColour(ButtonPainter.ColorPalette.LimeColor);
-		base.SetState(this.theSettings == FixtureAttribApplier.ColorScheme.Custom
+		base.SetState(this.theSettings == StateChangeNotifier.ColorScheme.Custom
 			? StatusColourBar.StripState.Active
 			: StatusColourBar.StripState.Normal);
 		if (this.settingsChangedHandler != null)
@@ -47,8 +47,19 @@ public sealed class StateChangeNotifier : StatusColourBar
 		}
 	}
 
-	public FixtureAttribApplier.ColorScheme GetState2()
+	public StateChangeNotifier.ColorScheme GetState2()
 	{
 		return this.theSettings;
+	}
+	/// <summary>
+	/// How far the strip's state is set: Normal (not at all), Partial, or Full, which is the
+	/// Custom state shown as Active.
+	/// </summary>
+	public enum ColorScheme
+	{
+		Normal = 0,
+		Partial = 1,
+		Full = 2,
+		Custom = Full
 	}
 }

@@ -30,10 +30,10 @@ public partial class StateIndicator : ImageToggleButton
     {
         Font = ButtonPainter.GetSmallFont();
         ThemeMode = ButtonPainter.StateKind.Indicator;
-        Skin.nki = FrameStyle.Indicator;
-        idleState.nki = FrameStyle.IndicatorIdle;
-        Skin.nkk = ButtonPainter.StatePalette.DefaultColor;
-        idleState.nkk = ButtonPainter.StatePalette.DefaultColor;
+        Skin.Shape = FrameStyle.Indicator;
+        idleState.Shape = FrameStyle.IndicatorIdle;
+        Skin.FillColor = ButtonPainter.StatePalette.DefaultColor;
+        idleState.FillColor = ButtonPainter.StatePalette.DefaultColor;
         UpdateColors();
         Size = ButtonPainter.GetLargeButtonSize();
     }

@@ -41,7 +41,7 @@ public sealed class StatusCode : ChannelValueBase {
     
     public override MessageKind GetHeader()
     { 
-        return MessageKind.colorChips;
+        return MessageKind.SystemRealtime;
     }
 }
 #endregion

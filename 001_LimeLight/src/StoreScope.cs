@@ -12,6 +12,7 @@ public enum StoreScope
     File = MemoryConfig,
     Local = MemoryConfig,
     Application = MemoryConfig,
+    Engine = MemoryConfig,
     RegistryConfig = 1,
     Registry = RegistryConfig,
     User = RegistryConfig,
@@ -19,8 +20,10 @@ public enum StoreScope
     Window = RegistryConfig,
     regRead = RegistryConfig,
     hjr = RegistryConfig,
+    Output = RegistryConfig,
     ShowConfig = 2,
     Show = ShowConfig,
     Setup = ShowConfig,
     Global = ShowConfig,
+    General = ShowConfig,
 }

@@ -1,4 +1,3 @@
-using LimeLight.LLExtensions;
 using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;
@@ -17,7 +16,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 	private Fader fader;
 	private System.Windows.Forms.Timer levelDisplayTimer;
 	private SubPageLevelSlider.enmSubDispMode displayMode;
-	private SubPageLevelSlider.aju dataSource;
+	private ShowData dataSource;
 	private float lastLevel;
 	private StateIndicator.ColorScheme colorScheme;
 	private string statusText;
@@ -97,7 +96,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 			}
 		});
 		this.UpButton.AddClickHandler(new EventHandler(this.OnUpButtonClick));
-		this.DownButton.kab(new EventHandler(this.OnDownButtonToggled));
+		this.DownButton.AddChangedHandler(new EventHandler(this.OnDownButtonToggled));
 		SettingsStore.AddSourceOneChanged(new NtCallback(this.OnSettingsChanged));
 		this.Reset();
 	}
@@ -144,10 +143,10 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 		{
 			return;
 		}
-		if (this.DownButton.kae() == FixtureAttribApplier.ColorScheme.Full)
+		if (this.DownButton.GetState2() == StateChangeNotifier.ColorScheme.Full)
 		{
 			this.fader.SetSelected(true);
-			FormManager.GetMainWindow().hmc();
+			FormManager.GetMainWindow().requestUpdate();
 			return;
 		}
 		this.fader.SetSelected(false);
@@ -282,12 +281,12 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 	{
 		this.RefreshBinding();
 	}
-	public void SetDataSource(SubPageLevelSlider.aju source)
+	public void SetDataSource(ShowData source)
 	{
 		this.dataSource = source;
 		this.RefreshBinding();
 	}
-	public SubPageLevelSlider.aju GetDataSource()
+	public ShowData GetDataSource()
 	{
 		return this.dataSource;
 	}
@@ -358,7 +357,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 		}
 		// The fader is looked up again from the channel and priority key on every reload, so
 		// changing either one rebinds the strip to a different fader or to none.
-		this.fader = AppController.ActiveProject().plo(this.GetValueDouble());
+		this.fader = AppController.ActiveProject().GetTimedEvent(this.GetValueDouble());
 		if (this.fader != null && this.fader.GetSource() != null)
 		{
 			// The strip counts as a cue source when the source's element name matches either of
@@ -444,12 +443,12 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 		if (this.fader == null || this.GetLevel() == 0f || !this.fader.IsSelected())
 		{
 			this.UpButton.SetState(StatusColourBar.StripState.Normal);
-			this.UpButton.kad(FixtureAttribApplier.ColorScheme.Normal);
+			this.UpButton.SetState(StateChangeNotifier.ColorScheme.Normal);
 			return;
 		}
 		this.UpButton.SetStripColour(ButtonPainter.ColorPalette.LimeColor);
 		this.UpButton.SetState(StatusColourBar.StripState.Highlighted);
-		this.UpButton.kad(FixtureAttribApplier.ColorScheme.Full);
+		this.UpButton.SetState(StateChangeNotifier.ColorScheme.Full);
 	}
 	private void OnFlagChanged(object sender, EventArgs e)
 	{
@@ -459,17 +458,17 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 	{
 		if (this.GetLevel() == 0f)
 		{
-			if (this.DownButton.kae() != FixtureAttribApplier.ColorScheme.Normal)
+			if (this.DownButton.GetState2() != StateChangeNotifier.ColorScheme.Normal)
 			{
 				this.DownButton.SetState(StatusColourBar.StripState.Normal);
-				this.DownButton.kad(FixtureAttribApplier.ColorScheme.Normal);
+				this.DownButton.SetState(StateChangeNotifier.ColorScheme.Normal);
 			}
 		}
 		else
 		{
-			if (this.DownButton.kae() != FixtureAttribApplier.ColorScheme.Full)
+			if (this.DownButton.GetState2() != StateChangeNotifier.ColorScheme.Full)
 			{
-				this.DownButton.kad(FixtureAttribApplier.ColorScheme.Partial);
+				this.DownButton.SetState(StateChangeNotifier.ColorScheme.Partial);
 			}
 		}
 		if (showValue)
@@ -587,7 +586,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 	}
 	public Fader GetChannelForLevel()
 	{
-		return AppController.ActiveProject().plo(this.GetValueDouble());
+		return AppController.ActiveProject().GetTimedEvent(this.GetValueDouble());
 	}
 	public void SetLevel2(float level)
 	{
@@ -703,7 +702,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 		/// </summary>
 		public void BuildSubPages(double channel)
 		{
-			double number = AppController.ActiveProject().por();
+			double number = AppController.ActiveProject().GetNextStaticStateNumber();
 			// Both new states take their numbers from the project, the page state at n and the
 			// rest state at n + 1, and copy the source state's tag.
 			LimeLight.LLDataStructure.StaticState pageState = new LimeLight.LLDataStructure.StaticState(number, this.sourceState.GetDisplayName() + StringDecoder.DecryptString(-580159515) + this.pageName);
@@ -724,9 +723,9 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 					restState.AddLevel(current);
 				}
 			}
-			AppController.ActiveProject().pkb(pageState);
-			AppController.ActiveProject().pkb(restState);
-			AppController.ActiveProject().pkk(pageFader);
+			AppController.ActiveProject().AddStaticState(pageState);
+			AppController.ActiveProject().AddStaticState(restState);
+			AppController.ActiveProject().AddTimedEvent(pageFader);
 			this.restChannel.SetSource(restState);
 		}
 	}

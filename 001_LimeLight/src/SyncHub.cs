@@ -163,7 +163,7 @@ public sealed partial class SyncHub
 			foreach (FixtureEffectController current in this.clients)
 			{
 				current.UpdateState(time);
-				if (current.GetCurrentState() == ClientState.Running)
+				if (current.GetCurrentState() == SwitchState.Running)
 				{
 					flag = true;
 				}
@@ -195,7 +195,7 @@ public sealed partial class SyncHub
 		}
 		// The delegate reads this.worker, which is assigned before Start is called, so the field
 		// is set by the time the thread runs.
-		this.worker = new ThreadWorker(delegate
+		this.worker = new ThreadWorker((ThreadStart)delegate
 		{
 			this.worker.RecordThreadId();
 			while (this.worker.WaitWhilePaused() != ThreadWorker.WaitResult.TerminationSignaled)

@@ -38,7 +38,7 @@ public sealed class TimeSourceToolItem : AttributeEditorBase
 	{
 		SetButtonState(true);
 		// The button is shown as pressed right away, before the value change is raised.
-		RaiseValueChanged(GetFirstSegment().Value);
+		RaiseValueChanged(GetFirstSegment().StartFloat);
 	}
 
 	public override void RefreshView()
@@ -53,12 +53,12 @@ public sealed class TimeSourceToolItem : AttributeEditorBase
 
 	public override int GetChannelCount()
 	{
-		return GetFirstSegment().ChannelCount;
+		return GetFirstSegment().StartValue;
 	}
 
 	public override float GetValue()
 	{
-		return GetFirstSegment().Value;
+		return GetFirstSegment().StartFloat;
 	}
 
 	public override void OnRefreshRequired()

@@ -7,9 +7,9 @@ internal sealed class TimeThresholdCondition : ProcessorBase
     /// <summary>
     /// Strictly greater: elapsed equal to the threshold is not yet satisfied.
     /// </summary>
-    public override bool IsSatisfied()
+    public override bool __nbe7d06bbce4eb75dc1ed4d83()
     {
-        if (owner.GetElapsed() > index)
+        if (owner.GetValue() > index)
         {
             return true;
         }

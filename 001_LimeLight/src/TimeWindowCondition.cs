@@ -7,8 +7,8 @@ internal sealed class TimeWindowCondition : ProcessorBase
 	/// <summary>
 	/// True while the owner's position has not passed the stored index.
 	/// </summary>
-	public override bool IsSatisfied()
+	public override bool __nbe7d06bbce4eb75dc1ed4d83()
 	{
-		return owner.GetPosition() <= index;
+		return owner.GetValue() <= index;
 	}
 }

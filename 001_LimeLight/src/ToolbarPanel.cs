@@ -182,11 +182,11 @@ public sealed class ToolbarPanel : UserControl
         this.stateButton.SetDisplayStyle(ImageToggleButton.DisplayStyle.Default);
         this.stateButton.SetSourceName(string.Empty);
         this.stateButton.SetTransparencyKey(System.Drawing.Color.Transparent);
-        this.stateButton.SetAttribColorScheme(FixtureAttribApplier.ColorScheme.Default);
+        this.stateButton.SetTheme(StateButton.ColorScheme.Default);
         this.stateButton.Location = new System.Drawing.Point(0, 0);
         this.stateButton.Margin = new System.Windows.Forms.Padding(0);
         this.stateButton.SetImageSize(new System.Drawing.Size(48, 38));
-        this.stateButton.SetBindingTarget(FixtureAttribApplier.BindingTarget.Off);
+        this.stateButton.SetState(FixtureAttribApplier.BindingTarget.Off);
         this.stateButton.Name = StringDecoder.DecryptString(-580170107);
         this.stateButton.SetExternalToolTip(null);
         this.stateButton.SetStateCount(1);
@@ -194,7 +194,7 @@ public sealed class ToolbarPanel : UserControl
         this.stateButton.Size = new System.Drawing.Size(48, 50);
         this.stateButton.TabIndex = 0;
         this.stateButton.Text = StringDecoder.DecryptString(-580170089);
-        this.stateButton.SetButtonKind(StateButton.ButtonKind.Normal);
+        this.stateButton.SetButtonStyle(StateButton.ButtonStyle.Normal);
         this.stateButton.AddClickHandler(new System.EventHandler(this.StateButton_Click));
         // 
         // ToolbarPanel
@@ -223,7 +223,7 @@ public sealed class ToolbarPanel : UserControl
         if (!IsFixtureActive())
         {
             ActiveButton_Click(this, new EventArgs());
-            FormManager.GetMainWindow().ShowStatusMessage(StringDecoder.DecryptString(-580224345), StringDecoder.DecryptString(-580172388));
+            FormManager.GetMainWindow().SetStatus(StringDecoder.DecryptString(-580224345), StringDecoder.DecryptString(-580172388));
         }
 
         PulseGenListForm form = new PulseGenListForm(source);
@@ -398,17 +398,17 @@ public sealed class ToolbarPanel : UserControl
     {
         string key = GetAttribKey();
         SyncHub.SwitchState state = active ? SyncHub.SwitchState.On : SyncHub.SwitchState.Off;
-        if (stateButton.GetBindingTarget() == default(FixtureAttribApplier.BindingTarget))
+        if (stateButton.GetState() == default(FixtureAttribApplier.BindingTarget))
         {
             if (useProjectTarget)
             {
-                stateButton.SetBindingTarget(AppController.ActiveProject().GetDefaultBindingTarget());
+                stateButton.SetState(AppController.ActiveProject().GetDefaultBindingTarget());
             }
         }
 
         // The state enum is sent as its integer value, so reordering SwitchState changes what is
         // written.
-        FixtureAttribApplier.ApplyNamedAttribWithValue((int)state, key, stateButton.GetBindingTarget(), AttributeKeys.GetActiveSource());
+        FixtureAttribApplier.ApplyNamedAttribWithValue((int)state, key, stateButton.GetState(), AttributeKeys.GetActiveSource());
         SyncButtonState();
     }
 
@@ -450,7 +450,7 @@ public sealed class ToolbarPanel : UserControl
 
     public FixtureAttribApplier.BindingTarget GetCellState()
     {
-        return stateButton.GetBindingTarget();
+        return stateButton.GetState();
     }
 
     public void RefreshFixtureSelection()
@@ -479,9 +479,9 @@ public sealed class ToolbarPanel : UserControl
             return;
         }
 
-        if (stateButton.GetBindingTarget() != channel.GetChannelMode2())
+        if (stateButton.GetState() != channel.GetChannelMode2())
         {
-            stateButton.SetBindingTarget(channel.GetChannelMode2());
+            stateButton.SetState(channel.GetChannelMode2());
         }
 
         // Text and toggle state change only on a mismatch, which avoids redraws when already in

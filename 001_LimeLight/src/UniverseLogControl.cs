@@ -132,7 +132,7 @@ public sealed class UniverseLogControl : System.Windows.Forms.UserControl
 		execButton.SetImage(ButtonPainter.GetResourceImage("stop_btn"));
 
 		// Set up our update methods
-		AppController.Show.bwk(new AgpEventHandler(doUpdate));
+		AppController.Show.AddProcessedHandler(new AgpEventHandler(doUpdate));
 	}
 
 	/// <summary>
@@ -142,7 +142,7 @@ public sealed class UniverseLogControl : System.Windows.Forms.UserControl
 	private void halt()
 	{
 		// Teardown
-		AppController.Show.bwl(new AgpEventHandler(doUpdate));
+		AppController.Show.RemoveProcessedHandler(new AgpEventHandler(doUpdate));
 		execButton.SetImage(ButtonPainter.GetResourceImage("play_btn"));
 		execButton.Text = LimeLight.Properties.Resources.function_start_logger;
 
@@ -320,7 +320,7 @@ public sealed class UniverseLogControl : System.Windows.Forms.UserControl
 		this.treeView.HideSelection = false;
 		this.treeView.Location = new System.Drawing.Point(3, 3);
 		this.treeView.Name = "treeView";
-		this.treeView.lvv(System.Drawing.Color.FromArgb(40, 79, 63));
+		this.treeView.SetSelectionColor(System.Drawing.Color.FromArgb(40, 79, 63));
 		this.treeView.Size = new System.Drawing.Size(230, 248);
 		this.treeView.TabIndex = 17;
 		// 

@@ -71,11 +71,11 @@ public sealed class ValueSliderControl : System.Windows.Forms.UserControl, IFixt
         channelModeButton.SetState(FixtureAttribApplier.BindingTarget.Off);
         channelModeButton.Name = "tbtChannelMode";
         channelModeButton.SetStateCount(1);
-        channelModeButton.SetShowText(true);
+        channelModeButton.SetShowStateText(true);
         channelModeButton.Size = new System.Drawing.Size(48, 25);
         channelModeButton.TabIndex = 3;
         channelModeButton.Text = "Off";
-        channelModeButton.AddStateChangedHandler(new AjnEventHandler(HandleChannelModeChanged));
+        channelModeButton.AddStateChanged(new AjnEventHandler(HandleChannelModeChanged));
         AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
         Controls.Add(attributeScroll);
         Controls.Add(channelModeButton);

@@ -110,7 +110,7 @@ public sealed class WaveEffects
         {
             // The third value is scaled by the project-wide intensity, not by a weight in
             // theParams.
-            theXyz.SetFractionThree( theXyz.GetFractionThree() * AppController.ActiveProject().GetIntensityScale() );
+            theXyz.SetFractionThree( theXyz.GetFractionThree() * AppController.ActiveProject().GetZoomLevel() );
         }
     }
     /// <summary>
@@ -125,9 +125,9 @@ public sealed class WaveEffects
         theXyz.IsLocked = true;
 
         // safety
-        if( theParams.Anchor == null || theParams.Anchor.Curves == null || theParams.Anchor.Curves.Count == 0 ) return;
+        if( theParams.Anchor == null || theParams.Anchor.ShapeLinks == null || theParams.Anchor.ShapeLinks.Count == 0 ) return;
 
-        ArrayList curves = theParams.Anchor.Curves;
+        ArrayList curves = theParams.Anchor.ShapeLinks;
         // Integer division. For example, 100 pixels over 3 curves gives 33 per curve, so Stage 70
         // selects curve 2 at 70 % 33 / 33 = 4/33 along it.
         int pixelsPerCurve = totalPixel / curves.Count;

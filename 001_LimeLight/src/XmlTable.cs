@@ -18,7 +18,7 @@ public sealed class XmlTable
         XmlNode rootNode = doc.FirstChild;
         foreach (XmlNode n in rootNode.ChildNodes)
         {
-            if (n.Name == TableEntry.Tag) 
+            if (n.Name == TableEntry.DefaultKey) 
             attList.Add(new TableEntry(n));
         }
 

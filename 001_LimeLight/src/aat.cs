@@ -69,9 +69,9 @@ internal sealed class CuePanel : ManagedPageForm
       this.stopButton.SetImage(ButtonPainter.GetResourceImage(StringDecoder.DecryptString(-580180394)));
       this.AddFooterControl(this.stopButton, true);
       this.PageGrid.ContextMenuStrip = this.contextMenu;
-      this.PageGrid.SetRowHeaderImages(this.imageList);
-      this.PageGrid.AddRowHeaderImageHandler(new HoEventHandler(this.OnRowHeaderImageNeeded));
-      this.SetSelectorItems(AppController.ActiveProject().GetCueList());
+      this.PageGrid.SetImageList(this.imageList);
+      this.PageGrid.AddImageRequestHandler(new HoEventHandler(this.OnRowHeaderImageNeeded));
+      this.SetSelectorItems(AppController.ActiveProject().GetCueCollection());
       return;
   }
 
@@ -100,7 +100,7 @@ internal sealed class CuePanel : ManagedPageForm
       // outgoing cue stops updating this grid.
       if (this.GetCue() != null)
       {
-          AppController.Show.ReleaseBinding(this.DocumentHolder);
+          AppController.Show.RemoveCueEntry(this.DocumentHolder);
           this.GetCue().ItemLiveStateChanged -= new EventHandler(this.OnItemLiveStateChanged);
           this.GetCue().StopDataTableManagement();
       }
@@ -127,7 +127,7 @@ internal sealed class CuePanel : ManagedPageForm
           // binding is reused.
           if (binding == null)
           {
-              this.DocumentHolder = AppController.Show.CreateBinding(this.GetCue());
+              this.DocumentHolder = AppController.Show.AddCueFromCue(this.GetCue());
               return;
           }
           this.DocumentHolder = binding;
@@ -183,14 +183,14 @@ internal sealed class CuePanel : ManagedPageForm
       return;
   }
 
-  protected override void RestoreBackup()
+  protected override void ApplyChanges()
   {
       if (this.GetCue() != null)
       {
-          AppController.ActiveProject().RestoreCue((LimeLight.LLDataStructure.Cue)this.BackupDocument);
-          AppController.Show.ReleaseBinding(this.DocumentHolder);
+          AppController.ActiveProject().AddCue((LimeLight.LLDataStructure.Cue)this.BackupDocument);
+          AppController.Show.RemoveCueEntry(this.DocumentHolder);
       }
-      base.RestoreBackup();
+      base.ApplyChanges();
       // The level is read after the base restore, and the cue at that level is merged into a fresh
       // empty cue.
       double level = this.BackupDocument.GetLevel();
@@ -201,13 +201,13 @@ internal sealed class CuePanel : ManagedPageForm
 
   private void OnItemLiveStateChanged(object sender, System.EventArgs e)
   {
-      this.PageGrid.RefreshRowHeaders();
+      this.PageGrid.InvalidateRowHeaders();
       return;
   }
 
   private void OnRowHeaderImageNeeded(object sender, ImageEventArgs e)
   {
-      if (this.PageGrid.GetRowHeaderImages() != null)
+      if (this.PageGrid.GetImageList() != null)
       {
           try
           {
@@ -216,11 +216,11 @@ internal sealed class CuePanel : ManagedPageForm
               bool live = (bool)this.PageTable.Rows[e.Index][StringDecoder.DecryptString(-580178414)];
               if (live)
               {
-                  e.Image = this.PageGrid.GetRowHeaderImages().Images[0];
+                  e.Image = this.PageGrid.GetImageList().Images[0];
               }
               else
               {
-                  e.Image = this.PageGrid.GetRowHeaderImages().Images[1];
+                  e.Image = this.PageGrid.GetImageList().Images[1];
               }
           }
           catch (System.Exception ex)
@@ -958,7 +958,7 @@ internal sealed partial class LevelTrackControl : StateIndicator, IChannelContro
       return;
   }
 
-  public void SetMode(ItemBinder.CellState state)
+  public void SetCellState(ItemBinder.CellState state)
   {
       this.cellState = state;
       this.Rebind();
@@ -1114,7 +1114,7 @@ internal sealed partial class LevelTrackControl : StateIndicator, IChannelContro
       }
       // The fader is looked up by the combined key from channel and priority, which is why both
       // setters call Reset.
-      this.fader = AppController.ActiveProject().GetFader(this.GetValueDouble());
+      this.fader = AppController.ActiveProject().GetTimedEvent(this.GetValueDouble());
       // A fader with no source counts as unassigned. The level is zeroed and the fader reference
       // is dropped.
       if (this.fader != null && this.fader.GetSource() != null)
@@ -1180,7 +1180,7 @@ internal sealed partial class LevelTrackControl : StateIndicator, IChannelContro
 
   public Fader GetTrack()
   {
-      return AppController.ActiveProject().GetFader(this.GetValueDouble());
+      return AppController.ActiveProject().GetTimedEvent(this.GetValueDouble());
   }
 
   public void SetLevel(float value)

@@ -182,7 +182,7 @@ public sealed class MainForm3 : ControlSurfaceBase {
       tracks[e].Reset();
       var f = tracks[e].GetTrack();
       if (f != null) {
-        f.Owner = this;
+        f.controlSurface = this;
       }
     }
 
@@ -496,7 +496,7 @@ public sealed class MainForm3 : ControlSurfaceBase {
     SetClientSize(new Size(487, 431));
     Controls.Add(toolPanel);
     Name = StringDecoder.DecryptString(-580228429);
-    SetMinimumClientSize(new Size(491, 455));
+    MinimumSize = new Size(491, 455);
     Text = StringDecoder.DecryptString(-580170947);
 
     toolPanel.ResumeLayout(false);
@@ -626,7 +626,7 @@ public sealed class SliderControl : AttributeEditorBase {
     return 0;
   }
 
-  public override float GetFloatValue() {
+  public override float GetValue() {
     if (scroller != null) {
       return ScaleToFloat(scroller.GetPosition());
     }
@@ -798,17 +798,17 @@ internal sealed class FixtureTreeView : ColumnTreeView {
         }
       }
 
-      Items.BeginUpdate();
+      Items.BeginBulkUpdate();
 
       foreach (ChannelGroup palette in palettes) {
         var i = new ImageOrText(palette.ToString());
         var j = new TreeGridRow(i);
         j.SetDataItem(palette);
 
-        Items.AddRow(j);
+        Items.AddItem(j);
       }
 
-      Items.EndUpdate();
+      Items.EndBulkUpdate();
     }
   }
 
@@ -957,22 +957,22 @@ internal sealed class MidiWriter {
 
     output.Write(trackHeader, 0, trackHeader.Length);
 			
-    foreach (HierarchyNode c in events.GetNodes()) {
+    foreach (HierarchyNode c in events.Nodes()) {
       WriteVariableLength(c.GetRelativeIndex());
       switch (c.GetSource().GetHeader()) {
         case MessageKind.Channel:
           WriteChannelMessage((ChannelMessageValue)c.GetSource());
           break;
-        case MessageKind.SysEx:
+        case MessageKind.SystemExclusive:
           WriteSysEx((TransferMessage)c.GetSource());
           break;
         case MessageKind.Meta:
           WriteMeta((ByteMessage)c.GetSource());
           break;
-        case MessageKind.SysCommon:
+        case MessageKind.SystemCommon:
           WriteSysCommon((ControlMessage)c.GetSource());
           break;
-        case MessageKind.SysRealtime:
+        case MessageKind.SystemRealtime:
           WriteSysRealtime((StatusCode)c.GetSource());
           break;
       }
@@ -1039,9 +1039,9 @@ internal sealed class MidiWriter {
     data.Add((byte)b.GetCount());
     // The length written excludes the leading status byte, which is added separately above; the
     // loop therefore starts at index 1.
-    WriteVariableLength(b.GetLength() - 1);
+    WriteVariableLength(b.Length() - 1);
     
-    for (var c = 1; c < b.GetLength(); c++) {
+    for (var c = 1; c < b.Length(); c++) {
       data.Add(b.GetByte(c));
     }
   }

@@ -129,9 +129,9 @@ public class LevelTrack : System.Collections.IEnumerable, IDataTableManager
             while (index < this.items.Count)
             {
                 ColorSwatch candidate = (ColorSwatch)this.items[index];
-                // The scan compares Palette.azn, but the fraction uses GetThirdChannel. Both must
+                // The scan compares Palette.StartValue, but the fraction uses GetThirdChannel. Both must
                 // hold the same level for the blend to line up.
-                if (candidate.Palette.azn >= x)
+                if (candidate.Palette.StartValue >= x)
                 {
                     break;
                 }
@@ -158,7 +158,7 @@ public class LevelTrack : System.Collections.IEnumerable, IDataTableManager
             while (index < this.items.Count)
             {
                 ColorSwatch candidate = (ColorSwatch)this.items[index];
-                if (x >= candidate.Palette.azn)
+                if (x >= candidate.Palette.StartValue)
                 {
                     break;
                 }
@@ -168,7 +168,7 @@ public class LevelTrack : System.Collections.IEnumerable, IDataTableManager
             if (index < this.items.Count)
             {
                 right = (ColorSwatch)this.items[index];
-                lrFrac = (float)(left.Palette.azn - x) / (float)(left.GetThirdChannel() - right.GetThirdChannel());
+                lrFrac = (float)(left.Palette.StartValue - x) / (float)(left.GetThirdChannel() - right.GetThirdChannel());
             }
             else if (this.IsLooping)
             {
@@ -231,7 +231,7 @@ public class LevelTrack : System.Collections.IEnumerable, IDataTableManager
     /// <summary>
     /// Finds the entry nearest x. Snap palettes use range containment and return null when no range
     /// contains x. Otherwise an exact level match wins. If not, take the last entry at or below x
-    /// and move to the next entry once x is at least halfway across that entry's azn..azo span.
+    /// and move to the next entry once x is at least halfway across that entry's StartValue..EndValue span.
     /// Returns null when x is below every entry.
     /// </summary>
     public ColorSwatch FindItemAtOrBefore(int x)
@@ -267,10 +267,10 @@ public class LevelTrack : System.Collections.IEnumerable, IDataTableManager
         if (previous != null)
         {
             GridSize2 palette = previous.Palette;
-            // Example: with azn 20, azo 40 and x 25, the fraction is 0.25, so the earlier entry is
-            // kept. A zero-width span (azo equal to azn) divides by zero in float and yields
+            // Example: with StartValue 20, EndValue 40 and x 25, the fraction is 0.25, so the earlier entry is
+            // kept. A zero-width span (EndValue equal to StartValue) divides by zero in float and yields
             // infinity or NaN instead of throwing.
-            float fraction = (float)(x - palette.azn) / (float)(palette.azo - palette.azn);
+            float fraction = (float)(x - palette.StartValue) / (float)(palette.EndValue - palette.StartValue);
             if (fraction < 0.5)
             {
                 return previous;
@@ -1066,12 +1066,12 @@ public sealed class FormHost
         System.Windows.Forms.Form form = null;
         switch (fi)
         {
-            case LimeLight.GUI.__FormTypes.Int:
+            case LimeLight.GUI.__FormTypes.Intensity:
             {
                 form = new NumberedPanel();
                 break;
             }
-            case LimeLight.GUI.__FormTypes.Mov:
+            case LimeLight.GUI.__FormTypes.Movement:
             {
                 form = new MovePaletteForm();
                 break;
@@ -1081,7 +1081,7 @@ public sealed class FormHost
                 form = new PaletteColumn();
                 break;
             }
-            case LimeLight.GUI.__FormTypes.Gob:
+            case LimeLight.GUI.__FormTypes.Gobo:
             {
                 form = new PaletteForm();
                 break;
@@ -1141,7 +1141,7 @@ public sealed class FormHost
                 CuePanel cuePanel = new CuePanel("Unknown CueList");
                 cuePanel.SetPromptOnClose(false);
                 cuePanel.SetPanelVisible(false);
-                cuePanel.SetSource(new CueBinding((Fixture2)AppController.Show.bwz(), null));
+                cuePanel.SetSource(new CueBinding((Fixture2)AppController.Show.GetMasterCue(), null));
                 form = cuePanel;
                 break;
             }
@@ -1172,17 +1172,17 @@ public sealed class FormHost
             }
             case LimeLight.GUI.__FormTypes.StateLibrary:
             {
-                form = new StateBrowserForm(AppController.ActiveProject().pmy(), typeof(LimeLight.LLDataStructure.StaticState), "StateLibrary", true);
+                form = new StateBrowserForm(AppController.ActiveProject().GetStaticStateList(), typeof(LimeLight.LLDataStructure.StaticState), "StateLibrary", true);
                 break;
             }
             case LimeLight.GUI.__FormTypes.CueLibrary:
             {
-                form = new StateBrowserForm(AppController.ActiveProject().pmz(), typeof(LimeLight.LLDataStructure.Cue), "CueLibrary");
+                form = new StateBrowserForm(AppController.ActiveProject().GetCueCollection(), typeof(LimeLight.LLDataStructure.Cue), "CueLibrary");
                 break;
             }
             case LimeLight.GUI.__FormTypes.CueListLibrary:
             {
-                form = new StateBrowserForm(AppController.ActiveProject().pna(), typeof(LimeLight.LLDataStructure.CueList), "CueListLibrary");
+                form = new StateBrowserForm(AppController.ActiveProject().GetCueListCollection(), typeof(LimeLight.LLDataStructure.CueList), "CueListLibrary");
                 break;
             }
             case LimeLight.GUI.__FormTypes.FixtManager:

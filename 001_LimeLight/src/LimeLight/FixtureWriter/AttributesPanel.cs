@@ -430,7 +430,7 @@ namespace LimeLight.FixtureWriter
 			this._dmxSlotTreeView.ForeColor = System.Drawing.Color.Black;
 			this._dmxSlotTreeView.Location = new System.Drawing.Point(32, 184);
 			this._dmxSlotTreeView.Name = StringDecoder.DecryptString(-580160403);
-			this._dmxSlotTreeView.SetHighlightColor(System.Drawing.Color.FromArgb(40, 79, 63));
+			this._dmxSlotTreeView.SetSelectionColor(System.Drawing.Color.FromArgb(40, 79, 63));
 			this._dmxSlotTreeView.Size = new System.Drawing.Size(203, 62);
 			this._dmxSlotTreeView.SetStateImageList(null);
 			this._dmxSlotTreeView.TabIndex = 18;
@@ -870,7 +870,7 @@ namespace LimeLight.FixtureWriter
 			this.fixture_model_treeview.Location = new System.Drawing.Point(0, 0);
 			this.fixture_model_treeview.Margin = new System.Windows.Forms.Padding(0);
 			this.fixture_model_treeview.Name = StringDecoder.DecryptString(-580161191);
-			this.fixture_model_treeview.SetHighlightColor(System.Drawing.Color.FromArgb(40, 79, 63));
+			this.fixture_model_treeview.SetSelectionColor(System.Drawing.Color.FromArgb(40, 79, 63));
 			this.fixture_model_treeview.Size = new System.Drawing.Size(222, 1013);
 			this.fixture_model_treeview.SetStateImageList(null);
 			this.fixture_model_treeview.TabIndex = 5;
@@ -938,9 +938,9 @@ namespace LimeLight.FixtureWriter
 
 				if (isNewChannel)
 				{
-					PaletteFrame.PaletteFrameKind palFrm = (PaletteFrame.PaletteFrameKind)fixture_model_treeview.SelectedNode.Parent.Tag;
+					AttributeGroup.PaletteFrameKind palFrm = (AttributeGroup.PaletteFrameKind)fixture_model_treeview.SelectedNode.Parent.Tag;
 					TreeNode prevNode = fixture_model_treeview.SelectedNode.PrevNode;
-					PaletteFrame frame = null;
+					AttributeGroup frame = null;
 					if (prevNode != null)
 					{
 						Channel prevChannel = prevNode.Tag as Channel;
@@ -953,7 +953,7 @@ namespace LimeLight.FixtureWriter
 					}
 					if (frame == null)
 					{
-						frame = new PaletteFrame(m_Fixt, palFrm.ToString());
+						frame = new AttributeGroup(m_Fixt, palFrm.ToString());
 					}
 					// Register the frame, attach the channel to it and add it to the document
 					// before any attributes from the dialog are attached. AttachAttribute reaches
@@ -1023,8 +1023,8 @@ namespace LimeLight.FixtureWriter
 				return;
 			}
 
-			string type = item.Value.ToString();
-			PaletteFrame frame = null;
+			string type = item.Tag.ToString();
+			AttributeGroup frame = null;
 			if (type == StringDecoder.DecryptString(-580159948))
 			{
 				TreeNode channelNode = fixture_model_treeview.SelectedNode;
@@ -1175,7 +1175,7 @@ namespace LimeLight.FixtureWriter
 			string type = String.Empty;
 			if (item != null)
 			{
-				type = item.Value.ToString();
+				type = item.Tag.ToString();
 			}
 
 			ClearAttributePanelControls();
@@ -1414,7 +1414,7 @@ namespace LimeLight.FixtureWriter
 			for (int i = 0; i < PaletteEntry.Entries.Length; i++)
 			{
 				PaletteEntry entry = PaletteEntry.Entries[i];
-				string name = Enum.GetName(typeof(PaletteFrame.PaletteFrameKind), entry.form);
+				string name = Enum.GetName(typeof(AttributeGroup.PaletteFrameKind), entry.form);
 				AttributeTreeNode node = new AttributeTreeNode(name, entry.label + StringDecoder.DecryptString(-580157636), entry.image);
 				node.Tag = entry.form;
 
@@ -1429,7 +1429,7 @@ namespace LimeLight.FixtureWriter
 			for (int i = 0; i < PaletteEntry.Entries.Length; i++)
 			{
 				PaletteEntry entry = PaletteEntry.Entries[i];
-				this.fixture_model_treeview.Nodes[Enum.GetName(typeof(PaletteFrame.PaletteFrameKind), entry.form)].Text = entry.label + StringDecoder.DecryptString(-580159724) + m_Fixt.CountAttributesInFrame(entry.form).ToString() + StringDecoder.DecryptString(-580157716);
+				this.fixture_model_treeview.Nodes[Enum.GetName(typeof(AttributeGroup.PaletteFrameKind), entry.form)].Text = entry.label + StringDecoder.DecryptString(-580159724) + m_Fixt.CountAttributesInFrame(entry.form).ToString() + StringDecoder.DecryptString(-580157716);
 			}
 		}
 
@@ -1450,7 +1450,7 @@ namespace LimeLight.FixtureWriter
 			return dmxNum;
 		}
 
-		private TreeNode CreateDMXNode(Channel channel, PaletteFrame.PaletteFrameKind palFrm, out string dmxNumber)
+		private TreeNode CreateDMXNode(Channel channel, AttributeGroup.PaletteFrameKind palFrm, out string dmxNumber)
 		{
 			dmxNumber = GetDMXNumber(channel);
 
@@ -1495,9 +1495,9 @@ namespace LimeLight.FixtureWriter
 		private void CreateAttributeNode(AttributeTreeNode tn, AttributeEditorBase attribute)
 		{
 			string name = attribute.GetCaption();
-			if (attribute is OrientationAttribute)
+			if (attribute is CurveAxisItem)
 			{
-				name = Enum.GetName(typeof(OrientationAttribute.__Axis), ((OrientationAttribute)attribute).orientation);
+				name = Enum.GetName(typeof(CurveAxisItem.__Axis), ((CurveAxisItem)attribute).orientation);
 			}
 			else if (attribute is ChannelSlider)
 			{
@@ -1620,23 +1620,23 @@ namespace LimeLight.FixtureWriter
 				{
 					foreach (object child in entry.Children)
 					{
-						OrientationAttribute linked = child as OrientationAttribute;
+						CurveAxisItem linked = child as CurveAxisItem;
 						if (linked == null)
 						{
 							break;
 						}
 
 						string title = linked.GetBoundTarget().GetTitle();
-						if (linked.orientation == OrientationAttribute.__Axis.Horizontal)
+						if (linked.orientation == CurveAxisItem.__Axis.Horizontal)
 						{
 							((ListItem)_linkComboBox.Items[0]).Caption = FormatLinkCaption(StringDecoder.DecryptString(-580157877), linked == attribute ? String.Empty : title);
-							((ListItem)_linkComboBox.Items[0]).Value = linked;
+							((ListItem)_linkComboBox.Items[0]).Tag = linked;
 							((ListItem)_linkComboBox.Items[0]).IsChecked = !(linked == attribute);
 						}
 						else
 						{
 							((ListItem)_linkComboBox.Items[1]).Caption = FormatLinkCaption(StringDecoder.DecryptString(-580157869), linked == attribute ? String.Empty : title);
-							((ListItem)_linkComboBox.Items[1]).Value = linked;
+							((ListItem)_linkComboBox.Items[1]).Tag = linked;
 							((ListItem)_linkComboBox.Items[1]).IsChecked = !(linked == attribute);
 						}
 					}
@@ -1736,7 +1736,7 @@ namespace LimeLight.FixtureWriter
 								ListItem item = (ListItem)_linkComboBox.Items[position];
 								string axisName = Enum.GetName(typeof(ChannelSlider.Axis), (ChannelSlider.Axis)(firstAxis + position));
 								item.Caption = FormatLinkCaption(axisName, slider == attribute ? String.Empty : title);
-								item.Value = slider;
+								item.Tag = slider;
 								item.IsChecked = !(slider == attribute);
 							}
 						}
@@ -1830,7 +1830,7 @@ namespace LimeLight.FixtureWriter
 				_tertiaryRangeControl.SetUpperBound(maximum);
 				EnsureSegments();
 
-				if (attribute is OrientationAttribute)
+				if (attribute is CurveAxisItem)
 				{
 					LoadOrientationLinks(attribute);
 					int linkIndex = _linkComboBox.FindItemIndex(attribute);
@@ -1930,7 +1930,7 @@ namespace LimeLight.FixtureWriter
 				return StringDecoder.DecryptString(-580159745);
 			}
 
-			ChainEntry attribute = _editChannelLevel.Source.GetSlots().GetEntry(_editChannelLevel.Index);
+			ChainEntry attribute = _editChannelLevel.Source.GetSlots().GetItem(_editChannelLevel.Index);
 
 			ArrayList links = new ArrayList();
 			ChainEntry link = attribute;
@@ -1964,7 +1964,7 @@ namespace LimeLight.FixtureWriter
 					too_many = true;
 					break;
 				}
-				link = _editChannelLevel.Source.GetSlots().GetEntry(position);
+				link = _editChannelLevel.Source.GetSlots().GetItem(position);
 			}
 
 			if (too_many)
@@ -2369,7 +2369,7 @@ namespace LimeLight.FixtureWriter
 			{
 				bool rejected = false;
 				ListItem selected = (ListItem)_linkComboBox.SelectedItem;
-				object value = selected.Value;
+				object value = selected.Tag;
 
 				// A null value is a free axis item. A checked one is already taken and is
 				// rejected. An unchecked one creates a new link entry keyed by the channel title,
@@ -2383,7 +2383,7 @@ namespace LimeLight.FixtureWriter
 					}
 					else
 					{
-						ControlEntry2 entry = new ControlEntry2(_editAttribute is OrientationAttribute ? ItemOwner.Orientation : ItemOwner.Slider);
+						ControlEntry2 entry = new ControlEntry2(_editAttribute is CurveAxisItem ? ItemOwner.Orientation : ItemOwner.Slider);
 						entry.Name = AttributeKeys.ToKey(_editAttribute.GetBoundTarget().GetTitle());
 						_editAttribute.GetBoundTarget().Source.channels.Add(entry);
 						SortableItem3 item = _editAttribute as SortableItem3;
@@ -2426,12 +2426,12 @@ namespace LimeLight.FixtureWriter
 				// The axis is parsed from the first character of the caption. If parsing fails,
 				// the error is logged and the axis stays as it was.
 				string axisName = selected.Caption.Substring(0, 1);
-				OrientationAttribute orientation = _editAttribute as OrientationAttribute;
+				CurveAxisItem orientation = _editAttribute as CurveAxisItem;
 				if (orientation != null)
 				{
 					try
 					{
-						orientation.orientation = (OrientationAttribute.__Axis)Enum.Parse(typeof(OrientationAttribute.__Axis), axisName);
+						orientation.orientation = (CurveAxisItem.__Axis)Enum.Parse(typeof(CurveAxisItem.__Axis), axisName);
 					}
 					catch
 					{

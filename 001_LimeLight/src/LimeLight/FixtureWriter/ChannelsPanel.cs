@@ -36,7 +36,7 @@ namespace LimeLight.FixtureWriter
 		public ChannelsPanel()
 		{
 			InitializeComponent();
-			_channelTree.SetTheme(ButtonPainter.GetDarkSlateColor());
+			_channelTree.SetSelectionColor(ButtonPainter.GetDarkSlateColor());
 			_txtChanNumb.BackColor = ButtonPainter.GetSeparatorColor();
 			_lblIdenifyChannel.BackColor = ButtonPainter.GetBorderMidColor();
 			// The button images are set here at runtime, after InitializeComponent has built the
@@ -128,15 +128,15 @@ namespace LimeLight.FixtureWriter
 						_isNewChannel = false;
 						SetPlaceholder(false);
 						_txtChanNumb.Text = (num + (int)_numberBase).ToString();
-						_txtChanName.Text = _fixture.GetSlots().GetAt(num).label;
+						_txtChanName.Text = _fixture.GetSlots().GetItem(num).label;
 						_lastName = _txtChanName.Text;
 						_updatingIdentify = true;
-						_cbKEEP.Checked = _fixture.GetSlots().GetAt(num).parentIndex >= 0;
+						_cbKEEP.Checked = _fixture.GetSlots().GetItem(num).parentIndex >= 0;
 						UpdateIdentifyControls();
 						// parentIndex is zero-based, with -1 meaning none, while the spinner is
 						// one-based with 0 meaning none. A parentIndex of 2 shows 3, and -1 shows
 						// 0.
-						_nudINDEXChan.Value = ((_fixture.GetSlots().GetAt(num).parentIndex < 0) ? 0 : (_fixture.GetSlots().GetAt(num).parentIndex + 1));
+						_nudINDEXChan.Value = ((_fixture.GetSlots().GetItem(num).parentIndex < 0) ? 0 : (_fixture.GetSlots().GetItem(num).parentIndex + 1));
 						int num2 = _fixture.FindSlotIndex(num);
 						_lblIdenifyChannel.Visible = (num2 >= 0);
 						// num2 is zero-based, so one is added for display.
@@ -189,13 +189,13 @@ namespace LimeLight.FixtureWriter
 			{
 				if (combine)
 				{
-					_fixture.ApplyItemAction(index, ShowDocument.ChannelChange.REMOVED_CHANNELS);
+					_fixture.ApplyItemAction(index, ShowDocument.ChannelChange.clear);
 					_channelTree.Nodes[_selectedIndex].Text = FormatChannelText(_selectedIndex, "New Channel");
 					SelectChannel(_channelTree.SelectedNode);
 				}
 				else
 				{
-					_fixture.ApplyItemAction(index, ShowDocument.ChannelChange.NOT_REMOVED);
+					_fixture.ApplyItemAction(index, ShowDocument.ChannelChange.remove);
 					RebuildTree();
 					if (_channelTree.Nodes.Count > 0)
 					{
@@ -290,14 +290,14 @@ namespace LimeLight.FixtureWriter
 			if (!_updatingIdentify && _fixture.GetSlots() != null && _selectedIndex < _fixture.GetSlots().Count)
 			{
 				int identifyChannelIndex;
-				if ((identifyChannelIndex = _fixture.GetSlots().GetAt(_selectedIndex).parentIndex) >= 0)
+				if ((identifyChannelIndex = _fixture.GetSlots().GetItem(_selectedIndex).parentIndex) >= 0)
 				{
 					// The old target is un-highlighted before parentIndex is overwritten, so at
 					// most one node per selected channel is shown green.
 					SetNodeHighlight(identifyChannelIndex, false);
 				}
 				int num = channelNumber - 1;
-				_fixture.GetSlots().GetAt(_selectedIndex).parentIndex = num;
+				_fixture.GetSlots().GetItem(_selectedIndex).parentIndex = num;
 				if (num >= 0)
 				{
 					SetNodeHighlight(num, true);
@@ -388,7 +388,7 @@ namespace LimeLight.FixtureWriter
 				{
 					if (_selectedIndex < _fixture.GetSlots().Count)
 					{
-						_fixture.GetSlots().GetAt(_selectedIndex).label = _txtChanName.Text;
+						_fixture.GetSlots().GetItem(_selectedIndex).label = _txtChanName.Text;
 					}
 					_channelTree.Nodes[_selectedIndex].Text = FormatChannelText(_selectedIndex, _txtChanName.Text);
 				}
@@ -541,7 +541,7 @@ namespace LimeLight.FixtureWriter
 			_channelTree.Location = new Point(0, 0);
 			_channelTree.Name = "_channelTree";
 			_channelTree.SelectedImageIndex = 1;
-			_channelTree.SetTheme(Color.Empty);
+			_channelTree.SetSelectionColor(Color.Empty);
 			_channelTree.ShowLines = false;
 			_channelTree.Size = new Size(222, 460);
 			_channelTree.TabIndex = 0;

@@ -9,11 +9,6 @@ using Sanford.Threading;
 using Microsoft.Win32;
 using System.Management;
 
-using LimeLight.DataStructure;
-using LimeLight.GUI.LUA;
-using LimeLight.LLOutputCommon;
-using LimeLight.UtilityClasses;
-using LimeLight.Errors;
 using LLPluginBase;
 
 

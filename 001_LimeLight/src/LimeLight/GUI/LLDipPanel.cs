@@ -47,7 +47,7 @@ namespace LimeLight.GUI
         {
             // Only switches that report IsLoaded receive the value.
             set {
-                foreach (DipSwitch msc in fixt.FixtureType.GetSwitches())
+                foreach (DipSwitch msc in fixt.FixtureType.GetDataBlocks())
                 {
                     if (msc.IsLoaded())
                         msc.LoadValue(value);
@@ -60,7 +60,7 @@ namespace LimeLight.GUI
             get {
                 int i = 0;
 
-                foreach (DipSwitch msc in fixt.FixtureType.GetSwitches())
+                foreach (DipSwitch msc in fixt.FixtureType.GetDataBlocks())
                 {
                     i += msc.GetImage().Width;
                 }
@@ -89,7 +89,7 @@ namespace LimeLight.GUI
             // Disposes the Graphics from PaintEventArgs, which belongs to the paint event.
             using (System.Drawing.Graphics gr = e.Graphics)
             {
-                foreach (DipSwitch msc in fixt.FixtureType.GetSwitches())
+                foreach (DipSwitch msc in fixt.FixtureType.GetDataBlocks())
                 {
                     gr.DrawImageUnscaled(msc.GetImage(), offset, 0);
                     offset += msc.GetImage().Width + 6;

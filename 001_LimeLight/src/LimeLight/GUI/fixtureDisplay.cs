@@ -10,9 +10,9 @@ namespace LimeLight.GUI
     /// Movable stage-plan icon for one fixture. Each selection state (normal, selected,
     /// most-selected) is pre-rendered into its own bitmap so painting is a single blit.
     /// </summary>
-    public class fixtureDisplay : FixtureDisplayBase
+    public class fixtureDisplay : ImageLabel
     {
-        private GfxChangedHandler gfxChanged;
+        private MqEventHandler gfxChanged;
 
         private System.Drawing.Rectangle FixtureLabel = new System.Drawing.Rectangle();
         private string SmallTextBuf = "";
@@ -45,15 +45,15 @@ namespace LimeLight.GUI
         /// </summary>
         private LimeLight.LLDataStructure.Fixture _represents_;
 
-        private StatusDisplayHelper _winRef;
+        private FixtureDisplayRenderer _winRef;
 
-        private LayoutHost fixtureDispOwner;
+        private FixtureDisplayState fixtureDispOwner;
 
         private FixtureSelectionState selectionState;
-        private FixtureAttribute statusAttribute1;
-        private FixtureAttribute statusAttribute2;
-        private FixtureAttribute statusAttribute3;
-        private FixtureAttribute statusAttribute4;
+        private Channel statusAttribute1;
+        private Channel statusAttribute2;
+        private Channel statusAttribute3;
+        private Channel statusAttribute4;
 
         /// <summary>
         /// How to display the fixture.
@@ -76,18 +76,18 @@ namespace LimeLight.GUI
         /// here; a null owner is only logged, but later moves and position updates use the owner
         /// without checks.
         /// </summary>
-        public fixtureDisplay(LimeLight.LLDataStructure.Fixture toRepresent, LayoutHost owner)
+        public fixtureDisplay(LimeLight.LLDataStructure.Fixture toRepresent, FixtureDisplayState owner)
         {
-            ThemeService.ApplyBevelRegion(this);
+            ButtonPainter.ApplyBevelRegion(this);
             SetUseRelativeTextArea(true);
 
             fixtureDispOwner = owner;
             if (owner == null)
             {
-                AppContext.LogNormal(this, StringLookup.Lookup(-580189802));
+                AppController.LogNormal(this, StringDecoder.DecryptString(-580189802));
             }
 
-            _winRef = new StatusDisplayHelper(this);
+            _winRef = new FixtureDisplayRenderer(this);
             _represents_ = toRepresent;
             toRepresent.disp = this;
 
@@ -113,8 +113,8 @@ namespace LimeLight.GUI
             bool boolFound = false;
             bool boolInvFound = false;
             bool enuFound = false;
-            string btnLbl = AttribKeys.TurnOnName();
-            string btnLabelReversal = AttribKeys.TurnOffName();
+            string btnLbl = AttributeKeys.TurnOnName();
+            string btnLabelReversal = AttributeKeys.TurnOffName();
             int i;
             // Only the first ButtonBool attribute whose name matches the turn-on name and the
             // first inverted one matching the turn-off name are kept. Each kind is compared by
@@ -122,47 +122,47 @@ namespace LimeLight.GUI
             // matched.
             for (i = 0; i < toRepresent.AttribCount; i++)
             {
-                FixtureAttribute currAttr = toRepresent.GetAttrib(i);
-                if (ReferenceEquals(currAttr.GetKind(), AttribKeys.ButtonBoolKind()))
+                Channel currAttr = toRepresent.GetAttrib(i);
+                if (ReferenceEquals(currAttr.GetKind(), AttributeKeys.GetIntensityKind()))
                 {
-                    if (!boolFound && AttribKeys.NameEquals(currAttr.GetName(), btnLbl))
+                    if (!boolFound && AttributeKeys.NameMatches(currAttr.GetName(), btnLbl))
                     {
-                        _winRef.bool1att = currAttr;
+                        _winRef.IntensityChannel = currAttr;
                         boolFound = true;
                     }
                 }
-                else if (ReferenceEquals(currAttr.GetKind(), AttribKeys.ButtonBoolInvertedKind()))
+                else if (ReferenceEquals(currAttr.GetKind(), AttributeKeys.ButtonBoolInvertedKind()))
                 {
-                    if (!boolInvFound && AttribKeys.NameEquals(currAttr.GetName(), btnLabelReversal))
+                    if (!boolInvFound && AttributeKeys.NameMatches(currAttr.GetName(), btnLabelReversal))
                     {
-                        _winRef.bool2Att = currAttr;
+                        _winRef.ShutterChannel = currAttr;
                         boolInvFound = true;
                     }
                 }
-                else if (ReferenceEquals(currAttr.GetKind(), AttribKeys.FanRpmKind()))
+                else if (ReferenceEquals(currAttr.GetKind(), AttributeKeys.GetGoboKind()))
                 {
-                    // Only the first fan-RPM attribute that has a ScreenElement layer is used;
+                    // Only the first fan-RPM attribute that has a SequencePlayer layer is used;
                     // later ones are ignored.
                     if (!enuFound)
                     {
-                        foreach (ElementBase s in currAttr.GetLayers())
+                        foreach (AttributeEditorBase s in currAttr.GetLayers())
                         {
-                            if (s is ScreenElement)
+                            if (s is SequencePlayer)
                             {
-                                _winRef.fanAtt = currAttr;
+                                _winRef.GoboChannel = currAttr;
                                 enuFound = true;
                                 break; 
                             }
                         }
                     }
                 }
-                else if (ReferenceEquals(currAttr.GetKind(), AttribKeys.CodeKind()))
+                else if (ReferenceEquals(currAttr.GetKind(), AttributeKeys.GetColourKind()))
                 {
                     // Unlike the other kinds, every code attribute with a screen layer becomes a
                     // status channel, each one added only once.
-                    foreach (ElementBase s in currAttr.GetLayers())
+                    foreach (AttributeEditorBase s in currAttr.GetLayers())
                     {
-                        if (s is ScreenElement || s is ScreenOwnerType)
+                        if (s is SequencePlayer || s is ChannelSlider)
                         {
                             _winRef.AddChannel(currAttr);
                             break; 
@@ -172,11 +172,11 @@ namespace LimeLight.GUI
             }
             // Changing ShowAddress rebuilds the layout only when the value differs, so the full
             // buffer refresh after it is still needed on first construction.
-            ShowAddress = AppContext.ActiveProject().DisplayFixtureAddress;
+            ShowAddress = AppController.ActiveProject().ShowAddresses;
             RefreshGfxBufferFull();
         }
 
-        public event GfxChangedHandler GfxChanged
+        public event MqEventHandler GfxChanged
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
@@ -288,7 +288,7 @@ namespace LimeLight.GUI
             float SizeScale;
             // A scale of -1 or below means "use the owner's grid square size"; stored coordinates
             // are divided by it to get pixels, e.g. X 240 at scale 12 puts Left at 20.
-            SizeScale = pSizeScale > -1 ? pSizeScale : fixtureDispOwner.GetGridSquareInPixels();
+            SizeScale = pSizeScale > -1 ? pSizeScale : fixtureDispOwner.GetZoom();
 
             // Negative X or Y is treated as "no position stored", and that axis is left where it
             // is.
@@ -311,8 +311,8 @@ namespace LimeLight.GUI
         /// </summary>
         public void UpdateFixturePosition()
         {
-            _represents_.X = (int)(Left * fixtureDispOwner.GetGridSquareInPixels());
-            _represents_.Y = (int)(Top * fixtureDispOwner.GetGridSquareInPixels());
+            _represents_.X = (int)(Left * fixtureDispOwner.GetZoom());
+            _represents_.Y = (int)(Top * fixtureDispOwner.GetZoom());
         }
 
 
@@ -366,7 +366,7 @@ namespace LimeLight.GUI
 
         private void Handles_MouseClick(object sender, MouseEventArgs e)
         {
-            ActionLog.GetMainWindow().ShowDefaultInfoPage("A fixture has been doubleclicked - what did you expect would happen?", "Fixture doubleclick");
+            FormManager.GetMainWindow().ShowMessage("A fixture has been doubleclicked - what did you expect would happen?", "Fixture doubleclick");
         }
 
         /// <summary>
@@ -380,7 +380,7 @@ namespace LimeLight.GUI
 
             if ((Control.ModifierKeys & Keys.Alt) == 0)
             {
-                if (AppContext.ActiveProject().SelectionModifier() == Keys.None || (Control.ModifierKeys & Keys.Control) != 0)
+                if (AppController.ActiveProject().GetSecondarySelectionMode() == ShowData.SelectionMode.Toggle || (Control.ModifierKeys & Keys.Control) != 0)
                 {
                     // Toggle individual
                     if (_represents_.Selected)
@@ -395,21 +395,21 @@ namespace LimeLight.GUI
                 else
                 {
                     // Make selection
-                    AppContext.ActiveProject().Fixtures.Clear(false);
+                    AppController.ActiveProject().RootGroup.Clear(false);
                     _represents_.SelectMost();
                 }
             }
             else
             {
-                if (AppContext.ActiveProject().SelectionModifier() != Keys.None && (Control.ModifierKeys & Keys.Control) == 0)
+                if (AppController.ActiveProject().GetSecondarySelectionMode() != ShowData.SelectionMode.Toggle && (Control.ModifierKeys & Keys.Control) == 0)
                 {
                     // Then clear the selection
-                    AppContext.ActiveProject().Fixtures.Clear(false);
+                    AppController.ActiveProject().RootGroup.Clear(false);
                 }
 
                 // check if the fixture is member of a group
                 LimeLight.LLDataStructure.fixtureGroup fg;
-                fg = AppContext.ActiveProject().GetParentGroup(_represents_);
+                fg = AppController.ActiveProject().NextGroupForFixture(_represents_);
                 if (fg == null)
                 {
                     // if not, select it
@@ -418,18 +418,18 @@ namespace LimeLight.GUI
                 else
                 {
                     // select the group the fixture is in
-                    foreach (SelectedFixtureEntry f in fg)
+                    foreach (FixtureItem f in fg)
                     {
                         f.Fixture.Select();
                     }
                     _represents_.SelectMost();
-                    UiRefresher.MarkFixturesDirty();
+                    FixtureRefreshWorker.MarkFixturesDirty();
                 }
             }
             // Listeners and the owner are notified after the selection change in every branch.
-            UiRefresher.CheckFixtureChange();
-            UiRefresher.MarkFixtureChanged();
-            fixtureDispOwner.DoProcessingUpdate();
+            FixtureRefreshWorker.CheckFixtureChange();
+            FixtureRefreshWorker.MarkFixtureChanged();
+            fixtureDispOwner.RefreshFromController();
         }
 
 
@@ -552,7 +552,7 @@ namespace LimeLight.GUI
                     this.Size = SizeBig;
                     // Places the status cell against the right content edge with a 1px margin.
                     _winRef.SetOffset(new Point(ContentPadding.Right - _winRef.GetCellSize().Width - 1, ContentPadding.Top + 1));
-                    _winRef.Show = true;
+                    _winRef.Active = true;
                     undoFlag = true;
                     int sz = _winRef.GetCellSize().Height;
                     FixtureLabel.Location = new System.Drawing.Point(ContentPadding.Left + 2, ContentPadding.Top + 2);
@@ -577,7 +577,7 @@ namespace LimeLight.GUI
                 case __FixtDispLayout.Medium:
                     this.Size = SizeMedium;
 
-                    _winRef.Show = false;
+                    _winRef.Active = false;
                     undoFlag = true;
 
                     // No status bar. Fix size.
@@ -601,7 +601,7 @@ namespace LimeLight.GUI
                 case __FixtDispLayout.Small:
                     this.Size = SizeSmall;
 
-                    _winRef.Show = false;
+                    _winRef.Active = false;
                     undoFlag = false;
 
                     // Text
@@ -638,9 +638,9 @@ namespace LimeLight.GUI
                 // lime text is drawn over it.
                 string lineOneString = @"U" + (_represents_.FixtUniverse + 1).ToString() + @".A" + (_represents_.BaseAddress + 1).ToString();
                 RectangleF ulPoint = new RectangleF(pgLoc.X + 1, pgLoc.Y + 1, GetContentPadding().Width, GetContentPadding().Height * 2f / 3f);
-                g.DrawString(lineOneString, _font_display_layout_, new SolidBrush(ThemeService.GetBorderDarkColor()), ulPoint, format);
+                g.DrawString(lineOneString, _font_display_layout_, new SolidBrush(ButtonPainter.GetBorderDarkColor()), ulPoint, format);
                 ulPoint.Offset(-1, -1);
-                g.DrawString(lineOneString, _font_display_layout_, ThemeService.GetLimeBrush(), ulPoint, format);
+                g.DrawString(lineOneString, _font_display_layout_, ButtonPainter.GetLimeBrush(), ulPoint, format);
             }
         }
 
@@ -662,7 +662,7 @@ namespace LimeLight.GUI
                 }
                 catch (System.InvalidOperationException ex)
                 {
-                    AppContext.Log(LogDetail.Normal, this, ex.Message, "Display Refresh");
+                    AppController.Log(LogDetail.Normal, this, ex.Message, "Display Refresh");
                 }
             }
         }
@@ -689,7 +689,7 @@ namespace LimeLight.GUI
         /// </summary>
         public override void Refresh()
         {
-            if (fixtureDispOwner != null && fixtureDispOwner.ProgramIsLoading)
+            if (fixtureDispOwner != null && fixtureDispOwner.IsSuspended())
             {
                 return;
             }
@@ -701,7 +701,7 @@ namespace LimeLight.GUI
         /// </summary>
         protected override void OnResize(System.EventArgs e)
         {
-            ThemeService.ApplyBevelRegion(this);
+            ButtonPainter.ApplyBevelRegion(this);
             upperLayerBuffer = new Bitmap(Width, Height);
             buffer = new Bitmap(Width, Height);
             selectBuffer = new Bitmap(Width, Height);
@@ -712,7 +712,7 @@ namespace LimeLight.GUI
         
         protected override void OnPaint(PaintEventArgs e)
         {
-            if (fixtureDispOwner != null && fixtureDispOwner.ProgramIsLoading)
+            if (fixtureDispOwner != null && fixtureDispOwner.IsSuspended())
             {
                 return;
             }
@@ -722,7 +722,7 @@ namespace LimeLight.GUI
 
         private void Handles_DoubleClick(object sender, EventArgs e)
         {
-            AppContext.ActiveProject().Fixtures.makeMostSel(_represents_.FixtureId);
+            AppController.ActiveProject().RootGroup.makeMostSel(_represents_.FixtureId);
         }
 
         /// <summary>
@@ -751,15 +751,15 @@ namespace LimeLight.GUI
             BringToFront();
             StartLocation = e.Location;
             movingFix = false;
-            fixtureDispOwner.MovingFixture = false;
+            fixtureDispOwner.skipContextMenu = false;
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 makeSelected();
-                ActionLog.GetMainWindow().ShowDefaultInfoPage("A fixture has been doubleclicked - what did you expect would happen?", "Fixture doubleclick");
+                FormManager.GetMainWindow().ShowMessage("A fixture has been doubleclicked - what did you expect would happen?", "Fixture doubleclick");
             }
             else if (e.Button == System.Windows.Forms.MouseButtons.Right)
             {
-                foreach (SelectedFixtureEntry f in AppContext.ActiveProject().Fixtures)
+                foreach (FixtureItem f in AppController.ActiveProject().RootGroup)
                 {
                     f.Fixture.disp.StartingLocation = f.Fixture.disp.Location;
                 }
@@ -810,7 +810,7 @@ namespace LimeLight.GUI
                     // Each other selected fixture on the same page keeps its offset from this one,
                     // measured at drag start. If any one would leave the owner, the whole move is
                     // cancelled.
-                    foreach (SelectedFixtureEntry entry in AppContext.ActiveProject().Fixtures)
+                    foreach (FixtureItem entry in AppController.ActiveProject().RootGroup)
                     {
                         var fix = entry.Fixture;
                         if (fix.Page == _represents_.Page 
@@ -843,7 +843,7 @@ namespace LimeLight.GUI
                 else
                 {
                     // Push onto screen
-                    foreach (SelectedFixtureEntry f in AppContext.ActiveProject().Fixtures)
+                    foreach (FixtureItem f in AppController.ActiveProject().RootGroup)
                     {
                         var fix = f.Fixture;
                         if (fix.Page == _represents_.Page)
@@ -866,7 +866,7 @@ namespace LimeLight.GUI
                     }
                 }
             }
-            fixtureDispOwner.MovingFixture = movingFix;
+            fixtureDispOwner.skipContextMenu = movingFix;
         }
 
         /// <summary>
@@ -876,7 +876,7 @@ namespace LimeLight.GUI
         private void DoMove()
         {
             Location = nextLoc;
-            foreach (SelectedFixtureEntry entry in AppContext.ActiveProject().Fixtures)
+            foreach (FixtureItem entry in AppController.ActiveProject().RootGroup)
             {
                 var fix = entry.Fixture;
                 fix.disp.Location = fix.disp.nextLoc;
@@ -933,7 +933,7 @@ namespace LimeLight.GUI
         /// </summary>
         private void saveMove()
         {
-            AppContext.ActiveProject().Fixtures.UpdatePosFromScreen();
+            AppController.ActiveProject().RootGroup.UpdatePosFromScreen();
         }
 
         /// <summary>
@@ -1030,7 +1030,7 @@ namespace LimeLight.GUI
                     graphics.DrawImageUnscaled(fixtureIcon, FixtureLabel.Location);
                 }
             }
-            BackColor = ThemeService.GetGreenColor();
+            BackColor = ButtonPainter.GetGreenColor();
             ForeColor = Color.White;
             using (Graphics graphics = Graphics.FromImage(selectBuffer))
             {
@@ -1040,7 +1040,7 @@ namespace LimeLight.GUI
                     graphics.DrawImageUnscaled(fixtureIcon, FixtureLabel.Location);
                 }
             }
-            BackColor = ThemeService.GetLimeColor();
+            BackColor = ButtonPainter.GetLimeColor();
             ForeColor = Color.Transparent;
             using (Graphics graphics = Graphics.FromImage(selectMostBuffer))
             {
@@ -1096,7 +1096,7 @@ namespace LimeLight.GUI
         {
             DrawGfxBuffer(g, location);
 
-            if (_winRef.Show)
+            if (_winRef.Active)
             {
                 _winRef.DrawBuffer(ref g, location);
             }
@@ -1104,7 +1104,7 @@ namespace LimeLight.GUI
 
         public void DrawStatusToGraphics(Graphics g, Point fixtDispLocation)
         {
-            if (_winRef.Show)
+            if (_winRef.Active)
             {
                 _winRef.DrawBuffer(ref g, fixtDispLocation);
             }
@@ -1146,11 +1146,11 @@ namespace LimeLight.GUI
         {
             get
             {
-                return _winRef.GetDrawRegion();
+                return _winRef.GetRegion();
             }
             set
             {
-                _winRef.SetDrawRegion(value);
+                _winRef.SetRegion(value);
             }
         }
 

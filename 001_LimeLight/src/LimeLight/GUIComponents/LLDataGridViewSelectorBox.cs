@@ -9,13 +9,13 @@ namespace LimeLight.GUIComponents
     /// </summary>
     public class LLDataGridViewSelectorBox : LLDataGridViewTextBox
     {
-        private PickerButton dropdown;
+        private ImageToggleButton dropdown;
 
         [System.Runtime.InteropServices.DllImport("user32.dll")]
         public static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
         public LLDataGridViewSelectorBox()
         {
-            dropdown = new PickerButton();
+            dropdown = new ImageToggleButton();
             dropdown.Dock = DockStyle.Right;
             dropdown.Text = "/\\";
             dropdown.Width = 25;
@@ -25,12 +25,12 @@ namespace LimeLight.GUIComponents
 
         private void dropdown_Click(object sender, EventArgs e)
         {
-            ICellValuePicker ard = EditingControlDataGridView as ICellValuePicker;
+            ImageGridView ard = EditingControlDataGridView as ImageGridView;
             if (ard == null)
                 return;
             // The owning grid fills the args through RaiseChanged. The cell text is replaced only
             // if a value was selected.
-            CellPickerArgs ev = new CellPickerArgs(this, this.rowIndex, EditingControlDataGridView.CurrentCellAddress.X, this.Text);
+            SelectionEventArgs ev = new SelectionEventArgs(this, this.rowIndex, EditingControlDataGridView.CurrentCellAddress.X, this.Text);
             ard.RaiseChanged(ev);
             if (ev.selected)
             {

@@ -73,7 +73,7 @@ namespace LimeLight.LLDataStructure {
             Channel tr = AppController.ActiveProject().GetChannelAttribute(slot.Channels[index].Target.GetCueIndex());
             if (tr != null) {
                 foreach(string attrib in alphaAttribs) {
-                    if (attrib == tr.GetRealAttribute()) {
+                    if (attrib == tr.GetTitle()) {
                         slot.Channels[index].Target.scale *= alpha;
                         break;
                     }

@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
-using LimeLight.LLDataStructure.Attributes;
 using System.Data;
 using LLPluginBase;
-using LimeLight.LLDataStructure.CustomControls;
 
 namespace LimeLight.LLDataStructure {
     /// <summary>

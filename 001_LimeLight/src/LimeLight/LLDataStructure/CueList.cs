@@ -213,7 +213,7 @@ namespace LimeLight.LLDataStructure
             {
                 // Both the cuelist tag and the manual chase tag mark an item whose resolved source
                 // is a CueTracker, so the cast is expected to succeed.
-                if ((classtype == ClassTagStatic) || (classtype == ManChase.ClassTagStatic))
+                if ((classtype == ClassTagStatic) || (classtype == ClassTagStaticChase))
                 {
                     // it it was a CLC, remove it from the CLC list
                     MemberCLCs.Remove((CueTracker)_cuelist[b].GetResolvedSource());
@@ -253,7 +253,7 @@ namespace LimeLight.LLDataStructure
             int smallestIdx = -1;
 
             // if it's a CLC, remove it from the CLC list
-            if ((classType == ClassTagStatic) || (classType == ManChase.ClassTagStatic))
+            if ((classType == ClassTagStatic) || (classType == ClassTagStaticChase))
             {
                 // Walks backwards so RemoveAt does not shift entries that have not been checked
                 // yet; every tracker whose level equals id is removed, duplicates included.

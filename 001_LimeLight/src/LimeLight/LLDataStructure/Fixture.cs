@@ -260,7 +260,7 @@ namespace LimeLight.LLDataStructure
 			// exists.
 			if (AppController.Show != null)
 			{
-			    AppController.Show.UpdateLocate();
+			    AppController.Show.LoadFixtureLevels();
 			}
 		}
 
@@ -279,11 +279,11 @@ namespace LimeLight.LLDataStructure
 			if (!attribMap.CustomData.IsDefault)
 			{
 				defaults.EnterAction =
-					attribMap.CustomData.EnterAction;
+					attribMap.CustomData.StartAction;
 				defaults.LeaveAction =
-					attribMap.CustomData.LeaveAction;
+					attribMap.CustomData.EndAction;
 				defaults.Rank =
-					attribMap.CustomData.Rank;
+					attribMap.CustomData.FadeIn;
 				
 				FixtureStepPair defaultPos = attribMap.FindShapeRecord(this);
 
@@ -399,7 +399,7 @@ namespace LimeLight.LLDataStructure
 
 			if (attrib.GetSource() != null
 					&& attrib.GetSource().GetFrameKind()
-					== AttribGroup.PaletteFrameKind.Gobo)
+					== AttributeGroup.PaletteFrameKind.Gobo)
 			{
 				HasGobo = true;
 			}
@@ -573,7 +573,7 @@ namespace LimeLight.LLDataStructure
                 //if it's locate overrides, there's a high chance we'd need to update locate
                 if (AppController.Show != null)
                 {
-                    AppController.Show.UpdateLocate();
+                    AppController.Show.LoadFixtureLevels();
                 }
             }
             catch (System.Exception ex)
@@ -1200,11 +1200,11 @@ namespace LimeLight.LLDataStructure
 		/// </summary>
 		/// <param name="form">The attrib editor form to find for</param>
 		/// <returns>ArrayList of attribute prototypes</returns>
-		public ArrayList GetAttribGroupsForForm (AttribGroup.PaletteFrameKind form)
+		public ArrayList GetAttribGroupsForForm (AttributeGroup.PaletteFrameKind form)
 		{
 			ArrayList attribs = new ArrayList();
 
-			foreach (AttribGroup proto in fixtureType.GetNodeEntries ())
+			foreach (AttributeGroup proto in fixtureType.GetNodeEntries ())
 			{
 				if (proto.GetFrameKind() == form)
 				{
@@ -1299,7 +1299,7 @@ namespace LimeLight.LLDataStructure
 						{
 							switch (part.GetColourMix())
 							{
-								case __colMixPart.r:
+								case __colMixPart.Red:
 									mixAttribs.Add(
 										new ColourEntry(
 											part,
@@ -1307,7 +1307,7 @@ namespace LimeLight.LLDataStructure
 
 									break;
 
-								case __colMixPart.g:
+								case __colMixPart.Green:
 									mixAttribs.Add(
 										new ColourEntry(
 											part,
@@ -1315,7 +1315,7 @@ namespace LimeLight.LLDataStructure
 
 									break;
 
-								case __colMixPart.b:
+								case __colMixPart.Blue:
 									mixAttribs.Add(
 										new ColourEntry(
 											part,
@@ -1326,7 +1326,7 @@ namespace LimeLight.LLDataStructure
 						}
 						break;
 
-					case ColourStack.__ColSpace.cmy:
+					case ColourStack.__ColSpace.Cmy:
 						
 						// CMY parts take the inverse RGB fractions, so a red fraction of 0.25
 						// gives cyan a share of 0.75, if the inverse is 1 minus the fraction.
@@ -1334,21 +1334,21 @@ namespace LimeLight.LLDataStructure
 						{
 							switch (part.GetColourMix())
 							{
-								case __colMixPart.c:
+								case __colMixPart.Cyan:
 									mixAttribs.Add(new ColourEntry(
 										part,
 										targRgb.GetInverseRedFraction()));
 
 									break;
 
-								case __colMixPart.m:
+								case __colMixPart.Magenta:
 									mixAttribs.Add(new ColourEntry(
 										part,
 										targRgb.GetInverseGreenFraction()));
 
 									break;
 
-								case __colMixPart.y:
+								case __colMixPart.Yellow:
 									mixAttribs.Add(new ColourEntry(
 										part,
 										targRgb.GetInverseBlueFraction()));
@@ -1358,28 +1358,28 @@ namespace LimeLight.LLDataStructure
 						}
 						break;
 
-					case ColourStack.__ColSpace.hsl:
+					case ColourStack.__ColSpace.Hsl:
 					
 						// The lightness part takes the HSV value fraction.
 						foreach (Channel part in attrExActList)
 						{
 							switch (part.GetColourMix())
 							{
-								case __colMixPart.h:
+								case __colMixPart.Hue:
 									mixAttribs.Add(new ColourEntry(
 										part,
 										targRgb.GetHueFraction()));
 
 									break;
 
-								case __colMixPart.s:
+								case __colMixPart.Saturation:
 									mixAttribs.Add(new ColourEntry(
 										part,
 										targRgb.GetSaturationFraction()));
 
 									break;
 
-								case __colMixPart.l:
+								case __colMixPart.Lightness:
 									mixAttribs.Add(new ColourEntry(
 										part,
 										targRgb.GetValueFraction()));
@@ -1428,13 +1428,13 @@ namespace LimeLight.LLDataStructure
 						if (attrNum < bestPoint.Items.Length)
 						{
 							Mapping gl = bestPoint.Items[attrNum];
-							// Entries whose palette type is None take the level at their third
+							// Entries whose palette type is scroll (0) take the level at their third
 							// channel; all others take the level at their first channel.
 							mixAttribs.Add(new ColourEntry(
 								attr,
 								attr.GetValueAt(
 									gl.Value.GetPaletteType()
-										== ChannelPanelControl.DataSource2.None
+										== __palType.scroll
 									? gl.Key.GetThirdChannel()
 									: gl.Key.GetFirstChannel())));
 						}
@@ -2605,7 +2605,7 @@ namespace LimeLight.LLDataStructure
                         // shapeable attrib
                         foreach (AttributeEditorBase posedOn in attrib.GetLayers())
                         {
-                            if (posedOn is AxisPositioner)
+                            if (posedOn is SortableItem3)
                             {
                                 // and it's on an axis
                                 return true;
@@ -2688,7 +2688,7 @@ namespace LimeLight.LLDataStructure
                         // and it's shapeable
                         foreach (AttributeEditorBase posedOn in attrib.GetLayers())
                         {
-                            if (posedOn is AxisPositioner)
+                            if (posedOn is SortableItem3)
                             {
                                 // Remember the positioner for later
                                 axisPosers.Add(posedOn);
@@ -2701,7 +2701,7 @@ namespace LimeLight.LLDataStructure
 				// before reordering, because this
 				// could cause them to change shape if
 				// it crosses a singularity.
-				foreach (AxisPositioner axisPos in axisPosers)
+				foreach (SortableItem3 axisPos in axisPosers)
 				{
 					Channel attr
 						= axisPos.ResolveTargetFor(this);
@@ -2717,10 +2717,10 @@ namespace LimeLight.LLDataStructure
 					// re-sort
 					axisPosers.Sort();
 
-					AxisPositioner context = null;
+					SortableItem3 context = null;
 
 					// find adjacent in the 2D generators
-					foreach (AxisPositioner apr in axisPosers)
+					foreach (SortableItem3 apr in axisPosers)
 					{
 						// Positioners are paired two by two on a matching Key, and their target
 						// values are swapped; one without a partner is left as it is.
@@ -3028,42 +3028,42 @@ namespace LimeLight.LLDataStructure
 				// part collects the CMY and HSL parts.
 				switch (attrib.GetColourMix())
 				{
-					case __colMixPart.r:
-					case __colMixPart.g:
-					case __colMixPart.b:
+					case __colMixPart.Red:
+					case __colMixPart.Green:
+					case __colMixPart.Blue:
 						foreach (Channel mixedAttrib in affectedAttrib)
 						{
-                            if ((mixedAttrib.GetColourMix() != __colMixPart.r)
-                                    && (mixedAttrib.GetColourMix() != __colMixPart.g)
-                                    && (mixedAttrib.GetColourMix() != __colMixPart.b))
+                            if ((mixedAttrib.GetColourMix() != __colMixPart.Red)
+                                    && (mixedAttrib.GetColourMix() != __colMixPart.Green)
+                                    && (mixedAttrib.GetColourMix() != __colMixPart.Blue))
                             {
                                 parts.Add(mixedAttrib);
                             }
 						}
 						break;
 
-					case __colMixPart.c:
-					case __colMixPart.m:
-					case __colMixPart.y:
+					case __colMixPart.Cyan:
+					case __colMixPart.Magenta:
+					case __colMixPart.Yellow:
 						foreach (Channel mixedAttrib in affectedAttrib)
 						{
-                            if ((mixedAttrib.GetColourMix() != __colMixPart.c)
-                                    && (mixedAttrib.GetColourMix() != __colMixPart.m)
-                                    && (mixedAttrib.GetColourMix() != __colMixPart.y))
+                            if ((mixedAttrib.GetColourMix() != __colMixPart.Cyan)
+                                    && (mixedAttrib.GetColourMix() != __colMixPart.Magenta)
+                                    && (mixedAttrib.GetColourMix() != __colMixPart.Yellow))
                             {
                                 parts.Add(mixedAttrib);
                             }
 						}
 						break;
 
-					case __colMixPart.h:
-					case __colMixPart.s:
-					case __colMixPart.l:
+					case __colMixPart.Hue:
+					case __colMixPart.Saturation:
+					case __colMixPart.Lightness:
 						foreach (Channel mixedAttrib in affectedAttrib)
 						{
-                            if ((mixedAttrib.GetColourMix() != __colMixPart.h)
-                                    && (mixedAttrib.GetColourMix() != __colMixPart.s)
-                                    && (mixedAttrib.GetColourMix() != __colMixPart.l))
+                            if ((mixedAttrib.GetColourMix() != __colMixPart.Hue)
+                                    && (mixedAttrib.GetColourMix() != __colMixPart.Saturation)
+                                    && (mixedAttrib.GetColourMix() != __colMixPart.Lightness))
                             {
                                 parts.Add(mixedAttrib);
                             }

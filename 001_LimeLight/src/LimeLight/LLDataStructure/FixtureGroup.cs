@@ -11,10 +11,10 @@ namespace LimeLight.LLDataStructure {
 	/// Currently only one MostSelected "selector" is supported, 
 	/// however, in the future each tab may handle its own mostSelectedFixt index.
 	/// </summary>
-	public class fixtureGroup : PulseBase, IEnumerable, IComparable, IAttributeSource {
-		private List<GroupMember> members = new List<GroupMember>();
+	public class fixtureGroup : Fixture2, IEnumerable, IComparable, IAttributeSource {
+		private List<FixtureItem> members = new List<FixtureItem>();
 
-		private List<AttributeChannel> attribs = new List<AttributeChannel>();
+		private List<Channel> attribs = new List<Channel>();
 		public const string ClassTagStatic = "FGroup";
 
 		//--- EVENT Declerations
@@ -53,7 +53,7 @@ namespace LimeLight.LLDataStructure {
 		/// Create a fixture group from XML markup - typically this is from an LSG file.
 		/// </summary>
 		/// <param name="n"></param>
-		public fixtureGroup(XmlNode n, float showVersion) : base(ServiceHub.ActiveProject().GetNextFixtureGroupNumber()) {
+		public fixtureGroup(XmlNode n, float showVersion) : base(AppController.ActiveProject().GetNextFixtureGroupNumber()) {
 			// If the base element fails to parse, the group is left empty with its default
 			// selection.
 			if (!ReadXml(n, showVersion)) {
@@ -61,8 +61,8 @@ namespace LimeLight.LLDataStructure {
 			}
 
 			foreach(XmlNode node in n.ChildNodes) {
-				if (node.Name == GroupMember.ElementName) {
-					addWithPos(new GroupMember(node));
+				if (node.Name == FixtureItem.ElementName) {
+					addWithPos(new FixtureItem(node));
 				} else if (node.Name == "MostSel") {
 					// A MostSel value that does not parse leaves mostSelIndex at 0; an
 					// out-of-range value is corrected later by mostSelFixture.
@@ -84,7 +84,7 @@ namespace LimeLight.LLDataStructure {
 		/// sure to leave any previously selected index selected.
 		/// </summary>
 		/// <param name="toAdd"></param>
-		public void addWithPos(GroupMember toAdd) {
+		public void addWithPos(FixtureItem toAdd) {
 			addWithPos(toAdd, true);
 		}
 
@@ -93,7 +93,7 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		/// <param name="toAdd"></param>
 		/// <param name="fireEvent"></param>
-		public void addWithPos(GroupMember toAdd, bool fireEvent) {
+		public void addWithPos(FixtureItem toAdd, bool fireEvent) {
 			try {
 				if(toAdd.Fixture == null) {
 					return;
@@ -118,7 +118,7 @@ namespace LimeLight.LLDataStructure {
 			} catch(Exception ex) {
 				// Any failure while adding is logged and swallowed, so callers get no exception
 				// and the group may be left unchanged.
-				ServiceHub.TryLog(this, ex.Message, "Info parse");
+				AppController.TryLog(this, ex.Message, "Info parse");
 			}
 		}
 		
@@ -127,7 +127,7 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		/// <param name="n"></param>
 		/// <returns></returns>
-		public GroupMember getWithPos(int n) {
+		public FixtureItem getWithPos(int n) {
 			return members[n];
 		}
 
@@ -137,7 +137,7 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		/// <returns></returns>
 		public fixtureGroup Clone() {
-			// The copy shares the same GroupMember and AttributeChannel objects as this group, so
+			// The copy shares the same FixtureItem and Channel objects as this group, so
 			// only the lists are new; event subscribers, blackout and flash state are not carried
 			// over.
 			fixtureGroup cth = new fixtureGroup(GetLevel());
@@ -153,14 +153,14 @@ namespace LimeLight.LLDataStructure {
 			return cth;
 		}
 
-		private void locationToFGGroup(GroupMember pnode) {
+		private void locationToFGGroup(FixtureItem pnode) {
 			Fixture f = pnode.Fixture;
 			//get the max coordinates of Fixtures in this group			
 			if(pnode.GetX() > xMax) xMax = pnode.GetX();
 			if(pnode.GetY() > yMax) yMax = pnode.GetY();
 
 			for(int i = 0; i < f.AttribCount; i++) {
-				AttributeChannel a = f.GetAttrib(i);
+				Channel a = f.GetAttrib(i);
 				// attribs is kept sorted so BinarySearch can find an existing attribute; the
 				// complement ~r of a miss is the insertion point, e.g. -3 gives index 2, and
 				// duplicates are skipped.
@@ -190,7 +190,7 @@ namespace LimeLight.LLDataStructure {
 				throw new LightingException("Fixture Group: fixture index out of range");
 			}
 			
-			GroupMember p = members[index];
+			FixtureItem p = members[index];
 			members.RemoveAt(index);
 			
 			// Keeps the selection on the same fixture after removal: removing the selected member
@@ -251,12 +251,12 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		/// <param name="fireEvents"></param>
 		public void Clear(bool fireEvents) {
-			List<GroupMember> toRemove = new List<GroupMember>();
+			List<FixtureItem> toRemove = new List<FixtureItem>();
 			toRemove.AddRange(members);
 			members.Clear();
 			attribs.Clear();
 			
-			foreach(GroupMember p in toRemove) {
+			foreach(FixtureItem p in toRemove) {
 				attribsToFGroup(p.Fixture);
 			}
 			if( membersChanged != null ) {
@@ -287,7 +287,7 @@ namespace LimeLight.LLDataStructure {
 			Fixture found = null;
 			
 			try {
-				foreach (GroupMember i in members) {
+				foreach (FixtureItem i in members) {
 					if (i.Fixture.FixtureId == fid) {
 						found = i.Fixture;
 						break;
@@ -309,7 +309,7 @@ namespace LimeLight.LLDataStructure {
 		/// <returns></returns>
 		public int getFixtureIndex(int fid) {
 			int arrayPosition = 0;
-			foreach (GroupMember i in members) {
+			foreach (FixtureItem i in members) {
 				if(i.Fixture.FixtureId == fid) {
 					return arrayPosition;
 				}
@@ -324,7 +324,7 @@ namespace LimeLight.LLDataStructure {
 		public ArrayList UniqueFixtureTypes {
 			get {
 				ArrayList ftyps = new ArrayList();
-				foreach(GroupMember p in members) {
+				foreach(FixtureItem p in members) {
 					if(p.Fixture != null) {
 						if(!ftyps.Contains(p.Fixture.FixtureType)) {
 							ftyps.Add(p.Fixture.FixtureType);
@@ -343,7 +343,7 @@ namespace LimeLight.LLDataStructure {
 		public ArrayList UniquelyTypedFixtures {
 			get {
 				ArrayList fixts = new ArrayList();
-				foreach (GroupMember p in members) {
+				foreach (FixtureItem p in members) {
 					if(p.Fixture != null) {
 						bool found = false;
 						foreach(Fixture f in fixts) {
@@ -367,9 +367,9 @@ namespace LimeLight.LLDataStructure {
 		/// <param name="type"></param>
 		/// <param name="name"></param>
 		/// <returns></returns>
-		public AttributeChannel getAttribByType(NameValuePair type, string name) {
-			foreach(AttributeChannel a in attribs) {
-				if(a.GetKind() == type && a.GetName() == name ) {
+		public Channel getAttribByType(NameValuePair type, string name) {
+			foreach(Channel a in attribs) {
+				if(a.GetKind() == type && a.GetTitle() == name ) {
 					return a;
 				}
 			}
@@ -381,17 +381,17 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		/// <param name="name"></param>
 		/// <returns></returns>
-		public AttributeChannel GetAttribByName(string name) {
-			foreach(AttributeChannel a in attribs) {
-				if(a.GetName() == name) {
+		public Channel GetAttribByName(string name) {
+			foreach(Channel a in attribs) {
+				if(a.GetTitle() == name) {
 					return a;
 				}
 			}
 			return null;
 		}
 
-		public AttributeChannel getAttrib(NameValuePair type) {
-			foreach(AttributeChannel a in attribs) {
+		public Channel getAttrib(NameValuePair type) {
+			foreach(Channel a in attribs) {
 				if(a.GetKind() == type) {
 					return a;
 				}
@@ -399,9 +399,9 @@ namespace LimeLight.LLDataStructure {
 			return null;
 		}
 
-		public AttributeChannel getAttrib(NameValuePair type, out int groupIndex) {
+		public Channel getAttrib(NameValuePair type, out int groupIndex) {
 			for(int i = 0; i < attribs.Count; i++) {
-				AttributeChannel a = attribs[i];
+				Channel a = attribs[i];
 				if(a.GetKind() == type) {
 					groupIndex = i;
 					return a;
@@ -418,9 +418,9 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		/// <param name="fixts"></param>
 		public void AddRange(List<Fixture> fixts) {
-			GroupMember pos;
+			FixtureItem pos;
 			foreach(Fixture f in fixts) {
-				pos = new GroupMember(f);
+				pos = new FixtureItem(f);
 				members.Add(pos);
 				attribsToFGroup(pos.Fixture);
 				locationToFGGroup(pos);
@@ -435,7 +435,7 @@ namespace LimeLight.LLDataStructure {
 			members.AddRange(fg.members);
 
 			//use the fixture positions to add all the attributes and select a default position for each
-			foreach(GroupMember fp in fg) {
+			foreach(FixtureItem fp in fg) {
 				attribsToFGroup(fp.Fixture);
 				locationToFGGroup(fp);
 			}
@@ -458,7 +458,7 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		/// <param name="i"></param>
 		/// <returns></returns>
-		public AttributeChannel GetAttrib(int i) {
+		public Channel GetAttrib(int i) {
 			if(i >= attribs.Count) {
 				throw new LightingException("Fixture Group: attrib index out of range");
 			}
@@ -470,9 +470,9 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		/// <param name="attribName"></param>
 		/// <returns></returns>
-		public AttributeChannel GetAttrib(string attribName) {
-			foreach(AttributeChannel a in attribs) {
-				if(a.GetName() == attribName) {
+		public Channel GetAttrib(string attribName) {
+			foreach(Channel a in attribs) {
+				if(a.GetTitle() == attribName) {
 					return a;
 				}
 			}
@@ -481,7 +481,7 @@ namespace LimeLight.LLDataStructure {
 		
 		public void makeMostSel(int fid) {
 			int i = 0;
-			foreach(GroupMember gf in members) {
+			foreach(FixtureItem gf in members) {
 				if(gf.Fixture.FixtureId == fid) {
 					mostSelIndex = i;
 				}
@@ -542,7 +542,7 @@ namespace LimeLight.LLDataStructure {
 			}
 			set {
 				blackOut = value;
-				foreach(GroupMember f in members) {
+				foreach(FixtureItem f in members) {
 					f.Fixture.BlackOut = blackOut;
 				}
 			}
@@ -557,7 +557,7 @@ namespace LimeLight.LLDataStructure {
 			}
 			set {
 				flash = value;
-				foreach(GroupMember f in members) {
+				foreach(FixtureItem f in members) {
 					f.Fixture.Flash = flash;
 				}
 			}
@@ -567,13 +567,13 @@ namespace LimeLight.LLDataStructure {
 			// Sorting reorders members, so the selection is remembered by fixture id and restored
 			// afterwards rather than by index.
 			int fid = MostSelId;
-			members.Sort(GroupMember.ByX);
+			members.Sort(FixtureItem.ByX);
 			makeMostSel(fid);
 		}
 		
 		public void SortByY() {
 			int fid = MostSelId;
-			members.Sort(GroupMember.ByY);
+			members.Sort(FixtureItem.ByY);
 			makeMostSel(fid);
 		}
 
@@ -627,7 +627,7 @@ namespace LimeLight.LLDataStructure {
 			WriteXmlElementStart(saveFile);
 
 			saveFile.WriteElementString("MostSel", mostSelIndex.ToString());
-			foreach(GroupMember fPos in members) {
+			foreach(FixtureItem fPos in members) {
 				fPos.WriteXml(saveFile);
 			}
 			WriteXmlElementEnd(saveFile);
@@ -650,7 +650,7 @@ namespace LimeLight.LLDataStructure {
 				}
 			}
 
-			foreach(GroupMember pi in members) {
+			foreach(FixtureItem pi in members) {
 				if(pi.GetX() == x) {
 					if(y == -1) {
 						return pi.Fixture;
@@ -672,7 +672,7 @@ namespace LimeLight.LLDataStructure {
 			//update y to next larger y greater than the passed y
 			int gy = -1;
 			ArrayList fixts = new ArrayList();
-			foreach(GroupMember p in members) {
+			foreach(FixtureItem p in members) {
 				if(y > -1 && p.GetY() == y) {
 					fixts.Add(p.Fixture);
 				} else if(p.GetY() > y) {
@@ -692,7 +692,7 @@ namespace LimeLight.LLDataStructure {
 			//update x to next larger x greater than the passed x
 			int gx = -1;
 			ArrayList fixts = new ArrayList();
-			foreach(GroupMember p in members) {
+			foreach(FixtureItem p in members) {
 				if(x > -1 && p.GetX() == x) {
 					fixts.Add(p.Fixture);
 				} else if(p.GetX() > x) {
@@ -713,9 +713,9 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		public void UpdatePos() {
 			//convert to array for sorting
-			GroupMember[] ps = new GroupMember[members.Count];
+			FixtureItem[] ps = new FixtureItem[members.Count];
 			int i = 0;
-			foreach(GroupMember pi in members) {
+			foreach(FixtureItem pi in members) {
 				ps[i++] = pi;
 			}
 
@@ -723,7 +723,7 @@ namespace LimeLight.LLDataStructure {
 			for(int k = 0; k < members.Count; k++) {
 				for(i = 1; i < members.Count; i++) {
 					if(ps[i].Fixture.X < ps[i-1].Fixture.X) {
-						GroupMember t = ps[i];
+						FixtureItem t = ps[i];
 						ps[i] = ps[i-1];
 						ps[i-1] = t;
 					}
@@ -738,7 +738,7 @@ namespace LimeLight.LLDataStructure {
 			for(int k = 0; k < members.Count; k++) {
 				for(i = 1; i < members.Count; i++) {
 					if(ps[i].Fixture.Y < ps[i-1].Fixture.Y) {
-						GroupMember t = ps[i];
+						FixtureItem t = ps[i];
 						ps[i] = ps[i-1];
 						ps[i-1] = t;
 					}
@@ -757,7 +757,7 @@ namespace LimeLight.LLDataStructure {
 		public ArrayList DiscreteColumns {
 			get {
 				ArrayList cols = new ArrayList();
-				foreach(GroupMember p in members) {
+				foreach(FixtureItem p in members) {
 					bool found = false;
 					int i;
 					// The list is kept ascending, so the scan stops at the first larger value and
@@ -782,7 +782,7 @@ namespace LimeLight.LLDataStructure {
 		public ArrayList DiscreteRows {
 			get {
 				ArrayList rows = new ArrayList();
-				foreach(GroupMember p in members) {
+				foreach(FixtureItem p in members) {
 					bool found = false;
 					int i;
 					// Same ordered distinct insertion as DiscreteColumns, applied to row numbers.
@@ -840,7 +840,7 @@ namespace LimeLight.LLDataStructure {
 		/// <param name="f"></param>
 		/// <returns></returns>
 		public int BinarySearch(Fixture f) {
-			return BinarySearch(new GroupMember(f));
+			return BinarySearch(new FixtureItem(f));
 		}
 		
 		/// <summary>
@@ -848,8 +848,8 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		/// <param name="gf"></param>
 		/// <returns></returns>
-		public int BinarySearch(GroupMember gf) {
-			// List.BinarySearch assumes members is sorted by GroupMember's comparison; the members
+		public int BinarySearch(FixtureItem gf) {
+			// List.BinarySearch assumes members is sorted by FixtureItem's comparison; the members
 			// list is not kept in that order here, so the result holds only after such a sort.
 			return members.BinarySearch(gf);
 		}
@@ -873,9 +873,9 @@ namespace LimeLight.LLDataStructure {
 			throw new LightingException("Error comparing fixture groups, one parameter is not a fixture group");
 		}
 
-		private List<Fixture> ToFixtArray(List<GroupMember> poss) {
+		private List<Fixture> ToFixtArray(List<FixtureItem> poss) {
 			List<Fixture> fp = new List<Fixture>();
-			foreach(GroupMember p in poss) {
+			foreach(FixtureItem p in poss) {
 				fp.Add(p.Fixture);
 			}
 			return fp;
@@ -888,7 +888,7 @@ namespace LimeLight.LLDataStructure {
 
 		public List<Fixture> Intersection(List<Fixture> group) {
 			List<Fixture> sect = new List<Fixture>();
-			foreach(GroupMember i in members) {
+			foreach(FixtureItem i in members) {
 				// Fixtures are matched by reference here, while Complement and SymmDiff check
 				// membership in this group by FixtureId.
 				if(group.Contains(i.Fixture) && !sect.Contains(i.Fixture)) {
@@ -908,7 +908,7 @@ namespace LimeLight.LLDataStructure {
 			// The result keeps the passed list's order and any duplicates it contains, then
 			// appends this group's fixtures not already present.
 			union.AddRange(group);
-			foreach(GroupMember i in members) {
+			foreach(FixtureItem i in members) {
 				if(!union.Contains(i.Fixture)) {
 					union.Add(i.Fixture);
 				}
@@ -942,7 +942,7 @@ namespace LimeLight.LLDataStructure {
 
 		public List<Fixture> SymmDiff(List<Fixture> group) {
 			List<Fixture> symm = new List<Fixture>();
-			foreach(GroupMember i in members) {
+			foreach(FixtureItem i in members) {
 				if(!group.Contains(i.Fixture) && !symm.Contains(i.Fixture)) {
 					symm.Add(i.Fixture);
 				}

@@ -52,7 +52,7 @@ namespace LimeLight.LLDataStructure {
 		/// <param name="value"></param>
 		public override void ProcessMessage(int controlIndex, float value) {
 			if(action != null) {
-				ServiceHub.Tasks.Fire(action);
+				AppController.Tasks.ExecuteHotKey(action);
 				// The same action is fired again when the timer elapses, so a positive delay makes
 				// the hotkey act as a timed toggle; a new press replaces the previous timer
 				// reference.
@@ -65,14 +65,14 @@ namespace LimeLight.LLDataStructure {
 		private void TimeToUnflashTimer(object state) {
 			Console.WriteLine("Fired timeToUnflash callback @ {0}", DateTime.Now);
 			// Runs on a thread-pool thread, not the UI thread.
-			ServiceHub.Tasks.Fire(action);
+			AppController.Tasks.ExecuteHotKey(action);
 			unflashTimer = null;
 		}
 
 		/// <summary>
 		/// Populates the hotkey's references to its devices
 		/// </summary>
-		public void Populate(Show2 current) {
+		public void Populate(ShowData current) {
 			//Do the action reference
 			if(action == null) {
 				// After deserialization only toFireID is known, so the binding is resolved by
@@ -90,14 +90,14 @@ namespace LimeLight.LLDataStructure {
 		}
 	
 		public void CheckForParent() {
-			if(ServiceHub.activeDevices == null) {
-				ServiceHub.RefreshDevices();
-				if(ServiceHub.activeDevices == null) {
+			if(AppController.activeDevices == null) {
+				AppController.RefreshDevices();
+				if(AppController.activeDevices == null) {
 					return;
 				}
 			}
 
-			foreach(ControlGroup d in ServiceHub.activeDevices) {
+			foreach(ControlGroup d in AppController.activeDevices) {
 				MidiInputDevice device = (object)d as MidiInputDevice;
 				// The first active MIDI input whose name appears in the parent alias becomes the
 				// parent; the control is registered there and the device started.

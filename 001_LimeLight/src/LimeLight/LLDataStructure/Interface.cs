@@ -38,7 +38,7 @@ namespace LimeLight.LLDataStructure {
 		protected string interfaceType = string.Empty;  // This is a static definition, e.g. Enttec Pro, COM, ...
 		private int outputResolutionMs = DefaultOutputRes;
 
-		public Interface(int universeCount, string name, long instance, Universe.AllocOwnChannelArrays allocOwnChannelArrays) {
+		public Interface(int universeCount, string name, long instance, Universe.AllocMode allocOwnChannelArrays) {
 			this.name = name;
 			this.instance = instance;
 			if(instance >= 0)
@@ -204,7 +204,7 @@ namespace LimeLight.LLDataStructure {
 			while(true) {
 				if(outputLoopThread.WaitWhilePaused() == WorkerThread.WorkerState.Exit)
 					break;
-				ServiceHub.ActiveProject().UpdateInvalidChannels();
+				AppController.ActiveProject().UpdateInvalidChannels();
 
 				//make this interface as a whole update, opposed to each individual universes.
 				if(syncHardwareUpdate) {

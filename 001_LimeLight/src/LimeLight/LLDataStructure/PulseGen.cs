@@ -10,11 +10,11 @@ namespace LimeLight.LLDataStructure
 	/// <summary>
 	/// Generates timed pulses from tapped, audio or source generator tempos.
 	/// </summary>
-	public class PulseGen : PulseBase
+	public class PulseGen : Fixture2
 	{
         public const String ClassTagStatic = "PGen";
 
-        [SourceMode]
+        [InternalMarker]
         public enum __SourceEnum
         {
             AutoBPM,
@@ -64,7 +64,7 @@ namespace LimeLight.LLDataStructure
             // trigger. In SourceGen mode each source trigger counts as a tap, and the period
             // becomes the source period divided by the multiplier. For example, a 500 ms source
             // with multiplier 2 gives 250 ms, which is 240 BPM.
-            this.elementName = StringTable.DecryptString(-580249152);
+            this.elementName = StringDecoder.DecryptString(-580249152);
             this.locker = new object();
 			this.Tick += new System.EventHandler(delegate(object sender, EventArgs e) {
                 if (this.source_ == __SourceEnum.SourceGen)
@@ -96,9 +96,9 @@ namespace LimeLight.LLDataStructure
 		/// <param name="pgNode">The XML definition of the pulse gen.</param>
 		/// <param name="showVersion">The show version of the file.</param>
 		public PulseGen(System.Xml.XmlNode pgNode, float showVersion)
-            : base(ServiceHub.ActiveProject().GetNextPulseGenNumber())
+            : base(AppController.ActiveProject().GetNextPulseGenNumber())
 		{
-            this.elementName = StringTable.DecryptString(-580249152);
+            this.elementName = StringDecoder.DecryptString(-580249152);
             this.locker = new object();
             // This handler is a copy of the one in the id constructor. Keep the two in step.
             this.Tick += new System.EventHandler(delegate(object sender, EventArgs e) {
@@ -625,7 +625,7 @@ namespace LimeLight.LLDataStructure
                             // Any parse failure, including a missing userMultiplier attribute,
                             // drops the generator back to AutoBPM.
                             this.source_ = __SourceEnum.AutoBPM;
-                            ServiceHub.Log(LogDetail.Normal, this, e.Message, PulseGen.ClassTagStatic+" type was set to ManualTrigger");
+                            AppController.Log(LogDetail.Normal, this, e.Message, PulseGen.ClassTagStatic+" type was set to ManualTrigger");
                         }
                         break;
                 }
@@ -641,7 +641,7 @@ namespace LimeLight.LLDataStructure
         {
             // Set the source gen to this PG's parent if one was recorded
             if (this.parentPGID > -1)
-                this.SourceGen = ServiceHub.ActiveProject().GetPulseGen(this.parentPGID);
+                this.SourceGen = AppController.ActiveProject().GetPulseGen(this.parentPGID);
 
             this.Sync(syncTime);
         }

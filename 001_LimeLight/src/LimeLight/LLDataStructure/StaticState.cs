@@ -7,7 +7,7 @@ namespace LimeLight.LLDataStructure
 	/// <summary>
 	/// Used to keep track of static state in the shows.
 	/// </summary>
-	public class StaticState : LevelDataBase, System.Collections.IEnumerable, IStateData, IStateOutput
+	public class StaticState : MeasureSetting, System.Collections.IEnumerable, ILevelSource, IStateSource
     {
         public const String ClassTagStatic = "SState";
 
@@ -19,16 +19,16 @@ namespace LimeLight.LLDataStructure
         // List representing those attribute levels stored within this stored static state.
         // Each item stored in the list is an attribute level, a specific
         // instance of an attribute's value.
-        private System.Collections.Generic.List<LevelState> levels;
+        private System.Collections.Generic.List<CueEntry> levels;
 
         // List of the attribute maps that apply to this static state
-        private System.Collections.Generic.List<FixtureState> attribMaps;
+        private System.Collections.Generic.List<FixtureGroup2> attribMaps;
 
         // List of the layered states time spans
         private ArrayList customTimeSpans;
 
         // Current fixture state of this static state
-        private StateBuffer fixtureState;
+        private FixtureList fixtureState;
 
         //Saving information for static state:
         private int mirroredFixtInt = -1;
@@ -37,7 +37,7 @@ namespace LimeLight.LLDataStructure
         /// The mirroring rules form a fixed 100-slot array filled from the front. The first null
         /// slot ends the list in every loop that reads it.
         /// </summary>
-        private LevelOverride[] autoLEDFixts = new LevelOverride[100];
+        private ChannelSetting[] autoLEDFixts = new ChannelSetting[100];
 
         // Flag used to determine if the DataReady event is fired automatically or not
         private bool autoUpdate = true;
@@ -70,13 +70,13 @@ namespace LimeLight.LLDataStructure
         {
             // elementName is set before levels and buffers exist, because the XML constructor
             // reads them straight afterwards.
-            this.elementName = StringTable.DecryptString(-580130210);
+            this.elementName = StringDecoder.DecryptString(-580130210);
 
-            this.levels = new System.Collections.Generic.List<LevelState>();
-            this.attribMaps = new System.Collections.Generic.List<FixtureState>();
+            this.levels = new System.Collections.Generic.List<CueEntry>();
+            this.attribMaps = new System.Collections.Generic.List<FixtureGroup2>();
             this.customTimeSpans = new ArrayList();
 
-            this.fixtureState = new StateBuffer();
+            this.fixtureState = new FixtureList();
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace LimeLight.LLDataStructure
         /// <param name="fixture">Fixture to add to the static state.</param>
         /// <param name="attribute">Attribute to add to the static state.</param>
         /// <param name="level">Level to set the attribute to.</param>
-        public AttributeLevel AddLevel(Fixture fixture, string attribute, LevelValue level)
+        public FixtureSetting AddLevel(Fixture fixture, string attribute, Span level)
         {
             return AddLevel(fixture, attribute, level, 1);
         }
@@ -132,7 +132,7 @@ namespace LimeLight.LLDataStructure
             if (this.mirroredGroup != null && this.mirroredFixture != null)
             {
                 //populate attribute rules based on the mirrored fixture
-                foreach (AttributeLevel loopAttribLev in this.levels)
+                foreach (FixtureSetting loopAttribLev in this.levels)
                 {
                     // The mirrored fixture's levels become rules by attribute name.
                     if (loopAttribLev.FixtureId == this.mirroredFixture.FixtureId)
@@ -153,7 +153,7 @@ namespace LimeLight.LLDataStructure
 
             // Locked levels are the ones produced by mirroring. All of them are dropped and
             // rebuilt so that removed group members lose theirs.
-            foreach (AttributeLevel loopAttribLev in this.levels)
+            foreach (FixtureSetting loopAttribLev in this.levels)
             {
                 if (loopAttribLev.IsLocked == true)
                     // delete if it's direct mirroring attribute level
@@ -162,20 +162,20 @@ namespace LimeLight.LLDataStructure
 
             // Deleting is done in a second pass because removing from levels inside its own
             // foreach would throw.
-            foreach (AttributeLevel loopRemove in loopDelete)
+            foreach (FixtureSetting loopRemove in loopDelete)
                 this.levels.Remove(loopRemove);
 
 
             //set new mirroring rule
-            AttributeLevel newMirroratrribLev;
-            foreach (LevelOverride loopMirroredFixtAttrib in this.autoLEDFixts)
+            FixtureSetting newMirroratrribLev;
+            foreach (ChannelSetting loopMirroredFixtAttrib in this.autoLEDFixts)
             {
                 if (loopMirroredFixtAttrib == null)
                     break;
 
-                foreach (GroupMember loopGroupMember in this.mirroredGroup)
+                foreach (FixtureItem loopGroupMember in this.mirroredGroup)
                 {
-                    newMirroratrribLev = new AttributeLevel(
+                    newMirroratrribLev = new FixtureSetting(
                         loopGroupMember.Fixture,
                         loopMirroredFixtAttrib.name,
                         loopMirroredFixtAttrib.position,
@@ -194,7 +194,7 @@ namespace LimeLight.LLDataStructure
             ClearMirroring();
         }
         #endregion
-        private void UpdateAttribRules(string attrib, LevelValue level, float alpha)
+        private void UpdateAttribRules(string attrib, Span level, float alpha)
         {
             bool found = false;
             int i = 0;
@@ -224,7 +224,7 @@ namespace LimeLight.LLDataStructure
             if (!found)
             {
                 // create new mirroring attrib and add it at the end.
-                this.autoLEDFixts[i] = new LevelOverride();
+                this.autoLEDFixts[i] = new ChannelSetting();
                 this.autoLEDFixts[i].fadeTime = alpha;
                 this.autoLEDFixts[i].position = level;
                 this.autoLEDFixts[i].name = attrib;
@@ -236,19 +236,19 @@ namespace LimeLight.LLDataStructure
         /// </summary>
         public void MarkAttrMaps()
         {
-            AttributeChannel attr;
+            Channel attr;
             double attrID;
-            FixtureState layerMap;
+            FixtureGroup2 layerMap;
 
-            foreach (AttributeLevel loopLevel in this.levels)
+            foreach (FixtureSetting loopLevel in this.levels)
             {
-                attr = ServiceHub.ActiveProject().GetChannelAttribute(loopLevel.GetIndex());
+                attr = AppController.ActiveProject().GetChannelAttribute(loopLevel.GetIndex());
                 // Only prefixed attributes take part in layering. Their numeric prefix selects the
                 // scene whose map is marked persisted.
                 if (attr != null && attr.IsPrefixed())
                 {
-                    attrID = AttributeChannel.ParseNumericPrefix(loopLevel.AttribName);
-                    layerMap = ServiceHub.ActiveProject().GetScene(attrID);
+                    attrID = Channel.ParseNumericPrefix(loopLevel.AttribName);
+                    layerMap = AppController.ActiveProject().GetScene(attrID);
                     if (layerMap != null)
                         layerMap.IsPersisted = true;// Mark this attribute to use attribute layerd mapping
                 }
@@ -262,12 +262,12 @@ namespace LimeLight.LLDataStructure
         /// <param name="attribute">Attribute to add to the static state.</param>
         /// <param name="level">Level to set the attribute to.</param>
         /// <param name="Apha">Alpha value to apply to level change before merge.</param>
-        public AttributeLevel AddLevel(Fixture fixture, string attribute, LevelValue level, float Apha)
+        public FixtureSetting AddLevel(Fixture fixture, string attribute, Span level, float Apha)
         {
-            AttributeLevel newLevel;
+            FixtureSetting newLevel;
 
             // Create and add the attribute/value relationship to the array
-            newLevel = new AttributeLevel(fixture, attribute, level, Apha);
+            newLevel = new FixtureSetting(fixture, attribute, level, Apha);
             AddLevel(newLevel);
 
             return newLevel;
@@ -277,8 +277,8 @@ namespace LimeLight.LLDataStructure
         /// Adds an attribute level to the current static state.
         /// </summary>
         /// <param name="newAttrLev">Attribute level to add to the static state.</param>
-        public void AddLevel(AttributeLevel newAttrLev) { AddLevel(newAttrLev, true); }
-        private void AddLevel(AttributeLevel newAttrLev, bool UpdateAttribRule)
+        public void AddLevel(FixtureSetting newAttrLev) { AddLevel(newAttrLev, true); }
+        private void AddLevel(FixtureSetting newAttrLev, bool UpdateAttribRule)
         {
             int index = 0;
 
@@ -315,9 +315,9 @@ namespace LimeLight.LLDataStructure
             notifyNewData();
         }
 
-        private void UpdateChannelScrollers(AttributeLevel attribLev)
+        private void UpdateChannelScrollers(FixtureSetting attribLev)
         {
-            AttributeChannel attr = ServiceHub.ActiveProject().GetChannelAttribute(attribLev.GetIndex());
+            Channel attr = AppController.ActiveProject().GetChannelAttribute(attribLev.GetIndex());
             if (attr == null)
                 return;
 
@@ -332,7 +332,7 @@ namespace LimeLight.LLDataStructure
             attr.GetTarget().AddOppositeMixAttribs(attr, scrollerAttribs);
 
             // now auto-setup the channels for scrollwheel offsets
-            foreach (AttributeChannel channel in scrollerAttribs)
+            foreach (Channel channel in scrollerAttribs)
             {
                 // skip the direct source of this attribute (Avoid duplicates)
                 if (channel == attr)
@@ -340,7 +340,7 @@ namespace LimeLight.LLDataStructure
 
                 // Create a copy of the current attribute level but with a new attribute
                 this.AddLevel(
-                    new AttributeLevel(channel.GetTarget(), channel.GetName(), new LevelValue(-2)), false);
+                    new FixtureSetting(channel.GetTarget(), channel.GetTitle(), new Span(-2)), false);
             }
         }
         
@@ -369,8 +369,8 @@ namespace LimeLight.LLDataStructure
             // Attributes should be stored in an ordered list so we can exploit binary search logic
             if (SearchLevelIndex(fixture.FixtureId, attribute, ref index))
             {
-                AttributeLevel temp = (AttributeLevel)this.levels[index];
-                int AttrChannel = ServiceHub.ActiveProject().GetChannelAttribute(temp.GetIndex()).Index;
+                FixtureSetting temp = (FixtureSetting)this.levels[index];
+                int AttrChannel = AppController.ActiveProject().GetChannelAttribute(temp.GetIndex()).Index;
                 // An attribute on a shared channel removes every level of this fixture on that
                 // channel, so its scroller placeholders go with it.
                 if (AttrChannel < 0)
@@ -392,9 +392,9 @@ namespace LimeLight.LLDataStructure
             bool found = false;
             for (int i = 0; i < this.levels.Count; i++)
             {
-                AttributeLevel loopLevel = (AttributeLevel)this.levels[i];
+                FixtureSetting loopLevel = (FixtureSetting)this.levels[i];
                 // Fixtures are compared by reference, not by id.
-                if (loopLevel.Fixture == fixture && ServiceHub.ActiveProject().GetChannelAttribute(loopLevel.GetIndex()).Index == channel)
+                if (loopLevel.Fixture == fixture && AppController.ActiveProject().GetChannelAttribute(loopLevel.GetIndex()).Index == channel)
                 {
                     this.levels.RemoveAt(i);
                     // Steps back so the element shifted into slot i is still checked.
@@ -410,13 +410,13 @@ namespace LimeLight.LLDataStructure
             return found;
         }
 
-        public bool RemoveLevel(AttributeLevel toRemove)
+        public bool RemoveLevel(FixtureSetting toRemove)
         {
             bool ret = true;
             try { this.levels.Remove(toRemove); }
             catch
             {
-                ServiceHub.LogMessage(LogDetail.Important, this, "Error running StaticState.RemoveLevel(AttrLev toRemove)");
+                AppController.LogMessage(LogDetail.Important, this, "Error running StaticState.RemoveLevel(AttrLev toRemove)");
                 ret = false;
             }
      
@@ -450,9 +450,9 @@ namespace LimeLight.LLDataStructure
         /// </summary>
         /// <param name="index">Index of the attribute level to retrieve.</param>
         /// <returns>Attribute level at the specified index.</returns>
-        public AttributeLevel GetLevel(int index)
+        public FixtureSetting GetLevel(int index)
         {
-            return (AttributeLevel)this.levels[index];
+            return (FixtureSetting)this.levels[index];
         }
 
         /// <summary>
@@ -465,13 +465,13 @@ namespace LimeLight.LLDataStructure
         /// <param name="attribute">Attribute portion of specified fixture/attribute pair.</param>
         /// <returns>Fixture/Attribute pair matching the fixture and attribute parameters if one is
         /// found, otherwise null reference is returned.</returns>
-        public AttributeLevel GetLevel(Fixture fixture, string attribute)
+        public FixtureSetting GetLevel(Fixture fixture, string attribute)
         {
             int index = 0;
             if (!SearchLevelIndex(fixture.FixtureId, attribute, ref index))
                 return null;
 
-            return (AttributeLevel)this.levels[index];
+            return (FixtureSetting)this.levels[index];
         }
 
         /// <summary>
@@ -482,7 +482,7 @@ namespace LimeLight.LLDataStructure
             get { return this.levels.Count; }
         }
 
-        public override AttributeLevel[] GetAllLevels(bool includeDisables)
+        public override FixtureSetting[] GetAllLevels(bool includeDisables)
         {
             ArrayList NewList = new ArrayList();
             int disableDuplicateCount = 0;
@@ -490,7 +490,7 @@ namespace LimeLight.LLDataStructure
             // Count manually and repopulate
             for (int i = 0; i < this.levels.Count; i++)
             {
-                AttributeLevel level = (AttributeLevel)this.levels[i];
+                FixtureSetting level = (FixtureSetting)this.levels[i];
 
                 // Placeholder levels with start -2 are counted out so the result holds only real
                 // levels.
@@ -502,9 +502,9 @@ namespace LimeLight.LLDataStructure
 
             // The size is recounted from the total minus the skipped entries, which equals
             // NewList.Count.
-            AttributeLevel[] ret = new AttributeLevel[this.levels.Count - disableDuplicateCount];
+            FixtureSetting[] ret = new FixtureSetting[this.levels.Count - disableDuplicateCount];
             int index = 0;
-            foreach (AttributeLevel list_level in NewList)
+            foreach (FixtureSetting list_level in NewList)
                 ret[index++] = list_level;
 
             return ret;
@@ -532,11 +532,11 @@ namespace LimeLight.LLDataStructure
         /// This function is only available for sequence use, and should only be called in the output
         /// update thread.
         /// </summary>
-        public LevelState GetState(int index)
+        public CueEntry GetState(int index)
         {
-            LevelState ret;
+            CueEntry ret;
 
-            StateBuffer FState;
+            FixtureList FState;
             // The buffer reference is captured in one step, so Exit releases the same object even
             // if fixtureState is reassigned in between.
             System.Threading.Monitor.Enter(FState = this.fixtureState);
@@ -560,14 +560,14 @@ namespace LimeLight.LLDataStructure
         /// <param name="fixture">Fixture portion of fixture/attribute pair to search for</param>
         /// <param name="attribute">Attribute portion of fixture/attribute pair to search for</param>
         /// <returns>Reference to cached state residing in the output value chain.</returns>
-        public LevelState GetState(Fixture fixture, string attribute)
+        public CueEntry GetState(Fixture fixture, string attribute)
         {
             int index = 0;
             if (!SearchLevelIndex(fixture.FixtureId, attribute, ref index))
-                return LevelState.Empty;
+                return CueEntry.Empty;
 
             // This returns the level's cached render, not the entry in the output buffer.
-            return ((AttributeLevel)this.levels[index]).GetCachedRender();
+            return ((FixtureSetting)this.levels[index]).GetCachedRender();
         }
 
         /// <summary>
@@ -583,7 +583,7 @@ namespace LimeLight.LLDataStructure
         /// This returns the live buffer. Callers reading it should hold its monitor as UpdateOutput
         /// does.
         /// </summary>
-        public StateBuffer GetAllStates() { return this.fixtureState; }
+        public FixtureList GetAllStates() { return this.fixtureState; }
    
         /// <summary>
         /// Updates the current output value of this given state based on changes that were made.
@@ -591,7 +591,7 @@ namespace LimeLight.LLDataStructure
         public override void UpdateOutput()
         {
             // Just copy cached fixture values into our outgoing output buffer
-            StateBuffer NState;
+            FixtureList NState;
             System.Threading.Monitor.Enter(NState = this.fixtureState);
             try
             {
@@ -606,7 +606,7 @@ namespace LimeLight.LLDataStructure
                     {
                         if (this.levels[i] != null)
                         {
-                            LevelState ds = ((AttributeLevel)this.levels[i]).GetCachedRender();
+                            CueEntry ds = ((FixtureSetting)this.levels[i]).GetCachedRender();
                             this.fixtureState.Place(ds);
                         }
                     }
@@ -615,14 +615,14 @@ namespace LimeLight.LLDataStructure
                 {
                     for (int i = 0; i < this.levels.Count; i++)
                     {
-                        AttributeLevel dz = (AttributeLevel)this.levels[i];
-                        AttributeChannel Cattrib = ServiceHub.ActiveProject().GetChannelAttribute(dz.GetIndex());
+                        FixtureSetting dz = (FixtureSetting)this.levels[i];
+                        Channel Cattrib = AppController.ActiveProject().GetChannelAttribute(dz.GetIndex());
 
                         // Clone the outgoing level so the original is left untouched
-                        LevelState outLevel = dz.GetCachedRender().CloneWithSubscription();
+                        CueEntry outLevel = dz.GetCachedRender().CloneWithSubscription();
 
                         //mask LED and Scroller state with master value
-                        if (Cattrib.GetBlendMode() == ChannelKind.Scroller)
+                        if (Cattrib.GetBlendMode() == AttribLevelType.Scroller)
                         {
                             if (this.stateMaster != 0)
                                 outLevel.scale = this.stateMaster;
@@ -674,7 +674,7 @@ namespace LimeLight.LLDataStructure
             }
         }
 
-        public AttributeLevel AddAphaLayer(AttributeLevel attrLevLayer)
+        public FixtureSetting AddAphaLayer(FixtureSetting attrLevLayer)
         {
             int index = 0;
             // Here the list is changed without taking its lock, unlike AddLevel.
@@ -688,8 +688,8 @@ namespace LimeLight.LLDataStructure
             }
             else//apply Layer behaviour
             {
-                AttributeLevel attr = (AttributeLevel)this.levels[index];
-                LevelValue attrLev = attr.GetFixture();
+                FixtureSetting attr = (FixtureSetting)this.levels[index];
+                Span attrLev = attr.GetFixture();
                 // Lengths add up weighted by the layer alpha. For example, 2 + 4 × 0.5 = 4.
                 attrLev.SetLength(attrLev.GetLength() + attrLevLayer.GetFixture().GetLength() * attrLevLayer.scale);
                 if (attrLevLayer.GetFixture().Start > -1)
@@ -737,7 +737,7 @@ namespace LimeLight.LLDataStructure
         public void ReIndexAttributeIds()
         {
             // Re-index each attribute
-            foreach (AttributeLevel level in this.levels)
+            foreach (FixtureSetting level in this.levels)
             {
                 if (level.Fixture != null)
                     level.SetIndex(level.Fixture.GetAttrib(level.AttribName).Position);
@@ -784,16 +784,16 @@ namespace LimeLight.LLDataStructure
                 {
                     // Written as lind + (hind - lind) / 2 so the midpoint never overflows.
                     mid = ((hind - lind) / 2) + lind;
-                    if (((AttributeLevel)this.levels[mid]).FixtureId == fixture)
+                    if (((FixtureSetting)this.levels[mid]).FixtureId == fixture)
                     {
                         // Attribute names are tested for equality first. Ordinal CompareTo only
                         // orders the rest.
-                        if (((AttributeLevel)this.levels[mid]).AttribName == attribute)
+                        if (((FixtureSetting)this.levels[mid]).AttribName == attribute)
                         {
                             Index = mid;
                             return true;
                         }
-                        else if (((AttributeLevel)this.levels[mid]).AttribName.CompareTo(attribute) > 0)
+                        else if (((FixtureSetting)this.levels[mid]).AttribName.CompareTo(attribute) > 0)
                         {
                             hind = mid - 1;
                             // Index always tracks the current lower bound, so after a miss it
@@ -806,7 +806,7 @@ namespace LimeLight.LLDataStructure
                             Index = lind;
                         }
                     }
-                    else if (((AttributeLevel)this.levels[mid]).FixtureId > fixture)
+                    else if (((FixtureSetting)this.levels[mid]).FixtureId > fixture)
                     {
                         hind = mid - 1;
                         Index = hind + 1;
@@ -822,7 +822,7 @@ namespace LimeLight.LLDataStructure
             }
             catch (NullReferenceException)
             {
-                ServiceHub.LogNormal(this, "Error searching combined levels for fixture/attribute pairs.");
+                AppController.LogNormal(this, "Error searching combined levels for fixture/attribute pairs.");
 
                 // Get rid of all the null entries.
                 for (int i = 0; i < this.levels.Count; i++)
@@ -851,10 +851,10 @@ namespace LimeLight.LLDataStructure
             // Iterate the levels and save them all
             int i = 0;
             for (; i < this.levels.Count; i++)
-                ((AttributeLevel)this.levels[i]).WriteXml(saveFile);
+                ((FixtureSetting)this.levels[i]).WriteXml(saveFile);
 
             i = 0;
-            LevelOverride autoFixt;
+            ChannelSetting autoFixt;
             // Only the filled prefix of the rule array is written, up to the first null. A full
             // array of 100 rules would read past the end here and throw.
             while ((autoFixt = this.autoLEDFixts[i++]) != null)
@@ -898,13 +898,13 @@ namespace LimeLight.LLDataStructure
                             case "statelevels":
                                 // Loaded levels skip scroller expansion here. Populate rebuilds
                                 // the placeholders once fixtures can be resolved.
-                                this.AddLevel(new AttributeLevel(cNode, showVersion), false);
+                                this.AddLevel(new FixtureSetting(cNode, showVersion), false);
                                 break;
 
                             case "autoaddfixtures":
                                 // Rules load in file order into consecutive slots, keeping the
                                 // array filled from the front.
-                                this.autoLEDFixts[i++] = new LevelOverride(cNode, showVersion);
+                                this.autoLEDFixts[i++] = new ChannelSetting(cNode, showVersion);
                                 break;
                             case "mfixturecolor":
                                 // A failed parse sets the id to 0, not -1.
@@ -918,7 +918,7 @@ namespace LimeLight.LLDataStructure
                 }
                 catch (NullReferenceException NRE)
                 {
-                    ServiceHub.TryLog(this, "Error loading static state (check for null group...)", NRE.Message);
+                    AppController.TryLog(this, "Error loading static state (check for null group...)", NRE.Message);
                     // A partial load is still reported as success. The levels read before the
                     // failure are kept.
                     return true;
@@ -936,21 +936,21 @@ namespace LimeLight.LLDataStructure
         /// on the fade screen.
         /// </summary>
         /// <param name="target">fixture ownership tree to root out and palette.</param>
-        public void PaletteMe(PaletteTarget target, bool addName)
+        public void PaletteMe(ChannelGroup target, bool addName)
         {
             for(int j = this.levels.Count, i = 0; i < j; i++) {
-                AttributeLevel loopLevel = (AttributeLevel)this.levels[i];
-                ServiceHub.ActiveProject().SetLevel(loopLevel.GetIndex(), target.channelId, loopLevel.GetFixture().GetEnd());
+                FixtureSetting loopLevel = (FixtureSetting)this.levels[i];
+                AppController.ActiveProject().SetLevel(loopLevel.GetIndex(), target.channelId, loopLevel.GetFixture().GetEnd());
             }
 
             if (addName)
-                ServiceHub.ActiveProject().SetSlotSettings(target);
+                AppController.ActiveProject().SetSlotSettings(target);
 
-            ServiceHub.AutoSaveIfNeeded();
+            AppController.AutoSaveIfNeeded();
         }
 
 
-        public void Populate(Show2 currentShow)
+        public void Populate(ShowData currentShow)
         {
             try
             {
@@ -958,7 +958,7 @@ namespace LimeLight.LLDataStructure
                 //Populate ScrollerOverriden Fixture  
                 for (int i = 0; i < this.levels.Count; i++)
                 {
-                    AttributeLevel dz = (AttributeLevel)this.levels[i];
+                    FixtureSetting dz = (FixtureSetting)this.levels[i];
                     dz.Rebind(currentShow);
 
                     if (dz.GetFixture().Start != -2)
@@ -977,7 +977,7 @@ namespace LimeLight.LLDataStructure
             }
             catch (Exception e)
             {
-                ServiceHub.LogException(LogDetail.Normal, this, "Attempted to load a scroller corrupt object", e);
+                AppController.LogException(LogDetail.Normal, this, "Attempted to load a scroller corrupt object", e);
                 System.Windows.Forms.MessageBox.Show("There were some scrollers that are corrupt in this file.  They were not opened.  You should run a trim/delete test to eliminate them in the future.  Please refer to our user manual.", "ShowDesigner - " + GetDisplayName());
             }
         }
@@ -1000,17 +1000,17 @@ namespace LimeLight.LLDataStructure
             Clone.mirroredGInt = this.mirroredGInt;
             // The rule objects, levels and maps are shared with the original. Only the containers
             // are new, so editing a level in either state changes both.
-            Clone.autoLEDFixts = new LevelOverride[this.autoLEDFixts.Length];
+            Clone.autoLEDFixts = new ChannelSetting[this.autoLEDFixts.Length];
             for (int i = 0; i < this.autoLEDFixts.Length; i++)
                 Clone.autoLEDFixts[i] = this.autoLEDFixts[i];
             
-            foreach (AttributeLevel level in this.levels)
+            foreach (FixtureSetting level in this.levels)
                 Clone.levels.Add(level);
 
-            foreach (FixtureState loopMap in this.attribMaps)
+            foreach (FixtureGroup2 loopMap in this.attribMaps)
                 Clone.attribMaps.Add(loopMap);
 
-            foreach (ExtraItem loopSpan in this.customTimeSpans)
+            foreach (Span loopSpan in this.customTimeSpans)
                 Clone.customTimeSpans.Add(loopSpan);
 
             Clone.autoUpdate = this.autoUpdate;

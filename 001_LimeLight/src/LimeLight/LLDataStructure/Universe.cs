@@ -42,7 +42,7 @@ namespace LimeLight.LLDataStructure
 		/// Defaults to the enum's zero value for every channel until SetChannelController is
 		/// called.
 		/// </summary>
-		private ChannelOwner[] channelController;
+		private ControlSource[] channelController;
 		private int id = -1;
 
 		// ID on interface
@@ -112,7 +112,7 @@ namespace LimeLight.LLDataStructure
 			}
 
 			// Allocate array of channel controllers
-			channelController = new ChannelOwner[nChannels];
+			channelController = new ControlSource[nChannels];
 
 			// Assume no Monitor Channel
 			_monitorChannel = -1;
@@ -149,15 +149,15 @@ namespace LimeLight.LLDataStructure
 		{
 			// Writes only to channels whose controller equals FreeChannel, despite the comment
 			// above.
-			setLevel(channel, level, ChannelOwner.FreeChannel);
+			setLevel(channel, level, ControlSource.FreeChannel);
 		}
 
-		public void SetLevel(int channel, byte level, ChannelOwner caller)
+		public void SetLevel(int channel, byte level, ControlSource caller)
 		{
 			// The write is dropped silently when the caller does not own the channel.
 			setLevel(channel, level, caller);
 		}
-		private unsafe void setLevel(int channel, byte level, ChannelOwner caller)
+		private unsafe void setLevel(int channel, byte level, ControlSource caller)
 		{
 			// Set the channel level if this channel is being driven
 			// externally. Otherwise lighting desk is controlling it
@@ -186,7 +186,7 @@ namespace LimeLight.LLDataStructure
 		public unsafe byte GetLevelExternal(int channel)
 		{
 			// Reads as 0 unless the channel is externally driven.
-			if (channelController[channel] == ChannelOwner.External)
+			if (channelController[channel] == ControlSource.External)
 				return *pLevel[channel];
 			else
 				return 0;
@@ -194,12 +194,12 @@ namespace LimeLight.LLDataStructure
 
 		// Set who's responsible for updating
 		// the level of this channel
-		public void SetChannelController(int channel, ChannelOwner controller)
+		public void SetChannelController(int channel, ControlSource controller)
 		{
 			channelController[channel] = controller;
 		}
 
-		public ChannelOwner GetChannelController(int channel)
+		public ControlSource GetChannelController(int channel)
 		{
 			return channelController[channel];
 		}

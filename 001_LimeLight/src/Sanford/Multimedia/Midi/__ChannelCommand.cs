@@ -2,14 +2,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Design;
 
-using LimeLight.DataStructure;
-using LimeLight.DataStructure.MIDI;
 using LimeLight.LLDataStructure;
-using LimeLight.LLInputManager.MIDI;
 using LimeLight.LLOutputManager;
-using LimeLight.Errors;
-using LimeLight.GUI.LLControls;
-using LimeLight.LLDataStructure.Data_Pools;
 
 namespace Sanford.Multimedia.Midi
 {
@@ -18,7 +12,7 @@ namespace Sanford.Multimedia.Midi
 	/// <summary>
 	/// Commands that can be send from a MIDI controller
 	/// </summary>
-	public enum __ChannelCommand
+	public enum ChannelCommand
 	{
 		/// <summary> The level of MIDI pad/Key has dropped below required level</summary>
 		[Description( "Note Off" )]
