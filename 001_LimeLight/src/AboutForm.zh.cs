@@ -61,12 +61,12 @@ public sealed class SplashForm : CustomFrameForm
         // bbClose
         //
         bbClose.BackColor = System.Drawing.Color.Transparent;
-        bbClose.SetInnerBounds(new System.Drawing.Rectangle(3, 2, 451, 37));
+        bbClose.SetContentBounds(new System.Drawing.Rectangle(3, 2, 451, 37));
         bbClose.SetFocusOnClick(true);
         bbClose.ForeColor = System.Drawing.Color.Transparent;
         bbClose.SetDisplayStyle(ImageToggleButton.DisplayStyle.Normal);
-        bbClose.SetImageName(string.Empty);
-        bbClose.SetBorderColor(System.Drawing.Color.Transparent);
+        bbClose.SetSourceName(string.Empty);
+        bbClose.SetTransparencyKey(System.Drawing.Color.Transparent);
         bbClose.Location = new System.Drawing.Point(25, 186);
         bbClose.Name = StringDecoder.DecryptString(-580130595);
         bbClose.SetImage(null);
@@ -111,12 +111,12 @@ public sealed class SplashForm : CustomFrameForm
         // bbClose2
         //
         bbClose2.BackColor = System.Drawing.Color.Transparent;
-        bbClose2.SetInnerBounds(new System.Drawing.Rectangle(3, 2, 97, 37));
+        bbClose2.SetContentBounds(new System.Drawing.Rectangle(3, 2, 97, 37));
         bbClose2.SetFocusOnClick(true);
         bbClose2.ForeColor = System.Drawing.Color.Transparent;
         bbClose2.SetDisplayStyle(ImageToggleButton.DisplayStyle.Normal);
-        bbClose2.SetImageName(string.Empty);
-        bbClose2.SetBorderColor(System.Drawing.Color.Transparent);
+        bbClose2.SetSourceName(string.Empty);
+        bbClose2.SetTransparencyKey(System.Drawing.Color.Transparent);
         bbClose2.Location = new System.Drawing.Point(25, 12);
         bbClose2.Name = StringDecoder.DecryptString(-580128788);
         bbClose2.SetImage(null);

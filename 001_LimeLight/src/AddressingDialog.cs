@@ -93,7 +93,7 @@ public sealed class AddressingDialog : CustomFrameForm
     else
     {
       this.ReadSelection();
-      SettingsStore.StoreSetting(StringDecoder.DecryptString(-580172364), (object) AddressingDialog.lastMode, StoreScope.hjr, AccessLevel.hhv);
+      SettingsStore.StoreSetting(StringDecoder.DecryptString(-580172364), (object) AddressingDialog.lastMode, StoreScope.hjr, AccessLevel.Normal);
       this.DialogResult = DialogResult.OK;
       this.Close();
     }

@@ -306,7 +306,7 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
             scrollBar.segments.Add(secondRange);
         } else if (slider != null) {
             if (firstRange.StartValue < 0 || firstRange.EndValue < 0 || secondRange.StartValue < 0 || secondRange.EndValue < 0) {
-                throw new PluginException(GetParentShow().GetFileName(), string.Concat(StringDecoder.DecryptString(-580241977), channel.GetName()));
+                throw new PluginException(GetParentShow().GetFileName(), string.Concat(StringDecoder.DecryptString(-580241977), channel.GetTitle()));
             }
             slider.segments.Add(firstRange);
             slider.segments.Add(secondRange);
@@ -419,9 +419,9 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
     private void ReadFrame(System.Xml.XmlNode node, Channel channel, LimeLight.LLDataStructure.__palType paletteType, bool typeGiven) {
         LevelTrack track;
         if (channel is TextMessage) {
-            track = new NamedSource(GetParentShow(), channel.GetName());
+            track = new NamedSource(GetParentShow(), channel.GetTitle());
         } else {
-            track = new LevelTrack(fixtureDefinition, channel.GetName());
+            track = new LevelTrack(fixtureDefinition, channel.GetTitle());
         }
         SequencePlayer player = new SequencePlayer(this);
         ApplyCommonAttributes(player, node);
@@ -621,7 +621,7 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
         if (axisName == string.Empty) {
             throw new PluginException(GetParentShow().GetFileName(), StringDecoder.DecryptString(-580242156));
         }
-        string key = AttributeKeys.GetGroupKey(channel.GetName());
+        string key = AttributeKeys.GetGroupKey(channel.GetTitle());
         ControlEntry2 entry = fixtureDefinition.FindChannel(key, ItemOwner.Position);
         if (entry == null) {
             entry = new ControlEntry2(ItemOwner.Position);
@@ -650,7 +650,7 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
         if (axisName == string.Empty) {
             throw new PluginException(GetParentShow().GetFileName(), StringDecoder.DecryptString(-580242208));
         }
-        string key = AttributeKeys.GetGroupKey(channel.GetName());
+        string key = AttributeKeys.GetGroupKey(channel.GetTitle());
         ControlEntry2 entry = fixtureDefinition.FindChannel(key, ItemOwner.Color);
         if (entry == null) {
             entry = new ControlEntry2(ItemOwner.Color);
@@ -888,19 +888,19 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
             }
             // A channel with no binding yet takes the active project's binding target before
             // anything is applied to it.
-            if (channel.GetChannelMode2() == FixtureAttribApplier.BindingTarget.None) {
-                channel.SetChannelMode2(AppController.ActiveProject().GetBindingTarget());
+            if (channel.GetChannelMode2() == FixtureAttribApplier.BindingTarget.Off) {
+                channel.SetChannelMode2(AppController.ActiveProject().GetOverrideState());
             }
             if (!refreshOnly) {
                 channel.SetLevel(value);
-                FixtureAttribApplier.ApplyNamedAttribWithValue(value, channel.GetName(), channel.GetChannelMode2(), channel.GetKind());
+                FixtureAttribApplier.ApplyNamedAttribWithValue(value, channel.GetTitle(), channel.GetChannelMode2(), channel.GetKind());
                 // With auto advance on, the changed control keeps its state and every other
                 // control in the group is reset.
                 if (autoAdvance) {
                     StopOthers(element);
                 }
             } else {
-                FixtureAttribApplier.ApplyNamedAttribRandomized(channel.GetName(), channel.GetChannelMode2(), channel.GetKind());
+                FixtureAttribApplier.ApplyNamedAttribRandomized(channel.GetTitle(), channel.GetChannelMode2(), channel.GetKind());
                 if (autoAdvance) {
                     StopAll();
                 }
@@ -1072,7 +1072,7 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
     /// Controls are reset only when the changed fixture is the most selected one.
     /// </summary>
     internal void RefreshOnFixtureChange(LimeLight.LLDataStructure.Fixture fixture) {
-        if (fixture == AppController.ActiveProject().selection.mostSelFixture) {
+        if (fixture == AppController.ActiveProject().RootGroup.mostSelFixture) {
             foreach (AttributeEditorBase element in this) {
                 element.MarkDataReady();
             }

@@ -527,7 +527,7 @@ public sealed class AttributeListPanel : UserControl, IToggleable
 
 	private void ApplyRow(IFixtureSettings row)
 	{
-		FixtureAttribApplier.ApplyNamedAttribWithValue(preset.GetParameter(row.GetId()).ToInput(row.GetIntensity()), row.GetTitle(), row.GetMode(), AttributeKeys.iyk());
+		FixtureAttribApplier.ApplyNamedAttribWithValue(preset.GetParameter(row.GetId()).ToInput(row.GetIntensity()), row.GetTitle(), row.GetMode(), AttributeKeys.GetDefaultCategory());
 	}
 
 	public void SetFixture(Fixture value)

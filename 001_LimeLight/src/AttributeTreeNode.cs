@@ -45,11 +45,6 @@ public class AttributeTreeNode : TreeNode
         ImageKey = key;
     }
 
-    public string GetImageKey()
-    {
-        return ImageKey;
-    }
-
     public Image GetImage()
     {
         return image;

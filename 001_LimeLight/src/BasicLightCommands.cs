@@ -13,12 +13,12 @@ public static class FixtureAttribApplier {
     /// most-selected. The source fixture is itself in the loop, so it gets the value as well.
     /// </summary>
     public static void ApplyToFixturesByChannel(int dmxValue, int channel, FixtureAttribApplier.BindingTarget mode) {
-        LimeLight.LLDataStructure.Fixture sourceFixture = AppController.ActiveProject().fixtData.mostSelFixture;
+        LimeLight.LLDataStructure.Fixture sourceFixture = AppController.ActiveProject().RootGroup.mostSelFixture;
         if (sourceFixture == null) {
             return;
         }
-        for (int index = 0; index < AppController.ActiveProject().fixtData.fixtureCount; index++) {
-            LimeLight.LLDataStructure.Fixture destFixture = AppController.ActiveProject().fixtData.getFixtureAt(index);
+        for (int index = 0; index < AppController.ActiveProject().RootGroup.fixtureCount; index++) {
+            LimeLight.LLDataStructure.Fixture destFixture = AppController.ActiveProject().RootGroup.getFixtureAt(index);
             // Fixtures sharing the source's fixture file have the same channel layout, so the DMX
             // value can be resolved on the destination's own channel. Other fixture types are
             // mapped through the source attribute's kind and name instead.
@@ -60,7 +60,7 @@ public static class FixtureAttribApplier {
     /// </summary>
     private static void ApplyNamedAttrib(float crossFade, int forChannel, bool randomize, string attribName, FixtureAttribApplier.BindingTarget mode, NameValuePair pageType) {
         Channel attrib;
-        LimeLight.LLDataStructure.Fixture sourceFixture = AppController.ActiveProject().fixtData.mostSelFixture;
+        LimeLight.LLDataStructure.Fixture sourceFixture = AppController.ActiveProject().RootGroup.mostSelFixture;
         if (sourceFixture == null) {
             return;
         }
@@ -72,9 +72,9 @@ public static class FixtureAttribApplier {
             Channel candidate;
             // Every fixture is visited, but only the lookup made on the most-selected fixture is
             // kept. If that fixture has no match, attrib stays null and the method returns.
-            foreach (FixtureItem item in AppController.ActiveProject().fixtData) {
+            foreach (FixtureItem item in AppController.ActiveProject().RootGroup) {
                 candidate = item.Fixture.GetAttrib(attribName, true);
-                if (item.Fixture == AppController.ActiveProject().fixtData.mostSelFixture) {
+                if (item.Fixture == AppController.ActiveProject().RootGroup.mostSelFixture) {
                     attrib = candidate;
                 }
             }
@@ -85,12 +85,12 @@ public static class FixtureAttribApplier {
         attrib.GetName();
         {
             int index;
-            for (index = 0; index < AppController.ActiveProject().fixtData.fixtureCount; index++) {
-                LimeLight.LLDataStructure.Fixture destFixture = AppController.ActiveProject().fixtData.getFixtureAt(index);
+            for (index = 0; index < AppController.ActiveProject().RootGroup.fixtureCount; index++) {
+                LimeLight.LLDataStructure.Fixture destFixture = AppController.ActiveProject().RootGroup.getFixtureAt(index);
                 // The comparison reads mostSelFixture again instead of using sourceFixture. If the
                 // selection changes during the loop, fixtures of the new selection's type take the
                 // same-type path.
-                if (destFixture.FixtureFileFull == AppController.ActiveProject().fixtData.mostSelFixture.FixtureFileFull) {
+                if (destFixture.FixtureFileFull == AppController.ActiveProject().RootGroup.mostSelFixture.FixtureFileFull) {
                     Channel destAttrib = destFixture.GetNamedAttribByType(attrib.GetKind(), attrib.GetName());
                     if (!randomize) {
                         ApplyAttribValue(destAttrib, crossFade, forChannel, mode);
@@ -225,7 +225,7 @@ public static class FixtureAttribApplier {
     public static void ApplyNamedAttribFromSelected(string attribName, NameValuePair pageType, FixtureAttribApplier.BindingTarget mode) {
         Channel attrib;
         Channel destAttrib;
-        LimeLight.LLDataStructure.Fixture sourceFixture = AppController.ActiveProject().fixtData.mostSelFixture;
+        LimeLight.LLDataStructure.Fixture sourceFixture = AppController.ActiveProject().RootGroup.mostSelFixture;
         if (sourceFixture == null) {
             return;
         }
@@ -246,8 +246,8 @@ public static class FixtureAttribApplier {
         // The source is set first, then set again inside the loop because it is also one of the
         // project's fixtures. The second write has the same value, so it has no further effect.
         ApplyAttrib(attrib, value, mode);
-        for (int index = 0; index < AppController.ActiveProject().fixtData.fixtureCount; index++) {
-            LimeLight.LLDataStructure.Fixture destFixture = AppController.ActiveProject().fixtData.getFixtureAt(index);
+        for (int index = 0; index < AppController.ActiveProject().RootGroup.fixtureCount; index++) {
+            LimeLight.LLDataStructure.Fixture destFixture = AppController.ActiveProject().RootGroup.getFixtureAt(index);
             if ((destAttrib = destFixture.GetNamedAttribByType(pageType, attribName)) != null) {
                 ApplyAttrib(destAttrib, value, mode);
             }
@@ -258,7 +258,7 @@ public static class FixtureAttribApplier {
     /// index past the end is not checked here.
     /// </summary>
     public static void ApplyChannelAttrib(int channel, FixtureAttribApplier.BindingTarget mode) {
-        LimeLight.LLDataStructure.Fixture sourceFixture = AppController.ActiveProject().fixtData.mostSelFixture;
+        LimeLight.LLDataStructure.Fixture sourceFixture = AppController.ActiveProject().RootGroup.mostSelFixture;
         if (sourceFixture == null) {
             return;
         }
@@ -279,8 +279,8 @@ public static class FixtureAttribApplier {
         {
             Channel destAttrib;
             int index = 0;
-            for (; index < AppController.ActiveProject().fixtData.fixtureCount; index++) {
-                LimeLight.LLDataStructure.Fixture destFixture = AppController.ActiveProject().fixtData.getFixtureAt(index);
+            for (; index < AppController.ActiveProject().RootGroup.fixtureCount; index++) {
+                LimeLight.LLDataStructure.Fixture destFixture = AppController.ActiveProject().RootGroup.getFixtureAt(index);
                 if ((destAttrib = destFixture.GetNamedAttribByType(attrib.GetKind(), attrib.GetName())) != null) {
                     ApplyAttrib(destAttrib, value, mode);
                 }
@@ -315,16 +315,16 @@ public static class FixtureAttribApplier {
         string name = attrib.GetName();
         switch (mode) {
             case FixtureAttribApplier.BindingTarget.Off:
-                AppController.Show.SetUserDistance(fixture, name, new Span(-3f));
-                AppController.Show.SetUserSlider(fixture, name, new Span(-3f));
+                AppController.Show.SetPrimaryLevel(fixture, name, new Span(-3f));
+                AppController.Show.SetActiveLevel(fixture, name, new Span(-3f));
                 break;
             case FixtureAttribApplier.BindingTarget.Override:
-                AppController.Show.SetUserDistance(fixture, name, new Span(-3f));
-                AppController.Show.SetUserSlider(fixture, name, new Span(value));
+                AppController.Show.SetPrimaryLevel(fixture, name, new Span(-3f));
+                AppController.Show.SetActiveLevel(fixture, name, new Span(value));
                 break;
             case FixtureAttribApplier.BindingTarget.Include:
-                AppController.Show.SetUserDistance(fixture, name, new Span(value));
-                AppController.Show.SetUserSlider(fixture, name, new Span(-3f));
+                AppController.Show.SetPrimaryLevel(fixture, name, new Span(value));
+                AppController.Show.SetActiveLevel(fixture, name, new Span(-3f));
                 break;
         }
         // The channel mode and palette type are updated after the show values are written. Off
@@ -341,16 +341,16 @@ public static class FixtureAttribApplier {
         string name = attrib.GetName();
         switch (mode) {
             case FixtureAttribApplier.BindingTarget.Off:
-                AppController.Show.SetUserDistanceForChannel(fixture, name, -3);
-                AppController.Show.SetUserSliderForChannel(fixture, name, -3);
+                AppController.Show.SetPrimaryLevelInt(fixture, name, -3);
+                AppController.Show.SetActiveLevelInt(fixture, name, -3);
                 break;
             case FixtureAttribApplier.BindingTarget.Override:
-                AppController.Show.SetUserDistanceForChannel(fixture, name, -3);
-                AppController.Show.SetUserSliderForChannel(fixture, name, forChannel);
+                AppController.Show.SetPrimaryLevelInt(fixture, name, -3);
+                AppController.Show.SetActiveLevelInt(fixture, name, forChannel);
                 break;
             case FixtureAttribApplier.BindingTarget.Include:
-                AppController.Show.SetUserDistanceForChannel(fixture, name, forChannel);
-                AppController.Show.SetUserSliderForChannel(fixture, name, -3);
+                AppController.Show.SetPrimaryLevelInt(fixture, name, forChannel);
+                AppController.Show.SetActiveLevelInt(fixture, name, -3);
                 break;
         }
         attrib.SetChannelMode2(mode);
@@ -578,7 +578,7 @@ public sealed class FixtureRefreshWorker {
     /// flag. Deselecting everything counts as a type change, from the old type to null.
     /// </summary>
     public static  void  CheckFixtureChange() {
-        LimeLight.LLDataStructure.Fixture fixture = AppController.ActiveProject().fixtData.mostSelFixture;
+        LimeLight.LLDataStructure.Fixture fixture = AppController.ActiveProject().RootGroup.mostSelFixture;
         FixtureDefinition newType = null;
         FixtureDefinition oldType = null;
         if (fixture != null) {
@@ -608,13 +608,13 @@ public sealed class FixtureRefreshWorker {
     /// selection-changed flag. Both do nothing when no fixture is selected.
     /// </summary>
     public static  void  MarkFixtureChanged() {
-        LimeLight.LLDataStructure.Fixture fixture = AppController.ActiveProject().fixtData.mostSelFixture;
+        LimeLight.LLDataStructure.Fixture fixture = AppController.ActiveProject().RootGroup.mostSelFixture;
         if (fixture != null) {
             typeChangedFlag.Set();
         }
     }
     public static  void  MarkTypeChanged() {
-        LimeLight.LLDataStructure.Fixture fixture = AppController.ActiveProject().fixtData.mostSelFixture;
+        LimeLight.LLDataStructure.Fixture fixture = AppController.ActiveProject().RootGroup.mostSelFixture;
         if (fixture != null) {
             selectionChangedFlag.Set();
         }
@@ -629,7 +629,7 @@ public sealed class FixtureRefreshWorker {
         fixturesDirty = true;
     }
     public static  float GetSelectedAttribValue(string attribName) {
-        LimeLight.LLDataStructure.Fixture fixture = AppController.ActiveProject().fixtData.mostSelFixture;
+        LimeLight.LLDataStructure.Fixture fixture = AppController.ActiveProject().RootGroup.mostSelFixture;
         if (fixture != null) {
             // GetAttrib's result is used without a null check.
             return fixture.GetAttrib(attribName).GetValue();
@@ -700,7 +700,7 @@ public sealed class FixtureRefreshWorker {
     /// </summary>
     public  int GetMostSelectedId() {
         try {
-            return AppController.ActiveProject().fixtData.MostSelId;
+            return AppController.ActiveProject().RootGroup.MostSelId;
         }
          catch (System.NullReferenceException) {
             return -1;

@@ -150,7 +150,7 @@ public sealed class BrightnessDialog : CustomFrameForm
 		this.Name = "DIM_Slider_Panel";
 		this.ShowIcon = false;
 		this.ShowInTaskbar = false;
-		this.SetFrameSize(new System.Drawing.Size(475, 104));
+		this.SetRestoredSize(new System.Drawing.Size(475, 104));
 		this.Text = "Over-ride Attribute Value";
 		((System.ComponentModel.ISupportInitialize)(this.DIM_Slider)).EndInit();
 		this.ResumeLayout(false);

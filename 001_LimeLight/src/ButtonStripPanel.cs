@@ -66,14 +66,14 @@ public sealed class ButtonStripPanel : UserControl
     /// </summary>
     public void RefreshButtonValues()
     {
-        _buttons[0].SetLevel(AppController.ActiveProject().GetButtonLevel1());
-        _buttons[1].SetLevel(AppController.ActiveProject().GetButtonLevel2());
-        _buttons[2].SetLevel(AppController.ActiveProject().GetButtonLevel3());
-        _buttons[3].SetLevel(AppController.ActiveProject().GetButtonLevel4());
-        _buttons[4].SetLevel(AppController.ActiveProject().GetButtonLevel5());
-        _buttons[5].SetLevel(AppController.ActiveProject().GetButtonLevel6());
-        _buttons[6].SetLevel(AppController.ActiveProject().GetButtonLevel7());
-        _buttons[7].SetLevel(AppController.ActiveProject().GetButtonLevel8());
+        _buttons[0].SetLevel(AppController.ActiveProject().GetMasterLevel());
+        _buttons[1].SetLevel(AppController.ActiveProject().GetSpeedLevel());
+        _buttons[2].SetLevel(AppController.ActiveProject().GetPrimaryRate());
+        _buttons[3].SetLevel(AppController.ActiveProject().GetSecondaryRate());
+        _buttons[4].SetLevel(AppController.ActiveProject().GetGridLevel());
+        _buttons[5].SetLevel(AppController.ActiveProject().GetPanLevel());
+        _buttons[6].SetLevel(AppController.ActiveProject().GetTiltLevel());
+        _buttons[7].SetLevel(AppController.ActiveProject().GetZoomLevel());
     }
 
     /// <summary>
@@ -86,35 +86,35 @@ public sealed class ButtonStripPanel : UserControl
 
         if (c == _buttons[0])
         {
-            AppController.ActiveProject().SetButtonLevel1(_buttons[0].GetLevel());
+            AppController.ActiveProject().SetMasterLevel(_buttons[0].GetLevel());
         }
         else if (c == _buttons[1])
         {
-            AppController.ActiveProject().SetButtonLevel2(_buttons[1].GetLevel());
+            AppController.ActiveProject().SetSpeedLevel(_buttons[1].GetLevel());
         }
         else if (c == _buttons[2])
         {
-            AppController.ActiveProject().SetButtonLevel3(_buttons[2].GetLevel());
+            AppController.ActiveProject().SetPrimaryRate(_buttons[2].GetLevel());
         }
         else if (c == _buttons[3])
         {
-            AppController.ActiveProject().SetButtonLevel4(_buttons[3].GetLevel());
+            AppController.ActiveProject().SetSecondaryRate(_buttons[3].GetLevel());
         }
         else if (c == _buttons[4])
         {
-            AppController.ActiveProject().SetButtonLevel5(_buttons[4].GetLevel());
+            AppController.ActiveProject().SetGridLevel(_buttons[4].GetLevel());
         }
         else if (c == _buttons[5])
         {
-            AppController.ActiveProject().SetButtonLevel6(_buttons[5].GetLevel());
+            AppController.ActiveProject().SetPanLevel(_buttons[5].GetLevel());
         }
         else if (c == _buttons[6])
         {
-            AppController.ActiveProject().SetButtonLevel7(_buttons[6].GetLevel());
+            AppController.ActiveProject().SetTiltLevel(_buttons[6].GetLevel());
         }
         else if (c == _buttons[7])
         {
-            AppController.ActiveProject().SetButtonLevel8(_buttons[7].GetLevel());
+            AppController.ActiveProject().SetZoomLevel(_buttons[7].GetLevel());
         }
     }
 

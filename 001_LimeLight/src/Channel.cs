@@ -375,11 +375,11 @@ public class Channel : FixtureBase, IComparable
                         this.template.ReadBlendFrame(cn, this);
                         continue;
 
-                    case "output":
+                    case string name when name == StringDecoder.DecryptString(-580159997):
                         this.template.ReadElementOfKind(cn, this, AttributeGroup.ElementKind.Low);
                         continue;
 
-                    case "fineoutput":
+                    case string name when name == StringDecoder.DecryptString(-580159978):
                         this.template.ReadElementOfKind(cn, this, AttributeGroup.ElementKind.High);
                         continue;
 
@@ -395,11 +395,11 @@ public class Channel : FixtureBase, IComparable
                         this.template.ReadPanTilt(cn, this);
                         continue;
 
-                    case "maxoutputtype":
+                    case string name when name == StringDecoder.DecryptString(-580170546):
                         this.template.ReadColorEffect(cn, this);
                         continue;
 
-                    case "name":
+                    case string name when name == StringDecoder.DecryptString(-580159948):
                         this.template.ReadSnapFrame(cn, this);
                         continue;
 
@@ -407,15 +407,15 @@ public class Channel : FixtureBase, IComparable
                         this.template.ReadTypedFrame(cn, this, LimeLight.LLDataStructure.__palType.scroll);
                         continue;
 
-                    case "filename":
+                    case string name when name == StringDecoder.DecryptString(-580167220):
                         this.SetTitle(cn.InnerText);
                         continue;
 
-                    case "tilesets":
+                    case string name when name == StringDecoder.DecryptString(-580166504):
                         SetLabel(cn.InnerText);
                         continue;
 
-                    case "huoutput":
+                    case string name when name == StringDecoder.DecryptString(-580166474):
                         // At exactly scale 1.1 each output carries a "number" attribute giving its
                         // slot in the chain; a missing attribute puts the value in slot 0.
                         if (c.GetScale() == 1.1f)
@@ -469,29 +469,29 @@ public class Channel : FixtureBase, IComparable
                         this.EndIndex = ShiftForWide(this.EndIndex);
                         continue;
 
-                    case "minoutputbyte":
+                    case string name when name == StringDecoder.DecryptString(-580166472):
                         // A value that fails to parse leaves StartIndex at 0, because TryParse
                         // writes 0 to the out field on failure and no exception is raised.
                         Int32.TryParse(cn.InnerText, out this.StartIndex);
                         this.StartIndex = ShiftForWide(this.StartIndex);
                         continue;
 
-                    case "maxoutputbyte":
+                    case string name when name == StringDecoder.DecryptString(-580166578):
                         // A value that fails to parse leaves EndIndex at 0, because TryParse
                         // writes 0 to the out field on failure.
                         Int32.TryParse(cn.InnerText, out this.EndIndex);
                         this.EndIndex = ShiftForWide(this.EndIndex);
                         continue;
 
-                    case "defaultchannel":
+                    case string name when name == StringDecoder.DecryptString(-580166559):
                         this.levelType = AttribLevelType.Master;
                         continue;
 
-                    case "showincuesheets":
+                    case string name when name == StringDecoder.DecryptString(-580161619):
                         this.flagOne = true;
                         continue;
 
-                    case "showinscriptedcues":
+                    case string name when name == StringDecoder.DecryptString(-580166575):
                         this.flagTwo = true;
                         continue;
 
@@ -550,13 +550,13 @@ public class Channel : FixtureBase, IComparable
                 // parent 6 and entry 6 the parent 7.
                 for (int i = 1; i < huOutput.Count; i++)
                 {
-                    c.GetSlots().GetEntry((int)huOutput[i - 1]).parentIndex = (int)huOutput[i];
+                    c.GetSlots().GetItem((int)huOutput[i - 1]).parentIndex = (int)huOutput[i];
                 }
                 // Chains are built only after every parent link is set, since each build walks
                 // those links.
                 for (int i = 0; i < huOutput.Count; i++)
                 {
-                    c.GetSlots().GetEntry((int)huOutput[i]).BuildIndexChain((int)huOutput[i], c);
+                    c.GetSlots().GetItem((int)huOutput[i]).BuildIndexChain((int)huOutput[i], c);
                 }
             }
         }
@@ -1748,7 +1748,7 @@ public class Channel : FixtureBase, IComparable
         }
         else if (this.Index >= 0)
         {
-            return this.Source.GetSlots().GetEntry(this.Index);
+            return this.Source.GetSlots().GetItem(this.Index);
         }
         return null;
     }
@@ -1899,7 +1899,7 @@ public class Channel : FixtureBase, IComparable
                 if (!(ims is ScalarLevel) && !(ims is CheckboxItem))
                 {
                     if (ims.defaultValue < 0)
-                        gux.Add(ims);
+                        gux.AddEvents(ims);
                     else
                     {
                         foreach (ValueRange GJ in ims.segments)
@@ -1914,7 +1914,7 @@ public class Channel : FixtureBase, IComparable
                 }
             }
 
-            gux.Sort();
+            gux.ComputeLayout();
 
             foreach (AttributeEditorBase hi in this.layers)
             {

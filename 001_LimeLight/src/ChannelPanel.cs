@@ -52,7 +52,7 @@ public sealed class ChannelPanel : CustomFrameForm, IToggleable
 				DimmerControl param = (DimmerControl)sender;
 				if (param.GetMode() == 0)
 				{
-					param.SetMode(AppController.ActiveProject().GetCurrentMode());
+					param.SetMode(AppController.ActiveProject().GetOverrideState());
 				}
 				this.DecorateRLAB((DimmerControl)sender);
 			}

@@ -31,7 +31,7 @@ public partial class ChannelPanelControl : System.Windows.Forms.UserControl {
                 // A selection of Off is replaced by the project default before entries are built.
                 if (this.selectorButton.GetState() == FixtureAttribApplier.BindingTarget.Off)
                 {
-                    this.selectorButton.SetState(AppController.ActiveProject().GetDefaultSelection());
+                    this.selectorButton.SetState(AppController.ActiveProject().GetOverrideState());
                 }
                 var f = 0;
                 AttributeEditorBase g;

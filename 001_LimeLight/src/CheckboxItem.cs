@@ -59,7 +59,7 @@ public sealed class CheckboxItem : AttributeEditorBase {
     }
 
 
-    public override float GetDefaultValue()
+    public override float GetValue()
     {
         return 0f;
     }

@@ -388,7 +388,7 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
                         }
                         else
                         {
-                            selectorButton.SetState(AppController.ActiveProject().GetDefaultBinding());
+                            selectorButton.SetState(AppController.ActiveProject().GetOverrideState());
                             ctlRate.SetState(selectorButton.GetState());
                             ctlMix.SetState(selectorButton.GetState());
                         }
@@ -404,7 +404,7 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
                         }
                         else
                         {
-                            selectorButton.SetState(AppController.ActiveProject().GetDefaultBinding());
+                            selectorButton.SetState(AppController.ActiveProject().GetOverrideState());
                             ctlRate.SetState(selectorButton.GetState());
                             ctlMix.SetState(selectorButton.GetState());
                         }
@@ -412,7 +412,7 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
                     }
                 case 2:
                     {
-                        selectorButton.SetState(AppController.ActiveProject().GetDefaultBinding());
+                        selectorButton.SetState(AppController.ActiveProject().GetOverrideState());
                         ctlRate.SetState(selectorButton.GetState());
                         ctlMix.SetState(selectorButton.GetState());
                         break;

@@ -610,14 +610,14 @@ public sealed partial class ColorWheelPicker : UserControl
 		switch (this.mode)
 		{
 			case PickerMode.Rgb:
-				this.firstSlider.Text = "H:";
-				this.secondSlider.Text = "S:";
-				this.thirdSlider.Text = "L:";
-				break;
-			case PickerMode.Cmy:
 				this.firstSlider.Text = "R:";
 				this.secondSlider.Text = "G:";
 				this.thirdSlider.Text = "B:";
+				break;
+			case PickerMode.Cmy:
+				this.firstSlider.Text = "C:";
+				this.secondSlider.Text = "M:";
+				this.thirdSlider.Text = "Y:";
 				break;
 			case PickerMode.Hsv:
 				this.firstSlider.Text = "H:";

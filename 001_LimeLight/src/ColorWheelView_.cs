@@ -257,7 +257,7 @@ public sealed class FixtureBrowserDialog : CustomFrameForm
 	/// </summary>
 	private void LoadAttr()
 	{
-		int loadStartIdx = AppController.Cache.FindStart(attrName);
+		int loadStartIdx = AppController.Cache.IndexOfEntry(attrName);
 
 		if (loadStartIdx < 0)
 		{
@@ -266,13 +266,13 @@ public sealed class FixtureBrowserDialog : CustomFrameForm
 			return;
 		}
 
-		string mergeTypeName = AppController.Cache.GetMergeName(attrName);
+		string mergeTypeName = AppController.Cache.GetEntryName(attrName);
 		this.Text = "Change Attribute Reference to :" + mergeTypeName;
 
-		for (int i = loadStartIdx; i < AppController.Cache.GetAttributes().Count; i++)
+		for (int i = loadStartIdx; i < AppController.Cache.GetEntries().Count; i++)
 		{
 			ClipInfo a = 
-				(ClipInfo)AppController.Cache.GetAttributes()[i];
+				(ClipInfo)AppController.Cache.GetEntries()[i];
 			if (a.key != attrName)
 				break;
 

@@ -704,7 +704,7 @@ if (val == 0)
 {
 // The binding is removed from the list while it is being enumerated. The return just below ends
 // the loop before the enumerator is advanced again.
-AppController.Show.bwz().RemoveItem(org);
+AppController.Show.GetMasterCue().RemoveItem(org);
 cueBindings.Remove(org);
 }
 else
@@ -721,10 +721,10 @@ hel.scale = val;
 // binding.
 if ((resultOfFindSttNmp == SeparatorKind.returned_state) && (cs is LimeLight.LLDataStructure.StaticState))
 {
-AppController.Show.bvq.MergeStaticState((LimeLight.LLDataStructure.StaticState)cs);
+AppController.Show.PrimaryState.MergeStaticState((LimeLight.LLDataStructure.StaticState)cs);
 return;
 }
-cueBindings.Add(AppController.Show.bxa(cs));
+cueBindings.Add(AppController.Show.InsertCueItem(cs));
 }
 /// <summary>
 /// Finds the lowest start and highest end over all segments of all layers. Without any segment the
@@ -792,13 +792,13 @@ else
 {
 // A zero level removes the fixture's entry for this attribute instead of storing a zero.
 if (val == 0)
-AppController.Show.bvq.RemoveLevel(fix, ra.Index);
+AppController.Show.PrimaryState.RemoveLevel(fix, ra.Index);
 else
 {
 Span lla = new Span(val);
 FixtureSetting hel = new FixtureSetting(fix, ra.__n88848e00fdea76bd9b040af3(), lla);
 hel.scale = 1f;
-AppController.Show.bvq.AddLevel(hel);
+AppController.Show.PrimaryState.AddLevel(hel);
 }
 // The closing and flood modifiers also set the same attribute again at 0 or 1. They pass
 // SeparatorKind.ok, so the follow-up call never triggers itself again.
@@ -880,7 +880,7 @@ description = description.Replace(StringDecoder.DecryptString(-580181206), Strin
 }
 if (execute)
 {
-AppController.Show.bxm(false, AppController.ActiveProject().GetNextStaticStateNumber(), name, description, true);
+AppController.Show.CommitSnapshot(false, AppController.ActiveProject().GetNextStaticStateNumber(), name, description, true);
 }
 return (true);
 }
@@ -913,13 +913,13 @@ return (true);
 if (keyword == StringDecoder.DecryptString(-580179100) || keyword == StringDecoder.DecryptString(-580179073))
 {
 if (execute)
-AppController.Show.bxj();
+AppController.Show.ClearPrimary();
 return (true);
 }
 if (keyword == StringDecoder.DecryptString(-580179194) || keyword == StringDecoder.DecryptString(-580179181))
 {
 if (execute)
-AppController.Show.bxh();
+AppController.Show.ClearAll();
 return (true);
 }
 if (keyword == StringDecoder.DecryptString(-580179174) || keyword == StringDecoder.DecryptString(-580179157))

@@ -39,11 +39,11 @@ public class ControlSurfaceBase : CustomFrameForm
     private void Init_PageingControl()
     {
         Pager = new PageNavigator();
-        Pager.czx(20f);
-        Pager.czv(1f);
+        Pager.SetMaximum(20f);
+        Pager.SetStepSize(1f);
         Pager.Name = "Page";
-        Pager.czn(null);
-        Pager.czt(1f);
+        Pager.SetToolTip(null);
+        Pager.SetValue(1f);
     }
 
     private void Init_contolPageButton()
@@ -151,7 +151,7 @@ public class ControlSurfaceBase : CustomFrameForm
                 s.SubPageChanged += new EventHandler(OnSubPageChanged);
 
             // A newly selected subpage control jumps to the navigator's current page.
-            int subpage = (int)Pager.czu();
+            int subpage = (int)Pager.GetValue();
             if (s != null)
                 s.SetPage(subpage);
         }
@@ -191,14 +191,14 @@ public class ControlSurfaceBase : CustomFrameForm
         // page.
         SubPageControl o = sender as SubPageControl;
         UpdatePageDisplay(o.CurrentPage, false);
-        Pager.czt(o.CurrentPage);
+        Pager.SetValue(o.CurrentPage);
     }
 
     public override void HandleHostMessage(Object[] arguments)
     {
         // arguments[0] is a zero-based page, while the navigator and OnPageChanged are one-based,
         // so 0 becomes page 1.
-        Pager.czt((int)arguments[0] + 1);
+        Pager.SetValue((int)arguments[0] + 1);
         OnPageChanged((int)arguments[0] + 1);
 
         // The second argument is optional. A control is looked up by that name only when it
@@ -215,7 +215,7 @@ public class ControlSurfaceBase : CustomFrameForm
         // across all groups wins.
         if (SelectedControl == null || SelectedControl.Name != arguments[1].ToString())
         {
-            foreach (ControlGroup d in AppController.ActiveProject().GetPresets())
+            foreach (ControlGroup d in AppController.ActiveProject().GetControlGroups())
             {
                 foreach (DeviceControl o in d.MappableControls)
                 {

@@ -769,6 +769,12 @@ public DataRow FindRow(DataTable b) {
     return this.row;
 }
 ///<summary>
+///Writes every column of the cue's data row again and raises Updated.
+///</summary>
+public void RefreshTable() {
+    this.UpdateRow(RowFields.Name | RowFields.Timing | RowFields.Offset | RowFields.Order | RowFields.State);
+}
+///<summary>
 ///Called when this cue is no longer in the master cuelist and
 ///its cue data row should no longer be accessed.
 ///</summary>

@@ -499,15 +499,15 @@ public sealed class CueEditDialog : CustomFrameForm
         }
 
         //Get the follow info from the cue.
-        bool autoFollow = (cue.GetPropertyBag().GetFollowDelay() == -2L);
-        bool autoLoadNext = (cue.GetPropertyBag().GetLoadDelay() == -2L);
+        bool autoFollow = (cue.GetPropertyBag().GetDuration() == -2L);
+        bool autoLoadNext = (cue.GetPropertyBag().GetTime() == -2L);
         // forceSet is true so the checkboxes match the cue as well as the enabled state.
         afkForm.UpdateTimeControllability(autoFollow, autoLoadNext, true); //For setting which fields can be edited.
 
         // Stored in milliseconds and shown in seconds, e.g. 2500 becomes 2.5.
         afkForm.upPostWait.Text = (cue.GetSecondLong()/1000f).ToString();
         afkForm.upDelayTime.Value = (decimal) (cue.GetFirstLong()/1000f);
-        afkForm.postWaitManualCheckedDoTask(cue.GetPropertyBag().GetPreWait() == -2f, true);
+        afkForm.postWaitManualCheckedDoTask(cue.GetPropertyBag().GetAngle() == -2f, true);
         // Shown as the stored value times 100; line 558 divides by 100 on the way back, e.g. 0.05
         // shows as 5.
         afkForm.upPreWait.Text = (cue.GetSixthFloat()*100f).ToString();
@@ -566,31 +566,31 @@ public sealed class CueEditDialog : CustomFrameForm
                 //Update the settings from the followAndTransitionPanel.
                 if (afkForm.chkAutoFollow.Checked)
                 {
-                    cueAtIndex.GetPropertyBag().SetFollowDelay(-2L);
+                    cueAtIndex.GetPropertyBag().SetDuration(-2L);
                 }
                 else
                 {
                     // Seconds to milliseconds, e.g. 1.25 becomes 1250.
-                    cueAtIndex.GetPropertyBag().SetFollowDelay((long) (afkForm.postWaitTime*1000));
+                    cueAtIndex.GetPropertyBag().SetDuration((long) (afkForm.postWaitTime*1000));
                 }
 
 
                 if (afkForm.chkAutoLoadNext.Checked)
                 {
-                    cueAtIndex.GetPropertyBag().SetLoadDelay(-2L);
+                    cueAtIndex.GetPropertyBag().SetTime(-2L);
                 }
                 else
                 {
-                    cueAtIndex.GetPropertyBag().SetLoadDelay((long) (afkForm.delayTime*1000));
+                    cueAtIndex.GetPropertyBag().SetTime((long) (afkForm.delayTime*1000));
                 }
 
                 if (afkForm.chkPostWaitManual.Checked)
                 {
-                    cueAtIndex.GetPropertyBag().SetPreWait(-2f);
+                    cueAtIndex.GetPropertyBag().SetAngle(-2f);
                 }
                 else
                 {
-                    cueAtIndex.GetPropertyBag().SetPreWait(afkForm.preWaitTime/100f);
+                    cueAtIndex.GetPropertyBag().SetAngle(afkForm.preWaitTime/100f);
                 }
 
                 // Time-of-day and follow settings are written to the preceding cue's transition
@@ -601,7 +601,7 @@ public sealed class CueEditDialog : CustomFrameForm
                     if (preCueAtIndex != null)
                     {
                         // -1 clears the transition time, so the cue no longer follows.
-                        preCueAtIndex.GetPropertyBag().SetTransitionTime(-1L);
+                        preCueAtIndex.GetPropertyBag().SetSeed(-1L);
                     }
                 }
                 else if (afkForm.radFollows.Checked)
@@ -610,7 +610,7 @@ public sealed class CueEditDialog : CustomFrameForm
 
                     if (preCueAtIndex != null)
                     {
-                        preCueAtIndex.GetPropertyBag().SetTransitionTime((long) (afkForm.transitionTime*1000));
+                        preCueAtIndex.GetPropertyBag().SetSeed((long) (afkForm.transitionTime*1000));
                     }
                 }
                 else if (afkForm.radAtCue.Checked)

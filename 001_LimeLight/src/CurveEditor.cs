@@ -964,7 +964,7 @@ public partial class CurveEditor : System.Windows.Forms.UserControl
 		// 1 - start and the length is kept. Example: a start of 0.2 becomes 0.8.
 		if (this.lockButton.GetActiveState())
 		{
-			LimeLight.LLDataStructure.StaticState nr = AppController.Show.bvq;
+			LimeLight.LLDataStructure.StaticState nr = AppController.Show.PrimaryState;
 			
 			for (int i=0; i<nr.LevelCount; i++)
 			{
@@ -972,7 +972,7 @@ public partial class CurveEditor : System.Windows.Forms.UserControl
 
 				// Only levels are mirrored whose attribute name starts with character code 172,
 				// whose stripped name matches, and whose fixture exists in the active project.
-				if (nl.AttribName[0] == 172 && Channel.StripPrefix(nl.AttribName) == StringDecoder.DecryptString(-580152223) && AppController.ActiveProject().pfz.getFixture(nl.FixtureId) != null)
+				if (nl.AttribName[0] == 172 && Channel.StripPrefix(nl.AttribName) == StringDecoder.DecryptString(-580152223) && AppController.ActiveProject().RootGroup.getFixture(nl.FixtureId) != null)
 				{
 					nl.SetFixture(new Span(1.0f - nl.GetFixture().Start, nl.GetFixture().GetLength()));
 					nl.RebuildCache();
@@ -988,13 +988,13 @@ public partial class CurveEditor : System.Windows.Forms.UserControl
 
 		if (this.lockButton.GetActiveState())
 		{
-			LimeLight.LLDataStructure.StaticState nr = AppController.Show.bvq;
+			LimeLight.LLDataStructure.StaticState nr = AppController.Show.PrimaryState;
 
 			for (int i=0; i<nr.LevelCount; i++)
 			{
 				FixtureSetting nl = nr.GetLevel(i);
 
-				if (nl.AttribName[0] == 172 && Channel.StripPrefix(nl.AttribName) == StringDecoder.DecryptString(-580152205) && AppController.ActiveProject().pfz.getFixture(nl.FixtureId) != null)
+				if (nl.AttribName[0] == 172 && Channel.StripPrefix(nl.AttribName) == StringDecoder.DecryptString(-580152205) && AppController.ActiveProject().RootGroup.getFixture(nl.FixtureId) != null)
 				{
 					nl.SetFixture(new Span(1.0f - nl.GetFixture().Start, nl.GetFixture().GetLength()));
 					nl.RebuildCache();

@@ -18,7 +18,7 @@ internal sealed class DataTableGrid : ImageGridView
             // The format list is the device names, with one extra entry at the front and one at
             // the end; the constructor skips this in the designer, where AppController is not
             // available.
-            formatItems = AppController.Devices.GetNames();
+            formatItems = AppController.Devices.GetDistinctNames();
             formatItems.Insert(0, StringDecoder.DecryptString(-580167124));
             formatItems.Insert(formatItems.Count, StringDecoder.DecryptString(-580167118));
         }
@@ -83,7 +83,7 @@ internal sealed class DataTableGrid : ImageGridView
             SetFillWeight(StringDecoder.DecryptString(-580167220), 37.5f);
             // Fill weights add up to 100 in both cases: 37.5 + 37.5 + 25, or 37.5 + 37.5 + 12.5 +
             // 12.5.
-            if (track.GetPaletteType() == LevelTrack.PaletteType.Color)
+            if (track.GetPaletteType() == LimeLight.LLDataStructure.__palType.scroll)
             {
                 SetFillWeight(StringDecoder.DecryptString(-580167194), 25);
             }
@@ -286,7 +286,7 @@ internal sealed class DataTableGrid : ImageGridView
                 valueCell.editKind = ComboTextBoxCell.CellEditKind.DropDownList;
                 // Value choices come from the device list for this format, and the cell is rebuilt
                 // as a fixed drop-down list.
-                System.Collections.Generic.List<string> values = AppController.Devices.GetValues(format);
+                System.Collections.Generic.List<string> values = AppController.Devices.GetValuesFor(format);
                 valueCell.dropDownItems = new System.Collections.ArrayList();
                 valueCell.dropDownItems.Clear();
                 foreach (string value in values)
@@ -346,7 +346,7 @@ internal sealed class DataTableGrid : ImageGridView
                     input.ShowInputDialog(out name);
                     ImageSwatch imageSwatch = levelTrack.GetMarkerAt(args.columnIndex);
                     imageSwatch.SetColorValue(name);
-                    imageSwatch.SourceKind = FixtureDefinition.ImageSource.Short;
+                    imageSwatch.SourceKind = FixtureDefinition.__ImageSource.Short;
                     imageSwatch.SetFileName(fileName);
                     levelTrack.SetItemAt(args.columnIndex, imageSwatch);
                     args.selected = true;

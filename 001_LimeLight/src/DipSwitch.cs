@@ -39,21 +39,11 @@ public sealed class DipSwitch
         return switchCount > 0;
     }
 
-    public int GetSwitchCount()
-    {
-        return switchCount;
-    }
-
     /// <summary>Shows the value on the switches and redraws the image.</summary>
     public void LoadValue(uint newValue)
     {
         value = newValue;
         Render();
-    }
-
-    public uint GetValue()
-    {
-        return value;
     }
 
     public Image GetImage()

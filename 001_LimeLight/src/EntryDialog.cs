@@ -23,8 +23,8 @@ public sealed class EntryDialog : CustomFrameForm
 		{
 			return;
 		}
-		Icon = ButtonPainter.GetResourceIcon(Resources.MainWindow_cs_202_48);
-		foreach(IdNamePair t in AppController.ActiveProject().GetVideoConnectTypes())
+		Icon = ButtonPainter.GetResourceIcon(LimeLight.Properties.Resources.MainWindow_cs_202_48);
+		foreach(IdNamePair t in AppController.ActiveProject().GetLayoutValues())
 		{
 			comboBox.Items.Add(t);
 		}
@@ -57,7 +57,7 @@ public sealed class EntryDialog : CustomFrameForm
 				if(comboBox.GetTypedText() != string.Empty)
 				{
 					string lowText = comboBox.GetTypedText().ToLower();
-					foreach(IdNamePair t in AppController.ActiveProject().GetVideoConnectTypes())
+					foreach(IdNamePair t in AppController.ActiveProject().GetLayoutValues())
 					{
 						// Names are compared case-insensitively, so typing a different-case form
 						// of an existing type reuses it instead of adding a duplicate; when
@@ -71,7 +71,7 @@ public sealed class EntryDialog : CustomFrameForm
 					if(type == null)
 					{
 						type = new IdNamePair(comboBox.GetTypedText());
-						typeId = AppController.ActiveProject().AddVideoConnectType(type);
+						typeId = AppController.ActiveProject().AddLayout(type);
 					}
 
 					typeId = type.Id;
@@ -234,7 +234,7 @@ public sealed class EntryDialog : CustomFrameForm
 		this.MinimizeBox = false;
 		this.Name = "RoutingBox";
 		this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
-		this.SetFrameSize(new System.Drawing.Size(417, 269));
+		this.SetRestoredSize(new System.Drawing.Size(417, 269));
 		this.Text = "Video Connection";
 		this.Load += new System.EventHandler(
 			delegate

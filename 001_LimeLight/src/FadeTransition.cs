@@ -233,7 +233,7 @@ public struct FadeTransition
 
 	public override string ToString()
 	{
-		Channel channel = AppController.ActiveProject().GetChannel(FixtureId);
+		Channel channel = AppController.ActiveProject().GetChannelAttribute(FixtureId);
 		string name;
 
 		if (channel != null)

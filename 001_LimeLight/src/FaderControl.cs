@@ -254,7 +254,7 @@ public class FaderControl : UserControl
 		else if( b.Button == System.Windows.Forms.MouseButtons.Right ) {
 			// Rescales the meter from the active project before the blend is set, the same as a
 			// fade-in does.
-			Meter.SetScale( AppController.ActiveProject(  ).ppk(  ) );
+			Meter.SetScale( AppController.ActiveProject(  ).GetGridLevel(  ) );
 			if( !IsMuted ) {
 				// Stops any running fade so a tick cannot overwrite the forced blend value.
 				AnimationTimer.Enabled = false;
@@ -270,7 +270,7 @@ public class FaderControl : UserControl
 		}
 	}
 	protected virtual void OnFadeInRequested(  ) {
-		Meter.SetScale( AppController.ActiveProject(  ).ppk(  ) );
+		Meter.SetScale( AppController.ActiveProject(  ).GetGridLevel(  ) );
 		// A zero or negative fade time snaps the blend to 1 at once instead of animating.
 		if( fadeInTime <= 0 ) {
 			AnimationTimer.Enabled = false;

@@ -117,7 +117,7 @@ public sealed class FileListForm : CustomFrameForm
 		Controls.Add(fltPanelCue);
 		Name = "fmCues";
 		StartPosition = FormStartPosition.CenterScreen;
-		gir(new Size(336, 295));
+		SetRestoredSize(new Size(336, 295));
 		Text = "播放清單";
 		fltPanelCue.ResumeLayout(false);
 		ResumeLayout(false);

@@ -52,40 +52,40 @@ public sealed class FixtureAttributeApplier
         // Every NamedAttributeSlot field must be set before this runs, or reading its kind throws
         // a NullReferenceException. A null result means the fixture has no attribute of that kind
         // and key type, so that slot is skipped and the cell is not bound to it.
-        Channel Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot1.GetKind(), NamedAttributeSlot1.GetKeyType());
+        Channel Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot1.GetKind(), NamedAttributeSlot1.GetTitle());
         if (Attrib != null)
             Attrib.BindOwner(Cell);
 
-        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot2.GetKind(), NamedAttributeSlot2.GetKeyType());
+        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot2.GetKind(), NamedAttributeSlot2.GetTitle());
         if (Attrib != null)
             Attrib.BindOwner(Cell);
 
-        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot3.GetKind(), NamedAttributeSlot3.GetKeyType());
+        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot3.GetKind(), NamedAttributeSlot3.GetTitle());
         if (Attrib != null)
             Attrib.BindOwner(Cell);
 
-        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot4.GetKind(), NamedAttributeSlot4.GetKeyType());
+        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot4.GetKind(), NamedAttributeSlot4.GetTitle());
         if (Attrib != null)
             Attrib.BindOwner(Cell);
 
         // Slots are bound one by one in this sequence, each to the same cell.
-        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot6.GetKind(), NamedAttributeSlot6.GetKeyType());
+        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot6.GetKind(), NamedAttributeSlot6.GetTitle());
         if (Attrib != null)
             Attrib.BindOwner(Cell);
 
-        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot5.GetKind(), NamedAttributeSlot5.GetKeyType());
+        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot5.GetKind(), NamedAttributeSlot5.GetTitle());
         if (Attrib != null)
             Attrib.BindOwner(Cell);
 
-        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot7.GetKind(), NamedAttributeSlot7.GetKeyType());
+        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot7.GetKind(), NamedAttributeSlot7.GetTitle());
         if (Attrib != null)
             Attrib.BindOwner(Cell);
 
-        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot8.GetKind(), NamedAttributeSlot8.GetKeyType());
+        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot8.GetKind(), NamedAttributeSlot8.GetTitle());
         if (Attrib != null)
             Attrib.BindOwner(Cell);
 
-        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot9.GetKind(), NamedAttributeSlot9.GetKeyType());
+        Attrib = Current_Fixture.GetNamedAttribByType(NamedAttributeSlot9.GetKind(), NamedAttributeSlot9.GetTitle());
         if (Attrib != null)
             Attrib.BindOwner(Cell);
     }

@@ -172,7 +172,7 @@ internal sealed class FixtureChannelEditor : FaderControl
             {
                 if (GetMode() == FixtureAttribApplier.BindingTarget.Off)
                 {
-                    SetMode(AppController.ActiveProject().GetDefaultBinding());
+                    SetMode(AppController.ActiveProject().GetOverrideState());
                 }
                 foreach (Channel channel in mIntensityChannels)
                 {
@@ -204,16 +204,16 @@ internal sealed class FixtureChannelEditor : FaderControl
         {
             if (GetTheme() == FaderControl.ColorScheme.Selected)
             {
-                if (AppController.ActiveProject().SelectedFixtures.getFixture(GetFixture().FixtureId) == null)
+                if (AppController.ActiveProject().RootGroup.getFixture(GetFixture().FixtureId) == null)
                 {
                     FixtureItem item = new FixtureItem();
                     item.Fixture = GetFixture();
-                    AppController.ActiveProject().SelectedFixtures.addWithPos(item);
+                    AppController.ActiveProject().RootGroup.addWithPos(item);
                 }
             }
             else if (GetTheme() == FaderControl.ColorScheme.Normal)
             {
-                AppController.ActiveProject().SelectedFixtures.removeFixture(GetFixture().FixtureId);
+                AppController.ActiveProject().RootGroup.removeFixture(GetFixture().FixtureId);
             }
             FixtureRefreshWorker.RefreshFixtures();
         }

@@ -266,7 +266,7 @@ public sealed class FixtureDisplayRenderer
                 LevelTrack chanPress = channel.FindCurrentSource();
                 if (chanPress != null)
                 {
-                    if (chanPress.GetPaletteType() == LimeLight.LLDataStructure.__dataEvType.press)
+                    if (chanPress.GetPaletteType() == LimeLight.LLDataStructure.__palType.snap)
                     {
                         noPress = false;
                         break;
@@ -508,7 +508,7 @@ public sealed class FixtureDisplayRenderer
                     }
 					continue;
                 }
-                else if (part != channel && (part.GetKind() != AttributeKeys.GetGoboKey() || part.IsOverridden()))
+                else if (part != channel && (part.GetKind() != AttributeKeys.GetGoboKind() || part.IsOverridden()))
                 {
                     red *= part.GetRedLevel();
                     green *= part.GetGreenLevel();
@@ -586,7 +586,7 @@ public sealed class FixtureDisplayRenderer
             Channel part = fixtureElement.Source;
             if (part != exclude && part.HasValue() && part.GetName().EndsWith(StringDecoder.DecryptString(-580189585)))
             {
-                if (part.GetKind() == AttributeKeys.GetColourKey())
+                if (part.GetKind() == AttributeKeys.GetColourMixKind())
                 {
                     if (filtered == null)
                     {
@@ -597,7 +597,7 @@ public sealed class FixtureDisplayRenderer
                         filtered = this.Multiply(filtered, (Bitmap)part.GetImage(size));
                     }
                 }
-                if (part.GetKind() == AttributeKeys.GetGoboKey())
+                if (part.GetKind() == AttributeKeys.GetGoboKind())
                 {
                     if (filtered == null)
                     {

@@ -108,15 +108,15 @@ public sealed class FixtureDisplayState : UserControl
 		this.refreshHandler = new FixtureDisplayState.UpdateHandler(this.Refresh);
 		this.refreshWorker = new FixtureRefreshWorker(this);
 		this.InitializeComponent();
-		AppController.ActiveProject().pfz.GuiUpdateRequired += delegate(object b, EventArgs c)
+		AppController.ActiveProject().RootGroup.GuiUpdateRequired += delegate(object b, EventArgs c)
 		{
 			this.OnGuiUpdateRequired();
 		};
 		this.RefreshFixtures();
 		this.CreateScrollBars();
 		this.UpdateCanvasBounds();
-		AppController.ActiveProject().phi(new MhCallback(this.OnParameterChanged));
-		AppController.ActiveProject().phk(new MhCallback(this.OnParameterChanged));
+		AppController.ActiveProject().AddFixtureAdded(new MhCallback(this.OnParameterChanged));
+		AppController.ActiveProject().AddFixtureRemoved(new MhCallback(this.OnParameterChanged));
 	}
 	protected override void Dispose(bool b)
 	{
@@ -288,7 +288,7 @@ public sealed class FixtureDisplayState : UserControl
 		this.bringToFrontMenuItem.Click += delegate(object b, EventArgs c)
 		{
 			ArrayList arrayList = new ArrayList();
-			foreach (FixtureItem fixtureItem in AppController.ActiveProject().pfz)
+			foreach (FixtureItem fixtureItem in AppController.ActiveProject().RootGroup)
 			{
 				if (fixtureItem.Fixture.Page == this.currentPage)
 				{
@@ -518,7 +518,7 @@ public sealed class FixtureDisplayState : UserControl
 			}
 		}
 		this.CreateFixtureDisplays();
-		AppController.ActiveProject().pga = this;
+		AppController.ActiveProject().TargetSelector = this;
 		this.SetLayout(this.GetPages()[this.currentPage + 1].Layout);
 		this.SetAlignToGrid(this.GetPages()[this.currentPage + 1].Enabled);
 		this.SetLocked(this.GetPages()[this.currentPage + 1].ShowNames);
@@ -583,7 +583,7 @@ public sealed class FixtureDisplayState : UserControl
 	}
 	private DisplayGroup[] GetPages()
 	{
-		return AppController.ActiveProject().pni();
+		return AppController.ActiveProject().GetMacros();
 	}
 	/// <summary>
 	/// A step of 1 means free pixel positioning when alignment is off.
@@ -603,7 +603,7 @@ public sealed class FixtureDisplayState : UserControl
 	/// </summary>
 	private List<Fixture> GetOverlappingFixtures(Fixture b, bool c)
 	{
-		List<Fixture> list = new List<Fixture>(AppController.ActiveProject().pji() - 1);
+		List<Fixture> list = new List<Fixture>(AppController.ActiveProject().FixtureCount() - 1);
 		bool flag = false;
 		foreach (Fixture fixture in this.GetPages()[this.currentPage + 1])
 		{
@@ -664,9 +664,9 @@ public sealed class FixtureDisplayState : UserControl
 	private void CreateFixtureDisplays()
 	{
 		this.displayCount = 0;
-		for (int i = 0; i < AppController.ActiveProject().pji(); i++)
+		for (int i = 0; i < AppController.ActiveProject().FixtureCount(); i++)
 		{
-			Fixture fixture = AppController.ActiveProject().pje(i);
+			Fixture fixture = AppController.ActiveProject().GetFixtureByIndex(i);
 			if (fixture.Page == this.currentPage)
 			{
 				fixtureDisplay fixtureDisplay = (fixture.disp != null) ? fixture.disp : new fixtureDisplay(fixture, this);
@@ -675,14 +675,14 @@ public sealed class FixtureDisplayState : UserControl
 				this.RegisterFixtureDisplay(fixtureDisplay, num);
 			}
 		}
-		if (AppController.ActiveProject().pet)
+		if (AppController.ActiveProject().layoutChanged)
 		{
 			for (int j = 0; j < 21; j++)
 			{
 				this.ArrangePage(j);
 			}
 			this.SetLayout(fixtureDisplay.__FixtDispLayout.Medium);
-			AppController.ActiveProject().pet = false;
+			AppController.ActiveProject().layoutChanged = false;
 		}
 		this.UpdateAllStatusRegions();
 	}
@@ -874,9 +874,9 @@ public sealed class FixtureDisplayState : UserControl
 	}
 	private void MoveSelection(int b, int c)
 	{
-		for (int i = 0; i < AppController.ActiveProject().pfz.fixtureCount; i++)
+		for (int i = 0; i < AppController.ActiveProject().RootGroup.fixtureCount; i++)
 		{
-			Fixture fixtureAt = AppController.ActiveProject().pfz.getFixtureAt(i);
+			Fixture fixtureAt = AppController.ActiveProject().RootGroup.getFixtureAt(i);
 			this.OffsetFixture(new Point(b, c), fixtureAt);
 		}
 		this.FlushDirtyArea(true);
@@ -905,9 +905,9 @@ public sealed class FixtureDisplayState : UserControl
 		Point pos = new Point(b.X - this.dragOrigin.X, b.Y - this.dragOrigin.Y);
 		pos = this.MoveFixtureRelative(pos, this.dragFixture, true, c);
 		e = pos;
-		for (int i = 0; i < AppController.ActiveProject().pfz.fixtureCount; i++)
+		for (int i = 0; i < AppController.ActiveProject().RootGroup.fixtureCount; i++)
 		{
-			Fixture fixtureAt = AppController.ActiveProject().pfz.getFixtureAt(i);
+			Fixture fixtureAt = AppController.ActiveProject().RootGroup.getFixtureAt(i);
 			if (fixtureAt != this.dragFixture)
 			{
 				this.MoveFixtureRelative(pos, fixtureAt, false, true);
@@ -1077,7 +1077,7 @@ public sealed class FixtureDisplayState : UserControl
 	/// </summary>
 	protected override bool ProcessDialogKey(Keys b)
 	{
-		if (AppController.ActiveProject().pfz.fixtureCount > 0)
+		if (AppController.ActiveProject().RootGroup.fixtureCount > 0)
 		{
 			switch (b)
 			{
@@ -1181,7 +1181,7 @@ public sealed class FixtureDisplayState : UserControl
 				this.selectionLog.Clear();
 				this.selectionRect = new Rectangle(point, new Size(0, 0));
 				this.selectionStart = point;
-				this.savedSelection = new FixtureSet(AppController.ActiveProject().pfz);
+				this.savedSelection = new FixtureSet(AppController.ActiveProject().RootGroup);
 				// A zero-size band is applied at once, so the press itself already updates the
 				// selection.
 				this.UpdateSelection(false);
@@ -1202,7 +1202,7 @@ public sealed class FixtureDisplayState : UserControl
 						this.dragFixture = fixture;
 						this.dragOrigin = point;
 						fixture.disp.StartMove();
-						foreach (FixtureItem fixtureItem in AppController.ActiveProject().pfz)
+						foreach (FixtureItem fixtureItem in AppController.ActiveProject().RootGroup)
 						{
 							if (fixtureItem.Fixture.Page == this.currentPage)
 							{
@@ -1225,14 +1225,14 @@ public sealed class FixtureDisplayState : UserControl
 				// Alt+click first clears all selections, unless pqf() is 0 or Ctrl is held. The
 				// clicked fixture's group, when pjk returns one, is then selected, and the clicked
 				// fixture becomes most selected.
-				if ((int)AppController.ActiveProject().pqf() != 0 && (Control.ModifierKeys & Keys.Control) == Keys.None)
+				if ((int)AppController.ActiveProject().GetSelectionMode() != 0 && (Control.ModifierKeys & Keys.Control) == Keys.None)
 				{
-					for (int i = 0; i < AppController.ActiveProject().pji(); i++)
+					for (int i = 0; i < AppController.ActiveProject().FixtureCount(); i++)
 					{
-						AppController.ActiveProject().pje(i).Deselect();
+						AppController.ActiveProject().GetFixtureByIndex(i).Deselect();
 					}
 				}
-				fixtureGroup fixtureGroup = AppController.ActiveProject().pjk(fixture2);
+				fixtureGroup fixtureGroup = AppController.ActiveProject().NextGroupForFixture(fixture2);
 				if (fixtureGroup == null)
 				{
 					fixture2.SelectMost();
@@ -1245,7 +1245,7 @@ public sealed class FixtureDisplayState : UserControl
 					}
 					fixture2.SelectMost();
 				}
-				AppController.ActiveProject().pfz.NotifyGuiUpdateRequired();
+				AppController.ActiveProject().RootGroup.NotifyGuiUpdateRequired();
 			}
 		}
 	}
@@ -1359,7 +1359,7 @@ public sealed class FixtureDisplayState : UserControl
 			{
 				// Items are looked up by Name. These keys are the Name values given to
 				// moveToPageMenuItem and renameMenuItem, and both items need something in pfz.
-				if (AppController.ActiveProject().pfz.fixtureCount == 0)
+				if (AppController.ActiveProject().RootGroup.fixtureCount == 0)
 				{
 					this.contextMenu.Items[StringDecoder.DecryptString(-580127375)].Enabled = false;
 					this.contextMenu.Items[StringDecoder.DecryptString(-580127320)].Enabled = false;
@@ -1396,14 +1396,14 @@ public sealed class FixtureDisplayState : UserControl
 		int num3 = num2;
 		this.AddLogEntry(StringDecoder.DecryptString(-580125875) + num3);
 		string text = string.Empty;
-		foreach (FixtureItem fixtureItem in AppController.ActiveProject().pfz)
+		foreach (FixtureItem fixtureItem in AppController.ActiveProject().RootGroup)
 		{
 			text = text + fixtureItem.Fixture.FixtureId + StringDecoder.DecryptString(-580125843);
 		}
 		this.AddLogEntry(StringDecoder.DecryptString(-580125835) + text);
-		for (int i = 0; i < AppController.ActiveProject().pji(); i++)
+		for (int i = 0; i < AppController.ActiveProject().FixtureCount(); i++)
 		{
-			Fixture fixture = AppController.ActiveProject().pje(i);
+			Fixture fixture = AppController.ActiveProject().GetFixtureByIndex(i);
 			if (fixture.disp != null && fixture.Page == this.GetCurrentPage())
 			{
 				if (fixture.IsMostSelected)
@@ -1411,7 +1411,7 @@ public sealed class FixtureDisplayState : UserControl
 					arrayList.Add(fixture.disp);
 					this.AddLogEntry(StringDecoder.DecryptString(-580125949) + fixture.FixtureId);
 				}
-				if ((int)AppController.ActiveProject().pqf() == 0 || (Control.ModifierKeys & Keys.Control) != Keys.None)
+				if ((int)AppController.ActiveProject().GetSelectionMode() == 0 || (Control.ModifierKeys & Keys.Control) != Keys.None)
 				{
 					if (this.savedSelection == null)
 					{
@@ -1419,7 +1419,7 @@ public sealed class FixtureDisplayState : UserControl
 					}
 					if (fixture.disp.IsInRectangle(this.selectionRect))
 					{
-						if ((int)AppController.ActiveProject().pqf() == 0)
+						if ((int)AppController.ActiveProject().GetSelectionMode() == 0)
 						{
 							if (this.savedSelection.ContainsFixture(fixture))
 							{
@@ -1485,7 +1485,7 @@ public sealed class FixtureDisplayState : UserControl
 		// becomes the most selected. A value of -1 means no fixture changed to selected.
 		if (num >= 0)
 		{
-			AppController.ActiveProject().pjf(num).SelectMost();
+			AppController.ActiveProject().FindFixtureById(num).SelectMost();
 			this.AddLogEntry(StringDecoder.DecryptString(-580126190) + num);
 		}
 		if (arrayList.Count > 0)
@@ -1502,7 +1502,7 @@ public sealed class FixtureDisplayState : UserControl
 		}
 		this.skipContextMenu = false;
 		text = string.Empty;
-		foreach (FixtureItem fixtureItem2 in AppController.ActiveProject().pfz)
+		foreach (FixtureItem fixtureItem2 in AppController.ActiveProject().RootGroup)
 		{
 			text = text + fixtureItem2.Fixture.FixtureId + StringDecoder.DecryptString(-580125843);
 		}
@@ -2061,14 +2061,14 @@ public sealed class FixtureDisplayState : UserControl
 	/// </summary>
 	private void OnRenameClick(object b, EventArgs c)
 	{
-		this.renameTarget = AppController.ActiveProject().pfz.mostSelFixture;
+		this.renameTarget = AppController.ActiveProject().RootGroup.mostSelFixture;
 		TextInputDialog textInputDialog = new TextInputDialog(StringDecoder.DecryptString(-580126275), StringDecoder.DecryptString(-580126392), string.Empty, StringDecoder.DecryptString(-580183620), StringDecoder.DecryptString(-580170837), TextInputDialog.UnsetText);
-		textInputDialog.ShowWithCallback(new TextInputDialog.ResultCallback(this.OnRenameResult), AppController.ActiveProject().pfz.mostSelFixture.DisplayName);
+		textInputDialog.ShowWithCallback(new TextInputDialog.ResultCallback(this.OnRenameResult), AppController.ActiveProject().RootGroup.mostSelFixture.DisplayName);
 	}
 	private void OnOptionClick(object b, EventArgs c)
 	{
 		this.optionMenuItem.Checked = !this.optionMenuItem.Checked;
-		AppController.ActiveProject().pps(this.optionMenuItem.Checked);
+		AppController.ActiveProject().SetShowAddresses(this.optionMenuItem.Checked);
 		this.RedrawAll();
 		this.Refresh();
 	}
@@ -2120,7 +2120,7 @@ public sealed class FixtureDisplayState : UserControl
 	private void OnSendToBackClick(object b, EventArgs c)
 	{
 		ArrayList arrayList = new ArrayList();
-		foreach (FixtureItem fixtureItem in AppController.ActiveProject().pfz)
+		foreach (FixtureItem fixtureItem in AppController.ActiveProject().RootGroup)
 		{
 			if (fixtureItem.Fixture.Page == this.currentPage)
 			{
@@ -2158,14 +2158,14 @@ public sealed class FixtureDisplayState : UserControl
 	/// </summary>
 	public void MoveSelectionToPage(int newPage)
 	{
-		foreach (FixtureItem fixtureItem in AppController.ActiveProject().pfz)
+		foreach (FixtureItem fixtureItem in AppController.ActiveProject().RootGroup)
 		{
 			this.GetPages()[fixtureItem.Fixture.Page + 1].RemoveFixture(fixtureItem.Fixture);
 			fixtureItem.Fixture.Page = newPage - 1;
 			this.GetPages()[fixtureItem.Fixture.Page + 1].AddFixture(fixtureItem.Fixture);
 		}
 		this.SetCurrentPage(newPage - 1);
-		foreach (FixtureItem fixtureItem2 in AppController.ActiveProject().pfz)
+		foreach (FixtureItem fixtureItem2 in AppController.ActiveProject().RootGroup)
 		{
 			this.PlaceFixture(fixtureItem2.Fixture.disp);
 		}

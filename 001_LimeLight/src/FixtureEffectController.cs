@@ -89,7 +89,7 @@ public sealed class FixtureEffectController
 				}
 				else
 				{
-					ApplyExtraItems(AppController.Show.GetCues().GetAllStates());
+					ApplyExtraItems(AppController.Show.GetMasterCue().GetAllStates());
 				}
 			}));
 		}
@@ -483,7 +483,7 @@ public sealed class FixtureEffectController
 						matcher = new FixtureMatcher(target);
 						matchers.Add(matcher);
 					}
-					matcher.SetFilterFromKey(cue.name, AdjustLevel(AppController.Show.GetCueLevel(cue.GetFixture(), cue.scale, channel), cue.name));
+					matcher.SetFilterFromKey(cue.name, AdjustLevel(AppController.Show.ComputeLevel(cue.GetFixture(), cue.scale, channel), cue.name));
 				}
 			}
 
@@ -641,7 +641,7 @@ public sealed class FixtureEffectController
 
 					totalSteps = xDirection * (periods + offset);
 
-					xLast = binder.GetXChannel().ReadAt(totalSteps, ref renderState.Index, ref renderState, levelSource.GetSteps(), WaveformBuffer.ReadMode.Pan);
+					xLast = binder.GetXChannel().ReadAt(totalSteps, ref renderState.Index, ref renderState, levelSource.GetSteps(), WaveformBuffer.ReadMode.FractionOne);
 
 					hadEffect = true;
 
@@ -651,7 +651,7 @@ public sealed class FixtureEffectController
 					{
 						yNext = xNext;
 						renderState.Level = renderState.Index;
-						yLast = binder.GetYChannel().ReadAt(yDirection * (periods + offset), ref renderState.Level, ref renderState, levelSource.GetSteps(), WaveformBuffer.ReadMode.Tilt);
+						yLast = binder.GetYChannel().ReadAt(yDirection * (periods + offset), ref renderState.Level, ref renderState, levelSource.GetSteps(), WaveformBuffer.ReadMode.FractionTwo);
 						hadEffect = true;
 					}
 				}
@@ -664,7 +664,7 @@ public sealed class FixtureEffectController
 					periods = (int)Math.Ceiling(elapsed.TotalMilliseconds / yPeriod.TotalMilliseconds);
 					yNext = yNext.Add(new TimeSpan(0, 0, 0, 0, (int)(periods * yPeriod.TotalMilliseconds)));
 
-					yLast = binder.GetYChannel().ReadAt(yDirection * (periods + offset), ref renderState.Level, ref renderState, levelSource.GetSteps(), WaveformBuffer.ReadMode.Tilt);
+					yLast = binder.GetYChannel().ReadAt(yDirection * (periods + offset), ref renderState.Level, ref renderState, levelSource.GetSteps(), WaveformBuffer.ReadMode.FractionTwo);
 
 					hadEffect = true;
 				}
@@ -677,7 +677,7 @@ public sealed class FixtureEffectController
 					periods = (int)Math.Ceiling(elapsed.TotalMilliseconds / zPeriod.TotalMilliseconds);
 					zNext = zNext.Add(new TimeSpan(0, 0, 0, 0, (int)(periods * zPeriod.TotalMilliseconds)));
 
-					zLast = binder.GetZChannel().ReadAt(zDirection * (periods + offset), ref renderState.Version, ref renderState, levelSource.GetSteps(), WaveformBuffer.ReadMode.Zoom);
+					zLast = binder.GetZChannel().ReadAt(zDirection * (periods + offset), ref renderState.Version, ref renderState, levelSource.GetSteps(), WaveformBuffer.ReadMode.FractionThree);
 
 					hadEffect = true;
 				}

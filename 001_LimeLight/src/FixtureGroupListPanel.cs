@@ -52,9 +52,9 @@ public sealed class FixtureGroupListPanel : UserControl
             if (AppController.ActiveProject() != null)
             {
                 int y = 0;
-                for (int l = 0; l < AppController.ActiveProject().GroupCount(); l++)
+                for (int l = 0; l < AppController.ActiveProject().FixtureGroupCount(); l++)
                 {
-                    LimeLight.LLDataStructure.fixtureGroup fG = AppController.ActiveProject().GetFixtureGroup(l);
+                    LimeLight.LLDataStructure.fixtureGroup fG = AppController.ActiveProject().GetFixtureGroupAt(l);
                     // Each group gets a 24-pixel band on a 25-pixel pitch, leaving a 1-pixel gap.
                     // There is no clipping, so groups beyond the height are drawn off-panel.
                     g.FillRectangle(ButtonPainter.GetForeBrush(), 1, y + 1, this.Width - _textHeight, 24);

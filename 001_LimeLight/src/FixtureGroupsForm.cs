@@ -46,8 +46,8 @@ public sealed class FixtureGroupsForm : CustomFrameForm {
         // A new group starts as a clone of the project's root group, then takes the next free
         // number and the entered name.
         LimeLight.LLDataStructure.fixtureGroup fixtureGroup = AppController.ActiveProject().RootGroup.Clone();
-        fixtureGroup.SetNumber(AppController.ActiveProject().GetNextFixtureGroupNumber());
-        fixtureGroup.SetName(empty);
+        fixtureGroup.SetLevel(AppController.ActiveProject().GetNextFixtureGroupNumber());
+        fixtureGroup.SetDisplayName(empty);
         AppController.ActiveProject().AddFixtureGroup(fixtureGroup);
     }
     

@@ -19,7 +19,7 @@ public sealed class FixtureIdComparer : IComparer
 			{
 				return difference;
 			}
-			return ((Channel)x).GetOffset().CompareTo(((Channel)y).GetOffset());
+			return ((Channel)x).Index.CompareTo(((Channel)y).Index);
 		}
 		throw new LightingException(StringDecoder.DecryptString(-580253722));
 	}

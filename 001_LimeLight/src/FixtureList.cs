@@ -41,7 +41,7 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 		// Without an active project no frame handler is registered, and the index map stays
 		// unallocated.
 		if (AppController.ActiveProject() != null)
-			AppController.ActiveProject().pho(new JvEventHandler(OnFrame));
+			AppController.ActiveProject().AddChannelRemoved(new JvEventHandler(OnFrame));
 	}
 
 	public FixtureList(List<CueEntry> m_intensityArray, ColourStack[] m_colourStack)
@@ -98,7 +98,7 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 	public void Disconnect()
 	{
 		if(AppController.ActiveProject() != null)
-			AppController.ActiveProject().php(new JvEventHandler(OnFrame));
+			AppController.ActiveProject().RemoveChannelRemoved(new JvEventHandler(OnFrame));
 	}
 
 	/// <summary>
@@ -172,7 +172,7 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 			fInten.scale = 1f;
 
 		int fixtureCount;
-		Channel channel = AppController.ActiveProject().pob(fInten.GetCueIndex());
+		Channel channel = AppController.ActiveProject().GetChannelAttribute(fInten.GetCueIndex());
 		if (channel != null)
 		{
 			if (!channel.IsGobo())
@@ -273,14 +273,14 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 
 		// array maps from cue indexes to an index in the array
 		if (AppController.ActiveProject() != null)
-			intensityIndex = new int[AppController.ActiveProject().pod()];
+			intensityIndex = new int[AppController.ActiveProject().GetChannelAttributeCount()];
 
 		// set all to not used
 		for (int i=0; i < intensityIndex.Length; i++)
 			intensityIndex[i] = -1;
 
 		if (AppController.ActiveProject() != null)
-			colourStacks = new ColourStack[AppController.ActiveProject().poe()];
+			colourStacks = new ColourStack[AppController.ActiveProject().GetColourAttributeCount()];
 		
 		// fire event to say we have cleared the data structure
 		if (autoUpdate && fixtureChanged != null)
@@ -303,7 +303,7 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 	public CueEntry Update(CueEntry entry)
 	{
 		int foundIntensityId;
-		Channel channel = AppController.ActiveProject().pob(entry.GetCueIndex());
+		Channel channel = AppController.ActiveProject().GetChannelAttribute(entry.GetCueIndex());
 		if (channel != null && !channel.IsGobo())
 		{
 			bool added = false;

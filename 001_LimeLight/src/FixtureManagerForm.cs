@@ -795,7 +795,7 @@ public sealed partial class FixtureManagerForm : CustomFrameForm
                 for (int i = 0; i < AppController.ActiveProject().FixtureGroupCount(); i++)
                 {
                     fixtureGroup group = AppController.ActiveProject().GetFixtureGroupAt(i);
-                    if (group.GetGroupName().StartsWith(StringDecoder.DecryptString(-580187742)))
+                    if (group.GetDisplayName().StartsWith(StringDecoder.DecryptString(-580187742)))
                     {
                         if (group.fixtureCount == 0)
                             emptyGroups.Add(group);

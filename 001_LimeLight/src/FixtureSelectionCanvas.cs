@@ -91,7 +91,7 @@ public sealed class FixtureOverlayForm : Form
                         SlotInfo coordPack = fixPack.GetRenderState();
 
                         if (fixPack.effect != null) {
-                            PointF p = new PointF(fixPack.effect.Layout.GetXAxis().Map(coordPack.Index) + 0.5f, fixPack.effect.Layout.GetYAxis().Map(coordPack.Level) + 0.5f);
+                            PointF p = new PointF(fixPack.effect.Engine.GetXChannel().GetSample(coordPack.Index) + 0.5f, fixPack.effect.Engine.GetYChannel().GetSample(coordPack.Level) + 0.5f);
 
                             if (ReferenceEquals(f.Fixture, mostSelFixture))
                             {

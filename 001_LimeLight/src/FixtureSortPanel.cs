@@ -303,7 +303,7 @@ public sealed class FixtureSortPanel : UserControl
             }
             // Update the change ammount
             Channel chromaticAttribute = fixture.GetAttrib(keyInUse);
-            FixtureAttribApplier.ApplyAttrib(chromaticAttribute, valueToSet, AppController.ActiveProject().GetPresenter());
+            FixtureAttribApplier.ApplyAttrib(chromaticAttribute, valueToSet, AppController.ActiveProject().GetOverrideState());
             // unless we are a random display type we have to calculate the UI change.
             if (DisplayMode != SortMode.Random)
             {
@@ -323,7 +323,7 @@ public sealed class FixtureSortPanel : UserControl
         fixturesToSelect.Clear();
         int x;
         // Grabs list of fixtures based on the current fixture sort value.
-        foreach (FixtureItem item in AppController.ActiveProject().FixtureItems)
+        foreach (FixtureItem item in AppController.ActiveProject().RootGroup)
         {
             Fixture fixture = item.Fixture;
             x = 0;
@@ -403,7 +403,7 @@ public sealed class FixtureSortPanel : UserControl
     private void UpdateSliderTick()
     {
         // Cached here for the label check and the Loop Off button.
-        totalFixtureCount = AppController.ActiveProject().FixtureItems.fixtureCount;
+        totalFixtureCount = AppController.ActiveProject().RootGroup.fixtureCount;
         // total number of fixtures * step size. (Step size is the number of pixels the slider must travel)
         UXSliderCurrentPosition.SetMaximum(totalFixtureCount * 8);
     }

@@ -48,15 +48,15 @@ public sealed class PatchPickerForm : CustomFrameForm
         //
         alist.AllowDrop = true;
         alist.BackColor = System.Drawing.Color.Transparent;
-        alist.SetInnerBounds(new System.Drawing.Rectangle(3, 2, 500, 313));
+        alist.SetContentBounds(new System.Drawing.Rectangle(3, 2, 500, 313));
         alist.Dock = System.Windows.Forms.DockStyle.Top;
-        alist.SetDoubleBuffered(true);
+        alist.SetFocusHighlight(true);
         alist.ForeColor = System.Drawing.Color.Transparent;
-        alist.SetImageName(string.Empty);
-        alist.SetBorderColor(System.Drawing.Color.Transparent);
+        alist.SetSourceName(string.Empty);
+        alist.SetTransparencyKey(System.Drawing.Color.Transparent);
         alist.Location = new System.Drawing.Point(0, 0);
         alist.Name = StringDecoder.DecryptString(-580184782);
-        alist.SetAsyncInvalidation(false);
+        alist.SetSkinEnabled(false);
         alist.SetImage(null);
         alist.SelectIndex(-1);
         alist.SetSelectedItem(null);
@@ -94,9 +94,9 @@ public sealed class PatchPickerForm : CustomFrameForm
 
         int bb = ((ChannelGroup)alist.GetSelectedItem().GetDataItem()).channelId;
 
-        for(int d = 0; d<AppController.ActiveProject().GetChannelCount(); d++)
+        for(int d = 0; d<AppController.ActiveProject().GetChannelAttributeCount(); d++)
         {
-            Channel r = AppController.ActiveProject().GetChannel(d);
+            Channel r = AppController.ActiveProject().GetChannelAttribute(d);
             // Kinds are compared by reference, so only the same NameValuePair instance counts as a
             // match.
             if(r.GetTarget().Selected && ((object)r.GetKind() == (object)patchKind))
@@ -104,7 +104,7 @@ public sealed class PatchPickerForm : CustomFrameForm
                 FixtureAttribApplier.ApplyNamedAttribAtChannel(bb, r.GetName(), bindingTarget, patchKind);
                 // The channel's source list is refreshed after each apply so it shows the new
                 // patch.
-                r.GetSource().UpdateList();
+                r.GetSource().StopAll();
             }
         }
 
@@ -132,13 +132,13 @@ public sealed class PatchPickerForm : CustomFrameForm
         NameValuePair q;
         string s;
         TreeGridRow ali;
-        foreach(object o in AppController.ActiveProject().GetChannelGroups())
+        foreach(object o in AppController.ActiveProject().GetSlotSettingsList())
         {
             p = (ChannelGroup)o;
             ats = p.FindMatchingFixtures();
             foreach(int d in ats)
             {
-                q = AppController.ActiveProject().GetChannel(d).GetKind();
+                q = AppController.ActiveProject().GetChannelAttribute(d).GetKind();
                 if((object)kind == (object)q)
                 {
                     s = p.ToString();

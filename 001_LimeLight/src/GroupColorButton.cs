@@ -43,7 +43,7 @@ public sealed class GroupColorButton : FocusablePanel
 			}
 			else if (this.presetIndex >= 0)
 			{
-				selection = AppController.ActiveProject().pnq(this.presetIndex);
+				selection = AppController.ActiveProject().GetSlotSettings(this.presetIndex);
 			}
 			else if (this.groupColor != Color.Transparent)
 			{

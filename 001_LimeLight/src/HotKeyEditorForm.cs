@@ -225,7 +225,7 @@ public class HotKeyEditorForm:CustomFrameForm
         this.actionComboBox.TabIndex = 2;
         this.actionComboBox.SelectedIndexChanged += delegate(object sender, EventArgs e) {;
             ListItem listItem = (ListItem)actionComboBox.SelectedItem;
-            m_HotKeyAction = (__HotKeyAction)listItem.Value;
+            m_HotKeyAction = (__HotKeyAction)listItem.Tag;
             EnableFlashTimer(false);
             
             if (listItem.IsChecked) {
@@ -692,7 +692,7 @@ public class HotKeyEditorForm:CustomFrameForm
         
         object hotKeyDataItem = targetComboBox.SelectedItem;
         if (m_HotKeyAction == __HotKeyAction.OpenWindow) {
-            hotKeyDataItem = ((ListItem)hotKeyDataItem).Value;
+            hotKeyDataItem = ((ListItem)hotKeyDataItem).Tag;
         }
 
         // TimedFlash stores the time as a double in parameters[1]. OnLoad reads it back with the
@@ -1062,7 +1062,7 @@ public class HotKeyEditorForm:CustomFrameForm
     private void _ControlTypeList__SelectedIndexChanged(object sender, System.EventArgs e)
     {
         ListItem listItem = (ListItem)itemTypeComboBox.SelectedItem;
-        m_ControlItemType = (__ControledItemType)listItem.Value;
+        m_ControlItemType = (__ControledItemType)listItem.Tag;
 
         if ((actionComboBox.SelectedItem != null) && (itemTypeComboBox.SelectedItem != null))
         {
@@ -1149,7 +1149,7 @@ public class HotKeyEditorForm:CustomFrameForm
 
             if (currentItem.IsChecked)
             {
-                EnableLetItBlockBoxes(false, HotKeyDisabledText(StringDecoder.DecryptString(-580172383), EnumStatusAttribute.GetStatus((__FormTypes)currentItem.Value)));
+                EnableLetItBlockBoxes(false, HotKeyDisabledText(StringDecoder.DecryptString(-580172383), EnumStatusAttribute.GetStatus((__FormTypes)currentItem.Tag)));
                 
 
                 okButton.Enabled = false;

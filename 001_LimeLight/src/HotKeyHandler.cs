@@ -157,7 +157,7 @@ public sealed class HotKeyHandler
 
 	private void ExecuteKey(Keys key)
 	{
-		HotKeyBinding binding = AppController.ActiveProject().pkq(key);
+		HotKeyBinding binding = AppController.ActiveProject().FindHotkey(key);
 		// Bindings with a positive index are not run from the keyboard.
 		if (binding != null && binding.index <= 0)
 			Execute(binding);
@@ -165,7 +165,7 @@ public sealed class HotKeyHandler
 
 	private void ReleaseKey(Keys key, HotKeyBinding.BindingTarget target, bool keepCount)
 	{
-		HotKeyBinding binding = AppController.ActiveProject().pkq(key);
+		HotKeyBinding binding = AppController.ActiveProject().FindHotkey(key);
 		if (binding != null && binding.Action == __HotKeyAction.Flash)
 			FlashItem(binding, target, keepCount);
 	}
@@ -206,12 +206,12 @@ public sealed class HotKeyHandler
 						main.BeginInvoke(new OpenFormCallback(OpenForm), new object[] { (__FormTypes)binding.GetFirstParameter() });
 					break;
 				case __HotKeyAction.FreezeAll:
-					AppController.ActiveProject().ppu();
+					AppController.ActiveProject().TogglePlay();
 					break;
 				case __HotKeyAction.FreezeIncShapes:
-					AppController.ActiveProject().ppu();
-					AppController.Show.bzc(!freezeShapes);
-					freezeShapes = AppController.Show.bzd();
+					AppController.ActiveProject().TogglePlay();
+					AppController.Show.SetRunning(!freezeShapes);
+					freezeShapes = AppController.Show.IsRunning();
 					break;
 				case __HotKeyAction.Blackout:
 					SetBlackout(true, binding);
@@ -383,8 +383,8 @@ public sealed class HotKeyHandler
 
 	private void ClearAllFlash()
 	{
-		AppController.Show.bzb();
-		foreach (HotKeyBinding binding in AppController.ActiveProject().pnd())
+		AppController.Show.ClearLockedItems();
+		foreach (HotKeyBinding binding in AppController.ActiveProject().GetHotkeyList())
 			binding.target = HotKeyBinding.BindingTarget.Off;
 	}
 
@@ -418,17 +418,17 @@ public sealed class HotKeyHandler
 			if (target != HotKeyBinding.BindingTarget.Off)
 			{
 				int channelId = ((ChannelGroup)binding.GetFirstParameter()).channelId;
-				StaticState state = new StaticState(AppController.ActiveProject().por(), StringDecoder.DecryptString(-580133203));
-				foreach (FixtureItem item in AppController.ActiveProject().pfz)
+				StaticState state = new StaticState(AppController.ActiveProject().GetNextStaticStateNumber(), StringDecoder.DecryptString(-580133203));
+				foreach (FixtureItem item in AppController.ActiveProject().RootGroup)
 				{
 					foreach (FixtureSetting setting in item.Fixture.AttribsWithPallets(channelId))
 						state.AddLevel(setting);
 				}
 				SourceWrapper wrapper = new SourceWrapper(binding);
-				AppController.Show.byx(state, false, wrapper);
+				AppController.Show.AddLockedItem(state, false, wrapper);
 				return wrapper;
 			}
-			AppController.Show.byz(binding, false);
+			AppController.Show.RemoveLockedByKey(binding, false);
 		}
 		catch (Exception ex)
 		{
@@ -443,12 +443,12 @@ public sealed class HotKeyHandler
 		// overwrite the saved value with the flash level.
 		if (target != HotKeyBinding.BindingTarget.Off && savedFlashMaster == -4f)
 		{
-			savedFlashMaster = AppController.ActiveProject().ppc();
-			AppController.ActiveProject().ppb(AppController.ActiveProject().ppk());
+			savedFlashMaster = AppController.ActiveProject().GetMasterLevel();
+			AppController.ActiveProject().SetMasterLevel(AppController.ActiveProject().GetGridLevel());
 		}
 		if (target == HotKeyBinding.BindingTarget.Off && savedFlashMaster != -4f)
 		{
-			AppController.ActiveProject().ppb(savedFlashMaster);
+			AppController.ActiveProject().SetMasterLevel(savedFlashMaster);
 			savedFlashMaster = -4f;
 		}
 	}
@@ -459,10 +459,10 @@ public sealed class HotKeyHandler
 		{
 			Fixture2 state = (Fixture2)binding.GetFirstParameter();
 			SourceWrapper wrapper = new SourceWrapper(binding);
-			AppController.Show.byx(state, false, wrapper);
+			AppController.Show.AddLockedItem(state, false, wrapper);
 			return wrapper;
 		}
-		AppController.Show.bza(binding, false);
+		AppController.Show.RemoveLockedByHandle(binding, false);
 		return null;
 	}
 
@@ -489,16 +489,16 @@ public sealed class HotKeyHandler
 			// level from before any blackout.
 			if (canSaveMaster)
 			{
-				savedMaster = AppController.ActiveProject().ppc();
+				savedMaster = AppController.ActiveProject().GetMasterLevel();
 				canSaveMaster = false;
 			}
-			AppController.ActiveProject().ppb(0f);
+			AppController.ActiveProject().SetMasterLevel(0f);
 			if ((form = FormManager.GetFormInstance(__FormTypes.Masters)) != null)
 				((MainForm2)form).Preview.isg();
 		}
 		else if (savedMaster != -1f)
 		{
-			AppController.ActiveProject().ppb(savedMaster);
+			AppController.ActiveProject().SetMasterLevel(savedMaster);
 			canSaveMaster = true;
 			savedMaster = -1f;
 			if ((form = FormManager.GetFormInstance(__FormTypes.Masters)) != null)

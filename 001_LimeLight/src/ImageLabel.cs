@@ -186,6 +186,15 @@ public partial class ImageLabel : Control, INamed
         base.OnPaint(e);
     }
 
+    /// <summary>
+    /// Draws the label's text in the given bounds and colour with the given flags. textSize is
+    /// the size measured for the text, for controls that place extra content beside it.
+    /// </summary>
+    protected virtual void DrawText(Graphics g, Rectangle bounds, Color color, TextFormatFlags flags, Size textSize)
+    {
+        TextRenderer.DrawText(g, Text, Font, bounds, color, flags);
+    }
+
     public virtual void DrawToGraphics(Graphics g, Point offset)
     {
         DrawContent(g, offset);

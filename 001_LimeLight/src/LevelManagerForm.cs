@@ -151,7 +151,7 @@ public sealed class LevelManagerForm : CustomFrameForm
 	
 	private void populate_from_state()
 	{
-		listView1.Items.BeginUpdate();
+		listView1.Items.BeginBulkUpdate();
 		SwitchBarControl Row_To_Add;
 		foreach(FixtureSetting u in update_state.GetAllLevels(false))
 		{
@@ -176,7 +176,7 @@ public sealed class LevelManagerForm : CustomFrameForm
 			listView1.Items.AddItem(Row_To_Add);
 			Row_To_Add.IsHighlighted = true;
 		}
-		listView1.Items.EndUpdate();
+		listView1.Items.EndBulkUpdate();
 	}
 	
 	/// <summary>
@@ -197,7 +197,7 @@ public sealed class LevelManagerForm : CustomFrameForm
 		editform.AddApplyHandler(new RatioEditForm.ResultHandler(delegate(RegionChangedEventArgs args)
 		{
 			// Apply updates every setting whose attribute name matches the label, in all settings.
-			foreach(FixtureSetting setting in update_state.GetAllSettings())
+			foreach(FixtureSetting setting in update_state.GetAllLevels(true))
 			{
 				if(setting.AttribName == args.Label)
 				{

@@ -99,7 +99,7 @@ public sealed class LevelMeterControl : UserControl
                 Pen pen2 = new Pen(Color.Black);
                 for (int i = 0; i < width; i++)
                 {
-                    int position = Source.GetRenderState().nhu;
+                    int position = Source.GetRenderState().Index;
                     int trail = Source.totalSteps;
                     // Current step is yellow, the trailing steps before it blue or navy, the rest
                     // green or black.
@@ -109,11 +109,11 @@ public sealed class LevelMeterControl : UserControl
                     }
                     else if ((i >= (position - trail)) && (i < position))
                     {
-                        pen.Color = Source.GetEffectRuntime().flf(i) > -2f ? Color.Blue : Color.Navy;
+                        pen.Color = Source.GetEffectRuntime().GetSample(i) > -2f ? Color.Blue : Color.Navy;
                     }
                     else
                     {
-                        pen.Color = Source.GetEffectRuntime().flf(i) > -2f ? Color.Green : Color.Black;
+                        pen.Color = Source.GetEffectRuntime().GetSample(i) > -2f ? Color.Green : Color.Black;
                     }
 
                     graphics.DrawLine(pen, i, 0, i, 30);

@@ -323,7 +323,7 @@ public sealed class LevelPickerForm : CustomFrameForm
 	private void addFoundInterface(FixtureSetting setting)
 	{
 		// The group name is the type of the level's channel attribute.
-		string sGroup = AppController.ActiveProject().GetChannelAttribute(setting.GetIndex()).GetAttributeType().ToString();
+		string sGroup = AppController.ActiveProject().GetChannelAttribute(setting.GetIndex()).GetKind().ToString();
 		// Groups are matched by header text, so levels with the same attribute type share one
 		// group, and one checkbox in lvProtocols toggles them all.
 		ListViewGroup group = null;

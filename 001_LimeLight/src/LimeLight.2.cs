@@ -541,7 +541,7 @@ public sealed class FixtureEditorForm2 : CustomFrameForm
 	{
 		foreach (XmlAttributeReader reader in readers)
 		{
-			store.Add(reader.ParentNode.Name, reader.SecondValue);
+			store.Add(reader.ParentNode.Key, reader.SecondValue);
 		}
 		if (save)
 		{

@@ -141,7 +141,7 @@ public sealed partial class FixtureGroup2 : Fixture2
 		staticState = new StaticState(0.0, StringDecoder.DecryptString(-580240918) + this.GetLevel().ToString() + "_" + this.GetDisplayName());
 		if (AppController.Show != null)
 		{
-			cueBinding = AppController.Show.byg().AddItem((Fixture2)staticState);
+			cueBinding = AppController.Show.GetPresetCue().AddItem((Fixture2)staticState);
 		}
 	}
 
@@ -761,7 +761,7 @@ public sealed partial class FixtureGroup2 : Fixture2
 				{
 					SyncHub newHub = new SyncHub(this.GetShape(matcher3.Fixture, true), matcher3);
 					shapeGroups.Add(newHub);
-					AppController.Show.Scenes.pda(newHub);
+					AppController.Show.TimedItems.AddItem(newHub);
 					newHub.Enabled = true;
 					matcher3.Context = newHub;
 					newHub.SignalDataReady();
@@ -776,7 +776,7 @@ public sealed partial class FixtureGroup2 : Fixture2
 			if (!((SyncHub)shapeGroups[i]).Enabled)
 			{
 				((SyncHub)shapeGroups[i]).StopWorker();
-				AppController.Show.Scenes.pcz((SyncHub)shapeGroups[i]);
+				AppController.Show.TimedItems.RemoveItem((SyncHub)shapeGroups[i]);
 				shapeGroups.RemoveAt(i);
 				i--;
 			}
@@ -1097,7 +1097,7 @@ public class ColorSwatch : IComparable
 		case ColorMode.Library:
 			// Any format name that is not hex3, hex6 or rgb6 is treated as a library name. A
 			// lookup miss throws with both the library name and the color value in the message.
-			if (!AppController.Devices.nwf(colorFormat, colorValue, out num, out num2, out num3))
+			if (!AppController.Devices.TryGetColor(colorFormat, colorValue, out num, out num2, out num3))
 			{
 				throw new LightingException(string.Concat(new string[]
 				{

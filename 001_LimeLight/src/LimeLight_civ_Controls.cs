@@ -563,7 +563,7 @@ public sealed class CheckedItemsDialog : CustomFrameForm
             foreach (String Name in Names)
             {
                 SortableItem2 iconitem = new SortableItem2();
-                iconitem.Icon = AppController.Cache.GetPropertyIcon(Name);
+                iconitem.clip = AppController.Cache.ResolveEntry(Name);
                 iconitem.textValue = Name;
                 checkedListBox1.Items.Add(iconitem, fader.HasTag(Name));
             }
@@ -712,7 +712,7 @@ public sealed class CheckedItemsDialog : CustomFrameForm
                 if (_fader != null && (object)_fader.GetSource() is LimeLight.LLDataStructure.StaticState)
                 {
                     string selectedName = checkedListBox1.SelectedItem.ToString();
-                    if (!_fader.stateManager.TryApplyLevel(selectedName, (LimeLight.LLDataStructure.StaticState)(object)_fader.GetSource(), _fader))
+                    if (!_fader.controlSurface.SubpageKeysUpdatedEvent(selectedName, (LimeLight.LLDataStructure.StaticState)(object)_fader.GetSource(), _fader))
                     {
                         MessageDialog.ShowMessage(StringDecoder.DecryptString(-580230903), StringDecoder.DecryptString(-580230970), StringDecoder.DecryptString(-580161441), string.Empty, string.Empty, MessageDialog.IconKind.Warning);
                     }
@@ -756,7 +756,7 @@ public sealed class CheckedItemsDialog : CustomFrameForm
         this.MinimizeBox = false;
         this.Name = StringDecoder.DecryptString(-580229146);
         this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-        this.SetMinimumSize(new System.Drawing.Size(362, 421));
+        this.MinimumSize = new System.Drawing.Size(362, 421);
         this.Text = StringDecoder.DecryptString(-580229123);
         this.TopMost = true;
         this.Load += new System.EventHandler(this.CheckedItemsDialogLoad);
@@ -923,7 +923,7 @@ public sealed class ScrollBarItem : AttributeEditorBase
         return (int)(tempFloat * (GetFirstSegment().EndValue - GetFirstSegment().StartValue)) + GetFirstSegment().StartValue;
     }
 
-    public override float GetMorph()
+    public override float GetValue()
     {
         if (_slider != null)
             return lerpRange(_slider.GetValue());
@@ -942,7 +942,7 @@ public sealed class ScrollBarItem : AttributeEditorBase
     /// </summary>
     public override void OnRefreshRequired()
     {
-        if (!ResolveTarget().IsRunning())
+        if (!ResolveTarget().HasValue())
             return;
 
         float morph = ResolveTarget().GetLevel();

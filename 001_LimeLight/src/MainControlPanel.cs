@@ -289,12 +289,12 @@ public sealed class MainControlPanel : UserControl
     private void button13_Click(object sender, EventArgs e)
     {
         int levelIndex;
-        // Non-numeric text does nothing. A numeric index is passed straight to GetLevelInternal
-        // with no range check, so out-of-range values depend on that method.
+        // Non-numeric text does nothing. A numeric index is used on the static state list with
+        // no range check, so an out-of-range value throws.
         if (int.TryParse(textBox4.Text, out levelIndex))
         {
             // The cast to Fixture2 throws if the level at that index is not one.
-            AppController.Show.GetRunspace().AddItem((Fixture2)AppController.ActiveProject().GetLevelInternal(levelIndex));
+            AppController.Show.GetMasterCue().AddItem((Fixture2)AppController.ActiveProject().GetStaticStateList()[levelIndex]);
         }
     }
 
@@ -345,7 +345,7 @@ public sealed class MainControlPanel : UserControl
 
     private void button18_Click(object sender, EventArgs e)
     {
-        LevelManagerForm levelManager = new LevelManagerForm(AppController.Show.Program);
+        LevelManagerForm levelManager = new LevelManagerForm(AppController.Show.ActiveState);
         levelManager.Show();
     }
 
@@ -359,30 +359,30 @@ public sealed class MainControlPanel : UserControl
     {
         // Flash is held only while the mouse button is down. MouseUp clears it, so both handlers
         // must stay paired.
-        AppController.Show.SetFlash(true);
+        AppController.ActiveProject().RootGroup.Flash = true;
     }
 
     private void buttonFlashAll_MouseUp(object sender, MouseEventArgs e)
     {
-        AppController.Show.SetFlash(false);
+        AppController.ActiveProject().RootGroup.Flash = false;
     }
 
     private void button23_Click(object sender, EventArgs e)
     {
-        // Builds one state holding every level. It becomes the project's world and is also pushed
-        // to the runspace.
-        LimeLight.LLDataStructure.StaticState conState = new LimeLight.LLDataStructure.StaticState(AppController.ActiveProject().GetStageSize());
+        // Builds one state holding every level. It is stored in the project and is also pushed
+        // to the live cue.
+        LimeLight.LLDataStructure.StaticState conState = new LimeLight.LLDataStructure.StaticState(AppController.ActiveProject().GetNextStaticStateNumber());
         conState.SetDisplayName("All fix's");
 
         // GetAllLevels(false) is enumerated as FixtureSetting, so any other element type throws an
         // invalid cast here.
-        foreach (FixtureSetting st in AppController.Show.Program.GetAllLevels(false))
+        foreach (FixtureSetting st in AppController.Show.ActiveState.GetAllLevels(false))
         {
             conState.AddLevel(st);
         }
 
-        AppController.ActiveProject().SetWorld(conState);
-        AppController.Show.GetRunspace().AddItem((Fixture2)conState);
+        AppController.ActiveProject().AddStaticState(conState);
+        AppController.Show.GetMasterCue().AddItem((Fixture2)conState);
     }
 
     private void button27_Click(object sender, EventArgs e)

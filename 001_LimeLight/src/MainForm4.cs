@@ -514,15 +514,15 @@ public sealed partial class MainForm4 : CustomFrameForm
 
 	private void btnPauseTasks_Click(object sender, EventArgs e)
 	{
-		if (AppController.Tasks.IsEnabled())
+		if (!AppController.Tasks.IsSuspended())
 		{
-			AppController.Tasks.SetEnabled(false);
+			AppController.Tasks.SetSuspended(true);
 			btnPauseTasks.Text = StringDecoder.DecryptString(-580138750);
 			btnPauseTasks.SetImage(GetImage(StringDecoder.DecryptString(-580138724)));
 			return;
 		}
 
-		AppController.Tasks.SetEnabled(true);
+		AppController.Tasks.SetSuspended(false);
 		btnPauseTasks.Text = StringDecoder.DecryptString(-580144424);
 		btnPauseTasks.SetImage(GetImage(StringDecoder.DecryptString(-580144397)));
 	}

@@ -237,7 +237,7 @@ public class ManagedPageForm : CustomFrameForm
 
 	virtual protected void ApplyChanges()
 	{
-		__PageSelector.SetCurrentItem(Document);
+		__PageSelector.SetSelectedItem(Document);
 	}
 
 	public virtual void SetLocked(bool value)
@@ -328,22 +328,22 @@ public class ManagedPageForm : CustomFrameForm
 
 	protected void SetSelectorItems(ArrayList info)
 	{
-		__PageSelector.SetItems(info);
+		__PageSelector.SetSearchDirectories(info);
 	}
 
 	protected ArrayList GetSelectorItems()
 	{
-		return __PageSelector.GetItems();
+		return __PageSelector.GetSearchDirectories();
 	}
 
 	protected void SetSelectorDocument(Fixture2 value)
 	{
-		__PageSelector.SetCurrentItem(value);
+		__PageSelector.SetSelectedItem(value);
 	}
 
 	protected Fixture2 GetSelectorDocument()
 	{
-		return __PageSelector.GetCurrentItem();
+		return __PageSelector.GetSelectedItem();
 	}
 
 	protected void SetEditMode(bool value)
@@ -385,21 +385,21 @@ public class ManagedPageForm : CustomFrameForm
 		// 
 		// __PageSelector
 		// 
-		this.__PageSelector.SetProvider(null);
+		this.__PageSelector.SetAssemaly(null);
 		this.__PageSelector.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed;
 		this.__PageSelector.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 		this.__PageSelector.ForeColor = System.Drawing.Color.FromArgb(127, 127, 127);
 		this.__PageSelector.FormattingEnabled = true;
-		this.__PageSelector.SetItems(null);
+		this.__PageSelector.SetSearchDirectories(null);
 		this.__PageSelector.Location = new System.Drawing.Point(65, 4);
 		this.__PageSelector.Margin = new System.Windows.Forms.Padding(3, 4, 3, 3);
 		this.__PageSelector.Name = StringDecoder.DecryptString(-580139637);
-		this.__PageSelector.SetCurrentItem(null);
+		this.__PageSelector.SetSelectedItem(null);
 		this.__PageSelector.Size = new System.Drawing.Size(264, 23);
 		this.__PageSelector.TabIndex = 1;
-		this.__PageSelector.AddSelectionChangedHandler(new SeEventHandler((object sender, SelectionEventArgs2 e) => {
-			if (__PageSelector.GetCurrentItem() != null && e.Selection == 0)
-				SetDocument(__PageSelector.GetCurrentItem());
+		this.__PageSelector.AddItemSelectedEventHandler(new SeEventHandler((object sender, SelectionEventArgs2 e) => {
+			if (__PageSelector.GetSelectedItem() != null && e.Selection == 0)
+				SetDocument(__PageSelector.GetSelectedItem());
 			__PageSelector.SetTypedText(GetDocument().GetDisplayName());
 		}));
 		this.__PageSelector.SelectedIndexChanged += new System.EventHandler(this.__PageSelector_SelectedIndexChanged);

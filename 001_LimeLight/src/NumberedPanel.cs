@@ -3,6 +3,6 @@
 /// Palette window fixed to the intensity frame kind.
 /// </summary>
 internal sealed class NumberedPanel : FixtureChannelsForm {
-    public NumberedPanel() : base(PaletteData.PaletteFrameKind.Intensity, "S - Intensity") {}
+    public NumberedPanel() : base(AttributeGroup.PaletteFrameKind.Intensity, "S - Intensity") {}
 }
 #pragma warning restore 1591

@@ -100,7 +100,7 @@ public sealed class PaletteGridPanel : UserControl
         Controls.Clear();
         itemList.Clear();
 
-        foreach (ChannelGroup channelGroup in AppController.ActiveProject().GetChannelGroups())
+        foreach (ChannelGroup channelGroup in AppController.ActiveProject().GetSlotSettingsList())
         {
             PaletteItemPanel newItem = new PaletteItemPanel(channelGroup);
             newItem.AddStateChanged(new PaletteItemPanel.StateChangedHandler(ItemStateChanged));
@@ -129,7 +129,7 @@ public sealed class PaletteGridPanel : UserControl
                 Label newLabel = new Label();
                 newLabel.AutoSize = true;
 
-                newLabel.Text = StringDecoder.DecryptString(-580183079) + AppController.ActiveProject().GetGroupName(tmpPrevGroupKey);
+                newLabel.Text = StringDecoder.DecryptString(-580183079) + AppController.ActiveProject().GetLayoutName(tmpPrevGroupKey);
                 newLabel.Font = new System.Drawing.Font(Font.FontFamily, Font.Size, System.Drawing.FontStyle.Bold);
                 newLabel.Height = TextRenderer.MeasureText(newLabel.Text, newLabel.Font).Height;
                 newLabel.ForeColor = ButtonPainter.GetHighlightWhite();

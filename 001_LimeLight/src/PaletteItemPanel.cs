@@ -243,7 +243,7 @@ public sealed class PaletteItemPanel : GradientToggleControl, IComparable
 		Channel channel;
 		foreach (int channelIndex in fixtures)
 		{
-			channel = AppController.ActiveProject().GetChannel(channelIndex);
+			channel = AppController.ActiveProject().GetChannelAttribute(channelIndex);
 			AllChannels.Add(channel);
 			// The category collects every frame kind found in the group, including kinds that have
 			// no button.
@@ -289,7 +289,7 @@ public sealed class PaletteItemPanel : GradientToggleControl, IComparable
 	/// </summary>
 	private void ApplyChannel(Channel channel)
 	{
-		FixtureAttribApplier.ApplyNamedAttribAtChannel(groupDefinition.channelId, channel.GetTitle(), AppController.ActiveProject().GetCurrentMode(), channel.GetKind());
+		FixtureAttribApplier.ApplyNamedAttribAtChannel(groupDefinition.channelId, channel.GetTitle(), AppController.ActiveProject().GetOverrideState(), channel.GetKind());
 		channel.GetSource().StopAll();
 	}
 

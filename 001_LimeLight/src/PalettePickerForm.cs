@@ -250,7 +250,7 @@ public sealed class PalettePickerForm : CustomFrameForm
         this.Controls.Add(this.filterPanel);
         this.Controls.Add(this.toolbarPanel);
         this.Name = StringDecoder.DecryptString(-580131962);
-        this.gir(new System.Drawing.Size(797, 645));
+        this.SetRestoredSize(new System.Drawing.Size(797, 645));
         this.Text = StringDecoder.DecryptString(-580131952);
         this.Resize += delegate(object sender, EventArgs e)
         {
@@ -324,13 +324,13 @@ public sealed class PalettePickerForm : CustomFrameForm
 
     private void NewButton_Click(object sender, EventArgs e)
     {
-        AppController.Show.bxp();
+        AppController.Show.ApplyPalette();
     }
 
     private void EditButton_Click(object sender, EventArgs e)
     {
         // Editing opens the current grid selection.
-        AppController.Show.bxq(true, true, this.paletteGrid.SelectedItem);
+        AppController.Show.ApplyPaletteSelection(true, true, this.paletteGrid.SelectedItem);
     }
 
     private void DeleteButton_Click(object sender, EventArgs e)
@@ -342,8 +342,8 @@ public sealed class PalettePickerForm : CustomFrameForm
             // The selection is captured once so the project removal and the show update both act
             // on the same group.
             ChannelGroup channelGroup = this.paletteGrid.SelectedItem;
-            AppController.ActiveProject().pnx(channelGroup.channelId, default(RemovalReason));
-            AppController.Show.bxr(channelGroup);
+            AppController.ActiveProject().RemoveChannel(channelGroup.channelId, default(RemovalReason));
+            AppController.Show.NotifyPaletteApplied(channelGroup);
         }
     }
 }

@@ -72,7 +72,7 @@ public sealed class PickerControl : Control
 	// Split the stored values back into the base entry and the extra text.
 	public void RestoreState()
 	{
-		tbExtras.Text = AttributeKeys.SplitExtra(currentExtras, out modifiedExtras);
+		tbExtras.Text = AttributeKeys.SplitName(currentExtras, out modifiedExtras);
 		// Only strips the extra text when the stored entry ends with the separator followed by it;
 		// otherwise the entry is kept whole.
 		if (currentModule.EndsWith(StringDecoder.DecryptString(-580159515) + tbExtras.Text))
@@ -421,10 +421,10 @@ public sealed class PickerControl : Control
 	private void PopulateStandards()
 	{
 		// Without categories the tree stays empty.
-		if (AttributeKeys.GetCategories() == null)
+		if (AttributeKeys.GetSortedCategories() == null)
 			return;
 
-		foreach (NameValuePair pair in AttributeKeys.GetCategories())
+		foreach (NameValuePair pair in AttributeKeys.GetSortedCategories())
 		{
 			TreeNode node = tvStandards.Nodes.Add(pair.Value);
 			node.Tag = pair;
@@ -453,11 +453,11 @@ public sealed class PickerControl : Control
 			return;
 
 		string name = category.Name.ToLower();
-		foreach (ClipInfo clip in AppController.Cache.GetClips())
+		foreach (ClipInfo clip in AppController.Cache.GetEntries())
 		{
 			// Category names are compared without regard to case, and IsListed keeps duplicate
 			// key/label pairs out.
-			if (AttributeKeys.GetCategory(clip.key).ToLower() == name && !IsListed(clip))
+			if (AttributeKeys.GetNamePrefix(clip.key).ToLower() == name && !IsListed(clip))
 			{
 				TreeNode node = tvModules.Nodes.Add(clip.label + StringDecoder.DecryptString(-580161491) + clip.key + StringDecoder.DecryptString(-580161484));
 				node.Tag = clip;
@@ -471,7 +471,7 @@ public sealed class PickerControl : Control
 		text = text.ToLower();
 		tvSearch.Nodes.Clear();
 
-		foreach (ClipInfo clip in AppController.Cache.GetClips())
+		foreach (ClipInfo clip in AppController.Cache.GetEntries())
 		{
 			string key = clip.key.ToLower();
 			// Matches by key prefix, then key suffix prefix, then any word of the label; each
@@ -480,7 +480,7 @@ public sealed class PickerControl : Control
 			{
 				AddSearchResult(clip);
 			}
-			else if (AttributeKeys.GetKeySuffix(key).StartsWith(text))
+			else if (AttributeKeys.GetNameSuffix(key).StartsWith(text))
 			{
 				AddSearchResult(clip);
 			}
@@ -509,7 +509,7 @@ public sealed class PickerControl : Control
 
 	private void AddSearchResult(ClipInfo clip)
 	{
-		TreeNode node = tvSearch.Nodes.Add(AttributeKeys.GetCategoryDisplayName(clip.key) + StringDecoder.DecryptString(-580159536) + clip.label + StringDecoder.DecryptString(-580161491) + clip.key + StringDecoder.DecryptString(-580161484));
+		TreeNode node = tvSearch.Nodes.Add(AttributeKeys.GetCategoryName(clip.key) + StringDecoder.DecryptString(-580159536) + clip.label + StringDecoder.DecryptString(-580161491) + clip.key + StringDecoder.DecryptString(-580161484));
 		node.Tag = clip;
 	}
 
@@ -525,8 +525,8 @@ public sealed class PickerControl : Control
 		if (tbExtras.Text != string.Empty)
 		{
 			currentModule = currentModule + StringDecoder.DecryptString(-580159515) + tbExtras.Text;
-			string category = AttributeKeys.GetCategory(currentExtras);
-			string suffix = AttributeKeys.GetKeySuffix(currentExtras);
+			string category = AttributeKeys.GetNamePrefix(currentExtras);
+			string suffix = AttributeKeys.GetNameSuffix(currentExtras);
 			// The key becomes category, separator, extra text, separator, suffix.
 			currentExtras = category + StringDecoder.DecryptString(-580159507) + tbExtras.Text + StringDecoder.DecryptString(-580159507) + suffix;
 		}

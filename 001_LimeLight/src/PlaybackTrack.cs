@@ -338,7 +338,7 @@ public sealed class PlaybackTrack
 			CueEntry entry = entries[(int)(i - first)];
 			if (entry.GetCueIndex() > -1)
 			{
-				Channel channel = AppController.ActiveProject().GetChannel(entry.GetCueIndex());
+				Channel channel = AppController.ActiveProject().GetChannelAttribute(entry.GetCueIndex());
 				// Only entries before this load are searched, so a fixture already pending is not
 				// added twice.
 				if (FindPending(entry.GetCueIndex(), 0L, first) < 0L)
@@ -355,7 +355,7 @@ public sealed class PlaybackTrack
 					if (channel != null)
 						this._pending[i].Active = channel.GetBlendMode() == AttribLevelType.Intensity;
 					// Mode is still the default here, since ApplyKeyframe sets it later.
-					if (this._pending[i].Mode == LLOutputManager.FadeMode.Fade)
+					if (this._pending[i].Mode == LimeLight.LLOutputManager.FadeMode.Fade)
 					{
 						this._pending[i].MinLevel = entry.startLevel;
 						this._pending[i].ElapsedTime = entry.endLevel;
@@ -420,7 +420,7 @@ public sealed class PlaybackTrack
 			CueEntry entry = entries[(int)i];
 			if (entry.GetCueIndex() > -1)
 			{
-				Channel channel = AppController.ActiveProject().GetChannel(entry.GetCueIndex());
+				Channel channel = AppController.ActiveProject().GetChannelAttribute(entry.GetCueIndex());
 				// A fixture already in the from-state is retargeted in place, so it fades from its
 				// old state instead of from zero.
 				if ((existing = FindPending(entry.GetCueIndex(), 0L, first)) < 0L)
@@ -442,7 +442,7 @@ public sealed class PlaybackTrack
 						string message = StringDecoder.DecryptString(-580252081) + entry.GetCueIndex().ToString() + StringDecoder.DecryptString(-580252042);
 						AppController.LogMessage(LogDetail.Normal, this, message);
 					}
-					if (this._pending[next].Mode == LLOutputManager.FadeMode.Fade)
+					if (this._pending[next].Mode == LimeLight.LLOutputManager.FadeMode.Fade)
 					{
 						this._pending[next].MinLevel = entry.startLevel;
 						this._pending[next].ElapsedTime = entry.endLevel;
@@ -458,7 +458,7 @@ public sealed class PlaybackTrack
 				{
 					this._pending[existing].EndPoint = entry.GetFixture();
 					this._pending[existing].EndLevel = 1f;
-					if (this._pending[existing].Mode == LLOutputManager.FadeMode.Fade)
+					if (this._pending[existing].Mode == LimeLight.LLOutputManager.FadeMode.Fade)
 					{
 						this._pending[existing].MinLevel = entry.startLevel;
 						this._pending[existing].ElapsedTime = entry.endLevel;
@@ -593,7 +593,7 @@ public sealed class PlaybackTrack
 				}
 				else
 				{
-					Channel channel = AppController.ActiveProject().GetChannel(this._pending[i].FixtureId);
+					Channel channel = AppController.ActiveProject().GetChannelAttribute(this._pending[i].FixtureId);
 					if (channel != null)
 					{
 						if ((position = levels.BinarySearch(channel.GetGroupId())) >= 0)
@@ -609,14 +609,14 @@ public sealed class PlaybackTrack
 			// blends by intensity; otherwise it snaps.
 			if (!found)
 			{
-				Channel channel = AppController.ActiveProject().GetChannel(this._pending[i].FixtureId);
+				Channel channel = AppController.ActiveProject().GetChannelAttribute(this._pending[i].FixtureId);
 				if (channel != null)
 					this._pending[i].Mode = (channel.IsFlagOne() && channel.GetBlendMode() == AttribLevelType.Intensity)
-						? LLOutputManager.FadeMode.Fade
-						: LLOutputManager.FadeMode.Snap;
+						? LimeLight.LLOutputManager.FadeMode.Fade
+						: LimeLight.LLOutputManager.FadeMode.Snap;
 			}
 
-			if (this._pending[i].Mode == LLOutputManager.FadeMode.Snap)
+			if (this._pending[i].Mode == LimeLight.LLOutputManager.FadeMode.Snap)
 			{
 				this._pending[i].MinLevel = this._snapLevel;
 				this._pending[i].ElapsedTime = this._snapLevel;
@@ -662,7 +662,7 @@ public sealed class PlaybackTrack
 				this._output.Initialize((int)this._fadeCount);
 				for (int i = 0; i < this._fadeCount; i++)
 				{
-					Channel channel = AppController.ActiveProject().GetChannel(this._fades[i].FixtureId);
+					Channel channel = AppController.ActiveProject().GetChannelAttribute(this._fades[i].FixtureId);
 					// Channels with an owner index of zero or more are left out of the output.
 					if (channel != null && channel.GetOwnerIndex() < 0)
 					{

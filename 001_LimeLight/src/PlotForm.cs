@@ -41,7 +41,7 @@ public sealed class PlotForm : CustomFrameForm
 
 		// Data-change notices only set a flag while the timer runs, so bursts of changes cost one
 		// grid refresh per tick.
-		AppController.Show.bwk(new AgpEventHandler(RefreshData_CmnSeq));
+		AppController.Show.AddProcessedHandler(new AgpEventHandler(RefreshData_CmnSeq));
 
 		RefreshConfig_AppConfig();
 	}
@@ -321,7 +321,7 @@ public sealed class PlotForm : CustomFrameForm
 			// 0 and channelIndex 0 display as 1 and 1.
 			_txtUniverse.Text = StringDecoder.DecryptString(-580189922) + (objItem.universe.UniID + 1).ToString();
 			_txtStart.Text = (objItem.channelIndex + 1).ToString();
-			LimeLight.LLDataStructure.Fixture objFixture = AppController.ActiveProject().pjb(objItem.channelIndex, objItem.universe.UniID);
+			LimeLight.LLDataStructure.Fixture objFixture = AppController.ActiveProject().FindFixtureAtAddress(objItem.channelIndex, objItem.universe.UniID);
 			_txtFixtureID.Text = (objFixture == null) ? (string.Empty) : (objFixture.ToString());
 			_txtAreaCode.Text = objItem.label;
 			_txtCount.Text = objItem.GetLevel().ToString();

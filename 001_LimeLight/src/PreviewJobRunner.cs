@@ -37,9 +37,9 @@ public static class PreviewJobRunner
     PreviewJobRunner.cancelRequested = false;
     PreviewJobRunner.previewBusy = true;
     FormManager.GetMainWindow().showStatusWithIcon(StringDecoder.DecryptString(-580194253), StringDecoder.DecryptString(-580146551));
-    PreviewJobRunner.previewState = new StaticState(AppController.ActiveProject().por(), StringDecoder.DecryptString(-580192310));
+    PreviewJobRunner.previewState = new StaticState(AppController.ActiveProject().GetNextStaticStateNumber(), StringDecoder.DecryptString(-580192310));
     ShapeData data = (ShapeData) b;
-    FixtureGroup2 group = new FixtureGroup2(AppController.ActiveProject().pou());
+    FixtureGroup2 group = new FixtureGroup2(AppController.ActiveProject().GetNextSceneNumber());
     group.SetDisplayName(StringDecoder.DecryptString(-580192275) + group.GetLevel().ToString());
     group.PrimaryAttribute = data.Title;
     group.SecondaryAttribute = data.Comment;
@@ -49,7 +49,7 @@ public static class PreviewJobRunner
     group.SetPrimaryFlag(data.Visible);
     group.Mode = EffectMode.fzg;
     group.CustomData = data;
-    AppController.ActiveProject().pof(group);
+    AppController.ActiveProject().AddScene(group);
     string prefix = StringDecoder.DecryptString(-580177851) + group.GetLevel().ToString() + StringDecoder.DecryptString(-580159507);
     if (!PreviewJobRunner.BuildSteps(data, group))
     {
@@ -94,7 +94,7 @@ public static class PreviewJobRunner
       // A cancel that arrives during the build suppresses only the cue binding. previewState is
       // kept, so StartGenerate can still merge it.
       if (!PreviewJobRunner.cancelRequested)
-        PreviewJobRunner.previewCue = AppController.Show.bxa(PreviewJobRunner.previewState);
+        PreviewJobRunner.previewCue = AppController.Show.InsertCueItem(PreviewJobRunner.previewState);
       PreviewJobRunner.previewBusy = false;
       FormManager.GetMainWindow().Invoke((Delegate) data.Layout, (object) ShapeGeneratorForm.PreviewStatus.Previewing);
       FormManager.GetMainWindow().showStatusWithIcon(StringDecoder.DecryptString(-580192261), StringDecoder.DecryptString(-580164314));
@@ -110,7 +110,7 @@ public static class PreviewJobRunner
     if (!PreviewJobRunner.previewBusy)
     {
       if (PreviewJobRunner.previewCue != null)
-        AppController.Show.bwz().RemoveItem(PreviewJobRunner.previewCue);
+        AppController.Show.GetMasterCue().RemoveItem(PreviewJobRunner.previewCue);
       PreviewJobRunner.previewState = (StaticState) null;
     }
     else
@@ -125,7 +125,7 @@ public static class PreviewJobRunner
   {
     if (PreviewJobRunner.previewState != null)
     {
-      AppController.Show.bvq.MergeStaticState(PreviewJobRunner.previewState);
+      AppController.Show.PrimaryState.MergeStaticState(PreviewJobRunner.previewState);
       FormManager.GetMainWindow().Invoke((Delegate) b.Layout, (object) ShapeGeneratorForm.PreviewStatus.Normal);
     }
     else
@@ -140,7 +140,7 @@ public static class PreviewJobRunner
   {
     FormManager.GetMainWindow().showStatusWithIcon(StringDecoder.DecryptString(-580192363), StringDecoder.DecryptString(-580146551));
     ShapeData data = (ShapeData) b;
-    FixtureGroup2 group = new FixtureGroup2(AppController.ActiveProject().pou());
+    FixtureGroup2 group = new FixtureGroup2(AppController.ActiveProject().GetNextSceneNumber());
     group.SetDisplayName(StringDecoder.DecryptString(-580192275) + group.GetLevel().ToString());
     group.PrimaryAttribute = data.Title;
     group.SecondaryAttribute = data.Comment;
@@ -150,9 +150,9 @@ public static class PreviewJobRunner
     group.SetPrimaryFlag(data.Visible);
     group.Mode = EffectMode.fzg;
     group.CustomData = data;
-    AppController.ActiveProject().pof(group);
+    AppController.ActiveProject().AddScene(group);
     string prefix = StringDecoder.DecryptString(-580177851) + group.GetLevel().ToString() + StringDecoder.DecryptString(-580159507);
-    FixtureAttribApplier.BindingTarget target = AppController.ActiveProject().pqd();
+    FixtureAttribApplier.BindingTarget target = AppController.ActiveProject().GetOverrideState();
     if (!PreviewJobRunner.BuildSteps(data, group))
     {
       FormManager.GetMainWindow().showStatusWithIcon(StringDecoder.DecryptString(-580192342), StringDecoder.DecryptString(-580164307));
@@ -220,13 +220,13 @@ public static class PreviewJobRunner
       arrayList.Add((object) null);
     if (group.ShapeRecords == null)
       group.ShapeRecords = new ArrayList();
-    if (data.Shape.jng == null)
+    if (data.Shape.Plugin == null)
     {
       int num = (int) MessageBox.Show(StringDecoder.DecryptString(-580192531), StringDecoder.DecryptString(-580176392), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
       return false;
     }
     // A non-empty string returned here is shown as the error message and stops the build.
-    string str = data.Shape.jng.SetChaseInfo(data.Address, data.Channel, data.Universe);
+    string str = data.Shape.Plugin.SetChaseInfo(data.Address, data.Channel, data.Universe);
     if (str != string.Empty)
     {
       int num = (int) MessageBox.Show(str, StringDecoder.DecryptString(-580176392), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -252,7 +252,7 @@ public static class PreviewJobRunner
               {
                 // The step value is a fraction for level values, but it is also cast to an int to
                 // index data.Values. For example, 0.5 truncates to index 0.
-                float step = data.Shape.jng.GetStep(index3, index4);
+                float step = data.Shape.Plugin.GetStep(index3, index4);
                 if (data.Values[(int) step] is float)
                 {
                   // Linear blend between the first two values. For example, Values 0 and 100 with

@@ -80,9 +80,9 @@ sealed class PrintHelper
         bool shade = false;
         // Starts from the static row, so every page reprints the title and headers and then
         // resumes the list.
-        while (row < AppController.ActiveProject().pji())
+        while (row < AppController.ActiveProject().FixtureCount())
         {
-            Fixture r = AppController.ActiveProject().pje(row);
+            Fixture r = AppController.ActiveProject().GetFixtureByIndex(row);
             if (shade) e.Graphics.FillRectangle(Brushes.LightGray, h, yPosition - halfrowHeight, e.MarginBounds.Width, rowHeight);
             e.Graphics.DrawString(Convert.ToString(r.FixtureId + 1), fPlain, sb, new RectangleF(h + GetColumnWidth(columns, 0), yPosition, columns[0] - xMargin, rowHeight), drawStrFormat);
 
@@ -107,7 +107,7 @@ sealed class PrintHelper
         
         // The page number advances only when rows remain, and HasMorePages asks for another
         // PrintPage call.
-        if (row < AppController.ActiveProject().pji())
+        if (row < AppController.ActiveProject().FixtureCount())
         {
             page++;
             e.HasMorePages = true;

@@ -41,11 +41,6 @@ public sealed class ProgressBar2 : ImageLabel
         Refresh();
     }
 
-    public bool GetTextVisible()
-    {
-        return ShowText;
-    }
-
     public void SetTextVisible(bool value)
     {
         ShowText = value;

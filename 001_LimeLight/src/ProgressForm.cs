@@ -71,15 +71,15 @@ public sealed class ProgressForm : CustomFrameForm
         // 
         this.rDimmedMainButton1.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
         this.rDimmedMainButton1.BackColor = System.Drawing.Color.Transparent;
-        this.rDimmedMainButton1.SetClipRectangle(new System.Drawing.Rectangle(3, 2, 92, 34));
+        this.rDimmedMainButton1.SetContentBounds(new System.Drawing.Rectangle(3, 2, 92, 34));
         this.rDimmedMainButton1.SetFocusOnClick(true);
         this.rDimmedMainButton1.ForeColor = System.Drawing.Color.Transparent;
         this.rDimmedMainButton1.SetDisplayStyle(ImageToggleButton.DisplayStyle.Centered);
-        this.rDimmedMainButton1.SetImageFile(string.Empty);
-        this.rDimmedMainButton1.SetImageMask(System.Drawing.Color.Transparent);
+        this.rDimmedMainButton1.SetSourceName(string.Empty);
+        this.rDimmedMainButton1.SetTransparencyKey(System.Drawing.Color.Transparent);
         this.rDimmedMainButton1.Location = new System.Drawing.Point(379, 14);
         this.rDimmedMainButton1.Name = "rDimmedMainButton1";
-        this.rDimmedMainButton1.SetPluginEditor(null);
+        this.rDimmedMainButton1.SetExternalToolTip(null);
         this.rDimmedMainButton1.Size = new System.Drawing.Size(98, 38);
         this.rDimmedMainButton1.TabIndex = 20;
         this.rDimmedMainButton1.Text = "Okay";

@@ -960,12 +960,12 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
         reloadItem.Tag = StringDecoder.DecryptString(-580153616);
         contPooler_ctMenu.Items.Add(reloadItem);
 
-        if (AppController.ActiveProject().GetPresets().Count > 0)
+        if (AppController.ActiveProject().GetControlGroups().Count > 0)
         {
             contPooler_ctMenu.Items.Add(StringDecoder.DecryptString(-580178652));
             List<string> addedNames = new List<string>();
             ToolStripItem controlItem;
-            foreach (ControlGroup group in AppController.ActiveProject().GetPresets())
+            foreach (ControlGroup group in AppController.ActiveProject().GetControlGroups())
             {
                 foreach (DeviceControl control in group.MappableControls)
                 {

@@ -22,7 +22,7 @@ public sealed class ResultCollector
         entries.Sort(new PositionComparer());
         foreach (PositionedEntry item in entries)
         {
-            result.Insert(item.position, item.entry);
+            result.Add(item.position, item.entry);
         }
     }
 

@@ -42,7 +42,7 @@ public class SequenceStrip : FocusablePanel
 		// Runs after InitializeComponent so the null-sequence size rule in SetBoundsCore replaces
 		// the designer size.
 		SetSequence(null);
-		ColorScheme = AttributeKeys.iyh();
+		ColorScheme = AttributeKeys.GetFileCategory();
 		PaintOffset = 0;
 		isFrozen = false;
 	}
@@ -109,7 +109,7 @@ public class SequenceStrip : FocusablePanel
 		// Interval palettes move the marker by a share of the gap between this item's third
 		// channel and the next one's, or UpperBound for the last item. Example: start 100, end
 		// 150, fraction 0.4 gives 20 extra pixels.
-		if (sequence.GetPaletteType() == __palType.interval && fraction > 0f)
+		if (sequence.GetPaletteType() == __palType.scroll && fraction > 0f)
 		{
 			int start, end;
 			ColorSwatch current = sequence.GetItemChecked(index);
@@ -381,7 +381,7 @@ public class SequenceStrip : FocusablePanel
 			return 0f;
 		}
 		ColorSwatch swatch = sequence.GetItemChecked(index);
-		return swatch.Palette.azz(fraction);
+		return swatch.Palette.Interpolate(fraction);
 	}
 
 	private string GetStatusText(int index)

@@ -206,7 +206,7 @@ public sealed class ShapeGeneratorForm : CustomFrameForm
 
 	private void FillGroups()
 	{
-		AppController.ActiveProject().RootGroup.SetName(StringDecoder.DecryptString(-580175952));
+		AppController.ActiveProject().RootGroup.SetDisplayName(StringDecoder.DecryptString(-580175952));
 		this.groupComboBox.Items.Add(AppController.ActiveProject().RootGroup);
 		for (int i = 0; i < AppController.ActiveProject().FixtureGroupCount(); i++)
 		{

@@ -95,7 +95,7 @@ public sealed partial class ShowData
     public string FilePath;
     private System.Windows.Forms.Timer groupRefreshTimer = new System.Windows.Forms.Timer();
     private LimeLight.GUI.fixtureDisplay.__FixtDispLayout displayLayout;
-    private bool layoutChanged;
+    public bool layoutChanged;
     private bool removalCancelled;
     private DataChangedHandler dataChanged;
     public bool ShowAddresses;
@@ -2010,7 +2010,7 @@ public sealed partial class ShowData
                         sw.WriteStartElement("CAttribInfo");
                         Channel tempAttr = GetChannelAttribute(j);
                         sw.WriteElementString("fixtId", tempAttr.GetTarget().FixtureId.ToString()); //Fixture ID
-                        sw.WriteElementString("attName", tempAttr.GetAttributeName()); //Attribute name
+                        sw.WriteElementString("attName", tempAttr.GetTitle()); //Attribute name
                         float tmpVal = levels[j, i];
                         // The float is written as hex so that the value reads back exactly.
                         sw.WriteElementString("cVal", Span.SingleToHexString(tmpVal));
@@ -3230,7 +3230,7 @@ public sealed partial class ShowData
     public void SetMasterLevel(float val)
     {
         masterLevel = val;
-        AppController.Show.GetLevelDisplay().notifyNewData();
+        AppController.Show.GetMasterCue().notifyNewData();
     }
 
     public float GetMasterLevel()
@@ -3241,7 +3241,7 @@ public sealed partial class ShowData
     public void SetSpeedLevel(float val)
     {
         speedLevel = val;
-        AppController.Show.UpdateSpeed();
+        AppController.Show.NotifyActiveItems();
     }
 
     public float GetSpeedLevel()
@@ -3252,7 +3252,7 @@ public sealed partial class ShowData
     public void SetPrimaryRate(float val)
     {
         primaryRate = val;
-        AppController.Show.PrimaryFader.StateMaster = val;
+        AppController.Show.PrimaryState.StateMaster = val;
     }
 
     public float GetPrimaryRate()
@@ -3263,7 +3263,7 @@ public sealed partial class ShowData
     public void SetSecondaryRate(float val)
     {
         secondaryRate = val;
-        AppController.Show.SecondaryFader.StateMaster = val;
+        AppController.Show.ActiveState.StateMaster = val;
     }
 
     public float GetSecondaryRate()
@@ -3274,7 +3274,7 @@ public sealed partial class ShowData
     public void SetGridLevel(float val)
     {
         gridLevel = val;
-        AppController.Show.GetLevelDisplay().notifyNewData();
+        AppController.Show.GetMasterCue().notifyNewData();
     }
 
     public float GetGridLevel()
@@ -3286,7 +3286,7 @@ public sealed partial class ShowData
     {
         panLevel = val;
         NotifyDataChanged(panLevel, TrackItem.StateMaster);
-        AppController.Show.GetLevelDisplay().notifyNewData();
+        AppController.Show.GetMasterCue().notifyNewData();
     }
 
     public float GetPanLevel()
@@ -3298,7 +3298,7 @@ public sealed partial class ShowData
     {
         tiltLevel = val;
         NotifyDataChanged(tiltLevel, TrackItem.Colour);
-        AppController.Show.GetLevelDisplay().notifyNewData();
+        AppController.Show.GetMasterCue().notifyNewData();
     }
 
     public float GetTiltLevel()
@@ -3310,7 +3310,7 @@ public sealed partial class ShowData
     {
         zoomLevel = val;
         NotifyDataChanged(zoomLevel, TrackItem.ShapeIntensity);
-        AppController.Show.GetLevelDisplay().notifyNewData();
+        AppController.Show.GetMasterCue().notifyNewData();
     }
 
     public float GetZoomLevel()

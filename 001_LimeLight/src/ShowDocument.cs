@@ -107,7 +107,7 @@ InsertItem(someData, node);
 }
 
 public void InsertItem(int someData, ChainEntry gtnNode) {
-slots.fho(someData, gtnNode);
+slots.InsertItem(someData, gtnNode);
 }
 
 /// <summary>
@@ -116,7 +116,7 @@ slots.fho(someData, gtnNode);
 public void AddEmptyItems(int numItems) {
 if (numItems>0) {
 for (int i= 0; i<numItems; i++) {
-slots.fhm(new ChainEntry());
+slots.AddItem(new ChainEntry());
 }
 }
 }
@@ -133,7 +133,7 @@ public enum ChannelChange
 public void ApplyItemAction(int someData, ShowDocument.ChannelChange removeFlag) {
 if (someData>=0 && someData < slots.Count) {
 if (removeFlag==ShowDocument.ChannelChange.clear) {
-slots.fhp(someData).label=StringDecoder.DecryptString(-580165379);
+slots.GetItem(someData).label=StringDecoder.DecryptString(-580165379);
 } else {
 // remove element
 slots.RemoveAt(someData);
@@ -272,13 +272,13 @@ writer.WriteElementString(StringDecoder.DecryptString(-580166121), defaultSettin
 // remain visible in the file.
 if (slots!=null) {
 for (int i=0; i< slots.Count; i++) {
-if (slots.fhp(i) != null) {
+if (slots.GetItem(i) != null) {
 writer.WriteStartElement(StringDecoder.DecryptString(-580166120));
 writer.WriteAttributeString(StringDecoder.DecryptString(-580161849), i.ToString());
-if (slots.fhp(i).parentIndex >=0) {
-writer.WriteAttributeString(StringDecoder.DecryptString(-580166103), slots.fhp(i).parentIndex.ToString());
+if (slots.GetItem(i).parentIndex >=0) {
+writer.WriteAttributeString(StringDecoder.DecryptString(-580166103), slots.GetItem(i).parentIndex.ToString());
 }
-writer.WriteString(slots.fhp(i).label);
+writer.WriteString(slots.GetItem(i).label);
 writer.WriteEndElement();
 }
 }// for
@@ -363,7 +363,7 @@ errorDesc=e.Message;
 
 private void writeChannel(XmlTextWriter writer, Channel channel) {
 writer.WriteStartElement(StringDecoder.DecryptString(-580166507));
-writer.WriteElementString(StringDecoder.DecryptString(-580167220), channel.__n88848e00fdea76bd9b040af3());
+writer.WriteElementString(StringDecoder.DecryptString(-580167220), channel.GetTitle());
 if (channel.GetLabel()!=string.Empty) {
 writer.WriteElementString(StringDecoder.DecryptString(-580166504), channel.GetDisplayName());
 }
@@ -418,7 +418,7 @@ writeRange(writer, StringDecoder.DecryptString(-580162429), adapter.GetCenterMar
 }
 } else if (editor is SortableItem3) {
 SortableItem3 item= editor as SortableItem3;
-writer.WriteAttributeString(StringDecoder.DecryptString(-580161849), item.Key.cwz);
+writer.WriteAttributeString(StringDecoder.DecryptString(-580161849), item.Key.Name);
 if (item is CurveAxisItem) {
 writer.WriteAttributeString(StringDecoder.DecryptString(-580163331), ((CurveAxisItem)item).orientation.ToString());
 } else if (item is ChannelSlider) {
@@ -538,7 +538,7 @@ pad=padValue(writer, maxNameLength, imageSwatch.GetFileName());
 }
 writer.WriteAttributeString(pad + StringDecoder.DecryptString(-580163286), swatch.GetColorValue());
 pad=padValue(writer, maxValueLength, swatch.GetColorValue());
-if (track.GetPaletteType()==LimeLight.LLDataStructure.__palType.color) {
+if (track.GetPaletteType()==LimeLight.LLDataStructure.__palType.scroll) {
 writer.WriteAttributeString(pad + StringDecoder.DecryptString(-580167283), swatch.GetThirdChannel().ToString());
 } else {
 writer.WriteAttributeString(pad + StringDecoder.DecryptString(-580167277), swatch.GetFirstChannel().ToString());

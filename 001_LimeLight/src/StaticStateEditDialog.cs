@@ -35,7 +35,7 @@ public sealed class StaticStateEditDialog : CustomFrameForm, IFixtureList
 		label2.Text = "Apply Active States as shown to selected cue." + System.Environment.NewLine + "Check the fixtures that should be affected.";
 
 		// Any show state change allows the next user close to close the dialog.
-		AppController.Show.OnStateChanged(new System.EventHandler(delegate(object sender, System.EventArgs args) 
+		AppController.Show.AddAnyChanged(new System.EventHandler(delegate(object sender, System.EventArgs args) 
 			{ shouldClose = true; }
 		));
 		this.FormClosing += new FormClosingEventHandler(delegate(object sender, System.Windows.Forms.FormClosingEventArgs args) 
@@ -146,7 +146,7 @@ public sealed class StaticStateEditDialog : CustomFrameForm, IFixtureList
 					}
 					else
 					{
-						AppController.Show.InstantRelease();
+						AppController.Show.ClearScene(false);
 						break;
 					}
 				}
@@ -162,7 +162,7 @@ public sealed class StaticStateEditDialog : CustomFrameForm, IFixtureList
 					shouldClose = false;
 					SelectedFixtureList.Add(att);
 				}
-			AppController.Show.SetAppliedStaticState(this, val);
+			AppController.Show.MergePendingState(this, val);
 			this.Close();
 		}));
 		// 
@@ -290,7 +290,7 @@ public sealed class StaticStateEditDialog : CustomFrameForm, IFixtureList
 			// Id 1 is the replace choice offered by GetItems; ids 2 and 3 fall through to closing.
 			if (channel.Id == 1)
 			{
-				Cue cue = AppController.ActiveProject().FindCue(cueNumber);
+				Cue cue = AppController.ActiveProject().GetCue(cueNumber);
 				// With one state selected, the binding whose level matches its time gets the new
 				// source; otherwise every selected state is removed and the fixture is added once.
 				if (SelectedFixtureList.Count == 1)

@@ -444,7 +444,7 @@ public sealed class StaticStateEditDialog2 : CustomFrameForm {
         ShowInTaskbar = false;
         this.SizeGripStyle = SizeGripStyle.Hide;
         this.StartPosition = FormStartPosition.CenterScreen;
-        this.gir(new Size(567, 617));
+        this.SetRestoredSize(new Size(567, 617));
         this.Text = StringDecoder.DecryptString(-580225265);
         this.Load += new EventHandler((sender, args) => this.nameTextBox.Focus());
         this.Shown += new EventHandler((sender, args) => this.nameTextBox.Focus());
@@ -539,7 +539,7 @@ public sealed class StaticStateEditDialog2 : CustomFrameForm {
     private void LoadItem(Fixture2 item) {
         // Paired with the calls in OnFormClosed and OnVisibleChanged, which pass false or the
         // current visibility.
-        AppController.Tasks.epn(true);
+        AppController.Tasks.SetSuspended(true);
         editedItem = item;
         ClearFields();
         string nextNumber;
@@ -872,11 +872,11 @@ public sealed class StaticStateEditDialog2 : CustomFrameForm {
     }
 
     private void OnFormClosed(object sender, FormClosedEventArgs args) {
-        AppController.Tasks.epn(false);
+        AppController.Tasks.SetSuspended(false);
     }
 
     private void OnVisibleChanged(object sender, EventArgs args) {
-        AppController.Tasks.epn(this.Visible);
+        AppController.Tasks.SetSuspended(this.Visible);
     }
 
     /// <summary>
@@ -887,13 +887,13 @@ public sealed class StaticStateEditDialog2 : CustomFrameForm {
         var textBox = sender as TextBox;
         var value = EnumHelper.ParseLong(ref args, ref textBox);
         if (args.Cancel) {
-            FormManager.GetMainWindow().hox(StringDecoder.DecryptString(-580225617), StringDecoder.DecryptString(-580164307));
+            FormManager.GetMainWindow().showStatusWithIcon(StringDecoder.DecryptString(-580225617), StringDecoder.DecryptString(-580164307));
             textBox.Text = StringDecoder.DecryptString(-580178644);
         }
 
         if ((textBox.Name == StringDecoder.DecryptString(-580225061)) && (value > 100)) {
             this.speedTextBox.Text = StringDecoder.DecryptString(-580225711);
-            FormManager.GetMainWindow().hox(StringDecoder.DecryptString(-580225689), StringDecoder.DecryptString(-580164307));
+            FormManager.GetMainWindow().showStatusWithIcon(StringDecoder.DecryptString(-580225689), StringDecoder.DecryptString(-580164307));
         }
     }
 }

@@ -25,19 +25,19 @@ public sealed class StatusCode : ChannelValueBase {
     /// <summary>
     /// The constructor is private, so the static fields are the only instances.
     /// </summary>
-    private StatusCode(CommandCode value) { intValue = (int)value; }
+    private StatusCode(CommandCode value) { packed = (int)value; }
 
-    public override int GetHashCode() { return intValue; }
+    public override int GetHashCode() { return packed; }
     public override bool Equals(object value) {
         // Any object that is not a StatusCode, including null, compares unequal.
         if (!(value is StatusCode)) return false;
         else {
             StatusCode ei = (StatusCode)value;
-            return intValue == ei.intValue;
+            return packed == ei.packed;
         }
     }
 
-    public CommandCode ToCode() { return (CommandCode)intValue; }
+    public CommandCode ToCode() { return (CommandCode)packed; }
     
     public override MessageKind GetHeader()
     { 

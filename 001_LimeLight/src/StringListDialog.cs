@@ -139,7 +139,7 @@ public sealed class StringListDialog : CustomFrameForm
 		this.MinimizeBox = false;
 		this.Name = StringDecoder.DecryptString(-580153270);
 		this.ShowIcon = false;
-		this.SetMinimumSize(new Size(313, 274));
+		this.SetRestoredSize(new Size(313, 274));
 		this.Text = StringDecoder.DecryptString(-580153241);
 		this.ResumeLayout(false);
 		this.PerformLayout();

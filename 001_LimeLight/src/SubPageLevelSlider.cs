@@ -240,12 +240,12 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 		{
 			this.splitter = new SubPageLevelSlider.SubPageSplitter(pageName, state, restChannel);
 		}
-		this.SetMode(ItemBinder.CellState.Pending);
+		this.SetMode(ItemBinder.CellState.Learning);
 	}
 	public void SetDragPayload(Fixture2 payload)
 	{
 		this.dragPayload = payload;
-		this.SetMode(ItemBinder.CellState.Pending);
+		this.SetMode(ItemBinder.CellState.Learning);
 	}
 	public void SetMode(ItemBinder.CellState mode)
 	{
@@ -260,7 +260,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 	{
 		this.dragPayload = null;
 		this.splitter = null;
-		this.SetMode(ItemBinder.CellState.Empty);
+		this.SetMode(ItemBinder.CellState.Normal);
 	}
 	public void SetPageTitle(string title)
 	{
@@ -394,7 +394,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 			this.fader.AddOutputChanged(new EventHandler(this.OnOutputChanged));
 			this.fader.AddFlagChanged(new EventHandler(this.OnFlagChanged));
 			this.SetLevel(this.fader.GetCurrentLevel());
-			this.fader.api = this.Theme;
+			this.fader.controlSurface = this.Theme;
 		}
 		else
 		{
@@ -611,7 +611,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 		Fader channelFader = this.GetChannelForLevel();
 		if (channelFader != null)
 		{
-			channelFader.api = this.Theme;
+			channelFader.controlSurface = this.Theme;
 		}
 	}
 	public PulseSequenceForm GetTarget()
@@ -713,7 +713,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 			pageFader.SetSource(pageState);
 			foreach (FixtureSetting current in this.sourceState)
 			{
-				if (AppController.Cache.iyn(current.AttribName).mni == this.pageName)
+				if (AppController.Cache.ResolveEntry(current.AttribName).category == this.pageName)
 				{
 					pageState.AddLevel(current);
 					pageFader.AddTag(current.AttribName);

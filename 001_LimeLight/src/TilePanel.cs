@@ -619,8 +619,8 @@ public sealed class TilePanel : System.Windows.Forms.UserControl, IEnumerable {
 	/// </summary>
 	public void AddCell( AttributeEditorBase cellDesigner, Size s ) {
 
-		if( numberOfRows < 0 && cellDesigner.GetDocument().getNumColumns() > 0 ) {
-			numberOfRows = cellDesigner.GetDocument().getNumColumns();
+		if( numberOfRows < 0 && cellDesigner.GetDocument().GetPriority() > 0 ) {
+			numberOfRows = cellDesigner.GetDocument().GetPriority();
 		}
 
 		if( cellDesigner.selectedIndex > numberOfRowsInCollection ) {

@@ -358,7 +358,7 @@ public sealed class ToolbarPanel : UserControl
         if (source.GetLevel() > 0d)
         {
             // With no selected fixture or no matching controller the fixture counts as inactive.
-            controller = source.FindShape(AppController.ActiveProject().selection.mostSelFixture);
+            controller = source.FindShape(AppController.ActiveProject().RootGroup.mostSelFixture);
             if (controller == null)
             {
                 return false;
@@ -366,7 +366,7 @@ public sealed class ToolbarPanel : UserControl
             return controller.GetCurrentState() == SyncHub.SwitchState.On;
         }
 
-        Fixture fixture = AppController.ActiveProject().selection.mostSelFixture;
+        Fixture fixture = AppController.ActiveProject().RootGroup.mostSelFixture;
         if (fixture == null)
         {
             return false;
@@ -402,13 +402,13 @@ public sealed class ToolbarPanel : UserControl
         {
             if (useProjectTarget)
             {
-                stateButton.SetState(AppController.ActiveProject().GetDefaultBindingTarget());
+                stateButton.SetState(AppController.ActiveProject().GetOverrideState());
             }
         }
 
         // The state enum is sent as its integer value, so reordering SwitchState changes what is
         // written.
-        FixtureAttribApplier.ApplyNamedAttribWithValue((int)state, key, stateButton.GetState(), AttributeKeys.GetActiveSource());
+        FixtureAttribApplier.ApplyNamedAttribWithValue((int)state, key, stateButton.GetState(), AttributeKeys.GetDefaultCategory());
         SyncButtonState();
     }
 
@@ -456,7 +456,7 @@ public sealed class ToolbarPanel : UserControl
     public void RefreshFixtureSelection()
     {
         fixtureItem.SetItemData(source);
-        fixtureItem.SetFixture(AppController.ActiveProject().selection.mostSelFixture);
+        fixtureItem.SetFixture(AppController.ActiveProject().RootGroup.mostSelFixture);
     }
 
     /// <summary>
@@ -466,7 +466,7 @@ public sealed class ToolbarPanel : UserControl
     public void SyncButtonState()
     {
         bool active = IsFixtureActive();
-        Fixture fixture = AppController.ActiveProject().selection.mostSelFixture;
+        Fixture fixture = AppController.ActiveProject().RootGroup.mostSelFixture;
         if (fixture == null)
         {
             return;

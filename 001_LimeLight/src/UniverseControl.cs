@@ -13,7 +13,7 @@ public sealed partial class UniverseControl
 	/// </summary>
 	public static void SetChannelMode(int universe, int channel, UniverseControl.ChannelMode mode)
 	{
-		Universe[] universes = AppController.ActiveProject().GetUniverses(universe - 1);
+		Universe[] universes = AppController.ActiveProject().GetUniversesById(universe - 1);
 		if (universes == null)
 		{
 			return;
@@ -29,7 +29,7 @@ public sealed partial class UniverseControl
 	/// </summary>
 	public static UniverseControl.ChannelMode GetChannelMode(int universe, int channel)
 	{
-		Universe item = AppController.ActiveProject().GetUniverse(universe - 1);
+		Universe item = AppController.ActiveProject().GetFirstUniverse(universe - 1);
 		if (item != null)
 		{
 			if (item.GetChannelController(channel) != Universe.ControlSource.External)
@@ -43,7 +43,7 @@ public sealed partial class UniverseControl
 
 	public static void SetChannelLevel(int universe, int channel, byte level)
 	{
-		Universe[] universes = AppController.ActiveProject().GetUniverses(universe - 1);
+		Universe[] universes = AppController.ActiveProject().GetUniversesById(universe - 1);
 		if (universes == null)
 		{
 			return;
@@ -59,7 +59,7 @@ public sealed partial class UniverseControl
 	/// </summary>
 	public static byte GetChannelLevel(int universe, int channel)
 	{
-		Universe item = AppController.ActiveProject().GetUniverse(universe - 1);
+		Universe item = AppController.ActiveProject().GetFirstUniverse(universe - 1);
 		if (item == null)
 		{
 			return 0;
@@ -73,7 +73,7 @@ public sealed partial class UniverseControl
 	/// </summary>
 	public static unsafe void SetChannelLevels(int universe, int startChannel, int count, IntPtr levels)
 	{
-		Universe[] universes = AppController.ActiveProject().GetUniverses(universe - 1);
+		Universe[] universes = AppController.ActiveProject().GetUniversesById(universe - 1);
 		if (universes == null)
 		{
 			return;

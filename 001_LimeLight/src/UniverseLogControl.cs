@@ -53,15 +53,15 @@ public sealed class UniverseLogControl : System.Windows.Forms.UserControl
 
 		// One root node per universe slot is created first, so a universe's UniID can index the
 		// root nodes directly.
-		for (int i = 0; i < AppController.ActiveProject().pis(); i++)
+		for (int i = 0; i < AppController.ActiveProject().GetUniverseCount(); i++)
 		{
 			String _label = LimeLight.Properties.Resources.universe_default + (i + 1);
 			this.treeView.Nodes.Add(new SortableItem(_label, "universe"));
 		}
 
-		for (int i = 0; i < AppController.ActiveProject().pie(); i++)
+		for (int i = 0; i < AppController.ActiveProject().InterfaceCount(); i++)
 		{
-			Interface _intf = AppController.ActiveProject().pic(i);
+			Interface _intf = AppController.ActiveProject().GetInterface(i);
 			if (_intf.UniverseCount > 0)
 			{
 				foreach (Universe _univ in _intf.Universes)
@@ -109,7 +109,7 @@ public sealed class UniverseLogControl : System.Windows.Forms.UserControl
 		TreeNode _selNode = treeView.SelectedNode.Parent == null ? treeView.SelectedNode : treeView.SelectedNode.Parent;
 		int _module_index = _selNode.Index;
 
-		Universe[] _dmxArray = AppController.ActiveProject().piu(_module_index);
+		Universe[] _dmxArray = AppController.ActiveProject().GetUniversesById(_module_index);
 
 		// The node must have a source dmx universe attached
 		if (_dmxArray == null || _dmxArray.Length == 0)

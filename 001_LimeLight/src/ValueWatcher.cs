@@ -35,6 +35,6 @@ internal sealed class ValueWatcher
     {
         // Calling HasChanged here updates LastValue, so displaying the watcher consumes a pending
         // change.
-        return Source.GetName() + ": " + (HasChanged() ? "true" : "false");
+        return Source.GetTitle() + ": " + (HasChanged() ? "true" : "false");
     }
 }

@@ -416,7 +416,7 @@ sealed public class WinGlobalDeviceMenu : CustomFrameForm
         this.MaximizeBox = false;
         this.Name = "WinGlobalDeviceMenu";
         this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-        this.SetMinimumSize(new System.Drawing.Size(539, 571));
+        this.MinimumSize = new System.Drawing.Size(539, 571);
         this.Text = "Global Device Editor";
         this.Load += new System.EventHandler(this.DeviceSelect_Load);
         ((System.ComponentModel.ISupportInitialize)(this.numericBankCount)).EndInit();
@@ -543,7 +543,7 @@ sealed public class WinGlobalDeviceMenu : CustomFrameForm
     }
     void serializeSubpage(SubPageControl s)
     {
-        AppController.ActiveProject().AddSubPage(s);
+        AppController.ActiveProject().AddExtraObject(s);
         AppController.SaveCurrentProject();
     }
     /// <summary>

@@ -113,7 +113,7 @@ public sealed class FixtureLayoutDialog : CustomFrameForm
         InitializeComponent(); /// setup stock UI for this dialog 
         /// get fixtures, get top value then find multiple for it in picturebox units +1 
         FixturePageForm fixPanel = FormManager.GetFormInstance(__FormTypes.Fixtures) as FixturePageForm;
-        fixtureTotal = fixPanel.GetPageData().FixtureCount();
+        fixtureTotal = fixPanel.GetPageData().GetFixtureCount();
         int cellMinSize = (int)(fixtureDisplay.SizeSmall.Width / fixPanel.GetPageZoom());
         // Rounds up to the next grid multiple, even when already on one. Example: width 40, zoom
         // 1, grid 16 gives 40/16+1 = 3, so 48; width 32 also gives 48.
@@ -318,16 +318,16 @@ public sealed class FixtureLayoutDialog : CustomFrameForm
         if (fixPanel.GetPageData() == null) { Close(); return; }
 
         /// if the layout and fixture total don't add up
-        if (this.colorTrackBarBlue.GetValue() * this.colorTrackBarGreen.GetValue() < fixPanel.GetPageData().FixtureCount())
+        if (this.colorTrackBarBlue.GetValue() * this.colorTrackBarGreen.GetValue() < fixPanel.GetPageData().GetFixtureCount())
             if (MessageDialog.ShowMessage("Layout Fixtures?", "This group of fixtures has more fixtures then available units. \r\nDo you wish to continue?", "Cancel", StringDecoder.DecryptString(-580158103), string.Empty, MessageDialog.IconKind.Question) == MessageDialog.MessageResult.Cancel) { return; }
 
         /// if there are more units then fixtures, tell the user this someone is eating fixtures
-        if (this.colorTrackBarBlue.GetValue() * this.colorTrackBarGreen.GetValue() > fixPanel.GetPageData().FixtureCount())
+        if (this.colorTrackBarBlue.GetValue() * this.colorTrackBarGreen.GetValue() > fixPanel.GetPageData().GetFixtureCount())
             FormManager.GetMainWindow().Details("Layout Fixtures", "There are less fixtures in the layout then on stage, extra fixtures moved to top left corner.");
 
         // Index of the next fixture to place; setPosition advances it.
         int N = 0;
-        System.Collections.ArrayList listFx = fixPanel.GetPageData().GetFixtureList();
+        System.Collections.ArrayList listFx = fixPanel.GetPageData().GetSortedFixtures();
         //for vert top to bottom then left to right horz
         if (this.radioButtonTopBottom.Checked == true)
         {

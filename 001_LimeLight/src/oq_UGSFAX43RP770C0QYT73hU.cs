@@ -175,7 +175,7 @@ public sealed class MainForm3 : ControlSurfaceBase {
 
   public override void UpdatePageDisplay(int b, bool c) {
     // Pager values are one-based pages, while PageFlags is indexed from zero.
-    exclusiveButton.SetActiveState(AppController.ActiveProject().PageFlags[(int)(Pager.GetValue() - 1 * (1))]);
+    exclusiveButton.SetActiveState(AppController.ActiveProject().ConfigFlags[(int)(Pager.GetValue() - 1 * (1))]);
     int e;
     for (e = 0; e < tracks.Length; e++) {
       tracks[e].SetChannel(b);
@@ -193,7 +193,7 @@ public sealed class MainForm3 : ControlSurfaceBase {
       g.SetCurrentPageWithTalkback = b;
     }
 
-    var h = AppController.ActiveProject().GetPageName(b);
+    var h = AppController.ActiveProject().GetSlotLabelAlt(b);
     if (h != null && h != string.Empty) {
       Text = title + StringDecoder.DecryptString(-580228255) + h;
     }
@@ -209,7 +209,7 @@ public sealed class MainForm3 : ControlSurfaceBase {
     exclusiveButton.SetActiveState(!exclusiveButton.GetActiveState());
 
     // The exclusive flag is stored per page, so switching pages restores each page's own setting.
-    AppController.ActiveProject().PageFlags[(int)(Pager.GetValue() - 1 * (1))] = exclusiveButton.GetActiveState();
+    AppController.ActiveProject().ConfigFlags[(int)(Pager.GetValue() - 1 * (1))] = exclusiveButton.GetActiveState();
 
     // Channel 2 carries the exclusive state as 1 or 0.
     RaiseValueChanged(2, exclusiveButton.GetActiveState() ? 1 : 0);
@@ -218,7 +218,7 @@ public sealed class MainForm3 : ControlSurfaceBase {
   public override void HandleHostMessage(object[] b) {
     base.HandleHostMessage(b);
 
-    exclusiveButton.SetActiveState(AppController.ActiveProject().PageFlags[(int)(Pager.GetValue() - 1 * (1))]);
+    exclusiveButton.SetActiveState(AppController.ActiveProject().ConfigFlags[(int)(Pager.GetValue() - 1 * (1))]);
   }
 
   public bool IsFlagOn() {
@@ -246,7 +246,7 @@ public sealed class MainForm3 : ControlSurfaceBase {
     // Remains -1 until a track has been right-clicked.
     if (menuTrackIndex >= 0) {
       tracks[menuTrackIndex].SetTrackLevel(0f);
-      AppController.ActiveProject().ReleaseFader(tracks[menuTrackIndex].GetTrack());
+      AppController.ActiveProject().RemoveTimedEvent(tracks[menuTrackIndex].GetTrack());
       tracks[menuTrackIndex].Reset();
     }
   }
@@ -304,7 +304,7 @@ public sealed class MainForm3 : ControlSurfaceBase {
 
   protected override void OnActionInvoked(ActionArgs b, string c) {
     if (b == ActionArgs.Rename) {
-      AppController.ActiveProject().SetPageName((int)Pager.GetValue(), c);
+      AppController.ActiveProject().SetSlotLabelAlt((int)Pager.GetValue(), c);
 
       Text = title + StringDecoder.DecryptString(-580228255) + c;
     }
@@ -377,7 +377,7 @@ public sealed class MainForm3 : ControlSurfaceBase {
     Pager.Margin = new Padding(1, 0, 1, 6);
     Pager.Size = new Size(30, 89);
     Pager.TabIndex = 2;
-    Pager.AddScrollListener(new ScrollEventHandler((b, c) => {
+    Pager.AddScrollHandler(new ScrollEventHandler((b, c) => {
       if (Pager.GetValue() >= 1 * (1) && Pager.GetValue() <= 20 * (1)) {
         OnPageChanged((int)Pager.GetValue());
       }
@@ -788,7 +788,7 @@ internal sealed class FixtureTreeView : ColumnTreeView {
 
     if (group != null) {
       foreach (FixtureItem e in group) {
-        var f = e.Fixture.GetAllCustomPalettesForType(AttributeKeys.PaletteType());
+        var f = e.Fixture.GetAllCustomPalettesForType(AttributeKeys.GetDefaultCategory());
 
         foreach (ChannelGroup g in f) {
           var h = palettes.BinarySearch(g);

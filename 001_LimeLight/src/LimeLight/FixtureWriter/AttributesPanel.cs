@@ -634,7 +634,7 @@ namespace LimeLight.FixtureWriter
 			//
 			// _rangeChainControl
 			//
-			this._rangeChainControl.SetMode(NumericPairControl.EditMode.Append);
+			this._rangeChainControl.SetMode(NumericPairControl.EditMode.ModeOne);
 			this._rangeChainControl.Location = new System.Drawing.Point(132, 206);
 			this._rangeChainControl.SetMaxHighlight(false);
 			this._rangeChainControl.SetMinHighlight(false);
@@ -1341,7 +1341,7 @@ namespace LimeLight.FixtureWriter
 				}
 			}
 
-			_rangeChainControl.SetMode(NumericPairControl.EditMode.Append);
+			_rangeChainControl.SetMode(NumericPairControl.EditMode.ModeOne);
 		}
 
 		private void UpdateCurrentFixtureTypeIcon()
@@ -1612,7 +1612,7 @@ namespace LimeLight.FixtureWriter
 			AddLinkItem(StringDecoder.DecryptString(-580157877), null);
 			AddLinkItem(StringDecoder.DecryptString(-580157869), null);
 
-			string key = AttributeKeys.ToKey(attribute.GetBoundTarget().GetTitle());
+			string key = AttributeKeys.GetGroupKey(attribute.GetBoundTarget().GetTitle());
 			foreach (ControlEntry2 entry in _editAttribute.GetBoundTarget().Source.channels)
 			{
 				string name = entry.Name;
@@ -1693,7 +1693,7 @@ namespace LimeLight.FixtureWriter
 		{
 			_linkComboBox.Items.Clear();
 
-			string key = AttributeKeys.ToKey(attribute.GetBoundTarget().GetTitle());
+			string key = AttributeKeys.GetGroupKey(attribute.GetBoundTarget().GetTitle());
 			int group = -1;
 
 			foreach (ControlEntry2 entry in _editAttribute.GetBoundTarget().Source.channels)
@@ -2186,7 +2186,7 @@ namespace LimeLight.FixtureWriter
 
 		private void ProcessRangeUpdates()
 		{
-			while (_rangeWorker.WaitWhilePaused() == System.Threading.ThreadState.Running)
+			while (_rangeWorker.WaitWhilePaused() == ThreadWorker.WaitResult.TerminationNotSignaled)
 			{
 				PendingUpdate update = null;
 				// The queue is shared with the UI thread, which adds to it in QueueRangeUpdate.
@@ -2384,7 +2384,7 @@ namespace LimeLight.FixtureWriter
 					else
 					{
 						ControlEntry2 entry = new ControlEntry2(_editAttribute is CurveAxisItem ? ItemOwner.Orientation : ItemOwner.Slider);
-						entry.Name = AttributeKeys.ToKey(_editAttribute.GetBoundTarget().GetTitle());
+						entry.Name = AttributeKeys.GetGroupKey(_editAttribute.GetBoundTarget().GetTitle());
 						_editAttribute.GetBoundTarget().Source.channels.Add(entry);
 						SortableItem3 item = _editAttribute as SortableItem3;
 						item.Key = entry;
@@ -2489,13 +2489,13 @@ namespace LimeLight.FixtureWriter
 		{
 			// The row that was clicked becomes a linked row holding its values. The new row below
 			// it takes the append role.
-			previous.SetMode(NumericPairControl.EditMode.Linked);
+			previous.SetMode(NumericPairControl.EditMode.ModeTwo);
 			previous.SetMinValue(minValue);
 			previous.SetMaxValue(maxValue);
 
 			NumericPairControl control = new NumericPairControl(previous, null);
 			previous.next = control;
-			control.SetMode(NumericPairControl.EditMode.Append);
+			control.SetMode(NumericPairControl.EditMode.ModeOne);
 			control.Location = new Point(previous.Left, previous.Bottom + 6);
 			control.AddModeOneClickHandler(new EventHandler(RangeControl_AddClick));
 			control.AddModeTwoClickHandler(new EventHandler(RangeControl_RemoveClick));
@@ -2572,7 +2572,7 @@ namespace LimeLight.FixtureWriter
 			if (last == null)
 			{
 				last = _rangeChainControl;
-				_rangeChainControl.SetMode(NumericPairControl.EditMode.Append);
+				_rangeChainControl.SetMode(NumericPairControl.EditMode.ModeOne);
 			}
 
 			if (last != null)

@@ -13,7 +13,7 @@ namespace LimeLight.LLDataStructure {
     /// positions one to one.
     /// </summary>
     public class Cue : MeasureSetting, IStateSource, IFreshCopyable, IColourStackSource, ISlotReferencer, IDataTableManager {
-        public const string ClassTagStatic = @"Cue";
+        public static readonly string ClassTagStatic = StringDecoder.DecryptString(-580173439);
         /// <summary>
         /// Add notification of recently updated data
         /// </summary>
@@ -46,7 +46,7 @@ namespace LimeLight.LLDataStructure {
         /// <param name="newId">id of the new cue</param>
         /// <param name="newName">name of the new cue</param>
         public Cue(double newId, string newName) : base(newId, newName) {
-            elementName = @"Cue";
+            elementName = ClassTagStatic;
             stack = new ArrayList();
             these_states = new FixtureList();
             clcListStateChanged = new ListStateEventHandler(onListStateChanged);

@@ -20,11 +20,11 @@ namespace LimeLight.LLDataStructure
         /// <summary>
         /// Class tag for general cuelists clcs or csls
         /// </summary>
-        public const string ClassTagStatic = "CueList";
+        public static readonly string ClassTagStatic = StringDecoder.DecryptString(-580173404);
         /// <summary>
         /// Class tag to identify manual chases with cuelists
         /// </summary>
-        public const string ClassTagStaticChase = "ManChase";
+        public static readonly string ClassTagStaticChase = StringDecoder.DecryptString(-580150134);
 
         // The CueList accepts control pulses and runs its current Cue list item
         PulseGen controlPulseGen;
@@ -107,14 +107,15 @@ namespace LimeLight.LLDataStructure
             CueBinding newSlotSel = new CueBinding(newItem, this);
             if (importedSS != null)
             {
-                newSlotSel.GetPropertyBag().SetFadeType(importedSS.GetPropertyBag().GetFadeType());
+                newSlotSel.GetPropertyBag().SetTime(importedSS.GetPropertyBag().GetTime());
                 newSlotSel.GetPropertyBag().SetSpeed(importedSS.GetPropertyBag().GetSpeed());
-                newSlotSel.GetPropertyBag().SetCrossFadePercent(importedSS.GetPropertyBag().GetCrossFadePercent());
-                newSlotSel.GetPropertyBag().SetEnabled(importedSS.GetPropertyBag().GetEnabled());
-                newSlotSel.GetPropertyBag().SetChannelMask(importedSS.GetPropertyBag().GetChannelMask());
-                newSlotSel.GetPropertyBag().SetGroupType(importedSS.GetPropertyBag().GetGroupType());
-                newSlotSel.GetPropertyBag().SetComboType(importedSS.GetPropertyBag().GetComboType());
-                newSlotSel.GetPropertyBag().SetChangeType(importedSS.GetPropertyBag().GetChangeType());
+                newSlotSel.GetPropertyBag().SetRate(importedSS.GetPropertyBag().GetRate());
+                newSlotSel.GetPropertyBag().SetOffset(importedSS.GetPropertyBag().GetOffset());
+                newSlotSel.GetPropertyBag().SetDuration(importedSS.GetPropertyBag().GetDuration());
+                newSlotSel.GetPropertyBag().SetWeight(importedSS.GetPropertyBag().GetWeight());
+                newSlotSel.GetPropertyBag().SetStrength(importedSS.GetPropertyBag().GetStrength());
+                newSlotSel.GetPropertyBag().SetAngle(importedSS.GetPropertyBag().GetAngle());
+                newSlotSel.GetPropertyBag().SetSeed(importedSS.GetPropertyBag().GetSeed());
                 newSlotSel.SetOffsetLabel(importedSS.GetOffsetLabel());
                 newSlotSel.SetOffset(importedSS.GetOffset());
                 if (importedSS.GetChildren() != null)
@@ -619,15 +620,15 @@ namespace LimeLight.LLDataStructure
                 _cueDataTable = new DataTable(GetElementName());
                 lock (_cueDataTable)
                 {
-                    _cueDataTable.Columns.Add("ListPos", typeof(int));
-                    _cueDataTable.Columns.Add("Type");
-                    _cueDataTable.Columns.Add("CueName");
-                    _cueDataTable.Columns.Add("FadeType");
-                    _cueDataTable.Columns.Add("Speed", typeof(long));
-                    _cueDataTable.Columns.Add("CFadePercent", typeof(long));
-                    _cueDataTable.Columns.Add("Enabled", typeof(long));
-                    _cueDataTable.Columns.Add("GroupType");
-                    _cueDataTable.Columns.Add("ComboType", typeof(long));
+                    _cueDataTable.Columns.Add(StringDecoder.DecryptString(-580178418), typeof(int));
+                    _cueDataTable.Columns.Add(StringDecoder.DecryptString(-580185371));
+                    _cueDataTable.Columns.Add(StringDecoder.DecryptString(-580253766));
+                    _cueDataTable.Columns.Add(StringDecoder.DecryptString(-580185289));
+                    _cueDataTable.Columns.Add(StringDecoder.DecryptString(-580178636), typeof(long));
+                    _cueDataTable.Columns.Add(StringDecoder.DecryptString(-580178789), typeof(long));
+                    _cueDataTable.Columns.Add(StringDecoder.DecryptString(-580178868), typeof(long));
+                    _cueDataTable.Columns.Add(StringDecoder.DecryptString(-580185396));
+                    _cueDataTable.Columns.Add(StringDecoder.DecryptString(-580185392), typeof(long));
 
                     foreach (CueBinding ss in _cuelist)
                     {
@@ -657,8 +658,8 @@ namespace LimeLight.LLDataStructure
                             // project resolves into a member; a row whose ListPos is past the end
                             // makes AddItem throw ArgumentOutOfRangeException, which is swallowed
                             // so the row stays in the table with no list item.
-                            Fixture2 newMember = AppController.ActiveProject().ParseItemReference((String)e.Row["Type"]);
-                            int newOffset = (int)e.Row["ListPos"];
+                            Fixture2 newMember = AppController.ActiveProject().ParseItemReference((String)e.Row[StringDecoder.DecryptString(-580185371)]);
+                            int newOffset = (int)e.Row[StringDecoder.DecryptString(-580178418)];
                             // AddItem itself inserts a second row into the table for the new
                             // binding, because DataRowLock is false when a row is added from
                             // outside.
@@ -667,11 +668,11 @@ namespace LimeLight.LLDataStructure
                             // Column names and setters do not match one to one: Speed goes to the
                             // second long, CFadePercent to the first, Enabled to the third,
                             // GroupType to the offset label and ComboType to the offset.
-                            newSelector.SetSecondLong((long)e.Row["Speed"]);
-                            newSelector.SetFirstLong((long)e.Row["CFadePercent"]);
-                            newSelector.SetThirdLong((long)e.Row["Enabled"]);
-                            newSelector.SetOffsetLabel((string)e.Row["GroupType"]);
-                            newSelector.SetOffset((long)e.Row["ComboType"]);
+                            newSelector.SetSecondLong((long)e.Row[StringDecoder.DecryptString(-580178636)]);
+                            newSelector.SetFirstLong((long)e.Row[StringDecoder.DecryptString(-580178789)]);
+                            newSelector.SetThirdLong((long)e.Row[StringDecoder.DecryptString(-580178868)]);
+                            newSelector.SetOffsetLabel((string)e.Row[StringDecoder.DecryptString(-580185396)]);
+                            newSelector.SetOffset((long)e.Row[StringDecoder.DecryptString(-580185392)]);
                         }
                         catch (ArgumentOutOfRangeException) { }
                         break;
@@ -679,7 +680,7 @@ namespace LimeLight.LLDataStructure
                     case DataRowAction.Change:
                         try
                         {
-                            int offset = (int)e.Row["ListPos"];
+                            int offset = (int)e.Row[StringDecoder.DecryptString(-580178418)];
                             // ListPos is taken as the index into _cuelist, so the table rows and
                             // the list must stay in the same order for edits to reach the right
                             // binding.
@@ -689,7 +690,7 @@ namespace LimeLight.LLDataStructure
                             // cleared again.
                             theSelector.isSuspended = true;
                             // The FadeType column carries the item's custom name, not a fade type.
-                            theSelector.SetCustomName((string)e.Row["FadeType"]);
+                            theSelector.SetCustomName((string)e.Row[StringDecoder.DecryptString(-580185289)]);
                             theSelector.isSuspended = false;
                         }
                         catch (ArgumentOutOfRangeException aoorx)
@@ -701,20 +702,20 @@ namespace LimeLight.LLDataStructure
                         try
                         {
                             // first select the member in question
-                            int offset = (int)e.Row["ListPos"];
+                            int offset = (int)e.Row[StringDecoder.DecryptString(-580178418)];
                             CueBinding theSelector = _cuelist[offset];
 
                             // then make the change
-                            theSelector.SetCustomName((string)e.Row["FadeType"]);
+                            theSelector.SetCustomName((string)e.Row[StringDecoder.DecryptString(-580185289)]);
                             // The custom name is set before RefreshFromSource, and the speed,
                             // crossfade, enabled and offset values after it, so those row values
                             // are applied last and are the ones left on the binding.
                             theSelector.RefreshFromSource();
-                            theSelector.SetSecondLong((long)e.Row["Speed"]);
-                            theSelector.SetFirstLong((long)e.Row["CFadePercent"]);
-                            theSelector.SetThirdLong((long)e.Row["Enabled"]);
-                            theSelector.SetOffsetLabel((string)e.Row["GroupType"]);
-                            theSelector.SetOffset((long)e.Row["ComboType"]);
+                            theSelector.SetSecondLong((long)e.Row[StringDecoder.DecryptString(-580178636)]);
+                            theSelector.SetFirstLong((long)e.Row[StringDecoder.DecryptString(-580178789)]);
+                            theSelector.SetThirdLong((long)e.Row[StringDecoder.DecryptString(-580178868)]);
+                            theSelector.SetOffsetLabel((string)e.Row[StringDecoder.DecryptString(-580185396)]);
+                            theSelector.SetOffset((long)e.Row[StringDecoder.DecryptString(-580185392)]);
                         }
                         catch (ArgumentOutOfRangeException) { }
                         break;
@@ -724,7 +725,7 @@ namespace LimeLight.LLDataStructure
                             // This runs in RowDeleting, before the row is gone, so its ListPos can
                             // still be read; the entry is then removed from MemberCLCs before the
                             // list item is taken out.
-                            int offset = (int)e.Row["ListPos"];
+                            int offset = (int)e.Row[StringDecoder.DecryptString(-580178418)];
                             UpdateMemberCLCsForRemoval(offset);
                             _cuelist.RemoveAt(offset);
                             UpdateSubsequentItemPositions(offset);

@@ -2065,7 +2065,7 @@ namespace LimeLight.LLDataStructure
             // Only the upper bound is checked; a negative channel throws.
             if (channel < channels.Length && channels[channel].owner != null)
             {
-                channels[channel].owner.UpdateDisplay(); //call child object to record data. :-) 
+                channels[channel].owner.Apply(); //call child object to record data. :-) 
             }
 		}
 
@@ -2821,12 +2821,12 @@ namespace LimeLight.LLDataStructure
 				if (palPass == 0)
 				{
 					searchState =
-						AppController.Show.PaletteColourOverrides;
+						AppController.Show.PrimaryState;
 				}
 				else
 				{
 					searchState =
-						AppController.Show.CurrentPaletteOverrides;
+						AppController.Show.ActiveState;
 				}
 				foreach (FixtureSetting pvalnd in searchState)
 				{
@@ -2838,12 +2838,12 @@ namespace LimeLight.LLDataStructure
 
 						if (attrib != null)
 						{
-							// Overrides from pass 0 set NumericOnly and those from pass 1 set
-							// CanControlInZones; both passes write to the same attributes, pass 0
-							// first.
+							// Overrides from pass 0 (the primary state) set Override and those from
+							// pass 1 (the active state) set Include; both passes write to the same
+							// attributes, pass 0 first.
 							FixtureAttribApplier.BindingTarget destMode = palPass == 0
-								? FixtureAttribApplier.BindingTarget.NumericOnly
-								: FixtureAttribApplier.BindingTarget.CanControlInZones;
+								? FixtureAttribApplier.BindingTarget.Override
+								: FixtureAttribApplier.BindingTarget.Include;
 
 							// Set mode from palette
 							if (!attrib.IsGobo())

@@ -15,7 +15,7 @@ namespace LimeLight.LLDataStructure {
 		private List<FixtureItem> members = new List<FixtureItem>();
 
 		private List<Channel> attribs = new List<Channel>();
-		public const string ClassTagStatic = "FGroup";
+		public static readonly string ClassTagStatic = StringDecoder.DecryptString(-580243905);
 
 		//--- EVENT Declerations
 		private EventHandler membersChanged;

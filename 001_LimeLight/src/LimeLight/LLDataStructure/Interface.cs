@@ -1,6 +1,5 @@
 using System;
 using LimeLight.LLDataStructure;
-using LimeLight.Cmd;
 using Sanford.Threading;
 
 namespace LimeLight.LLDataStructure {
@@ -28,8 +27,8 @@ namespace LimeLight.LLDataStructure {
 		protected int univCount;  // If this number is > 0, the size of the Universes[] array will be statically set to this value
 		public static int DefaultOutputRes = 50;
 
-		private WorkerThread outputLoopThread = null;
-		private WorkerThread outputThread = null;     // The thread the hardware data updating thread.
+		private ThreadWorker outputLoopThread = null;
+		private ThreadWorker outputThread = null;     // The thread the hardware data updating thread.
 		private string name = string.Empty;
 
 		private DateTime lastHardwareUpdate = new DateTime();
@@ -97,14 +96,14 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		public virtual void StartOutput() {
 			if( outputThread == null ) {
-				outputThread = new WorkerThread( new System.Threading.ThreadStart( delegate() {
+				outputThread = new ThreadWorker( new System.Threading.ThreadStart( delegate() {
 					// Spreads roughly 10 ms across all universes, e.g. 4 universes sleep 2 ms
 					// each; with more than 10 the integer result is 0, which the Max below raises
 					// to 1 ms.
 					int sleep = univCount != 0 ? 10 / univCount : 1;
 					outputThread.RecordThreadId();
 					while(true) {
-						if(outputThread.WaitWhilePaused() == WorkerThread.WorkerState.Exit)
+						if(outputThread.WaitWhilePaused() == ThreadWorker.WaitResult.TerminationSignaled)
 							break;
 						if(UniverseCount == 0) {
 							System.Threading.Thread.Sleep(1000);
@@ -202,7 +201,7 @@ namespace LimeLight.LLDataStructure {
 		private void OutputLoop() {
 			outputLoopThread.RecordThreadId();
 			while(true) {
-				if(outputLoopThread.WaitWhilePaused() == WorkerThread.WorkerState.Exit)
+				if(outputLoopThread.WaitWhilePaused() == ThreadWorker.WaitResult.TerminationSignaled)
 					break;
 				AppController.ActiveProject().UpdateInvalidChannels();
 
@@ -362,12 +361,28 @@ namespace LimeLight.LLDataStructure {
 		public virtual void SetParameter(int id, int value) { 
 		}
 
-		public virtual FirmwareCheck FirmwareUpdateCheck() {
-			return FirmwareCheck.eUpdateCheckNotSupported;
+		public virtual FirmwareStatus FirmwareUpdateCheck() {
+			return FirmwareStatus.eUpdateCheckNotSupported;
 		}
 
 		public virtual FirmwareUpdateState UpdateFirmware() {
 			return FirmwareUpdateState.eBootloaderUpdateFail;
+		}
+
+		/// <summary>
+		/// What a firmware check of the interface found (AppController.CheckFirmwareUpdates offers
+		/// an update only when one is available).
+		/// </summary>
+		public enum FirmwareStatus {
+			eUpdateCheckNotSupported = 0,
+			UpdateAvailable = 1,
+		}
+
+		/// <summary>
+		/// The result of a firmware update: 0 is success, any other value a failure.
+		/// </summary>
+		public enum FirmwareUpdateState {
+			eBootloaderUpdateFail = 1,
 		}
 
 		//the number of universes this method handles dynamically. That is, the universe count will scale

@@ -39,7 +39,7 @@ namespace LimeLight.LLDataStructure
 		private DateTime lastTap;
 		private double currentBPM;
 		private double CurrentPeriod_;
-		private WorkerThread PGThread;
+		private ThreadWorker PGThread;
 
 		public volatile bool Active = true;
 		public int Resolution = 20;
@@ -128,7 +128,7 @@ namespace LimeLight.LLDataStructure
 		private void buildPGThread()
 		{
             // This thread is for delivering the pulse gen ticks
-            this.PGThread = new WorkerThread(new ThreadStart(delegate() {
+            this.PGThread = new ThreadWorker(new ThreadStart(delegate() {
                 // The worker loop polls rather than blocking. Each pass checks for a stop or pause
                 // request, fires a tick once NextTrigger has passed, then sleeps for Resolution ms
                 // while Active or 100 ms while inactive.
@@ -136,7 +136,7 @@ namespace LimeLight.LLDataStructure
                 while (true)
                 {
                     // Leave the loop once the worker has been told to stop
-                    if (this.PGThread.WaitWhilePaused() == WorkerThread.WorkerState.Stopped)
+                    if (this.PGThread.WaitWhilePaused() == ThreadWorker.WaitResult.TerminationSignaled)
                         break;
 
                     // Ticks are only as accurate as the sleep granularity, so a tick can fire up

@@ -893,26 +893,29 @@ namespace LimeLight.LLDataStructure
                     // Run through the elements in our node and grab the values from the XML form
                     foreach (System.Xml.XmlNode cNode in node.ChildNodes)
                     {
-                        switch (cNode.Name.ToLower())
+                        // The level and rule elements are named as FixtureSetting.WriteXml and
+                        // ChannelSetting.WriteXml write them.
+                        string cName = cNode.Name.ToLower();
+                        if (cName == StringDecoder.DecryptString(-580240540).ToLower())
                         {
-                            case "statelevels":
-                                // Loaded levels skip scroller expansion here. Populate rebuilds
-                                // the placeholders once fixtures can be resolved.
-                                this.AddLevel(new FixtureSetting(cNode, showVersion), false);
-                                break;
-
-                            case "autoaddfixtures":
-                                // Rules load in file order into consecutive slots, keeping the
-                                // array filled from the front.
-                                this.autoLEDFixts[i++] = new ChannelSetting(cNode, showVersion);
-                                break;
-                            case "mfixturecolor":
-                                // A failed parse sets the id to 0, not -1.
-                                Int32.TryParse(cNode.InnerText, out this.mirroredFixtInt);
-                                break;
-                            case "mgroupcolor":
-                                Int32.TryParse(cNode.InnerText, out this.mirroredGInt);
-                                break;
+                            // Loaded levels skip scroller expansion here. Populate rebuilds
+                            // the placeholders once fixtures can be resolved.
+                            this.AddLevel(new FixtureSetting(cNode, showVersion), false);
+                        }
+                        else if (cName == StringDecoder.DecryptString(-580250434).ToLower())
+                        {
+                            // Rules load in file order into consecutive slots, keeping the
+                            // array filled from the front.
+                            this.autoLEDFixts[i++] = new ChannelSetting(cNode, showVersion);
+                        }
+                        else if (cName == "mfixturecolor")
+                        {
+                            // A failed parse sets the id to 0, not -1.
+                            Int32.TryParse(cNode.InnerText, out this.mirroredFixtInt);
+                        }
+                        else if (cName == "mgroupcolor")
+                        {
+                            Int32.TryParse(cNode.InnerText, out this.mirroredGInt);
                         }
                     }
                 }

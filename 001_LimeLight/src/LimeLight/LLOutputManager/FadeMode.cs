@@ -1,11 +1,5 @@
 using LimeLight.LLOutputManager;
 using LimeLight.GUI;
-using LimeLight.GUI.PropertyControllers;
-using LimeLight.EquationCalculator;
-using LimeLight.DataStructure;
-using LimeLight.Errors;
-using LimeLight.ComponentModel;
-using LimeLight.UtilityClasses;
 
 namespace LimeLight.LLOutputManager
 {

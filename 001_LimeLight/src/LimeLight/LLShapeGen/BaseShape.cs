@@ -4,25 +4,10 @@ using System.Xml.Serialization;
 using System.Timers;
 using Sanford.Threading;
 
-using LimeLight.DataStructure;
-using LimeLight.DataStructure.MIDI;
-using LimeLight.LLInputManager.MIDI;
 using LimeLight.GUI;
-using LimeLight.GUI.FormCollections;
-using LimeLight.GUI.PropertyControllers;
-using LimeLight.GUI.Animatronics;
-using LimeLight.GUI.Graphics;
 using LimeLight.LLDataStructure;
-using LimeLight.LLDataStructure.Containers;
-using LimeLight.LLDataStructure.Data_Pools;
-using LimeLight.LLDataStructure.Timing;
-using LimeLight.LLInputManager;
-using LimeLight.LLInputManager.Hardware;
 using LimeLight.LLOutputManager;
-using LimeLight.UtilityClasses;
-using LimeLight.Errors;
 
-using LimeLight.GUI.VirtualControlSurfaces;
 
 namespace LimeLight.LLShapeGen
 {

@@ -166,5 +166,11 @@ namespace LimeLight.Properties {
                 return ResourceManager.GetString("Display_Individual", resourceCulture);
             }
         }
+        
+        internal static string MainWindow_cs_202_48 {
+            get {
+                return ResourceManager.GetString("MainWindow_cs_202_48", resourceCulture);
+            }
+        }
     }
 }
