@@ -729,7 +729,7 @@ public static class AppController
                 while (ienum8.MoveNext())
                 {
                     node2 = (System.Xml.XmlNode)(ienum8.Current);
-                    tempMapControl.aliases.Add(node2.InnerText);
+                    tempMapControl.dir.Add(node2.InnerText);
                 }
             }
         }
@@ -1266,7 +1266,7 @@ public static class AppController
     {
         for (int i = 0; i < ActiveProject().SceneCount(); i++)
         {
-            ActiveProject().GetSceneAt(i).UpdateDisplay();
+            ActiveProject().GetSceneAt(i).RaiseChanged();
         }
     }
 
@@ -1848,7 +1848,7 @@ public static class AppController
 
             foreach (PathListItem ao in mappingFiles)
             {
-                if (MatchesAlias(ao.aliases, gi.Name))
+                if (MatchesAlias(ao.dir, gi.Name))
                 {
                     // We're not handling errors for the moment
                     XmlTextReader xr = new XmlTextReader(ao.filePath);
@@ -2049,23 +2049,23 @@ public static class AppController
             NotificationForm we = new NotificationForm();
             if (e.Success == true)
             {
-                we.Kind = NotificationForm.NotificationKind.Cancel;
+                we.CloseOn = NotificationForm.NotificationKind.Cancel;
                 we.Title = StringDecoder.DecryptString(-580192549);
                 we.Message = StringDecoder.DecryptString(-580199654);
-                we.SetCaption((StringDecoder.DecryptString(-580164314)));
-                we.AddButton(StringDecoder.DecryptString(-580160744), null);
+                we.SetIcon((StringDecoder.DecryptString(-580164314)));
+                we.AddItem(StringDecoder.DecryptString(-580160744), null);
                 // A successful result releases the notifier. A failure keeps it so the accept
                 // button can regenerate the report.
                 Notifier = null;
             }
             else
             {
-                we.Kind = NotificationForm.NotificationKind.OkayCancel;
+                we.CloseOn = NotificationForm.NotificationKind.OkayCancel;
                 we.Title = StringDecoder.DecryptString(-580199803);
                 we.Message = StringDecoder.DecryptString(-580199791);
-                we.SetCaption(StringDecoder.DecryptString(-580129145));
-                we.AddButton(StringDecoder.DecryptString(-580199832), new EventHandler(OnNotificationAccepted));
-                we.AddButton(StringDecoder.DecryptString(-580161352), new EventHandler(OnNotificationDismissed));
+                we.SetIcon(StringDecoder.DecryptString(-580129145));
+                we.AddItem(StringDecoder.DecryptString(-580199832), new EventHandler(OnNotificationAccepted));
+                we.AddItem(StringDecoder.DecryptString(-580161352), new EventHandler(OnNotificationDismissed));
             }
             we.Show(FormManager.GetMainWindow());
         }

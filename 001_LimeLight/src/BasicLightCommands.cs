@@ -31,7 +31,7 @@ public static class FixtureAttribApplier {
              else {
                 Channel sourceAttrib = sourceFixture.GetFirstAttribFromChannel(channel, dmxValue);
                 if (sourceAttrib != null) {
-                    CopyChannelAttribToFixture(sourceAttrib.GetKind(), sourceFixture, sourceAttrib.GetName(), dmxValue, destFixture, mode);
+                    CopyChannelAttribToFixture(sourceAttrib.GetKind(), sourceFixture, sourceAttrib.GetTitle(), dmxValue, destFixture, mode);
                 }
             }
         }
@@ -82,7 +82,7 @@ public static class FixtureAttribApplier {
                 return;
             }
         }
-        attrib.GetName();
+        attrib.GetTitle();
         {
             int index;
             for (index = 0; index < AppController.ActiveProject().RootGroup.fixtureCount; index++) {
@@ -91,7 +91,7 @@ public static class FixtureAttribApplier {
                 // selection changes during the loop, fixtures of the new selection's type take the
                 // same-type path.
                 if (destFixture.FixtureFileFull == AppController.ActiveProject().RootGroup.mostSelFixture.FixtureFileFull) {
-                    Channel destAttrib = destFixture.GetNamedAttribByType(attrib.GetKind(), attrib.GetName());
+                    Channel destAttrib = destFixture.GetNamedAttribByType(attrib.GetKind(), attrib.GetTitle());
                     if (!randomize) {
                         ApplyAttribValue(destAttrib, crossFade, forChannel, mode);
                     }
@@ -102,10 +102,10 @@ public static class FixtureAttribApplier {
                     }
                 }
                  else if (!randomize) {
-                    CopyAttribToFixture(pageType, sourceFixture, attrib.GetName(), crossFade, forChannel, destFixture, mode);
+                    CopyAttribToFixture(pageType, sourceFixture, attrib.GetTitle(), crossFade, forChannel, destFixture, mode);
                 }
                  else {
-                    CopyAttribToFixture(pageType, sourceFixture, attrib.GetName(), (float)FixtureAttribApplier.random.NextDouble(), -1, destFixture, mode);
+                    CopyAttribToFixture(pageType, sourceFixture, attrib.GetTitle(), (float)FixtureAttribApplier.random.NextDouble(), -1, destFixture, mode);
                 }
             }
         }
@@ -160,7 +160,7 @@ public static class FixtureAttribApplier {
                     System.Collections.ArrayList colours = destFixture.GetNearestColour(swatch.GetDisplayColor());
                     if (colours != null) {
                         foreach (ColourEntry colour in colours) {
-                            ApplyAttrib(colour.Attrib, colour.Value, mode);
+                            ApplyAttrib(colour.Item, colour.Time, mode);
                         }
                     }
                 }
@@ -200,7 +200,7 @@ public static class FixtureAttribApplier {
                 colours = destFixture.GetNearestColour(swatch.GetDisplayColor());
                 if (colours != null) {
                     foreach (ColourEntry colour in colours) {
-                        ApplyAttrib(colour.Attrib, colour.Value, mode);
+                        ApplyAttrib(colour.Item, colour.Time, mode);
                     }
                 }
             }
@@ -237,7 +237,7 @@ public static class FixtureAttribApplier {
         // A negative Index means the attribute has no channel. The value then stays 0 and 0 is
         // still applied everywhere.
         if (attrib.Index >= 0) {
-            int dmxValue = sourceFixture.Channels[attrib.Index].DmxValue;
+            int dmxValue = sourceFixture.GetChannelLevel(attrib.Index);
             AttributeEditorBase level = attrib.FindLevelAt(dmxValue);
             if (level != null) {
                 value = level.GetValueForIndex(dmxValue);
@@ -265,7 +265,7 @@ public static class FixtureAttribApplier {
         if (channel < 0) {
             return;
         }
-        int dmxValue = sourceFixture.Channels[channel].DmxValue;
+        int dmxValue = sourceFixture.GetChannelLevel(channel);
         Channel attrib = sourceFixture.GetFirstAttribFromChannel(channel, dmxValue);
         if (attrib == null) {
             return;
@@ -281,7 +281,7 @@ public static class FixtureAttribApplier {
             int index = 0;
             for (; index < AppController.ActiveProject().RootGroup.fixtureCount; index++) {
                 LimeLight.LLDataStructure.Fixture destFixture = AppController.ActiveProject().RootGroup.getFixtureAt(index);
-                if ((destAttrib = destFixture.GetNamedAttribByType(attrib.GetKind(), attrib.GetName())) != null) {
+                if ((destAttrib = destFixture.GetNamedAttribByType(attrib.GetKind(), attrib.GetTitle())) != null) {
                     ApplyAttrib(destAttrib, value, mode);
                 }
             }
@@ -312,7 +312,7 @@ public static class FixtureAttribApplier {
             return;
         }
         LimeLight.LLDataStructure.Fixture fixture = attrib.GetTarget();
-        string name = attrib.GetName();
+        string name = attrib.GetTitle();
         switch (mode) {
             case FixtureAttribApplier.BindingTarget.Off:
                 AppController.Show.SetPrimaryLevel(fixture, name, new Span(-3f));
@@ -338,7 +338,7 @@ public static class FixtureAttribApplier {
     /// </summary>
     private static void ApplyPartialAttrib(Channel attrib, int forChannel, FixtureAttribApplier.BindingTarget mode) {
         LimeLight.LLDataStructure.Fixture fixture = attrib.GetTarget();
-        string name = attrib.GetName();
+        string name = attrib.GetTitle();
         switch (mode) {
             case FixtureAttribApplier.BindingTarget.Off:
                 AppController.Show.SetPrimaryLevelInt(fixture, name, -3);
@@ -445,7 +445,7 @@ public sealed class FixtureRefreshWorker {
                         System.Threading.Thread.Sleep(120);
                     }
                      else {
-                        foreach (LimeLight.LLDataStructure.Fixture fixture in display.GetFixtures()) {
+                        foreach (LimeLight.LLDataStructure.Fixture fixture in display.GetCurrentPageList()) {
                             if (fixture != null && fixture.disp != null) {
                                 // Listeners are notified only on passes where the most-selected
                                 // fixture is among those displayed. The -1 check skips this when
@@ -456,7 +456,7 @@ public sealed class FixtureRefreshWorker {
                                 fixture.disp.UpdateStatusDisplay();
                             }
                         }
-                        display.RefreshDisplay();
+                        display.UpdateStatusDisplays();
                     }
                 }
                  catch (System.InvalidOperationException ex) {

@@ -633,32 +633,32 @@ public class Channel : FixtureBase, IComparable
 
             switch (this.GetColourMix())
             {
-                case LimeLight.LLDataStructure.__colMixPart.r:
+                case LimeLight.LLDataStructure.__colMixPart.Red:
                     this.SetLevelDirect(tpg.GetOutputColour().GetRed());
                     break;
-                case LimeLight.LLDataStructure.__colMixPart.g:
+                case LimeLight.LLDataStructure.__colMixPart.Green:
                     this.SetLevelDirect(tpg.GetOutputColour().GetGreen());
                     break;
-                case LimeLight.LLDataStructure.__colMixPart.b:
+                case LimeLight.LLDataStructure.__colMixPart.Blue:
                     this.SetLevelDirect(tpg.GetOutputColour().GetBlue());
                     break;
-                case LimeLight.LLDataStructure.__colMixPart.c:
-                    this.SetLevelDirect(tpg.GetOutputColour().GetCyan());
+                case LimeLight.LLDataStructure.__colMixPart.Cyan:
+                    this.SetLevelDirect(tpg.GetOutputColour().GetInverseRed());
                     break;
-                case LimeLight.LLDataStructure.__colMixPart.m:
-                    this.SetLevelDirect(tpg.GetOutputColour().GetMagenta());
+                case LimeLight.LLDataStructure.__colMixPart.Magenta:
+                    this.SetLevelDirect(tpg.GetOutputColour().GetInverseGreen());
                     break;
-                case LimeLight.LLDataStructure.__colMixPart.y:
-                    this.SetLevelDirect(tpg.GetOutputColour().GetYellow());
+                case LimeLight.LLDataStructure.__colMixPart.Yellow:
+                    this.SetLevelDirect(tpg.GetOutputColour().GetInverseBlue());
                     break;
-                case LimeLight.LLDataStructure.__colMixPart.h:
+                case LimeLight.LLDataStructure.__colMixPart.Hue:
                     this.SetLevelDirect(tpg.GetOutputColour().GetHue());
                     break;
-                case LimeLight.LLDataStructure.__colMixPart.s:
+                case LimeLight.LLDataStructure.__colMixPart.Saturation:
                     this.SetLevelDirect(tpg.GetOutputColour().GetSaturation());
                     break;
-                case LimeLight.LLDataStructure.__colMixPart.l:
-                    this.SetLevelDirect(tpg.GetOutputColour().GetLightness());
+                case LimeLight.LLDataStructure.__colMixPart.Lightness:
+                    this.SetLevelDirect(tpg.GetOutputColour().GetValue());
                     break;
                 default:
                     break;
@@ -819,7 +819,7 @@ public class Channel : FixtureBase, IComparable
     public void ApplyKind(string b)
     {
         // The kind always comes from the current Title; the argument is not used.
-        this.SetKind(AttributeKeys.GetKindForName(this.Title));
+        this.SetKind(AttributeKeys.FindCategory(this.Title));
     }
 
     /// <summary>
@@ -832,11 +832,11 @@ public class Channel : FixtureBase, IComparable
         // nothing here ever clears the flag.
         if (this.GetTarget() != null && this.GetKind() == AttributeKeys.GetIntensityKind())
         {
-            if (AttributeKeys.NameMatches(this.GetTitle(), AttributeKeys.GetFirstInvertedName()))
+            if (AttributeKeys.SameBaseName(this.GetTitle(), AttributeKeys.GetFirstInvertedName()))
             {
                 this.isMaster = true;
             }
-            else if (AttributeKeys.NameMatches(this.GetTitle(), AttributeKeys.GetSecondInvertedName()))
+            else if (AttributeKeys.SameBaseName(this.GetTitle(), AttributeKeys.GetSecondInvertedName()))
             {
                 this.isMaster = true;
             }
@@ -862,12 +862,12 @@ public class Channel : FixtureBase, IComparable
 
     public bool IsPanChannel()
     {
-        return this.panTiltEnabled && AttributeKeys.NameMatches(this.GetTitle(), "Red");
+        return this.panTiltEnabled && AttributeKeys.SameBaseName(this.GetTitle(), "Red");
     }
 
     public bool IsTiltChannel()
     {
-        return this.panTiltEnabled && AttributeKeys.NameMatches(this.GetTitle(), "Green");
+        return this.panTiltEnabled && AttributeKeys.SameBaseName(this.GetTitle(), "Green");
     }
 
     public bool CanTilt()
@@ -921,18 +921,18 @@ public class Channel : FixtureBase, IComparable
     {
         switch (this.colourMix)
         {
-            case LimeLight.LLDataStructure.__colMixPart.r:
-            case LimeLight.LLDataStructure.__colMixPart.g:
-            case LimeLight.LLDataStructure.__colMixPart.b:
+            case LimeLight.LLDataStructure.__colMixPart.Red:
+            case LimeLight.LLDataStructure.__colMixPart.Green:
+            case LimeLight.LLDataStructure.__colMixPart.Blue:
                 return LimeLight.LLDataStructure.ColourStack.__ColSpace.rgb;
-            case LimeLight.LLDataStructure.__colMixPart.c:
-            case LimeLight.LLDataStructure.__colMixPart.m:
-            case LimeLight.LLDataStructure.__colMixPart.y:
-                return LimeLight.LLDataStructure.ColourStack.__ColSpace.cmy;
-            case LimeLight.LLDataStructure.__colMixPart.h:
-            case LimeLight.LLDataStructure.__colMixPart.s:
-            case LimeLight.LLDataStructure.__colMixPart.l:
-                return LimeLight.LLDataStructure.ColourStack.__ColSpace.hsl;
+            case LimeLight.LLDataStructure.__colMixPart.Cyan:
+            case LimeLight.LLDataStructure.__colMixPart.Magenta:
+            case LimeLight.LLDataStructure.__colMixPart.Yellow:
+                return LimeLight.LLDataStructure.ColourStack.__ColSpace.Cmy;
+            case LimeLight.LLDataStructure.__colMixPart.Hue:
+            case LimeLight.LLDataStructure.__colMixPart.Saturation:
+            case LimeLight.LLDataStructure.__colMixPart.Lightness:
+                return LimeLight.LLDataStructure.ColourStack.__ColSpace.Hsl;
             default:
                 return LimeLight.LLDataStructure.ColourStack.__ColSpace.none;
         }
@@ -965,31 +965,31 @@ public class Channel : FixtureBase, IComparable
                     switch (text)
                     {
                         case "Red":
-                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.r;
+                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.Red;
                             break;
                         case "Green":
-                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.g;
+                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.Green;
                             break;
                         case "Blue":
-                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.b;
+                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.Blue;
                             break;
                         case "Cyan":
-                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.c;
+                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.Cyan;
                             break;
                         case "Magenta":
-                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.m;
+                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.Magenta;
                             break;
                         case "Yellow":
-                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.y;
+                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.Yellow;
                             break;
                         case "Hue":
-                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.h;
+                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.Hue;
                             break;
                         case "Saturation":
-                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.s;
+                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.Saturation;
                             break;
                         case "Lightness":
-                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.l;
+                            this.colourMix = LimeLight.LLDataStructure.__colMixPart.Lightness;
                             break;
                     }
                     // The first matching ending also sets the gobo flag, and the search stops
@@ -1078,7 +1078,7 @@ public class Channel : FixtureBase, IComparable
     {
         // An empty label is looked up once; if the lookup is empty too, the title is shown.
         if (this.label == String.Empty)
-            this.label = AppController.Cache.LookupLabel(GetTitle());
+            this.label = AppController.Cache.GetEntryName(GetTitle());
 
         if (this.label == string.Empty)
         {
@@ -1253,12 +1253,12 @@ public class Channel : FixtureBase, IComparable
     /// <returns></returns>
     public float GetRedLevel()
     {
-        if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.r)
+        if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.Red)
         {
             // Subtractive parts add the complement: a cyan value of 0.3 gives red 0.7.
             return value;
         }
-        else if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.c)
+        else if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.Cyan)
         {
             return 1f - value;
         }
@@ -1275,11 +1275,11 @@ public class Channel : FixtureBase, IComparable
 
     public float GetGreenLevel()
     {
-        if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.g)
+        if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.Green)
         {
             return value;
         }
-        else if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.m)
+        else if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.Magenta)
         {
             return 1f - value;
         }
@@ -1296,11 +1296,11 @@ public class Channel : FixtureBase, IComparable
 
     public float GetBlueLevel()
     {
-        if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.b)
+        if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.Blue)
         {
             return value;
         }
-        else if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.y)
+        else if (this.GetColourMix() == LimeLight.LLDataStructure.__colMixPart.Yellow)
         {
             return 1f - value;
         }

@@ -83,7 +83,7 @@ if (attribList.Count > 0)
 attribList.Sort(ssc);
 for (int i = 0; i < f.AttribCount; i++)
 {
-string name = f.GetAttrib(i).__n88848e00fdea76bd9b040af3();
+string name = f.GetAttrib(i).GetTitle();
 int k = attribList.BinarySearch(name, ssc);
 if (k < 0)
 {
@@ -756,8 +756,8 @@ if (s_compPrefix == allAttributesKey)
 {
 // Each attribute is applied through a recursive call with its own name. Execution then continues
 // below with the all-attributes key itself as the prefix.
-foreach (Channel ra in fix.FixtureType.pym)
-ApplyToFixture(val, fix, ra.__n88848e00fdea76bd9b040af3(), out returnStr, resultOfFindSttNmp);
+foreach (Channel ra in fix.FixtureType.GetAttributes())
+ApplyToFixture(val, fix, ra.GetTitle(), out returnStr, resultOfFindSttNmp);
 }
 returnStr = string.Empty;
 {
@@ -770,7 +770,7 @@ if (ra == null)
 return;
 // For this attribute, zero picks the value of the first layer and any other level the second. The
 // level is not scaled.
-if (ra.__n88848e00fdea76bd9b040af3() == StringDecoder.DecryptString(-580178991))
+if (ra.GetTitle() == StringDecoder.DecryptString(-580178991))
 {
 if (val == 0)
 val = ((AttributeEditorBase)ra.GetLayers()[0]).GetValue();
@@ -784,7 +784,7 @@ val = ra.GetValueAt((int)(val * 255)); // convert the given value to a dmx repre
 if ((val < ra.GetMinLevel()) || (val > ra.GetMaxLevel()))
 {
 ChannelRange r = GetDmxRange(ra);
-returnStr = fix.FixtureTypeName + StringDecoder.DecryptString(-580162011) + ra.__n88848e00fdea76bd9b040af3()
+returnStr = fix.FixtureTypeName + StringDecoder.DecryptString(-580162011) + ra.GetTitle()
 + StringDecoder.DecryptString(-580178976) + r.StartChannel.ToString() + StringDecoder.DecryptString(-580179065) + r.EndChannel.ToString();
 return;
 }
@@ -796,7 +796,7 @@ AppController.Show.PrimaryState.RemoveLevel(fix, ra.Index);
 else
 {
 Span lla = new Span(val);
-FixtureSetting hel = new FixtureSetting(fix, ra.__n88848e00fdea76bd9b040af3(), lla);
+FixtureSetting hel = new FixtureSetting(fix, ra.GetTitle(), lla);
 hel.scale = 1f;
 AppController.Show.PrimaryState.AddLevel(hel);
 }
@@ -1170,7 +1170,7 @@ if (sCompPrefix == allAttributesKey)
 Fixture f = source as Fixture;
 if (f != null)
 {
-foreach (Channel ra in f.FixtureType.pym)
+foreach (Channel ra in f.FixtureType.GetAttributes())
 {
 AddChannelValues(cmdList, ra);
 }

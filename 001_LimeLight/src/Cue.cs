@@ -786,7 +786,7 @@ public void ReleaseRow() {
 ///string.empty if it's a cue
 ///</summary>
 public string GetSourceName() {
-    return AttributeKeys.izj(this.source);
+    return AttributeKeys.GetTypeName(this.source);
 }
 #endregion
 ///<summary>

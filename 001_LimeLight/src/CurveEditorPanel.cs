@@ -281,7 +281,7 @@ public sealed class CurveEditorPanel : UserControl
 		colorPanel.ForeColor = Color.Black;
 		colorPanel.Location = new Point(499, 215);
 		colorPanel.Name = StringDecoder.DecryptString(-580234649);
-		colorPanel.SetAccentColor(Color.FromArgb(40, 79, 63));
+		colorPanel.SetSelectionColor(Color.FromArgb(40, 79, 63));
 		colorPanel.Size = new Size(248, 182);
 		colorPanel.TabIndex = 40;
 

@@ -237,7 +237,7 @@ public struct FadeTransition
 		string name;
 
 		if (channel != null)
-			name = "Fixture " + channel.GetTarget().FixtureId.ToString() + " " + channel.GetName();
+			name = "Fixture " + channel.GetTarget().FixtureId.ToString() + " " + channel.GetTitle();
 		else
 			name = "(no channel)";
 

@@ -654,7 +654,7 @@ public sealed partial class Fader : Fixture2, IStateSource, IColourStackSource, 
 		}
 		if (FormManager.GetMainWindow() != null)
 		{
-			FormManager.GetMainWindow().RefreshView();
+			FormManager.GetMainWindow().requestUpdate();
 		}
 	}
 

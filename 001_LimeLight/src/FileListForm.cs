@@ -134,7 +134,7 @@ public sealed class FileListForm : CustomFrameForm
 
 	void _btnImport_Click(object sender, System.EventArgs e)
 	{
-		Form dlgBookmarks = new aai();
+		Form dlgBookmarks = new ExportForm();
 		dlgBookmarks.MdiParent = GetParentForm();
 
 		dlgBookmarks.FormClosed +=

@@ -747,7 +747,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 			}
 			if (channel != null)
 			{
-				FixtureAttribApplier.ApplyNamedAttribFromSelected(channel.GetName(), channel.GetKind(), e.Mode);
+				FixtureAttribApplier.ApplyNamedAttribFromSelected(channel.GetTitle(), channel.GetKind(), e.Mode);
 				return;
 			}
 			if (panel.GetFixtureList().GetCellCount() > 0)
@@ -755,7 +755,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 				AttributeEditorBase first = panel.GetFixtureList().GetItem(0);
 				if (first.ResolveTarget() != null)
 				{
-					FixtureAttribApplier.ApplyNamedAttribFromSelected(first.ResolveTarget().GetName(), first.ResolveTarget().GetKind(), e.Mode);
+					FixtureAttribApplier.ApplyNamedAttribFromSelected(first.ResolveTarget().GetTitle(), first.ResolveTarget().GetKind(), e.Mode);
 				}
 			}
 		}

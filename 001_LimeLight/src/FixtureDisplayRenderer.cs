@@ -584,7 +584,7 @@ public sealed class FixtureDisplayRenderer
         foreach (ValueWatcher fixtureElement in this.watchers)
         {
             Channel part = fixtureElement.Source;
-            if (part != exclude && part.HasValue() && part.GetName().EndsWith(StringDecoder.DecryptString(-580189585)))
+            if (part != exclude && part.HasValue() && part.GetTitle().EndsWith(StringDecoder.DecryptString(-580189585)))
             {
                 if (part.GetKind() == AttributeKeys.GetColourMixKind())
                 {

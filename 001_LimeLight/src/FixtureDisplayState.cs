@@ -55,6 +55,8 @@ public sealed class FixtureDisplayState : UserControl
 	private FixtureDisplayState.UpdateHandler refreshHandler;
 	public bool skipContextMenu;
 	public bool isDirty;
+	/// <summary>Whether the page form pages automatically (FixturePageForm's Auto Page button).</summary>
+	public bool AutoPageActive;
 	private FixtureRefreshWorker refreshWorker;
 	private int displayCount;
 	private int currentPage;

@@ -462,7 +462,7 @@ public sealed class FixtureEditDialog : CustomFrameForm
             FixtureFilterEntry rrItem = m_cbOutDevice.Items[i] as FixtureFilterEntry;
             if (rrItem != null)
             {
-                if (rrItem.GetCategory() == ((ModeItem)m_cbInputDevice.SelectedItem).iwe &&
+                if (rrItem.GetCategory() == ((ModeItem)m_cbInputDevice.SelectedItem).Source &&
                     rrItem.GetFirstValue() == ((SortableItem2)m_cbInXAmp.SelectedItem).textValue &&
                     rrItem.GetSecondValue() == ((SortableItem2)m_cbInYAmp.SelectedItem).textValue &&
                     rrItem.GetThirdValue() == ((SortableItem2)m_cbInZAmp.SelectedItem).textValue &&
@@ -521,10 +521,10 @@ public sealed class FixtureEditDialog : CustomFrameForm
         ArrayList axisControls = new ArrayList();
         axisControls.Add(new SortableLabel(string.Empty, StringDecoder.DecryptString(-580230387)));
 
-        for (int i = 0; i < AppController.ActiveProject().pod(); i++)
+        for (int i = 0; i < AppController.ActiveProject().GetChannelAttributeCount(); i++)
         {
-            Channel list = AppController.ActiveProject().pob(i);
-            SortableLabel nextAxisPanTilt = AttributeKeys.iza(list.__n88848e00fdea76bd9b040af3());
+            Channel list = AppController.ActiveProject().GetChannelAttribute(i);
+            SortableLabel nextAxisPanTilt = AttributeKeys.CreateCategoryKey(list.GetTitle());
 
             int index = axisControls.BinarySearch(nextAxisPanTilt);
             if (index >= 0)
@@ -655,7 +655,7 @@ public sealed class FixtureEditDialog : CustomFrameForm
         
         // The raw attribute is normalised before the label lookup. The attribute combo itself is
         // matched against the raw value, case-insensitively.
-        string rawAxisNormal = AttributeKeys.iyx(rawAxis);
+        string rawAxisNormal = AttributeKeys.GetNamePrefix(rawAxis);
 
         bool foundAxis = false;
 
@@ -727,10 +727,10 @@ public sealed class FixtureEditDialog : CustomFrameForm
         if (axes.Count > 0 && (string)axes[0] != string.Empty)
         {
             //Iterate over each data point
-            for (int i = 0; i < AppController.ActiveProject().pod(); i++)
+            for (int i = 0; i < AppController.ActiveProject().GetChannelAttributeCount(); i++)
             {
-                Channel data = AppController.ActiveProject().pob(i);
-                string fixtureName = data.__n88848e00fdea76bd9b040af3().ToLower();
+                Channel data = AppController.ActiveProject().GetChannelAttribute(i);
+                string fixtureName = data.GetTitle().ToLower();
 
                 //Check the fixture name to see if it matches the axes.
                 foreach (string axis in axes)
@@ -743,13 +743,13 @@ public sealed class FixtureEditDialog : CustomFrameForm
                     {
                         //Insert sorted
                         int insertIndex = normalsList.BinarySearch(
-                            dispStruct.eif = 
-                            AppController.Cache.iyo(data.__n88848e00fdea76bd9b040af3(), true));
+                            dispStruct.clip = 
+                            AppController.Cache.ResolveEntryWithSearch(data.GetTitle(), true));
 
                         //Check if already inserted
                         if (insertIndex < 0)
                         {
-                            dispStruct.textValue = data.__n88848e00fdea76bd9b040af3();
+                            dispStruct.textValue = data.GetTitle();
 
                             normalsList.Insert(~insertIndex, dispStruct);
                         }
@@ -761,7 +761,7 @@ public sealed class FixtureEditDialog : CustomFrameForm
         //Add the default option
         SortableItem2 spacer = new SortableItem2();
         spacer.textValue = string.Empty;
-        spacer.eif = null;
+        spacer.clip = null;
         spacer.defaultText = StringDecoder.DecryptString(-580230365);
         normalsList.Insert(0, spacer);
 
@@ -825,7 +825,7 @@ public sealed class FixtureEditDialog : CustomFrameForm
     private void m_refreshRefreshInputBox()
     {
         m_txtRefreshInputBox.Text = ((ModeItem)m_cbInputDevice.SelectedItem)
-            .iwg();
+            .GetDisplayName();
     }
 
     private void TalkBackInput_FormClosed(object sender, FormClosedEventArgs e)
@@ -893,7 +893,7 @@ public sealed class FixtureEditDialog : CustomFrameForm
 
             if (device != null)
             {
-                m_receiverBindingToEdit.SetMode(device.iwe);
+                m_receiverBindingToEdit.SetMode(device.Source);
             }
             m_receiverBindingToEdit.PrimaryAttribute =
                 ((SortableItem2)m_cbInXAmp.SelectedItem).textValue;

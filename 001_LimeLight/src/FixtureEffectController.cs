@@ -423,13 +423,13 @@ public sealed class FixtureEffectController
 				StaticState state = group.GetStaticState();
 
 				if (xChannel != null)
-					state.RemoveLevel(fixture, xChannel.GetAttributeIndex());
+					state.RemoveLevel(fixture, xChannel.GetTitle());
 
 				if (yChannel != null)
-					state.RemoveLevel(fixture, yChannel.GetAttributeIndex());
+					state.RemoveLevel(fixture, yChannel.GetTitle());
 
 				if (zChannel != null)
-					state.RemoveLevel(fixture, zChannel.GetAttributeIndex());
+					state.RemoveLevel(fixture, zChannel.GetTitle());
 			}
 
 			if (currentState != SyncHub.SwitchState.Running)
@@ -560,9 +560,9 @@ public sealed class FixtureEffectController
 				lastX = x;
 
 				if (group.GetPrimaryFlag())
-					state.AddLevel(fixture, xChannel.GetAttributeIndex(), new Span(lastX));
+					state.AddLevel(fixture, xChannel.GetTitle(), new Span(lastX));
 				else
-					state.AddLevel(fixture, xChannel.GetAttributeIndex(), new Span(-1, lastX));
+					state.AddLevel(fixture, xChannel.GetTitle(), new Span(-1, lastX));
 			}
 
 			if (yChannel != null && y != lastY)
@@ -570,9 +570,9 @@ public sealed class FixtureEffectController
 				lastY = y;
 
 				if (group.GetSecondaryFlag())
-					state.AddLevel(fixture, yChannel.GetAttributeIndex(), new Span(lastY));
+					state.AddLevel(fixture, yChannel.GetTitle(), new Span(lastY));
 				else
-					state.AddLevel(fixture, yChannel.GetAttributeIndex(), new Span(-1, lastY));
+					state.AddLevel(fixture, yChannel.GetTitle(), new Span(-1, lastY));
 			}
 
 			if (zChannel != null && z != lastZ)
@@ -580,21 +580,21 @@ public sealed class FixtureEffectController
 				lastZ = z;
 
 				if (group.GetTertiaryFlag())
-					state.AddLevel(fixture, zChannel.GetAttributeIndex(), new Span(lastZ));
+					state.AddLevel(fixture, zChannel.GetTitle(), new Span(lastZ));
 				else
-					state.AddLevel(fixture, zChannel.GetAttributeIndex(), new Span(-1, lastZ));
+					state.AddLevel(fixture, zChannel.GetTitle(), new Span(-1, lastZ));
 			}
 		}
 		else
 		{
 			if (xChannel != null)
-				state.RemoveLevel(fixture, xChannel.GetAttributeIndex());
+				state.RemoveLevel(fixture, xChannel.GetTitle());
 
 			if (yChannel != null)
-				state.RemoveLevel(fixture, yChannel.GetAttributeIndex());
+				state.RemoveLevel(fixture, yChannel.GetTitle());
 
 			if (zChannel != null)
-				state.RemoveLevel(fixture, zChannel.GetAttributeIndex());
+				state.RemoveLevel(fixture, zChannel.GetTitle());
 		}
 	}
 

@@ -694,7 +694,7 @@ public sealed class FixtureListForm2 : CustomFrameForm, IToggleable
         }
 
         string name = StringDecoder.DecryptString(-580177851) + group.GetLevel() + StringDecoder.DecryptString(-580224319);
-        FixtureAttribApplier.ApplyNamedAttribWithValue(2f, name, AppController.ActiveProject().GetOverrideState(), AttributeKeys.GetDefaultKeys());
+        FixtureAttribApplier.ApplyNamedAttribWithValue(2f, name, AppController.ActiveProject().GetOverrideState(), AttributeKeys.GetDefaultCategory());
         this.SelectFixture(AppController.ActiveProject().RootGroup.mostSelFixture);
     }
 

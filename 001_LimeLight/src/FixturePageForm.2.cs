@@ -13,7 +13,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
     #region Public Methods
     public void ShowFixture(llFixture fixture)
     {
-        fixtureDisplay.ShowFixture(fixture);
+        fixtureDisplay.RemoveFixture(fixture);
     }
 
     public void RefreshPage()
@@ -113,7 +113,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
 
     public void LoadFixtures(System.Collections.ArrayList fixtures)
     {
-        fixtureDisplay.LoadFixtures(fixtures);
+        fixtureDisplay.RedrawFixturesThreadSafe(fixtures);
     }
 
     #endregion Public Methods
@@ -147,7 +147,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
         }
         if (fixtureDisplay != null)
         {
-            fixtureDisplay.SetAutoPage(enabled);
+            fixtureDisplay.AutoPageActive = enabled;
         }
     }
 

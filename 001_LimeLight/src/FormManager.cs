@@ -24,10 +24,10 @@ public static class FormManager
     /// Types with one shared host each, created in ResetForms and always returned by ResolveForm.
     /// </summary>
     static __FormTypes[] _formsUnique = new __FormTypes[]{
-                                        __FormTypes.Int,
-										__FormTypes.Mov,
+                                        __FormTypes.Intensity,
+										__FormTypes.Movement,
 										__FormTypes.Col,
-										__FormTypes.Gob,
+										__FormTypes.Gobo,
 										__FormTypes.Beam, 
                                         __FormTypes.Other,
 										__FormTypes.Lamp,

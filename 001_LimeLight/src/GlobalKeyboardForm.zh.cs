@@ -101,7 +101,7 @@ public sealed class PatchPickerForm : CustomFrameForm
             // match.
             if(r.GetTarget().Selected && ((object)r.GetKind() == (object)patchKind))
             {
-                FixtureAttribApplier.ApplyNamedAttribAtChannel(bb, r.GetName(), bindingTarget, patchKind);
+                FixtureAttribApplier.ApplyNamedAttribAtChannel(bb, r.GetTitle(), bindingTarget, patchKind);
                 // The channel's source list is refreshed after each apply so it shows the new
                 // patch.
                 r.GetSource().StopAll();

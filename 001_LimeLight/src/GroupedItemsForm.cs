@@ -233,7 +233,7 @@ public sealed class GroupedItemsForm : CustomFrameForm
 		FixtureAttribApplier.ApplyNamedAttribAtChannel(data.channelId, channel.GetTitle(), AppController.ActiveProject().GetOverrideState(), channel.GetKind());
 			
 		// Listeners of the channel's source are told only after the attributes are applied.
-		channel.GetSource().NotifyChanged();
+		channel.GetSource().StopAll();
 	}
 
 	/// <summary>

@@ -214,9 +214,9 @@ public sealed partial class HotKeyBinding : IComparable
             // and item type.
             if (i == 0)
             {
-                // Actions ordered at or after PresetState look up the item by its type; a text
+                // Actions ordered at or after Flash look up the item by its type; a text
                 // that does not parse leaves the slot null.
-                if (this.Action >= LimeLight.LLDataStructure.__HotKeyAction.PresetState)
+                if (this.Action >= LimeLight.LLDataStructure.__HotKeyAction.Flash)
                 {
                     switch (this.ItemType)
                     {

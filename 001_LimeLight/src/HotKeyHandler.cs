@@ -494,7 +494,7 @@ public sealed class HotKeyHandler
 			}
 			AppController.ActiveProject().SetMasterLevel(0f);
 			if ((form = FormManager.GetFormInstance(__FormTypes.Masters)) != null)
-				((MainForm2)form).Preview.isg();
+				((MainForm2)form).Preview.RefreshButtonValues();
 		}
 		else if (savedMaster != -1f)
 		{
@@ -502,7 +502,7 @@ public sealed class HotKeyHandler
 			canSaveMaster = true;
 			savedMaster = -1f;
 			if ((form = FormManager.GetFormInstance(__FormTypes.Masters)) != null)
-				((MainForm2)form).Preview.isg();
+				((MainForm2)form).Preview.RefreshButtonValues();
 		}
 		if (FormManager.GetMainWindow() != null)
 		{

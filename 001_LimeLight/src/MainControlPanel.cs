@@ -411,7 +411,7 @@ public sealed class MainControlPanel : UserControl
 
     private void button6_Click(object sender, EventArgs e)
     {
-        FixtureReading frmFixtureRead = new FixtureReading();
+        PropertyViewForm frmFixtureRead = new PropertyViewForm();
         frmFixtureRead.SetParentForm(FormManager.GetMainWindow());
         frmFixtureRead.Show();
     }

@@ -285,9 +285,9 @@ public sealed partial class MainForm4 : CustomFrameForm
 		notificationForm.Size = new Size(200, 200);
 		notificationForm.Title = StringDecoder.DecryptString(-580138089);
 		notificationForm.Message = StringDecoder.DecryptString(-580138088);
-		notificationForm.SetIconName(StringDecoder.DecryptString(-580129145));
-		notificationForm.AddButton(StringDecoder.DecryptString(-580138276), new EventHandler(exportButton_Click), m_bNetOk);
-		notificationForm.AddAction(StringDecoder.DecryptString(-580138250), new EventHandler(delegate(object sender, EventArgs e)
+		notificationForm.SetIcon(StringDecoder.DecryptString(-580129145));
+		notificationForm.AddItemWithState(StringDecoder.DecryptString(-580138276), new EventHandler(exportButton_Click), m_bNetOk);
+		notificationForm.AddItem(StringDecoder.DecryptString(-580138250), new EventHandler(delegate(object sender, EventArgs e)
 		{
 			string logPath = XmlLogger.DiagnosticReport.FindLatestLogPath();
 			SaveFileDialog dialog = new SaveFileDialog();
@@ -300,10 +300,10 @@ public sealed partial class MainForm4 : CustomFrameForm
 				File.Copy(logPath, dialog.FileName, true);
 			}
 		}));
-		notificationForm.AddAction(StringDecoder.DecryptString(-580138347), null);
-		notificationForm.Kind = NotificationForm.NotificationKind.Warning;
+		notificationForm.AddItem(StringDecoder.DecryptString(-580138347), null);
+		notificationForm.CloseOn = NotificationForm.NotificationKind.Warning;
 		notificationForm.MdiParent = this;
-		notificationForm.ShowNotification();
+		notificationForm.ShowWithoutActivating();
 	}
 
 	private void exportButton_Click(object sender, EventArgs e)
@@ -443,7 +443,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 			m_bNetOk = true;
 			if (notificationForm != null && !notificationForm.Disposing && !notificationForm.IsDisposed)
 			{
-				notificationForm.SetButtonEnabled(0, true);
+				notificationForm.SetItemEnabled(0, true);
 			}
 		}
 	}
@@ -1313,7 +1313,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 	{
 		if (notificationForm != null)
 		{
-			notificationForm.UpdatePosition();
+			notificationForm.PositionWindow();
 		}
 	}
 

@@ -575,7 +575,13 @@ public sealed class NotificationForm : Form
 		/// <summary> close on link click </summary>
 		onLink = 1,
 		/// <summary> close on everything else </summary>
-		onClick = 2
+		onClick = 2,
+		/// <summary> A warning with links to choose from closes on a link click. </summary>
+		Warning = onLink,
+		/// <summary> A message with one dismissing link closes on the link or on any click. </summary>
+		Cancel = onLink | onClick,
+		/// <summary> A choice between two links closes on a link click only. </summary>
+		OkayCancel = onLink
 	}
 	#endregion
 
@@ -927,6 +933,18 @@ public sealed class TrackEventArgs : EventArgs
 	public ClipInfo FindEntry(string resourceName)
 	{
 		return getEntry(resourceName);
+	}
+
+	/// <summary> The group an attribute belongs to, from the program's lookup table. </summary>
+	/// <param name="resourceName"> The attribute name. </param>
+	/// <returns> The group of the attribute's entry; the name itself when the table has no entry
+	/// for it or the entry names no group, so such an attribute forms a group of its own. </returns>
+	public static string GetGroupKey(string resourceName)
+	{
+		ClipInfo entry = AppController.Cache == null ? null : AppController.Cache.FindEntry(resourceName);
+		if (entry == null || entry.group == string.Empty)
+			return resourceName;
+		return entry.group;
 	}
 
 	/// <summary> Provides direct access to the members. </summary>

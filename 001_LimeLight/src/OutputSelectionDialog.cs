@@ -11,7 +11,7 @@ using System.Windows.Forms;
 public sealed class OutputSelectionDialog : CustomFrameForm
 {
 	private IContainer components;
-	private CheckableTreeView outputTree;
+	private ColorPanelControl outputTree;
 	private Label labelLegend;
 	private PictureBox pictureChecked;
 	private Label labelChecked;
@@ -52,7 +52,7 @@ public sealed class OutputSelectionDialog : CustomFrameForm
 	{
 		this.components = new Container();
 		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(OutputSelectionDialog));
-		this.outputTree = new CheckableTreeView();
+		this.outputTree = new ColorPanelControl();
 		this.labelLegend = new Label();
 		this.pictureChecked = new PictureBox();
 		this.labelChecked = new Label();
@@ -213,7 +213,7 @@ public sealed class OutputSelectionDialog : CustomFrameForm
 				// check goes on the second-level node.
 				if (reference.GetFixtureIdResolved() == -1 && reference.GetFixtureName() != null && reference.GetFixtureName() != string.Empty)
 				{
-					string text = AttributeKeys.GetGroupName(reference.GetFixtureName());
+					string text = AttributeKeys.GetGroupKey(reference.GetFixtureName());
 					// Group names sharing this prefix all live under one top-level node.
 					if (text.StartsWith(StringDecoder.DecryptString(-580177851)))
 					{
@@ -243,7 +243,7 @@ public sealed class OutputSelectionDialog : CustomFrameForm
 				channel = reference2.ResolveAttribute();
 				if (channel != null)
 				{
-					string text2 = AttributeKeys.GetGroupName(channel.GetName());
+					string text2 = AttributeKeys.GetGroupKey(channel.GetTitle());
 					if (text2.StartsWith(StringDecoder.DecryptString(-580177851)))
 					{
 						text2 = StringDecoder.DecryptString(-580177851);
@@ -251,7 +251,7 @@ public sealed class OutputSelectionDialog : CustomFrameForm
 					int num5 = this.outputTree.Nodes.IndexOfKey(text2);
 					if (num5 >= 0)
 					{
-						int num6 = this.outputTree.Nodes[num5].Nodes.IndexOfKey(channel.GetName());
+						int num6 = this.outputTree.Nodes[num5].Nodes.IndexOfKey(channel.GetTitle());
 						if (num6 >= 0)
 						{
 							int num7 = this.outputTree.Nodes[num5].Nodes[num6].Nodes.IndexOfKey(channel.GetTarget().FixtureId.ToString());
@@ -298,9 +298,9 @@ public sealed class OutputSelectionDialog : CustomFrameForm
 				int num = -1;
 				LimeLight.LLDataStructure.Fixture fixture = null;
 				Channel channel = null;
-				if (int.TryParse(treeNode.Name, out num) && (fixture = AppController.ActiveProject().GetFixture(num)) != null && (channel = fixture.GetAttrib(attributeNode.Name)) != null)
+				if (int.TryParse(treeNode.Name, out num) && (fixture = AppController.ActiveProject().FindFixtureById(num)) != null && (channel = fixture.GetAttrib(attributeNode.Name)) != null)
 				{
-					FixtureReference reference = new FixtureReference(channel.Position, channel.GetName());
+					FixtureReference reference = new FixtureReference(channel.Position, channel.GetTitle());
 					reference.SetFadeMode(mode);
 					// AddSorted keeps the list ordered however the tree is walked.
 					levels.AddSorted(reference);

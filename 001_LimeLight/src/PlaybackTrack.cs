@@ -596,7 +596,7 @@ public sealed class PlaybackTrack
 					Channel channel = AppController.ActiveProject().GetChannelAttribute(this._pending[i].FixtureId);
 					if (channel != null)
 					{
-						if ((position = levels.BinarySearch(channel.GetGroupId())) >= 0)
+						if ((position = levels.BinarySearch(channel.GetTitle())) >= 0)
 						{
 							this._pending[i].Mode = levels.GetAt(position).GetFadeMode();
 							found = true;

@@ -77,10 +77,10 @@ public static class PreviewJobRunner
         Channel namedAttribByType1 = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580245932));
         Channel namedAttribByType2 = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580152223));
         if (namedAttribByType2 != null)
-          PreviewJobRunner.previewState.AddLevel(new FixtureSetting(fixture, namedAttribByType2.__n88848e00fdea76bd9b040af3(), new Span(data.Opacity), 1f));
+          PreviewJobRunner.previewState.AddLevel(new FixtureSetting(fixture, namedAttribByType2.GetTitle(), new Span(data.Opacity), 1f));
         Channel namedAttribByType3 = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580153438));
         if (namedAttribByType3 != null)
-          PreviewJobRunner.previewState.AddLevel(new FixtureSetting(fixture, namedAttribByType3.__n88848e00fdea76bd9b040af3(), new Span(1f), 1f));
+          PreviewJobRunner.previewState.AddLevel(new FixtureSetting(fixture, namedAttribByType3.GetTitle(), new Span(1f), 1f));
       }
       // Second pass, run only after every fixture has its shape attached, gives the first named
       // channel a level of 2.
@@ -89,7 +89,7 @@ public static class PreviewJobRunner
         Fixture fixture = item.Fixture;
         Channel namedAttribByType = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580245932));
         if (namedAttribByType != null)
-          PreviewJobRunner.previewState.AddLevel(new FixtureSetting(fixture, namedAttribByType.__n88848e00fdea76bd9b040af3(), new Span(2f), 1f));
+          PreviewJobRunner.previewState.AddLevel(new FixtureSetting(fixture, namedAttribByType.GetTitle(), new Span(2f), 1f));
       }
       // A cancel that arrives during the build suppresses only the cue binding. previewState is
       // kept, so StartGenerate can still merge it.
@@ -263,7 +263,7 @@ public static class PreviewJobRunner
                 }
                 else if (data.Values[(int) step] is Color)
                 {
-                  ArrayList nearestColour = fixtAt.GetNearestColour((Color) data.Values[(int) step], ColourStack.__ColSpace.hsl);
+                  ArrayList nearestColour = fixtAt.GetNearestColour((Color) data.Values[(int) step], ColourStack.__ColSpace.Hsl);
                   // The first fixture to need a colour mapping creates it from up to three nearest
                   // colours. Element 0 is read again for IsGobo, so an empty match list throws and
                   // the catch makes the method return false.
@@ -274,15 +274,15 @@ public static class PreviewJobRunner
                     string hN3 = string.Empty;
                     if (nearestColour.Count > 0)
                     {
-                      hN1 = ((ColourEntry) nearestColour[0]).jaa.__n88848e00fdea76bd9b040af3();
+                      hN1 = ((ColourEntry) nearestColour[0]).Item.GetTitle();
                       if (nearestColour.Count > 1)
                       {
-                        hN2 = ((ColourEntry) nearestColour[1]).jaa.__n88848e00fdea76bd9b040af3();
+                        hN2 = ((ColourEntry) nearestColour[1]).Item.GetTitle();
                         if (nearestColour.Count > 2)
-                          hN3 = ((ColourEntry) nearestColour[2]).jaa.__n88848e00fdea76bd9b040af3();
+                          hN3 = ((ColourEntry) nearestColour[2]).Item.GetTitle();
                       }
                     }
-                    fixt = group.CreateAttributeMapping(fixtAt.FixtureId, hN1, hN2, hN3, ((ColourEntry) nearestColour[0]).jaa.IsGobo());
+                    fixt = group.CreateAttributeMapping(fixtAt.FixtureId, hN1, hN2, hN3, ((ColourEntry) nearestColour[0]).Item.IsGobo());
                   }
                   if (fixt != null)
                   {
@@ -290,16 +290,16 @@ public static class PreviewJobRunner
                     // the mapping its name fills.
                     foreach (ColourEntry colourEntry in nearestColour)
                     {
-                      if (colourEntry.jaa.__n88848e00fdea76bd9b040af3() == fixt.Name)
+                      if (colourEntry.Item.GetTitle() == fixt.Name)
                       {
-                        stepArray[index4].levelX = colourEntry.jab;
+                        stepArray[index4].levelX = colourEntry.Time;
                       }
                       else
                       {
-                        if (colourEntry.jaa.__n88848e00fdea76bd9b040af3() == fixt.Description)
-                          stepArray[index4].levelY = colourEntry.jab;
-                        else if (colourEntry.jaa.__n88848e00fdea76bd9b040af3() == fixt.Notes)
-                          stepArray[index4].levelZ = colourEntry.jab;
+                        if (colourEntry.Item.GetTitle() == fixt.Description)
+                          stepArray[index4].levelY = colourEntry.Time;
+                        else if (colourEntry.Item.GetTitle() == fixt.Notes)
+                          stepArray[index4].levelZ = colourEntry.Time;
                       }
                     }
                   }

@@ -993,7 +993,7 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
             // equal target and method, so every enter has to be paired with a leave, or the
             // handler fires more than once.
             neuroButton.AddActivated(new EventHandler(neuroButton_Activated));
-            neuroButton.SetMode(ItemBinder.CellState.Selectable);
+            neuroButton.SetMode(ItemBinder.CellState.Highlighted);
         }
         // Clears all three mode buttons first so that only the button for the current mode is
         // shown as active.
@@ -1073,7 +1073,7 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
         bool result = false;
         foreach (SubPageLevelSlider _neuroButtons in neuroButtons)
         {
-            _neuroButtons.SetMode(ItemBinder.CellState.Pending);
+            _neuroButtons.SetMode(ItemBinder.CellState.Learning);
         }
         result = true;
         return result;

@@ -756,7 +756,7 @@ public sealed partial class ShowController
                 attribute = item.Fixture.GetAttrib(StringDecoder.DecryptString(-580252625));
                 if (attribute != null)
                 {
-                    groupState.AddLevel(item.Fixture, attribute.GetName(), new Span(1.0F));
+                    groupState.AddLevel(item.Fixture, attribute.GetTitle(), new Span(1.0F));
                 }
             }
 
@@ -1312,7 +1312,7 @@ public sealed partial class ShowController
                     channel = GetProject().GetChannelAttribute(i);
                     if (channel.GetPlainName() == StringDecoder.DecryptString(-580245932))
                     {
-                        runningState.AddLevel(channel.GetTarget(), channel.GetName(), new Span(1.0F));
+                        runningState.AddLevel(channel.GetTarget(), channel.GetTitle(), new Span(1.0F));
                     }
                 }
                 _OverlayCue.AddItem((Fixture2)runningState);

@@ -3566,7 +3566,7 @@ public sealed partial class ShowData
                     fix.PhysicalUniverses = null;
                 }
             }
-            AppController.Show.RefreshLiveMonitor(); // Update our live monitoring object
+            AppController.Show.NotifyNewData(); // Update our live monitoring object
         }
         catch (Exception e)
         {

@@ -39,7 +39,7 @@ public sealed class SortableItem4 :
 		if (value is string)
 		{
 			// A null channel makes this throw, even though ToString allows one.
-			return item.GetName().CompareTo((string)value);
+			return item.GetTitle().CompareTo((string)value);
 		}
 		else
 		{

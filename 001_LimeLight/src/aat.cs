@@ -949,11 +949,11 @@ internal sealed partial class LevelTrackControl : StateIndicator, IChannelContro
       this.pendingItem = item;
       if (item is ColoredItem)
       {
-          this.SetMode(ItemBinder.CellState.Coloured);
+          this.SetMode(ItemBinder.CellState.Highlighted);
       }
       else
       {
-          this.SetMode(ItemBinder.CellState.Plain);
+          this.SetMode(ItemBinder.CellState.Learning);
       }
       return;
   }

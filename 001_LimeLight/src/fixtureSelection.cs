@@ -323,7 +323,7 @@ public sealed class FixtureLayoutDialog : CustomFrameForm
 
         /// if there are more units then fixtures, tell the user this someone is eating fixtures
         if (this.colorTrackBarBlue.GetValue() * this.colorTrackBarGreen.GetValue() > fixPanel.GetPageData().GetFixtureCount())
-            FormManager.GetMainWindow().Details("Layout Fixtures", "There are less fixtures in the layout then on stage, extra fixtures moved to top left corner.");
+            MessageDialog.ShowMessage("There are less fixtures in the layout then on stage, extra fixtures moved to top left corner.", "Layout Fixtures", StringDecoder.DecryptString(-580161441), string.Empty, string.Empty, MessageDialog.IconKind.Information);
 
         // Index of the next fixture to place; setPosition advances it.
         int N = 0;

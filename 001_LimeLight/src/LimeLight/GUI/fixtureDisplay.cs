@@ -125,7 +125,7 @@ namespace LimeLight.GUI
                 Channel currAttr = toRepresent.GetAttrib(i);
                 if (ReferenceEquals(currAttr.GetKind(), AttributeKeys.GetIntensityKind()))
                 {
-                    if (!boolFound && AttributeKeys.NameMatches(currAttr.GetName(), btnLbl))
+                    if (!boolFound && AttributeKeys.NameMatches(currAttr.GetTitle(), btnLbl))
                     {
                         _winRef.IntensityChannel = currAttr;
                         boolFound = true;
@@ -133,7 +133,7 @@ namespace LimeLight.GUI
                 }
                 else if (ReferenceEquals(currAttr.GetKind(), AttributeKeys.ButtonBoolInvertedKind()))
                 {
-                    if (!boolInvFound && AttributeKeys.NameMatches(currAttr.GetName(), btnLabelReversal))
+                    if (!boolInvFound && AttributeKeys.NameMatches(currAttr.GetTitle(), btnLabelReversal))
                     {
                         _winRef.ShutterChannel = currAttr;
                         boolInvFound = true;
@@ -286,7 +286,7 @@ namespace LimeLight.GUI
         public void UpdatePositionFromFixture(float pSizeScale)
         {
             float SizeScale;
-            // A scale of -1 or below means "use the owner's grid square size"; stored coordinates
+            // A scale of -1 or below means "use the owner's zoom"; stored coordinates
             // are divided by it to get pixels, e.g. X 240 at scale 12 puts Left at 20.
             SizeScale = pSizeScale > -1 ? pSizeScale : fixtureDispOwner.GetZoom();
 
@@ -685,7 +685,7 @@ namespace LimeLight.GUI
         }
 
         /// <summary>
-        /// Painting is suppressed while the owner is loading a program.
+        /// Painting is suppressed while the owner is suspended.
         /// </summary>
         public override void Refresh()
         {
