@@ -741,6 +741,19 @@ public sealed class TrackEventArgs : EventArgs
 		backdropFileLookup = FindCategory("fid_backdrop");
 		legacyLookupFileLookup = FindCategory("fid_legacy_lookup");
 		invalidFileLookup = FindCategory("invalid");
+
+		// The attribute kinds: a channel's kind is the lookup for its title's prefix (FindCategory),
+		// so each kind is the lookup whose prefix is the kind's name. A kind the table lacks gets an
+		// instance of its own, which no channel read from a file has, so a missing kind never
+		// compares equal to another missing kind.
+		goboKind = FindKind("gobo");
+		colourKind = FindKind("colour");
+		colourMixKind = FindKind("colourmix");
+		intensityKind = FindKind("intensity");
+		positionKind = FindKind("position");
+		shapeKind = FindKind("shape");
+		paletteKind = FindKind("palette");
+		parsKind = FindKind("pars");
     }
 	#endregion
 
@@ -823,6 +836,65 @@ public sealed class TrackEventArgs : EventArgs
 	public static ArrayList GetSortedCategories()
 	{
 		return dlF_FileTypeLookups;
+	}
+
+	/// <summary> The kind of gobo channels. </summary>
+	public static NameValuePair GetGoboKind()
+	{
+		return goboKind;
+	}
+
+	/// <summary> The kind of colour channels. </summary>
+	public static NameValuePair GetColourKind()
+	{
+		return colourKind;
+	}
+
+	/// <summary> The kind of colour mixing channels (the parts of an RGB, CMY or HSL mix). </summary>
+	public static NameValuePair GetColourMixKind()
+	{
+		return colourMixKind;
+	}
+
+	/// <summary> The kind of intensity channels. </summary>
+	public static NameValuePair GetIntensityKind()
+	{
+		return intensityKind;
+	}
+
+	/// <summary> The kind of position channels. </summary>
+	public static NameValuePair GetPositionKind()
+	{
+		return positionKind;
+	}
+
+	/// <summary> The kind of the shape attributes a shape generator adds to a fixture. </summary>
+	public static NameValuePair GetShapeKind()
+	{
+		return shapeKind;
+	}
+
+	/// <summary> The kind of palette channels. </summary>
+	public static NameValuePair GetPaletteKind()
+	{
+		return paletteKind;
+	}
+
+	/// <summary> The kind of pars channels, whose values are matched by colour. </summary>
+	public static NameValuePair GetParsKey()
+	{
+		return parsKind;
+	}
+
+	/// <summary> The lookup for the prefix, or an instance of its own when the table lacks it. </summary>
+	private static NameValuePair FindKind(string prefix)
+	{
+		NameValuePair kind = FindCategory(prefix);
+		if (kind == null)
+		{
+			kind = new NameValuePair(prefix, prefix);
+		}
+		return kind;
 	}
 	#endregion
 
@@ -1388,6 +1460,16 @@ public sealed class TrackEventArgs : EventArgs
 
 	/// <summary> Available file types. </summary>
 	static ArrayList	dlF_FileTypeLookups;
+
+	/// <summary> The attribute kinds, set by the constructor. </summary>
+	static NameValuePair goboKind;
+	static NameValuePair colourKind;
+	static NameValuePair colourMixKind;
+	static NameValuePair intensityKind;
+	static NameValuePair positionKind;
+	static NameValuePair shapeKind;
+	static NameValuePair paletteKind;
+	static NameValuePair parsKind;
 	#endregion
 }
 

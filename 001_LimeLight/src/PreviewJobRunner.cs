@@ -74,11 +74,11 @@ public static class PreviewJobRunner
         item.Fixture.AddShapeGen(group, settings);
         PreviewJobRunner.DebugDumpShape(settings, item.Fixture.FixtureId, 0);
         Fixture fixture = item.Fixture;
-        Channel namedAttribByType1 = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580245932));
-        Channel namedAttribByType2 = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580152223));
+        Channel namedAttribByType1 = fixture.GetNamedAttribByType(AttributeKeys.GetShapeKind(), prefix + StringDecoder.DecryptString(-580245932));
+        Channel namedAttribByType2 = fixture.GetNamedAttribByType(AttributeKeys.GetShapeKind(), prefix + StringDecoder.DecryptString(-580152223));
         if (namedAttribByType2 != null)
           PreviewJobRunner.previewState.AddLevel(new FixtureSetting(fixture, namedAttribByType2.GetTitle(), new Span(data.Opacity), 1f));
-        Channel namedAttribByType3 = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580153438));
+        Channel namedAttribByType3 = fixture.GetNamedAttribByType(AttributeKeys.GetShapeKind(), prefix + StringDecoder.DecryptString(-580153438));
         if (namedAttribByType3 != null)
           PreviewJobRunner.previewState.AddLevel(new FixtureSetting(fixture, namedAttribByType3.GetTitle(), new Span(1f), 1f));
       }
@@ -87,7 +87,7 @@ public static class PreviewJobRunner
       foreach (FixtureItem item in (IEnumerable) data.Fixtures)
       {
         Fixture fixture = item.Fixture;
-        Channel namedAttribByType = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580245932));
+        Channel namedAttribByType = fixture.GetNamedAttribByType(AttributeKeys.GetShapeKind(), prefix + StringDecoder.DecryptString(-580245932));
         if (namedAttribByType != null)
           PreviewJobRunner.previewState.AddLevel(new FixtureSetting(fixture, namedAttribByType.GetTitle(), new Span(2f), 1f));
       }
@@ -172,22 +172,22 @@ public static class PreviewJobRunner
           settings.Rank = data.FadeIn;
           item.Fixture.AddShapeGen(group, settings);
           Fixture fixture = item.Fixture;
-          Channel namedAttribByType1 = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580245932));
+          Channel namedAttribByType1 = fixture.GetNamedAttribByType(AttributeKeys.GetShapeKind(), prefix + StringDecoder.DecryptString(-580245932));
           // Same two-pass order as the preview: the first channel is set to 0 here and raised to 2
           // only after every fixture has been handled.
           if (namedAttribByType1 != null)
             FixtureAttribApplier.ApplyAttrib(namedAttribByType1, 0.0f, target);
-          Channel namedAttribByType2 = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580152223));
+          Channel namedAttribByType2 = fixture.GetNamedAttribByType(AttributeKeys.GetShapeKind(), prefix + StringDecoder.DecryptString(-580152223));
           if (namedAttribByType2 != null)
             FixtureAttribApplier.ApplyAttrib(namedAttribByType2, data.Opacity, target);
-          Channel namedAttribByType3 = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580153438));
+          Channel namedAttribByType3 = fixture.GetNamedAttribByType(AttributeKeys.GetShapeKind(), prefix + StringDecoder.DecryptString(-580153438));
           if (namedAttribByType3 != null)
             FixtureAttribApplier.ApplyAttrib(namedAttribByType3, 1f, target);
         }
         foreach (FixtureItem item in (IEnumerable) data.Fixtures)
         {
           Fixture fixture = item.Fixture;
-          Channel namedAttribByType = fixture.GetNamedAttribByType(AttributeKeys.iyk(), prefix + StringDecoder.DecryptString(-580245932));
+          Channel namedAttribByType = fixture.GetNamedAttribByType(AttributeKeys.GetShapeKind(), prefix + StringDecoder.DecryptString(-580245932));
           if (namedAttribByType != null)
             FixtureAttribApplier.ApplyAttrib(namedAttribByType, 2f, target);
         }

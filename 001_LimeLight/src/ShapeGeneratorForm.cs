@@ -245,7 +245,7 @@ public sealed class ShapeGeneratorForm : CustomFrameForm
 			}
 			// Colour is offered only as a fixed text entry, not as a SortableItem4. Other code
 			// tells the two apart by type first and by that text second.
-			bool hasColour = this.selectedGroup.getAttrib(AttributeKeys.ColourAttributeName()) != null;
+			bool hasColour = this.selectedGroup.getAttrib(AttributeKeys.GetColourKind()) != null;
 			if (hasColour)
 			{
 				this.attributeComboBox.Items.Add(StringDecoder.DecryptString(-580170597));

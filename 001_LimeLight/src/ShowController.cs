@@ -1138,14 +1138,14 @@ public sealed partial class ShowController
                         PrimaryState.AddLevel(level);
                     }
                 }
-                else if (kind == AttributeKeys.ThirdKind())
+                else if (kind == AttributeKeys.GetPositionKind())
                 {
                     if (SettingsStore.GetBool(OptionsForm.BetaKey, OptionsForm.BetaDefault, StoreScope.User))
                     {
                         PrimaryState.AddLevel(level);
                     }
                 }
-                else if (kind == AttributeKeys.FourthKind())
+                else if (kind == AttributeKeys.GetColourKind())
                 {
                     if (SettingsStore.GetBool(OptionsForm.GammaKey, OptionsForm.GammaDefault, StoreScope.User))
                     {
