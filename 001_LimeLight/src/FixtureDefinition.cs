@@ -623,7 +623,7 @@ public class FixtureDefinition
 					continue;
 
 				FixtureAttributeApplier group = null;
-				string label = AttributeKeys.GetColourGroupName(channel.GetTitle());
+				string label = AttributeKeys.GetGroupKey(channel.GetTitle());
 				foreach (FixtureAttributeApplier existing in colourGroups)
 				{
 					if (existing.label == label)

@@ -101,6 +101,12 @@ public struct ShapeData
         {
             foreach (XmlNode n in node)
             {
+                // The fixture group is written under the name fixtureGroup.SaveToFile gives it.
+                if (n.Name.ToLower() == StringDecoder.DecryptString(-580243905).ToLower())
+                {
+                    Fixtures = new fixtureGroup(n, timeadj);
+                    continue;
+                }
                 // Element names are compared in lower case. Unknown elements are ignored.
                 switch (n.Name.ToLower())
                 {
@@ -150,7 +156,7 @@ public struct ShapeData
                                 throw new LightingException("Fail DisplayValid");
                             continue;
                         }
-                    case "setting":
+                    case "plugin":
                         {
                             // The parsed reference must equal one already registered on the bus.
                             // That shared instance replaces it; otherwise loading fails.
@@ -243,10 +249,6 @@ public struct ShapeData
                         if (!bool.TryParse(n.InnerText, out this.Hidden))
                             throw new LightingException("failed isSolo");
                         continue;
-                    case "fixturegroup":
-                        // This break leaves only the switch, so later children are still read.
-                        Fixtures = new fixtureGroup(n, timeadj);
-                        break;
                 }
             }
             // Values is built after all children are read, so its length is the highest index plus

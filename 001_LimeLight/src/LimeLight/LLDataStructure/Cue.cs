@@ -171,18 +171,18 @@ namespace LimeLight.LLDataStructure {
         /// </summary>
         /// <param name="data">new data item added</param>
         private Fixture2 subscribeToNewSlot(Fixture2 data) {
-            if (data.GetElementName() == @"CLC") {
+            if (data.GetElementName() == StringDecoder.DecryptString(-580230752)) {
                 return new CueTracker((CueList)data, data.GetLevel());
             }
             return data;
         }
 
         /// <summary>
-        /// The cast assumes any item named "CLC" is a CueTracker; other types named that way would
-        /// throw here.
+        /// The cast assumes any item with the CLC element name is a CueTracker; other types named
+        /// that way would throw here.
         /// </summary>
         private void trackCLCalpha(Fixture2 data) {
-            if (data.GetElementName() == @"CLC") {
+            if (data.GetElementName() == StringDecoder.DecryptString(-580230752)) {
                 ((CueTracker)data).AddStateListener(clcListStateChanged);
             }
         }
@@ -196,7 +196,7 @@ namespace LimeLight.LLDataStructure {
             }
         }
         private void removeSlotSub(int i) {
-            if (((CueBinding)stack[i]).GetElementName() == @"CLC") {
+            if (((CueBinding)stack[i]).GetElementName() == StringDecoder.DecryptString(-580230752)) {
                 ((CueTracker)((CueBinding)stack[i]).GetResolvedSource()).
                     RemoveStateListener(clcListStateChanged);
             }

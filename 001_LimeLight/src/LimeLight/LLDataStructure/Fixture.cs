@@ -3021,7 +3021,7 @@ namespace LimeLight.LLDataStructure
 			{
 				ArrayList affectedAttrib =
 					GetAllColMixAttribsOnWheel(
-						AttributeKeys.GetWheelId(
+						AttributeKeys.GetGroupKey(
 							attrib.GetTitle()));
 
 				// Parts from the other colour spaces on the same wheel are collected, so an RGB

@@ -18,7 +18,10 @@ namespace LimeLight.LLDataStructure
 			DMX512 = No,
 			/// <summary> The UDP DMX universe, which keeps its levels in its own array. </summary>
 			subnet512 = Yes,
-			/// <summary> The empty universe that stands in for an id no interface provides; the output still writes to it. </summary>
+			/// <summary>
+			/// The empty universe that stands in for an id no interface provides; the output still
+			/// writes to it.
+			/// </summary>
 			settingUniNoStateChange = Yes,
 			/// <summary> The placeholder universe of the fixture manager's universe list. </summary>
 			Unassigned = Yes,
