@@ -281,11 +281,18 @@ public sealed class ArtNetTransport
 	}
 
 	/// <summary>
-	/// The broadcast address of the local address's network, or the limited broadcast when the
-	/// network is not known.
+	/// The address the setting LIMELIGHT_ARTNET_TARGET (an environment variable) names, where one
+	/// is set: the polls go there instead, so a desk on a test machine can keep them on that
+	/// machine. Else the broadcast address of the local address's network, or the limited
+	/// broadcast when the network is not known.
 	/// </summary>
 	private IPAddress GetBroadcastAddress()
 	{
+		IPAddress target;
+		if (IPAddress.TryParse(Environment.GetEnvironmentVariable("LIMELIGHT_ARTNET_TARGET") ?? string.Empty, out target))
+		{
+			return target;
+		}
 		if (localAddress.Equals(IPAddress.Any))
 		{
 			return IPAddress.Broadcast;

@@ -754,6 +754,7 @@ public sealed class TrackEventArgs : EventArgs
 		shapeKind = FindKind("shape");
 		paletteKind = FindKind("palette");
 		parsKind = FindKind("pars");
+		shutterKind = FindKind("shutter");
     }
 	#endregion
 
@@ -884,6 +885,91 @@ public sealed class TrackEventArgs : EventArgs
 	public static NameValuePair GetParsKey()
 	{
 		return parsKind;
+	}
+
+	/// <summary> The kind of on/off channels whose on is the inverted value, such as a shutter. </summary>
+	public static NameValuePair ButtonBoolInvertedKind()
+	{
+		return shutterKind;
+	}
+
+	/// <summary> The two kinds a locate sets under the one intensity option. </summary>
+	public static NameValuePair FirstKind()
+	{
+		return intensityKind;
+	}
+
+	public static NameValuePair SecondKind()
+	{
+		return shutterKind;
+	}
+
+	/// <summary> The attribute that turns a fixture on, and the inverted one that turns it off. </summary>
+	public static string TurnOnName()
+	{
+		return "Intensity";
+	}
+
+	public static string TurnOffName()
+	{
+		return "Shutter";
+	}
+
+	/// <summary> The names an intensity channel has when it is the fixture's master. </summary>
+	public static string GetFirstInvertedName()
+	{
+		return "Intensity";
+	}
+
+	public static string GetSecondInvertedName()
+	{
+		return "Dimmer";
+	}
+
+	/// <summary> The three attributes a shape generator can drive: pan, tilt and intensity. </summary>
+	public static NameValuePair FirstAttributeType()
+	{
+		return positionKind;
+	}
+
+	public static string FirstAttributeName()
+	{
+		return "Pan";
+	}
+
+	public static NameValuePair SecondAttributeType()
+	{
+		return positionKind;
+	}
+
+	public static string SecondAttributeName()
+	{
+		return "Tilt";
+	}
+
+	public static NameValuePair ThirdAttributeType()
+	{
+		return intensityKind;
+	}
+
+	public static string ThirdAttributeName()
+	{
+		return TurnOnName();
+	}
+
+	/// <summary> The part of a sub-attribute's name behind its parent's ("Gobo_Rotate" gives
+	/// "Rotate" with the parent "Gobo"), or an empty string when the name has no parent. </summary>
+	public static string SplitSubAttrib(string attribName, out string parentName)
+	{
+		int k = attribName.IndexOf('_');
+		parentName = k < 0 ? attribName : attribName.Substring(0, k);
+		return k < 0 ? string.Empty : attribName.Substring(k + 1);
+	}
+
+	/// <summary> The name without its trailing number: "Gobo2" gives "Gobo". </summary>
+	public static string GetCleanName(string attribName)
+	{
+		return attribName.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9', ' ');
 	}
 
 	/// <summary> The lookup for the prefix, or an instance of its own when the table lacks it. </summary>
@@ -1470,6 +1556,7 @@ public sealed class TrackEventArgs : EventArgs
 	static NameValuePair shapeKind;
 	static NameValuePair paletteKind;
 	static NameValuePair parsKind;
+	static NameValuePair shutterKind;
 	#endregion
 }
 

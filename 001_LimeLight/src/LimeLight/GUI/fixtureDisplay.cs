@@ -113,8 +113,8 @@ namespace LimeLight.GUI
             bool boolFound = false;
             bool boolInvFound = false;
             bool enuFound = false;
-            string btnLbl = AttributeKeys.TurnOnName();
-            string btnLabelReversal = AttributeKeys.TurnOffName();
+            string btnLbl = AttributeKeys.GetFirstInvertedName();
+            string btnLabelReversal = AttributeKeys.GetSecondInvertedName();
             int i;
             // Only the first ButtonBool attribute whose name matches the turn-on name and the
             // first inverted one matching the turn-off name are kept. Each kind is compared by
@@ -125,7 +125,7 @@ namespace LimeLight.GUI
                 Channel currAttr = toRepresent.GetAttrib(i);
                 if (ReferenceEquals(currAttr.GetKind(), AttributeKeys.GetIntensityKind()))
                 {
-                    if (!boolFound && AttributeKeys.NameMatches(currAttr.GetTitle(), btnLbl))
+                    if (!boolFound && AttributeKeys.SameBaseName(currAttr.GetTitle(), btnLbl))
                     {
                         _winRef.IntensityChannel = currAttr;
                         boolFound = true;
@@ -133,7 +133,7 @@ namespace LimeLight.GUI
                 }
                 else if (ReferenceEquals(currAttr.GetKind(), AttributeKeys.ButtonBoolInvertedKind()))
                 {
-                    if (!boolInvFound && AttributeKeys.NameMatches(currAttr.GetTitle(), btnLabelReversal))
+                    if (!boolInvFound && AttributeKeys.SameBaseName(currAttr.GetTitle(), btnLabelReversal))
                     {
                         _winRef.ShutterChannel = currAttr;
                         boolInvFound = true;
