@@ -49,4 +49,9 @@ public class AttributeTreeNode : TreeNode
     {
         return image;
     }
+
+    public void SetImage(Image image)
+    {
+        this.image = image;
+    }
 }

@@ -1213,9 +1213,9 @@ int tmp2 = ((int)s1r.GetPaletteType() == 0) ? q1r.GetThirdChannel() : q1r.GetFir
 SortableItem lli = new SortableItem(tmp2.ToString());
 lli.Note = StringDecoder.DecryptString(-580159515) + q1r.GetColorValue();
 if (q1r is ImageSwatch)
-lli.glp(((ImageSwatch)q1r).GetBitmap());
-lli.glm = q1r.GetDisplayColor();
-lli.gln = true;
+lli.SetImage(((ImageSwatch)q1r).GetBitmap());
+lli.ForeColor = q1r.GetDisplayColor();
+lli.Checked = true;
 // Binary search in the sorted list
 int ic = sorted.BinarySearch(tmp2);
 if (ic < 0)

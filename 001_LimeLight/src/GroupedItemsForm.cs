@@ -104,7 +104,7 @@ public sealed class GroupedItemsForm : CustomFrameForm
 	private void AddSignalFlowFromDisk(Object sender, EventArgs args)
 	{
 		// Setup
-		AppController.Show.Reload();
+		AppController.OpenLastProject();
 
 		// And update
 		UpdateList();

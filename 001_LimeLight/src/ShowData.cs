@@ -1170,6 +1170,17 @@ public sealed partial class ShowData
     }
 
     /// <summary>
+    /// Asks for the item's new name, starting from its present one, and gives it that name on OK.
+    /// </summary>
+    public void RenameItem(Fixture2 item)
+    {
+        string name;
+        TextInputDialog dialog = new TextInputDialog(StringDecoder.DecryptString(-580126392), StringDecoder.DecryptString(-580167220), item.GetDisplayName());
+        if (dialog.ShowInputDialog(out name) == ActionArgs.OK)
+            item.SetDisplayName(name);
+    }
+
+    /// <summary>
     /// Only the static state, cue and cue list tags are handled, and any other type returns at
     /// once. References held by faders, hotkeys, cues and cue lists are removed before the item
     /// itself. The removed event fires while the item is still in its list.
@@ -3572,5 +3583,25 @@ public sealed partial class ShowData
         {
             AppController.LogException(LogDetail.Fine, "Error Reconfiguring number of PhysG.Universes", "Fixtur.uLUn() in Setup v5995", e);
         }
+    }
+
+    // The show's log entries.
+    public int LogCount()
+    {
+        return pendingItems.Count;
+    }
+
+    public object GetLog(int i)
+    {
+        return pendingItems[i];
+    }
+
+    /// <summary>
+    /// Told when the safe-mode splash closes: the main window's start-up button, shown with the
+    /// splash, is hidden.
+    /// </summary>
+    public void OnHide()
+    {
+        FormManager.GetMainWindow().hideStartupButton();
     }
 }

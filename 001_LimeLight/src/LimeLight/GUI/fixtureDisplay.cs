@@ -113,8 +113,8 @@ namespace LimeLight.GUI
             bool boolFound = false;
             bool boolInvFound = false;
             bool enuFound = false;
-            string btnLbl = AttributeKeys.GetFirstInvertedName();
-            string btnLabelReversal = AttributeKeys.GetSecondInvertedName();
+            string btnLbl = AttributeKeys.TurnOnName();
+            string btnLabelReversal = AttributeKeys.TurnOffName();
             int i;
             // Only the first ButtonBool attribute whose name matches the turn-on name and the
             // first inverted one matching the turn-off name are kept. Each kind is compared by
