@@ -1,0 +1,23 @@
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace LimeLight.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void TheStartOpensANewShowAndBuildsTheMainWindowOverIt()
+        {
+            string file = TestProgram.NewShow(AccessLevel2.Dmx);
+            Assert.True(File.Exists(file));
+            Assert.Equal(AccessLevel2.Dmx, AppController.ActiveProject().GetFileFormat());
+            using (MainForm4 main = new MainForm4())
+            {
+                main.Show();
+                Application.DoEvents();
+                Assert.True(main.Visible);
+            }
+        }
+    }
+}

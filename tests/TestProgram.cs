@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace LimeLight.Tests
+{
+    /// <summary>
+    /// Starts the program once for the tests, as Program.Main does, with its application data
+    /// folder and its Art-Net polls kept on this machine, as the README's start command does.
+    /// Under the test host the program's start-up path is the host's own folder, so the folders
+    /// are first stored in the program's settings as a user answering its folder prompts would:
+    /// the ones StartFiles.targets lays out beside the test output.
+    /// </summary>
+    internal static class TestProgram
+    {
+        private static bool started;
+        public static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
+
+        public static void Start()
+        {
+            if (started)
+                return;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "appdata"));
+            Environment.SetEnvironmentVariable("LIMELIGHT_ARTNET_TARGET", "127.0.0.1");
+            string app = Folder + StringDecoder.DecryptString(-580163245);
+            StoreFolder(-580196150, app + StringDecoder.DecryptString(-580194924)); // help file
+            StoreFolder(-580196133, app + StringDecoder.DecryptString(-580194889)); // fixture library
+            StoreFolder(-580196222, app + StringDecoder.DecryptString(-580194992)); // templates
+            StoreFolder(-580196119, app + StringDecoder.DecryptString(-580195001)); // images
+            StoreFolder(-580196194, app + StringDecoder.DecryptString(-580194966)); // user data
+            StoreFolder(-580196180, app + StringDecoder.DecryptString(-580194950)); // time sources
+            StoreFolder(-580196165, app + StringDecoder.DecryptString(-580195061)); // chases
+            AppController.Initialize(null);
+            AppController.InitializeTaskQueue();
+            started = true;
+        }
+
+        private static void StoreFolder(int key, string path)
+        {
+            SettingsStore.StoreSetting(StringDecoder.DecryptString(key), path, StoreScope.Registry, AccessLevel.Default);
+        }
+
+        /// <summary>A new show in the given mode, as File › New makes it after the file dialog.</summary>
+        public static string NewShow(AccessLevel2 mode)
+        {
+            Start();
+            string file = Path.Combine(Path.GetTempPath(), "limelight-test-" + Guid.NewGuid().ToString("N") + ".xml");
+            AppController.OpenProject(file, mode);
+            return file;
+        }
+    }
+}
