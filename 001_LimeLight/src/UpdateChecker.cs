@@ -82,7 +82,8 @@ public static class UpdateChecker
         }
         }
         }
-        catch (WebException w)
+        // An address that is no URI fails the check as a network failure does.
+        catch (Exception w) when (w is WebException || w is UriFormatException)
         {
             if (FormManager.GetMainWindow() != null)
             {
