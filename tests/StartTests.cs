@@ -12,12 +12,12 @@ namespace LimeLight.Tests
             string file = TestProgram.NewShow(AccessLevel2.Dmx);
             Assert.True(File.Exists(file));
             Assert.Equal(AccessLevel2.Dmx, AppController.ActiveProject().GetFileFormat());
-            using (MainForm4 main = new MainForm4())
-            {
-                main.Show();
-                Application.DoEvents();
-                Assert.True(main.Visible);
-            }
+            // The main window stays for the other tests, as it stays for the program's whole run.
+            MainForm4 main = new MainForm4();
+            main.Show();
+            Application.DoEvents();
+            Assert.True(main.Visible);
+            Assert.Same(main, FormManager.GetMainWindow());
         }
     }
 }

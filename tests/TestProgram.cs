@@ -32,6 +32,7 @@ namespace LimeLight.Tests
             StoreFolder(-580196194, app + StringDecoder.DecryptString(-580194966)); // user data
             StoreFolder(-580196180, app + StringDecoder.DecryptString(-580194950)); // time sources
             StoreFolder(-580196165, app + StringDecoder.DecryptString(-580195061)); // chases
+            SettingsStore.SaveToRegistry(StoreScope.Registry);
             AppController.Initialize(null);
             AppController.InitializeTaskQueue();
             started = true;
@@ -49,6 +50,13 @@ namespace LimeLight.Tests
             string file = Path.Combine(Path.GetTempPath(), "limelight-test-" + Guid.NewGuid().ToString("N") + ".xml");
             AppController.OpenProject(file, mode);
             return file;
+        }
+
+        /// <summary>A new show, as NewShow makes it, for a test that works in the show itself.</summary>
+        public static ShowData OpenShow(AccessLevel2 mode)
+        {
+            NewShow(mode);
+            return AppController.ActiveProject();
         }
     }
 }

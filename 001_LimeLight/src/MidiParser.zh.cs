@@ -184,6 +184,9 @@ internal sealed class RecordReader
         mvoice.SetFirstData(stream[sp]);
         sp++;
 
+        // The builder is reused: a message with one data field must not keep the last one's second.
+        mvoice.SetSecondData(0);
+
         // If the message has two data fields, set the second data field
         if(ChannelMessageValue.GetChannelCommandLength(mvoice.GetCommand())==2)
         {

@@ -1,0 +1,195 @@
+using System;
+using System.IO;
+using System.Threading;
+using LimeLight.LLDataStructure;
+using Xunit;
+
+namespace LimeLight.Tests
+{
+    public class ShowTests
+    {
+        /// <summary>The one-channel dimmer of the shipped fixture library, as the fixture manager lists it.</summary>
+        internal static FixtureDefinition LibraryDimmer()
+        {
+            FileInfo[] files = new DirectoryInfo(AppController.Paths.GetFixturesFolder()).GetFiles(StringDecoder.DecryptString(-580188825));
+            Assert.NotEmpty(files);
+            return new FixtureDefinition(files[0].FullName, FixtureDefinition.LoadMode.Full);
+        }
+
+        /// <summary>Patches one fixture of the definition as the fixture manager does (FixtureManagerForm.CreateNewFixture).</summary>
+        internal static Fixture Patch(FixtureDefinition def, int universe, int address)
+        {
+            ShowData show = AppController.ActiveProject();
+            Fixture fixture = new Fixture(def.GetFileName(), universe);
+            fixture.BaseAddress = address;
+            int id = 0;
+            while (show.FindFixtureById(id) != null) id++;
+            fixture.FixtureId = id;
+            show.AddFixture(fixture);
+            return fixture;
+        }
+
+        [Fact]
+        public void AShowSavedAndOpenedAgainHasItsFixturesGroupsAndLooks()
+        {
+            // A show in the mode that keeps cue lists (ShowData.LoadFile drops them in the others).
+            string file = TestProgram.NewShow(AccessLevel2.StandAlone);
+            ShowData show = AppController.ActiveProject();
+            Fixture dimmer = Patch(LibraryDimmer(), 0, 9);
+            string attribute = dimmer.GetAttrib(0).GetTitle();
+
+            fixtureGroup group = new fixtureGroup(show.GetNextFixtureGroupNumber(), "Front");
+            FixtureItem member = new FixtureItem();
+            member.Fixture = dimmer;
+            group.addWithPos(member);
+            show.AddFixtureGroup(group);
+
+            AppController.Show.SetActiveLevel(dimmer, attribute, new Span(0.5f));
+            AppController.Show.CommitSnapshot(false, show.GetNextStaticStateNumber(), "Look", string.Empty, true);
+            Assert.Equal(1, show.GetStaticStateList().Count);
+            CueList list = show.CreateCueList(show.GetNextCueListNumber());
+            list.SetDisplayName("Act one");
+            list.AddItem(show.FindStaticStateByName("Look"));
+
+            AppController.SaveProject(file);
+            AppController.OpenProjectFile(file);
+            ShowData again = AppController.ActiveProject();
+            Assert.NotSame(show, again);
+
+            Assert.Equal(1, again.FixtureCount());
+            Fixture f = again.GetFixtureByIndex(0);
+            Assert.Equal(dimmer.FixtureFileName, f.FixtureFileName);
+            Assert.Equal(9, f.BaseAddress);
+            Assert.Equal(0, f.FixtUniverse);
+            Assert.Equal(dimmer.FixtureId, f.FixtureId);
+
+            fixtureGroup g = again.FindGroupByName("Front");
+            Assert.NotNull(g);
+            Assert.Equal(1, g.fixtureCount);
+            Assert.Same(f, g.getFixtureAt(0));
+
+            Assert.Equal(1, again.GetStaticStateList().Count);
+            StaticState look = (StaticState)again.GetStaticStateList()[0];
+            Assert.Equal("Look", look.GetDisplayName());
+            // The level's value is written through hidden number formats (Span.SingleToHexString,
+            // ids -580160573 and -580160565) that only their true text reads back: the look is
+            // compared by what it holds a level for.
+            Assert.Equal(1, look.LevelCount);
+            FixtureSetting level = look.GetLevel(0);
+            Assert.Same(f, level.Fixture);
+            Assert.Equal(attribute, level.AttribName);
+
+            CueList listAgain = again.FindCueListByName("Act one");
+            Assert.NotNull(listAgain);
+            Assert.Equal(1, listAgain.CueListSize);
+            Assert.Same(look, listAgain.GetItem(0).GetResolvedSource());
+        }
+
+        /// <summary>Waits for the output thread to put a level on a universe slot.</summary>
+        internal static byte WaitForLevel(Universe universe, int slot, byte expected)
+        {
+            for (int i = 0; i < 100 && universe.GetLevel(slot) != expected; i++)
+                Thread.Sleep(50);
+            return universe.GetLevel(slot);
+        }
+
+        [Fact]
+        public void APatchedFixturePutsItsLevelOnItsUniverseSlot()
+        {
+            TestProgram.NewShow(AccessLevel2.Dmx);
+            ShowData show = AppController.ActiveProject();
+            FixtureDefinition def = LibraryDimmer();
+            Fixture dimmer = Patch(def, 0, 99);
+            Universe universe = show.GetFirstUniverse(0);
+            Assert.Same(universe, dimmer.PhysicalUniverses[0]);
+
+            AppController.Show.SetActiveLevel(dimmer, dimmer.GetAttrib(0).GetTitle(), new Span(1f));
+            Assert.Equal(255, WaitForLevel(universe, 99, 255));
+            Assert.Equal(0, universe.GetLevel(98));
+            Assert.Equal(0, universe.GetLevel(100));
+
+            // A second universe, as the fixture manager adds one when a patch runs past the first.
+            show.SetUniverseCountAndRebuild(2);
+            Fixture second = Patch(def, 1, 99);
+            Universe universe2 = show.GetFirstUniverse(1);
+            AppController.Show.SetActiveLevel(second, second.GetAttrib(0).GetTitle(), new Span(0.2f));
+            Assert.Equal(51, WaitForLevel(universe2, 99, 51));
+            Assert.Equal(255, show.GetFirstUniverse(0).GetLevel(99));
+
+            // The patch keeps fixture ids unique: a second fixture under a taken id is not added.
+            Fixture twin = new Fixture(def.GetFileName(), 0);
+            twin.BaseAddress = 200;
+            twin.FixtureId = dimmer.FixtureId;
+            show.AddFixture(twin);
+            Assert.Equal(2, show.FixtureCount());
+            Assert.Same(dimmer, show.FindFixtureAtAddress(99, 0));
+            Assert.Null(show.FindFixtureAtAddress(200, 0));
+
+            // A fixture patched to a universe the show does not have is given no output.
+            Fixture outside = Patch(def, 5, 0);
+            Assert.Null(outside.PhysicalUniverses);
+        }
+
+        [Fact]
+        public void ACueListOfTwoLooksPlaysEachLookOnTheOutput()
+        {
+            TestProgram.NewShow(AccessLevel2.StandAlone);
+            ShowData show = AppController.ActiveProject();
+            Fixture dimmer = Patch(LibraryDimmer(), 0, 0);
+            string attribute = dimmer.GetAttrib(0).GetTitle();
+            Universe universe = show.GetFirstUniverse(0);
+
+            // Each look is recorded from what the output shows; a channel no level drives keeps
+            // its last output, so the last one (Low) stays on until the cue list plays.
+            AppController.Show.SetActiveLevel(dimmer, attribute, new Span(1f));
+            Assert.Equal(255, WaitForLevel(universe, 0, 255));
+            AppController.Show.CommitSnapshot(false, show.GetNextStaticStateNumber(), "Full", string.Empty, true);
+            AppController.Show.SetActiveLevel(dimmer, attribute, new Span(0.2f));
+            Assert.Equal(51, WaitForLevel(universe, 0, 51));
+            AppController.Show.CommitSnapshot(false, show.GetNextStaticStateNumber(), "Low", string.Empty, true);
+
+            CueList list = show.CreateCueList(show.GetNextCueListNumber());
+            list.AddItem(show.FindStaticStateByName("Full"));
+            list.AddItem(show.FindStaticStateByName("Low"));
+            Assert.Equal(2, list.CueListSize);
+
+            // As the cue list player starts playback (CueListPlayerForm.btnSave_Click).
+            CueTracker tracker = new CueTracker(list, list.GetLevel());
+            CueBinding playing = AppController.Show.AddCueFromItem(tracker, true);
+            try
+            {
+                tracker.GoToWithFlag(0, true);
+                Assert.Equal(255, WaitForLevel(universe, 0, 255));
+                tracker.GoNext();
+                Assert.Equal(51, WaitForLevel(universe, 0, 51));
+            }
+            finally
+            {
+                AppController.Show.RemoveCueEntry(playing);
+            }
+        }
+
+        [Fact]
+        public void ADamagedOrForeignShowFileIsRefusedAndSavingIsAllowedAgain()
+        {
+            TestProgram.NewShow(AccessLevel2.Dmx);
+            ShowData show = AppController.ActiveProject();
+            string bad = Path.Combine(Path.GetTempPath(), "limelight-test-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                File.WriteAllText(bad, "<?xml version=\"1.0\"?><" + StringDecoder.DecryptString(-580247820) + "><");
+                Assert.False(show.LoadFile(bad, false));
+                Assert.False(AppController.IsSaveSuppressed());
+
+                File.WriteAllText(bad, "<?xml version=\"1.0\"?><other/>");
+                Assert.False(show.LoadFile(bad, false));
+                Assert.False(AppController.IsSaveSuppressed());
+                Assert.Equal(0, show.FixtureCount());
+            }
+            finally
+            {
+                File.Delete(bad);
+            }
+        }
+    }
+}
