@@ -13,7 +13,7 @@ namespace LimeLight.Tests
             ILLTimeSourcePlugin source = new Winamp::WinampTime.ThePlugin();
             long first = source.CurrentTime;
             Thread.Sleep(30);
-            Assert.True(source.CurrentTime >= first + 30);
+            Assert.InRange(source.CurrentTime, first + 30, long.MaxValue);
         }
     }
 }

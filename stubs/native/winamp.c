@@ -34,7 +34,7 @@ int SendMessageA(void *hwnd, int msg, int wp, unsigned lp)
     if (hwnd != PLAYER_WINDOW || msg != WM_WA_IPC || lp != IPC_GETOUTPUTTIME) return 0;
     struct timespec now;
     clock_gettime(CLOCK_MONOTONIC, &now);
-    long long ms = (now.tv_sec - started.tv_sec) * 1000LL + (now.tv_nsec - started.tv_nsec) / 1000000;
+    long long ms = ((now.tv_sec - started.tv_sec) * 1000000000LL + (now.tv_nsec - started.tv_nsec)) / 1000000;
     (void)wp;
     return (int)ms;
 }

@@ -67,7 +67,7 @@ static intptr_t since_start(void)
 {
     struct timespec now;
     clock_gettime(CLOCK_MONOTONIC, &now);
-    return (intptr_t)((now.tv_sec - in.start.tv_sec) * 1000 + (now.tv_nsec - in.start.tv_nsec) / 1000000);
+    return (intptr_t)(((now.tv_sec - in.start.tv_sec) * 1000000000LL + (now.tv_nsec - in.start.tv_nsec)) / 1000000);
 }
 
 static midi_proc callback_of(void *cb, unsigned flags)

@@ -957,12 +957,12 @@ namespace LimeLight.LLDataStructure
         /// <param name="attribStart">The name or part of the name to find in the attribute</param>
         public Channel GetAttribByStart(string attribStart)
         {
-            // Matching is by title prefix, so the first attribute in array order whose title
-            // starts with the text wins.
+            // Matching is by title prefix in lower case (the caller lowers the text), so the
+            // first attribute in array order whose lower-case title starts with the text wins.
             for (int l = 0; l < fixtureAttribs.Length; l++)
             {
                 if (fixtureAttribs[l] != null
-                        && fixtureAttribs[l].GetTitle().StartsWith(attribStart))
+                        && fixtureAttribs[l].GetTitle().ToLower().StartsWith(attribStart))
                 {
                     // Each lookup records the array index as SortOrder and adds the attribute to
                     // the project list if it has no position yet.
