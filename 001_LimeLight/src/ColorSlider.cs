@@ -26,11 +26,6 @@ public class ColorSlider : FocusablePanel
 		Invalidate();
 	}
 
-	public Color GetEndColor()
-	{
-		return endColor;
-	}
-
 	public void SetPosition(int value)
 	{
 		position = Math.Max(0, Math.Min(255, value));

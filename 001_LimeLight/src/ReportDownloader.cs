@@ -26,24 +26,11 @@ public class ReportDownloader
         this.address = address;
     }
 
-    public string GetTitle()
-    {
-        return ltc;
-    }
-
     public void AddResultHandler(ResultHandler handler)
     {
         lock (this)
         {
             resultHandlers += handler;
-        }
-    }
-
-    public void RemoveResultHandler(ResultHandler handler)
-    {
-        lock (this)
-        {
-            resultHandlers -= handler;
         }
     }
 
