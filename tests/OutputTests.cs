@@ -256,6 +256,48 @@ namespace LimeLight.Tests
         }
     }
 
+    public class ReleaseTests
+    {
+        [Fact]
+        public void ALevelReleasedOrTypedAtZeroFallsBackToTheFixturesDefault()
+        {
+            Fixture[] dimmers = CoreShow.WithDimmers(2);
+            Universe universe = AppController.ActiveProject().GetUniversesById(0)[0];
+            float fallback = dimmers[0].DefaultState.GetLevel(0).GetFixture().GetEnd();
+            Assert.Equal(0f, fallback);
+            AppController.Show.SetActiveLevel(dimmers[0], dimmers[0].GetAttrib(0).GetTitle(), new Span(0.5f));
+            Assert.True(CoreShow.WaitFor(() => universe.GetLevel(10) != 0));
+            AppController.Show.ClearScene(false); // Programmer › Release
+            Assert.True(CoreShow.WaitFor(() => universe.GetLevel(10) == 0));
+            string error, lastGood;
+            Assert.True(CommandParser.TryParseCommand("f2@100%", out error, new System.Collections.ArrayList(), true, out lastGood), error);
+            Assert.True(CoreShow.WaitFor(() => universe.GetLevel(11) == 255));
+            Assert.True(CommandParser.TryParseCommand("f2@0%", out error, new System.Collections.ArrayList(), true, out lastGood), error);
+            Assert.True(CoreShow.WaitFor(() => universe.GetLevel(11) == 0));
+        }
+
+        [Fact]
+        public void TheProgrammerRaisesAnyChangedAsItsLevelsComeAndGo()
+        {
+            Fixture[] dimmers = CoreShow.WithDimmers(1);
+            int raised = 0;
+            EventHandler count = (s, e) => raised++;
+            AppController.Show.AddAnyChanged(count);
+            try
+            {
+                AppController.Show.SetActiveLevel(dimmers[0], dimmers[0].GetAttrib(0).GetTitle(), new Span(1f));
+                Assert.NotEqual(0, raised);
+                raised = 0;
+                AppController.Show.ClearAll();
+                Assert.NotEqual(0, raised);
+            }
+            finally
+            {
+                AppController.Show.RemoveAnyChanged(count);
+            }
+        }
+    }
+
     public class DeviceScanTests
     {
         [Fact]

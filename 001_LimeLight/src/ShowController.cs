@@ -200,6 +200,10 @@ public sealed partial class ShowController
         {
             _LevelsChanged(Sender, e);
         }
+        if (_AnyChanged != null)
+        {
+            _AnyChanged(Sender, e);
+        }
     }
 
     private void OnLiveData_Cleared(object Sender, EventArgs e)
