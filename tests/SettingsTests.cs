@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 namespace LimeLight.Tests
@@ -45,6 +48,33 @@ namespace LimeLight.Tests
             finally
             {
                 AppController.SaveProject(show);
+            }
+        }
+
+        private static IEnumerable<OwnerDrawComboBox> Boxes(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is OwnerDrawComboBox)
+                    yield return (OwnerDrawComboBox)c;
+                foreach (OwnerDrawComboBox inner in Boxes(c))
+                    yield return inner;
+            }
+        }
+
+        [Fact]
+        public void ATrueFalsePreferencePickedInItsBoxIsTheOneStored()
+        {
+            TestProgram.NewShow(AccessLevel2.Dmx);
+            string autoPage = StringDecoder.DecryptString(-580127971);
+            using (PreferencesForm form = new PreferencesForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                bool before = SettingsStore.GetBool(autoPage, true, StoreScope.Show);
+                OwnerDrawComboBox box = Boxes(form).First(b => b.Tag is NamedTarget && ((NamedTarget)b.Tag).Name == autoPage);
+                box.SelectedIndex = box.FindStringExact((!before).ToString());
+                Assert.Equal(!before, SettingsStore.GetBool(autoPage, true, StoreScope.Show));
             }
         }
     }

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using LimeLight.LLDataStructure;
 using Xunit;
 
@@ -190,6 +193,58 @@ namespace LimeLight.Tests
             {
                 File.Delete(bad);
             }
+        }
+
+        private static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        private static void Press(object form, string button)
+        {
+            object b = Field(form, button);
+            b.GetType().GetMethod("OnClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(b, new object[] { b, EventArgs.Empty });
+        }
+
+        [Fact]
+        public void EveryFixtureAddressingWarnsOfAnAddressPastTheUniverseAndPatchesNothing()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
+            int warnings = 0;
+            // The dialogs are modal: a timer answers them as the user would.
+            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
+            user.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                if (dialog is AddressingDialog)
+                {
+                    ((RadioButton)Field(dialog, "everyFixtureRadio")).Checked = true;
+                    Press(dialog, "okButton");
+                }
+                else if (dialog is FixtureEditorForm)
+                {
+                    ((TextBox)Field(dialog, "tbSelectDipAddress")).Text = "600";
+                    Press(dialog, "bAccept");
+                }
+                else if (dialog is MessageDialog)
+                {
+                    warnings++;
+                    Press(dialog, "button3"); // stop the batch
+                }
+                else if (dialog != null)
+                    dialog.Close();
+            };
+            using (FixtureManagerForm manager = new FixtureManagerForm())
+            {
+                manager.Show();
+                TreeView library = (TreeView)Field(manager, "tv_Fixtures");
+                library.SelectedNode = library.Nodes[0].Nodes[0];
+                user.Start();
+                Press(manager, "BTN_New");
+                user.Stop();
+            }
+            Assert.Equal(1, warnings);
+            Assert.Equal(0, show.FixtureCount());
         }
     }
 }

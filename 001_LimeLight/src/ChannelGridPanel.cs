@@ -311,7 +311,7 @@ internal sealed class ChannelGridPanel : UserControl
 	{
 		if (AppController.ActiveProject() != null)
 		{
-			for (int i = 0; i < AppController.ActiveProject().GetTotalUniverseCount(); i++)
+			for (int i = 0; i < AppController.ActiveProject().GetUniverseCount(); i++)
 			{
 				Universe universe = AppController.ActiveProject().GetFirstUniverse(i);
 				if (universe != null)

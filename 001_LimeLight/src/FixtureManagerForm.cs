@@ -671,7 +671,7 @@ public sealed partial class FixtureManagerForm : CustomFrameForm
                             fix = new FixtureEditorForm(ref newFixture);
                             fix.ShowDialog(this);
 
-                            ofe = CanUseFixture(newFixture, fixtCnt, baseAddrCpy, baseUnivCpy);
+                            ofe = CanUseFixture(newFixture, fixtCnt, newFixture.BaseAddress, baseUnivCpy);
                             if (ofe != PatchResult.NormalOperation) return ofe;
 
                             fixtCnt = 0;

@@ -873,7 +873,7 @@ public sealed class PreferencesForm : CustomFrameForm
         ((OwnerDrawComboBox)sender).Focus();
         // The combo box holds only the text forms of true and false, so this parse matches one of
         // them.
-        bool value = bool.Parse(((OwnerDrawComboBox)sender).GetTypedText());
+        bool value = bool.Parse(((OwnerDrawComboBox)sender).Text);
         NamedTarget target = (NamedTarget)((ComboBox)sender).Tag;
         SettingsStore.StoreSetting(target.Name, value, target.Target, AccessLevel.User);
     }
@@ -889,7 +889,7 @@ public sealed class PreferencesForm : CustomFrameForm
         this.Controls[0].Focus();
         ((OwnerDrawComboBox)sender).Focus();
         TypeBinding binding = (TypeBinding)((ComboBox)sender).Tag;
-        object value = Enum.Parse(binding.BoundType, ((OwnerDrawComboBox)sender).GetTypedText());
+        object value = Enum.Parse(binding.BoundType, ((OwnerDrawComboBox)sender).Text);
         SettingsStore.StoreSetting(binding.BindingName, value, binding.Target, AccessLevel.User);
     }
 
