@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using LimeLight.LLDataStructure;
@@ -172,6 +175,119 @@ namespace LimeLight.Tests
                 AppController.Tasks.SetSuspended(false);
                 Press(Keys.LControlKey, false);
                 Press(Keys.RControlKey, false);
+            }
+        }
+
+        private static MainForm4 MainWindow()
+        {
+            MainForm4 main = FormManager.GetMainWindow() ?? new MainForm4();
+            main.Show();
+            return main;
+        }
+
+        private static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Hands a control a mouse event as Windows Forms does (OnMouseDown, OnMouseMove, OnMouseUp).</summary>
+        private static void Mouse(Control control, string handler, int x, int y)
+        {
+            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        private static Fixture[] PatchDimmers(int count)
+        {
+            FixtureDefinition dimmer = ShowTests.LibraryDimmer();
+            return Enumerable.Range(0, count).Select(i => ShowTests.Patch(dimmer, 0, i)).ToArray();
+        }
+
+        [Fact]
+        public void ThePlanOpensOverAShowWithFixturesAndItsSelectionIsTheProgrammers()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
+            Fixture[] fixtures = PatchDimmers(3);
+            // What Show › Fixtures does.
+            FixturePageForm plan = (FixturePageForm)FormManager.ShowForm(LimeLight.GUI.__FormTypes.Fixtures, MainWindow());
+            try
+            {
+                Application.DoEvents();
+                FixtureDisplayState canvas = plan.GetPageView();
+                Rectangle icon = fixtures[1].disp.Area;
+                Mouse(canvas, "OnMouseDown", icon.X + 10, icon.Y + 10);
+                Mouse(canvas, "OnMouseUp", icon.X + 10, icon.Y + 10);
+                Assert.Equal(1, show.RootGroup.fixtureCount);
+                Assert.Same(fixtures[1], show.RootGroup.mostSelFixture);
+
+                // A band from above the first icon to below the last selects all three.
+                Rectangle last = fixtures[2].disp.Area;
+                Mouse(canvas, "OnMouseDown", 1, 1);
+                Mouse(canvas, "OnMouseMove", last.Right + 5, last.Bottom + 5);
+                Mouse(canvas, "OnMouseUp", last.Right + 5, last.Bottom + 5);
+                Assert.True(fixtures.All(f => f.Selected));
+
+                Mouse(canvas, "OnMouseDown", last.Right + 50, last.Bottom + 50);
+                Mouse(canvas, "OnMouseUp", last.Right + 50, last.Bottom + 50);
+                Assert.Equal(0, show.RootGroup.fixtureCount);
+            }
+            finally
+            {
+                plan.Close();
+            }
+        }
+
+        [Fact]
+        public void AStripHeaderPressSelectsItsFixture()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
+            Fixture[] fixtures = PatchDimmers(2);
+            using (FixtureStripForm strip = new FixtureStripForm())
+            {
+                foreach (FaderControl cell in ((ArrayList)Field(strip, "cells")).GetRange(0, 2))
+                {
+                    Mouse(cell.Header, "OnMouseDown", 5, 5);
+                    Mouse(cell.Header, "OnMouseUp", 5, 5);
+                }
+            }
+            Assert.True(fixtures.All(f => f.Selected));
+        }
+
+        [Fact]
+        public void FixturesThePlanHasNotShownCanBeSelectedTogether()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
+            Fixture[] fixtures = PatchDimmers(2);
+            Assert.Null(fixtures[0].disp);
+            fixtures[0].Select();
+            fixtures[1].Select();
+            // What the selection's change runs half a second later on a pool thread (ShowData.OnGroupRefreshTick).
+            show.RootGroup.UpdatePosFromScreen();
+            Assert.Equal(2, show.RootGroup.fixtureCount);
+        }
+
+        [Fact]
+        public void AGroupRowsClickSelectsTheGroupAndItsEditOpensTheGroupEditor()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
+            Fixture[] fixtures = PatchDimmers(3);
+            fixtureGroup group = new fixtureGroup(show.GetNextFixtureGroupNumber(), "Front");
+            foreach (Fixture f in new[] { fixtures[0], fixtures[2] })
+                group.addWithPos(new FixtureItem { Fixture = f });
+            show.AddFixtureGroup(group);
+            fixtures[1].Select();
+            MainForm4 main = MainWindow();
+            using (FixtureGroupsForm groups = new FixtureGroupsForm())
+            {
+                FixtureGroupEditor row = (FixtureGroupEditor)((Control)Field(groups, "groupPanel")).Controls[0];
+                Mouse(row, "OnMouseDown", 10, 10);
+                Assert.True(fixtures[0].Selected && fixtures[2].Selected);
+                Assert.False(fixtures[1].Selected);
+
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field(row, "editButton"), new object[] { EventArgs.Empty });
+                FixtureEditorForm3 editor = Application.OpenForms.OfType<FixtureEditorForm3>().Single();
+                Assert.Same(main, editor.MdiParent);
+                editor.Close();
             }
         }
     }

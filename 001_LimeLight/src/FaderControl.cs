@@ -488,16 +488,16 @@ public class FaderControl : UserControl
 		this.ResumeLayout( false );
 	}
 	/// <summary>
-	/// Header colour of the fader: grey (Default, Normal), cornflower (Cornflower, inactive) or lime
-	/// (Lime, Selected); active is the plain Default. The theme is read back from the header colour.
+	/// Header colour of the fader: grey (Default, Normal, inactive), cornflower (Cornflower) or lime
+	/// (Lime, Selected, active). The theme is read back from the header colour.
 	/// </summary>
 	public enum ColorScheme {
 		Default = 0,
 		Normal = Default,
-		active = Default,
+		inactive = Default,
 		Cornflower = 1,
-		inactive = Cornflower,
 		Lime = 2,
-		Selected = Lime
+		Selected = Lime,
+		active = Lime
 	}
 }

@@ -26,7 +26,9 @@ public sealed class FixtureGroupPanel : Panel
             int top = 0;
             for (int i = 0; i < project.FixtureGroupCount(); i++)
             {
-                FixtureGroupEditor row = new FixtureGroupEditor(project.GetFixtureGroupAt(i), FindForm());
+                // The row's editors open in the main window, as its hot-key editor does.
+                FixtureGroupEditor row = new FixtureGroupEditor(project.GetFixtureGroupAt(i), FormManager.GetMainWindow());
+                row.AddStateChangedListener(new EventHandler(OnRowStateChanged));
                 row.Left = 0;
                 row.Top = top;
                 row.Width = ClientSize.Width;
@@ -36,5 +38,25 @@ public sealed class FixtureGroupPanel : Panel
             }
         }
         ResumeLayout(true);
+    }
+
+    /// <summary>
+    /// A row turned on (a click on it or on its toggle) recalls its group as Alt+click on the plan
+    /// does: the members replace the selection, or join it in toggle mode or with Ctrl held.
+    /// </summary>
+    private void OnRowStateChanged(object sender, EventArgs e)
+    {
+        FixtureGroupEditor row = (FixtureGroupEditor)sender;
+        if (!row.GetIsOn())
+            return;
+        ShowData project = AppController.ActiveProject();
+        if (project.GetSecondarySelectionMode() != ShowData.SelectionMode.Toggle && (Control.ModifierKeys & Keys.Control) == 0)
+            project.RootGroup.Clear(false);
+        foreach (FixtureItem item in row.GetGroup())
+            item.Fixture.Select();
+        FixtureRefreshWorker.MarkFixturesDirty();
+        FixtureRefreshWorker.CheckFixtureChange();
+        FixtureRefreshWorker.MarkFixtureChanged();
+        project.RootGroup.NotifyGuiUpdateRequired();
     }
 }

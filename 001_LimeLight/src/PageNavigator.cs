@@ -50,9 +50,13 @@ public sealed class PageNavigator : UserControl
         return slider.GetValue();
     }
 
+    /// <summary>
+    /// The handler hears the user's page changes only (the slider's secondary handler), not a
+    /// page set in code: where its owners call SetValue they set the page themselves.
+    /// </summary>
     public void AddScrollHandler(ScrollEventHandler handler)
     {
-        slider.AddScrollHandler(handler);
+        slider.AddSecondaryScrollHandler(handler);
     }
 
     /// <summary>

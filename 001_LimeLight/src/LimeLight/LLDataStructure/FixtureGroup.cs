@@ -588,6 +588,13 @@ namespace LimeLight.LLDataStructure {
 		}
 
 		public void UpdatePosFromScreen() {
+			// The screen positions are the plan's: while a member has no display (the plan has never
+			// opened), there is none to read and the group keeps its order.
+			for(int i = 0; i < members.Count; i++) {
+				if(members[i].Fixture.disp == null) {
+					return;
+				}
+			}
 			// Grid numbers start at 1 and only advance when the screen coordinate differs from the
 			// previous member, so fixtures at the same screen X share a column, e.g. X = 10,10,40
 			// gives columns 1,1,2.
