@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using LimeLight.LLDataStructure;
 using Xunit;
 
@@ -253,6 +255,49 @@ namespace LimeLight.Tests
             Assert.InRange(universe.GetLevel(10), 127, 128);
             show.SetMasterLevel(0f);
             Assert.True(CoreShow.WaitFor(() => universe.GetLevel(10) == 0));
+        }
+    }
+
+    public class UniverseLogTests
+    {
+        [Fact]
+        public void TheUniverseLoggerWritesTheLevelsItLoggedToItsFile()
+        {
+            Fixture[] dimmers = CoreShow.WithDimmers(1);
+            Universe universe = AppController.ActiveProject().GetUniversesById(0)[0];
+            string folder = Path.Combine(Path.GetTempPath(), "limelight-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+
+            // The logger as a tab of the workspace window (MainForm6) holds it: the first universe,
+            // addresses 0 to 12.
+            using (Form window = new Form())
+            {
+                UniverseLogControl logger = new UniverseLogControl();
+                window.Controls.Add(logger);
+                window.Show();
+                TreeView universes = (TreeView)logger.Controls["treeView"];
+                universes.SelectedNode = universes.Nodes[0];
+                ((NumericUpDown)logger.Controls["endEntry"]).Value = 12;
+                Control startStop = logger.Controls["execButton"];
+                TestProgram.Click(startStop);
+                // It logs each output frame, and the output thread makes one on each change.
+                AppController.Show.SetPrimaryLevel(dimmers[0], dimmers[0].GetAttrib(0).GetTitle(), new Span(0.5f));
+                Assert.True(CoreShow.WaitFor(() => universe.GetLevel(10) == 127));
+                // Stopping asks where to save the log: the offered name, in the test's folder.
+                using (TestProgram.InDialog(dialog =>
+                {
+                    Control name = dialog.Controls.Cast<Control>().First(c => c.Text.EndsWith(LimeLight.Properties.Resources.function_export_ext));
+                    name.Text = Path.Combine(folder, name.Text);
+                    dialog.AcceptButton.PerformClick();
+                }))
+                    TestProgram.Click(startStop);
+            }
+
+            string[] rows = File.ReadAllLines(Assert.Single(Directory.GetFiles(folder)));
+            Assert.NotEmpty(rows);
+            // Each row: the time, then the level of each address, each followed by the separator.
+            Assert.All(rows, row => Assert.Equal("127", row.Split(',')[1 + 10]));
+            Directory.Delete(folder, true);
         }
     }
 

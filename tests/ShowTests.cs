@@ -191,5 +191,28 @@ namespace LimeLight.Tests
                 File.Delete(bad);
             }
         }
+
+        [Fact]
+        public void ACustomPaletteRecordedThroughItsDialogIsInTheShowWithItsLevels()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.Pro);
+            Fixture dimmer = Patch(LibraryDimmer(), 0, 0);
+            Channel channel = dimmer.GetAttrib(0);
+            AppController.Show.SetActiveLevel(dimmer, channel.GetTitle(), new Span(0.5f));
+
+            // Custom Palettes › New (PalettePickerForm.NewButton_Click); the user names it and saves.
+            using (TestProgram.InDialog(dialog =>
+            {
+                dialog.Controls["txtLabel"].Text = "Half";
+                TestProgram.Click(dialog.Controls["controlStrip1"]);
+            }))
+                AppController.Show.ApplyPalette();
+
+            ChannelGroup palette = (ChannelGroup)Assert.Single(show.GetSlotSettingsList());
+            Assert.Equal("Half", palette.channelName);
+            int recorded = (int)Assert.Single(palette.FindMatchingFixtures());
+            Assert.Same(channel, show.GetChannelAttribute(recorded));
+            Assert.Equal(0.5f, show.GetLevelForSlot(recorded, palette));
+        }
     }
 }

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -50,6 +53,32 @@ namespace LimeLight.Tests
             string file = Path.Combine(Path.GetTempPath(), "limelight-test-" + Guid.NewGuid().ToString("N") + ".xml");
             AppController.OpenProject(file, mode);
             return file;
+        }
+
+        /// <summary>Clicks one of the program's buttons as a user's click does (they act on OnClick).</summary>
+        public static void Click(Control button)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Acts in the modal dialog that the next call opens, as its user would: ShowDialog blocks
+        /// the caller, so a timer waits for the dialog. Disposing it stops the waiting.
+        /// </summary>
+        public static IDisposable InDialog(Action<Form> act)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (dialog != null)
+                {
+                    timer.Stop();
+                    act(dialog);
+                }
+            };
+            timer.Start();
+            return timer;
         }
 
         /// <summary>A new show, as NewShow makes it, for a test that works in the show itself.</summary>

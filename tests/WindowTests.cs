@@ -91,6 +91,28 @@ namespace LimeLight.Tests
             Assert.Equal("/", KeyNames.GetKeyName(Keys.OemQuestion));
         }
 
+        [Fact]
+        public void TheIntensityWindowAppliesAChannelModeOnlyWhenItsButtonIsClicked()
+        {
+            Fixture dimmer = CoreShow.WithDimmers(1)[0];
+            AppController.Show.SetActiveLevel(dimmer, dimmer.GetAttrib(0).GetTitle(), new Span(0.5f));
+            dimmer.SelectMost();
+            using (NumberedPanel window = new NumberedPanel())
+            {
+                window.Show();
+                ChannelPanelControl panel = (ChannelPanelControl)window.Controls[0];
+                int applied = 0;
+                panel.AddSelectionChanged((sender, e) => applied++);
+                // The refresh worker's pass shows the selected fixture's channel mode on the window.
+                window.Configure(false, false);
+                Application.DoEvents();
+                Assert.NotEqual(FixtureAttribApplier.BindingTarget.Off, panel.GetSelection());
+                Assert.Equal(0, applied);
+                TestProgram.Click(panel.Controls["ledPanel"]);
+                Assert.Equal(1, applied);
+            }
+        }
+
         private static HotKeyBinding Bind(Keys key, __HotKeyAction action)
         {
             HotKeyBinding binding = new HotKeyBinding(key, false) { Action = action };

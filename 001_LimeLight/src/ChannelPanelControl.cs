@@ -218,7 +218,8 @@ public partial class ChannelPanelControl : System.Windows.Forms.UserControl {
     }
 
     /// <summary>
-    /// Sets the selection only when it differs, so no change event fires for a repeat value.
+    /// Sets the selection only when it differs. It is only shown: a selection is applied when the
+    /// user clicks the button.
     /// </summary>
     private void ApplySelection(FixtureAttribApplier.BindingTarget b)
     {

@@ -1942,6 +1942,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 		this.mnuOther.Name = StringDecoder.DecryptString(-580142541);
 		this.mnuOther.Size = new Size(172, 22);
 		this.mnuOther.Text = StringDecoder.DecryptString(-580142628);
+		this.mnuOther.Click += new EventHandler(this.showOther);
 		// 
 		// mnuShapeGen
 		// 

@@ -5,9 +5,10 @@ using System.Drawing;
 /// Multi-state indicator button. Its state is a binding target: Off, or one of the first
 /// StateCount targets after it. A click moves it on (Normal style: through every state in turn,
 /// back to Off after the last; Toggle style: between Off and the last state that was not Off)
-/// before the click handlers run. Every state change, by click or by SetState, is reported to the
-/// state-changed handlers. A state other than Off shows the button active, in the lit colour of
-/// its colour scheme, and with ShowStateText the button's text is the state's name.
+/// before the click handlers run. A state change by click is reported to the state-changed
+/// handlers; one made in code (SetState) is not. A state other than Off shows the button active,
+/// in the lit colour of its colour scheme, and with ShowStateText the button's text is the
+/// state's name.
 /// </summary>
 public partial class StateButton : StateIndicator
 {
@@ -68,7 +69,7 @@ public partial class StateButton : StateIndicator
 		return this.state;
 	}
 
-	/// <summary>Sets the state, shows it and tells the state-changed handlers.</summary>
+	/// <summary>Sets the state and shows it.</summary>
 	public void SetState(FixtureAttribApplier.BindingTarget value)
 	{
 		this.state = value;
@@ -77,11 +78,6 @@ public partial class StateButton : StateIndicator
 			this.lastOnState = value;
 		}
 		this.RefreshState();
-		AjnEventHandler handler = this.stateChanged;
-		if (handler != null)
-		{
-			handler(this, new StateChangedEventArgs(value != FixtureAttribApplier.BindingTarget.Off, value));
-		}
 	}
 
 	/// <summary>Shows the current state: active or not, the lit colour and the state's name.</summary>
@@ -174,6 +170,11 @@ public partial class StateButton : StateIndicator
 				next = value > this.stateCount ? FixtureAttribApplier.BindingTarget.Off : (FixtureAttribApplier.BindingTarget)value;
 			}
 			this.SetState(next);
+			AjnEventHandler handler = this.stateChanged;
+			if (handler != null)
+			{
+				handler(this, new StateChangedEventArgs(next != FixtureAttribApplier.BindingTarget.Off, next));
+			}
 		}
 		base.OnClick(e);
 	}
