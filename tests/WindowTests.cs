@@ -43,6 +43,29 @@ namespace LimeLight.Tests
             Assert.Null(thrown);
         }
 
+        [Fact]
+        public void TheLockControlWindowOpensAndPaints()
+        {
+            TestProgram.Start();
+            Exception thrown = null;
+            ThreadExceptionEventHandler onError = (sender, e) => thrown = e.Exception;
+            Application.ThreadException += onError;
+            try
+            {
+                using (LockControlForm window = new LockControlForm())
+                {
+                    window.Show();
+                    window.Refresh();
+                    Application.DoEvents();
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= onError;
+            }
+            Assert.Null(thrown);
+        }
+
         private static int Message(Form window, int msg, int wParam, int x, int y)
         {
             // Frame coordinates: the client area starts below the title bar and right of the border.
@@ -123,6 +146,48 @@ namespace LimeLight.Tests
             WaitFor(show, 0.2f);
             AppController.QueueWork(new KeyBinding { Key = Keys.F5, Enabled = true });
             WaitFor(show, 0.7f);
+        }
+
+        private static void KeyInWindow(Control window, Keys key, bool down)
+        {
+            const int WM_KEYDOWN = 0x100, WM_KEYUP = 0x101;
+            Message m = System.Windows.Forms.Message.Create(window.Handle, down ? WM_KEYDOWN : WM_KEYUP, (IntPtr)key, IntPtr.Zero);
+            typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(window, new object[] { m });
+        }
+
+        [Fact]
+        public void AKeyPressedInTheMainWindowRunsItsBinding()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
+            show.SetMasterLevel(0.7f);
+            show.SetGridLevel(0.2f);
+            Bind(Keys.F5, __HotKeyAction.Toggle).ItemType = __ControledItemType.Master;
+            Bind(Keys.F6 | Keys.Shift, __HotKeyAction.Toggle).ItemType = __ControledItemType.Master;
+            MainForm4 main = new MainForm4();
+            main.Show();
+            Application.DoEvents();
+            try
+            {
+                foreach (float master in new[] { 0.2f, 0.7f })
+                {
+                    KeyInWindow(main, Keys.F5, true);
+                    KeyInWindow(main, Keys.F5, false);
+                    WaitFor(show, master);
+                }
+                // The window names the modifier ShiftKey; held, it counts with the next key.
+                KeyInWindow(main, Keys.ShiftKey, true);
+                Thread.Sleep(200);
+                foreach (float master in new[] { 0.2f, 0.7f })
+                {
+                    KeyInWindow(main, Keys.F6, true);
+                    WaitFor(show, master);
+                }
+            }
+            finally
+            {
+                Thread.Sleep(200);
+                Press(Keys.LShiftKey, false);
+            }
         }
 
         [Fact]

@@ -64,6 +64,7 @@ public sealed class LockControlForm : CustomFrameForm
 		btnLock.SetDisplayStyle(ImageToggleButton.DisplayStyle.Default);
 		btnLock.SetAccentColor(Color.Red);
 		btnLock.Dock = DockStyle.Fill;
+		btnLock.Size = new Size(160, 48);
 		btnLock.AddClickHandler(new EventHandler(OnLockClicked));
 
 		Controls.Add(btnLock);

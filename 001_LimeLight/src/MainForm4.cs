@@ -1239,6 +1239,32 @@ public sealed partial class MainForm4 : CustomFrameForm
 		AppController.CloseProject();
 	}
 
+	private void MainForm_KeyDown(object sender, KeyEventArgs e)
+	{
+		queueKey(e.KeyCode, true);
+	}
+
+	private void MainForm_KeyUp(object sender, KeyEventArgs e)
+	{
+		queueKey(e.KeyCode, false);
+	}
+
+	/// <summary>
+	/// Hands a key the window receives (KeyPreview) to the hot keys. They track the modifiers by
+	/// their left and right keys, where the window's key events name them ControlKey, ShiftKey and
+	/// Menu.
+	/// </summary>
+	private static void queueKey(Keys key, bool down)
+	{
+		if (key == Keys.ControlKey)
+			key = Keys.LControlKey;
+		else if (key == Keys.ShiftKey)
+			key = Keys.LShiftKey;
+		else if (key == Keys.Menu)
+			key = Keys.LMenu;
+		AppController.QueueWork(new KeyBinding { Key = key, Enabled = down });
+	}
+
 	private void mnuPreviewLevels_Click(object sender, EventArgs e)
 	{
 		LevelManagerForm levels = new LevelManagerForm(AppController.Show.PrimaryState);
@@ -2786,6 +2812,8 @@ public sealed partial class MainForm4 : CustomFrameForm
 		this.Shown += new EventHandler(this.MainForm_Shown);
 		this.Move += new EventHandler(this.MainForm_LayoutChanged);
 		this.FormClosing += new FormClosingEventHandler(this.MainForm_FormClosing);
+		this.KeyDown += new KeyEventHandler(this.MainForm_KeyDown);
+		this.KeyUp += new KeyEventHandler(this.MainForm_KeyUp);
 		this.Resize += new EventHandler(this.MainForm_LayoutChanged);
 		this.menuStrip.ResumeLayout(false);
 		this.menuStrip.PerformLayout();
