@@ -5,8 +5,9 @@ using System.Windows.Forms;
 /// <summary>
 /// The start: the program's services, then the startup dialog, which opens or creates a show (or
 /// asks for the fixture editor alone), then the main window over the open show ("workspace" as
-/// the first argument: the window of work panels, MainForm6, instead). Closed by its close box,
-/// the startup dialog opens nothing, and the threads the services started are stopped as the main
+/// the first argument: the window of work panels, MainForm6, instead, whose closing closes the
+/// show as the main window's does). Closed by its close box the startup dialog opens nothing; then,
+/// and when the fixture editor closes, the threads the services started are stopped as the main
 /// window's closing stops them.
 /// </summary>
 internal static class Program
@@ -18,12 +19,19 @@ internal static class Program
         AppController.Initialize(null);
         AppController.InitializeTaskQueue();
         StartupDialog.__Result result = StartupDialog.ShowStartup();
-        if (result == StartupDialog.__Result.FixtureEditor)
-            Application.Run(new FixtureEditorForm2());
-        else if (result != StartupDialog.__Result.None)
-            Application.Run(args.Length > 0 && args[0] == "workspace" ? (Form)new MainForm6() : new MainForm4());
-        else
+        if (result == StartupDialog.__Result.None || result == StartupDialog.__Result.FixtureEditor)
+        {
+            if (result == StartupDialog.__Result.FixtureEditor)
+                Application.Run(new FixtureEditorForm2());
             AppController.StopThreads();
+        }
+        else if (args.Length > 0 && args[0] == "workspace")
+        {
+            Application.Run(new MainForm6());
+            AppController.CloseProject();
+        }
+        else
+            Application.Run(new MainForm4());
     }
 
     /// <summary>
