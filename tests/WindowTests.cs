@@ -60,6 +60,8 @@ namespace LimeLight.Tests
                     window.Show();
                     window.Refresh();
                     Application.DoEvents();
+                    // Its button is shaped by its bevel region, which must leave it an area to show.
+                    Assert.NotEmpty(window.Controls[0].Region.GetRegionScans(new System.Drawing.Drawing2D.Matrix()));
                 }
             }
             finally

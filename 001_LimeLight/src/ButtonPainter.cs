@@ -872,7 +872,8 @@ public static partial class ButtonPainter
 
     /// <summary>
     /// Clips the control to its bounds minus one pixel at each corner, so the square corners show
-    /// the parent through. The points run clockwise and close on the start.
+    /// the parent through. The points run clockwise and close on the start; the figure is closed
+    /// for the region, since Mono's libgdiplus makes an empty region of an open one.
     /// </summary>
     public static void ApplyBevelRegion(Control control)
     {
@@ -895,6 +896,7 @@ public static partial class ButtonPainter
 			};
         System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
         path.AddLines(points);
+        path.CloseFigure();
         control.Region = new Region(path);
     }
     
@@ -925,6 +927,7 @@ public static partial class ButtonPainter
 			};
         System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
         path.AddLines(points);
+        path.CloseFigure();
         control.Region = new Region(path);
     }
 
@@ -1007,6 +1010,7 @@ public static partial class ButtonPainter
 
         System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
         path.AddLines(points);
+        path.CloseFigure();
         control.Region = new Region(path);
     }
     
