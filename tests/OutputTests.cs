@@ -321,10 +321,14 @@ namespace LimeLight.Tests
                 universes.SelectedNode = universes.Nodes[0];
                 ((NumericUpDown)logger.Controls["endEntry"]).Value = 12;
                 Control startStop = logger.Controls["execButton"];
+                // The dimmer at 50 % before the logger starts, as the user sets it.
+                AppController.Show.SetPrimaryLevel(dimmers[0], dimmers[0].GetAttrib(0).GetTitle(), new Span(0.5f));
+                Assert.True(CoreShow.WaitFor(() => universe.GetLevel(10) == 127));
                 TestProgram.Click(startStop);
                 // It logs each output frame, and the output thread makes one on each change.
                 AppController.Show.SetPrimaryLevel(dimmers[0], dimmers[0].GetAttrib(0).GetTitle(), new Span(0.5f));
-                Assert.True(CoreShow.WaitFor(() => universe.GetLevel(10) == 127));
+                System.Collections.ArrayList logged = (System.Collections.ArrayList)typeof(UniverseLogControl).GetField("loggedData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(logger);
+                Assert.True(CoreShow.WaitFor(() => logged.Count > 0));
                 // Stopping asks where to save the log: the offered name, in the test's folder.
                 using (TestProgram.InDialog(dialog =>
                 {
