@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using LimeLight.LLDataStructure;
 using Xunit;
 
@@ -167,6 +170,90 @@ namespace LimeLight.Tests
             {
                 AppController.Show.RemoveCueEntry(playing);
             }
+        }
+
+        [Fact]
+        public void ACueFadeSetInTheCueListEditorsTimingWindowIsTheFadeTheListPlaysAndSaves()
+        {
+            TestProgram.NewShow(AccessLevel2.StandAlone);
+            ShowData show = AppController.ActiveProject();
+            FixtureDefinition def = LibraryDimmer();
+            Fixture first = Patch(def, 0, 0), second = Patch(def, 0, 1);
+            Universe universe = show.GetFirstUniverse(0);
+            // Two looks: the first dimmer full, then the second.
+            for (int look = 0; look < 2; look++)
+            {
+                AppController.Show.SetActiveLevel(first, first.GetAttrib(0).GetTitle(), new Span(1 - look));
+                AppController.Show.SetActiveLevel(second, second.GetAttrib(0).GetTitle(), new Span(look));
+                Assert.Equal(255 * look, WaitForLevel(universe, 1, (byte)(255 * look)));
+                AppController.Show.CommitSnapshot(false, show.GetNextStaticStateNumber(), "Look " + look, string.Empty, true);
+            }
+
+            // Cues › Cue List Edit (FormHost.CreateForm): an editor of a new list, which the
+            // library's Insert fills (StateBrowserForm.OnInsertIntoEditor).
+            using (CueListForm editor = new CueListForm())
+            {
+                editor.Show();
+                editor.AddCue(show.FindStaticStateByName("Look 0"));
+                editor.AddCue(show.FindStaticStateByName("Look 1"));
+                Application.DoEvents();
+
+                // The timing window of the selected (second) cue: a fade in of 1 s, confirmed.
+                System.Windows.Forms.Timer inDialog = new System.Windows.Forms.Timer { Interval = 100 };
+                inDialog.Tick += (sender, e) =>
+                {
+                    CueEditDialog dialog = Application.OpenForms.OfType<CueEditDialog>().FirstOrDefault();
+                    if (dialog == null)
+                        return;
+                    inDialog.Stop();
+                    Field<CheckBox>(dialog, "chkAutoFollow").Checked = false;
+                    Field<NumericUpDown>(dialog, "upPostWait").Value = 1;
+                    Click(Field<Control>(dialog, "btnCancel")); // "Update"
+                };
+                inDialog.Start();
+                Click(ButtonOf(editor, "Timing"));
+                Assert.Equal(1000L, Field<CueList>(editor, "cuelist").GetItem(1).GetSettings().GetDuration());
+
+                Click(ButtonOf(editor, "Go"));
+                Assert.Equal(255, WaitForLevel(universe, 0, 255));
+                Assert.Equal(0, WaitForLevel(universe, 1, 0));
+                DateTime go = DateTime.Now;
+                Click(ButtonOf(editor, "Go"));
+                bool between = false;
+                while (universe.GetLevel(1) != 255 && (DateTime.Now - go).TotalMilliseconds < 3000)
+                {
+                    between |= universe.GetLevel(1) > 50 && universe.GetLevel(1) < 200;
+                    Thread.Sleep(10);
+                }
+                double fade = (DateTime.Now - go).TotalMilliseconds;
+                Assert.True(between && fade > 800 && fade < 1500, "faded in " + fade + " ms");
+
+                Click(ButtonOf(editor, "Stop"));
+                Click(ButtonOf(editor, "Save"));
+            }
+            Assert.Equal(1, show.GetCueListCollection().Count);
+            CueList saved = (CueList)show.GetCueListCollection()[0];
+            Assert.Equal(2, saved.CueListSize);
+            Assert.Equal(1000L, saved.GetItem(1).GetSettings().GetDuration());
+        }
+
+        internal static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>A user's click on a button of the program (its Click event, through OnClick).</summary>
+        internal static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        internal static Button ButtonOf(Form form, string text)
+        {
+            Button button = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == text);
+            Assert.NotNull(button);
+            return button;
         }
 
         [Fact]

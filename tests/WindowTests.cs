@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using LimeLight.LLDataStructure;
@@ -73,6 +75,54 @@ namespace LimeLight.Tests
                 Message(window, WM_NCLBUTTONUP, 20, 290, 10);
                 Application.DoEvents();
                 Assert.False(window.Visible);
+            }
+        }
+
+        [Fact]
+        public void AGeneratorMadeInTheTimingWindowTicksAtItsBpmReadsTapsAndIsLetGoOnClose()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
+            // The Timing window opens over the main window, which shows the generators' flashes.
+            if (FormManager.GetMainWindow() == null)
+                new MainForm4().Show();
+            PulseGenListForm window = new PulseGenListForm();
+            window.Show();
+            ShowTests.Click(ShowTests.ButtonOf(window, "New"));
+            Assert.Equal(1, show.GetPulseGenList().Count);
+            PulseGen generator = (PulseGen)show.GetPulseGenList()[0];
+            PulseGenControl control = window.Controls.OfType<Panel>().Single().Controls.OfType<PulseGenControl>().Single();
+            Assert.Same(generator, control.GetPulseGen());
+
+            List<DateTime> ticks = new List<DateTime>();
+            EventHandler onTick = (sender, e) => { lock (ticks) ticks.Add(DateTime.Now); };
+            generator.Trigger += onTick;
+            Pump(() => ticks.Count >= 5, 4000);
+            generator.Trigger -= onTick;
+            Assert.Equal(120, generator.CurrentBPM);
+            Assert.InRange((ticks[4] - ticks[0]).TotalMilliseconds / 4, 480, 530);
+
+            // Four taps half a second apart: three intervals of 500 ms.
+            generator.CurrentBPM = 90;
+            DateTime first = DateTime.Now;
+            for (int i = 0; i < 4; i++)
+            {
+                Pump(() => DateTime.Now >= first.AddMilliseconds(500 * i), 1000);
+                generator.Tap();
+            }
+            Assert.InRange(generator.CurrentBPM, 115, 125);
+
+            Application.DoEvents();
+            window.Close();
+            Assert.Null(control.GetPulseGen());
+        }
+
+        private static void Pump(Func<bool> until, int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (!until() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(1);
             }
         }
 

@@ -1,16 +1,19 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using LimeLight.LLDataStructure;
 
 /// <summary>
 /// The cue list editor: shows the cues of one cue list, lets them be reordered, removed and added
-/// (AddCue), plays the list on the live output, and stores the edited list back in the show. Cue
-/// list hotkeys reach it through the hotkey handler once a list is loaded with atw.
+/// (AddCue), plays the list on the live output, and stores the edited list back in the show. Opened
+/// with no list it edits a new one; Timing sets the selected cues' times and triggers
+/// (CueEditDialog). Cue list hotkeys reach it through the hotkey handler once a list is loaded with
+/// atw.
 /// </summary>
 public sealed class CueListForm : CustomFrameForm
 {
-	private ListBox cueListBox;
+	private DataGridView cueGrid;
 	private Button upButton;
 	private Button downButton;
 	private Button removeButton;
@@ -18,6 +21,7 @@ public sealed class CueListForm : CustomFrameForm
 	private Button backButton;
 	private Button stopButton;
 	private Button saveButton;
+	private Button timingButton;
 
 	private CueList cuelist;
 	private CueTracker cueTracker;
@@ -31,11 +35,12 @@ public sealed class CueListForm : CustomFrameForm
 		InitializeComponent();
 		cueCallback = new HotKeyHandler.CueCallback(OnCueCommand);
 		FormClosed += new FormClosedEventHandler(OnFormClosed);
+		EditCueList(new CueList(AppController.ActiveProject().GetNextCueListNumber()));
 	}
 
 	private void InitializeComponent()
 	{
-		cueListBox = new ListBox();
+		cueGrid = new DataGridView();
 		upButton = new Button();
 		downButton = new Button();
 		removeButton = new Button();
@@ -43,14 +48,19 @@ public sealed class CueListForm : CustomFrameForm
 		backButton = new Button();
 		stopButton = new Button();
 		saveButton = new Button();
+		timingButton = new Button();
 		SuspendLayout();
-		cueListBox.Location = new Point(8, 8);
-		cueListBox.Size = new Size(280, 264);
-		cueListBox.IntegralHeight = false;
-		cueListBox.TabIndex = 0;
-		Button[] buttons = new Button[] { upButton, downButton, removeButton, goButton, backButton, stopButton, saveButton };
-		string[] texts = new string[] { "Up", "Down", "Remove", "Go", "Back", "Stop", "Save" };
-		EventHandler[] handlers = new EventHandler[] { OnUpClick, OnDownClick, OnRemoveClick, OnGoClick, OnBackClick, OnStopClick, OnSaveClick };
+		cueGrid.Location = new Point(8, 8);
+		cueGrid.Size = new Size(280, 264);
+		cueGrid.AllowUserToAddRows = false;
+		cueGrid.AllowUserToDeleteRows = false;
+		cueGrid.ReadOnly = true;
+		cueGrid.RowHeadersVisible = false;
+		cueGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+		cueGrid.TabIndex = 0;
+		Button[] buttons = new Button[] { upButton, downButton, removeButton, goButton, backButton, stopButton, saveButton, timingButton };
+		string[] texts = new string[] { "Up", "Down", "Remove", "Go", "Back", "Stop", "Save", "Timing" };
+		EventHandler[] handlers = new EventHandler[] { OnUpClick, OnDownClick, OnRemoveClick, OnGoClick, OnBackClick, OnStopClick, OnSaveClick, OnTimingClick };
 		for (int i = 0; i < buttons.Length; i++)
 		{
 			buttons[i].Location = new Point(296, 8 + i * 34);
@@ -61,7 +71,7 @@ public sealed class CueListForm : CustomFrameForm
 			buttons[i].Click += handlers[i];
 			Controls.Add(buttons[i]);
 		}
-		Controls.Add(cueListBox);
+		Controls.Add(cueGrid);
 		SetClientSize(new Size(384, 280));
 		Name = "CueListForm";
 		Text = "Cue List";
@@ -101,26 +111,31 @@ public sealed class CueListForm : CustomFrameForm
 		}
 		cuelist.AddItem(item);
 		RefreshList();
-		cueListBox.SelectedIndex = cuelist.CueListSize - 1;
+		SelectRow(cuelist.CueListSize - 1);
 	}
 
+	/// <summary>
+	/// Shows the list's data table afresh, since reordering (SetItem) leaves the table's rows as
+	/// they were.
+	/// </summary>
 	private void RefreshList()
 	{
-		int selected = cueListBox.SelectedIndex;
-		cueListBox.BeginUpdate();
-		cueListBox.Items.Clear();
-		if (cuelist != null)
+		int selected = SelectedRow();
+		cuelist.StopDataTableManagement();
+		cueGrid.DataSource = cuelist.GetDataTable();
+		SelectRow(selected);
+	}
+
+	private int SelectedRow()
+	{
+		return cueGrid.CurrentRow == null ? -1 : cueGrid.CurrentRow.Index;
+	}
+
+	private void SelectRow(int index)
+	{
+		if (index >= 0 && index < cueGrid.Rows.Count)
 		{
-			for (int i = 0; i < cuelist.CueListSize; i++)
-			{
-				CueBinding binding = cuelist.GetItem(i);
-				cueListBox.Items.Add((i + 1).ToString() + "  " + binding.GetDisplayName());
-			}
-		}
-		cueListBox.EndUpdate();
-		if (selected >= 0 && selected < cueListBox.Items.Count)
-		{
-			cueListBox.SelectedIndex = selected;
+			cueGrid.CurrentCell = cueGrid.Rows[index].Cells[0];
 		}
 	}
 
@@ -134,31 +149,31 @@ public sealed class CueListForm : CustomFrameForm
 
 	private void OnUpClick(object sender, EventArgs e)
 	{
-		int index = cueListBox.SelectedIndex;
+		int index = SelectedRow();
 		if (cuelist == null || index < 1)
 		{
 			return;
 		}
 		Swap(index, index - 1);
 		RefreshList();
-		cueListBox.SelectedIndex = index - 1;
+		SelectRow(index - 1);
 	}
 
 	private void OnDownClick(object sender, EventArgs e)
 	{
-		int index = cueListBox.SelectedIndex;
+		int index = SelectedRow();
 		if (cuelist == null || index < 0 || index >= cuelist.CueListSize - 1)
 		{
 			return;
 		}
 		Swap(index, index + 1);
 		RefreshList();
-		cueListBox.SelectedIndex = index + 1;
+		SelectRow(index + 1);
 	}
 
 	private void OnRemoveClick(object sender, EventArgs e)
 	{
-		int index = cueListBox.SelectedIndex;
+		int index = SelectedRow();
 		if (cuelist == null || index < 0)
 		{
 			return;
@@ -196,7 +211,26 @@ public sealed class CueListForm : CustomFrameForm
 	}
 
 	/// <summary>
-	/// Starts the list on the live output, or moves to its next cue while it plays.
+	/// Sets the fade times and time-code triggers of the selected cues.
+	/// </summary>
+	private void OnTimingClick(object sender, EventArgs e)
+	{
+		ArrayList indices = new ArrayList();
+		foreach (DataGridViewRow row in cueGrid.SelectedRows)
+		{
+			indices.Add(row.Index);
+		}
+		if (indices.Count == 0)
+		{
+			return;
+		}
+		indices.Sort();
+		CueEditDialog.ShowForCues(cuelist, indices);
+	}
+
+	/// <summary>
+	/// Starts the list on the live output, or moves to its next cue, with that cue's timing, while it
+	/// plays.
 	/// </summary>
 	private void Go()
 	{
@@ -210,7 +244,7 @@ public sealed class CueListForm : CustomFrameForm
 			cueTracker.GoTo(0);
 			return;
 		}
-		cueTracker.GoNext();
+		cueTracker.Advance();
 	}
 
 	private void StopPlayback()

@@ -307,7 +307,7 @@ namespace LimeLight.LLDataStructure
 
 				// Calculate the new time span
 				tapHistory[0] = Now - lastTap;
-				// After this, recalcPeriod averages over the whole history.
+				// After this, recalcPeriod averages over the intervals recorded so far.
 				recalcPeriod();
 			}
 			lastTap = Now;
@@ -321,17 +321,18 @@ namespace LimeLight.LLDataStructure
 			int i;
 			TimeSpan tot = new TimeSpan(0);
 
-			// The average is taken over all historySize_ slots, including slots never filled.
-			// Those are zero, so early estimates come out short. For example, a single 500 ms
-			// interval with size 8 gives 62.5 ms, which is 960 BPM.
-			for (i = 0; i < this.historySize_; i++)
+			// The average is taken over the intervals recorded since the last reset (one fewer
+			// than the taps), at most historySize_ of them. For example, four taps 500 ms apart
+			// give three 500 ms intervals, which is 120 BPM.
+			int count = Math.Min(this.tapCount - 1, this.historySize_);
+			for (i = 0; i < count; i++)
 			{
 				tot += tapHistory[i];
 			}
 
 			// Average the period and record it - also use it to resync the tick
             // timing as well.
-            this.CurrentPeriod_ = (tot.TotalMilliseconds / this.historySize_);
+            this.CurrentPeriod_ = (tot.TotalMilliseconds / count);
 
 			// Calculate the new BPM number and update graphics if changed.
 			double prev = this.currentBPM;
