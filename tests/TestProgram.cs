@@ -52,6 +52,14 @@ namespace LimeLight.Tests
             return file;
         }
 
+        /// <summary>The main window, as the start builds it over the open show: the windows it opens report to it.</summary>
+        public static MainForm4 MainWindow()
+        {
+            if (FormManager.GetMainWindow() == null)
+                new MainForm4().Show();
+            return FormManager.GetMainWindow();
+        }
+
         /// <summary>A new show, as NewShow makes it, for a test that works in the show itself.</summary>
         public static ShowData OpenShow(AccessLevel2 mode)
         {

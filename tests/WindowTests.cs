@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using LimeLight.LLDataStructure;
@@ -74,6 +75,64 @@ namespace LimeLight.Tests
                 Application.DoEvents();
                 Assert.False(window.Visible);
             }
+        }
+
+        private static string[] Shown(DataGridView grid, int column)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => (string)r.Cells[StringDecoder.DecryptString(column)].Value).ToArray();
+        }
+
+        [Fact]
+        public void TheCueEditorIsBuiltOverACueAndShowsItsLevels()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.StandAlone);
+            AppController.Show.CommitSnapshot(false, show.GetNextStaticStateNumber(), "Front", string.Empty, true);
+            AppController.Show.CommitSnapshot(false, show.GetNextStaticStateNumber(), "Back", string.Empty, true);
+            Cue cue = show.CreateCue(show.GetNextCueNumber());
+            cue.AddItem(show.FindStaticStateByName("Front"));
+            cue.AddItem(show.FindStaticStateByName("Back"), 1);
+            TestProgram.MainWindow();
+
+            // As the cue library's Edit opens it (StateBrowserForm.OnEdit).
+            using (CuePanel editor = new CuePanel())
+            {
+                editor.LoadCue(cue);
+                DataGridView grid = editor.Controls.OfType<DataGridView>().Single();
+                Assert.Equal(new[] { "Front", "Back" }, Shown(grid, -580185289));
+                Assert.Equal(new[] { StringDecoder.DecryptString(-580185371), StringDecoder.DecryptString(-580185289) },
+                    grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.Name).ToArray());
+            }
+        }
+
+        private static void Draw(Control control)
+        {
+            using (Bitmap picture = new Bitmap(control.Width, control.Height))
+                control.DrawToBitmap(picture, new Rectangle(Point.Empty, control.Size));
+        }
+
+        [Fact]
+        public void TheLiveStackOpensOverTheLiveCueAndHidesItsEmptyLayers()
+        {
+            TestProgram.OpenShow(AccessLevel2.StandAlone);
+            // As Show › Live Stack opens it.
+            Form stack = FormManager.ShowForm(LimeLight.GUI.__FormTypes.LiveStack, TestProgram.MainWindow());
+            DataGridView grid = stack.Controls.OfType<DataGridView>().Single();
+            Assert.Same(AppController.Show.GetMasterCue(), ((CuePanel)stack).CurrentCue());
+            // The grid shows or hides each row as it draws it. The programmer's two states are
+            // shown; the empty preset cue and the default state are not. (The first row, the empty
+            // overlay, is the grid's current row, which Mono's grid does not hide.)
+            Draw(grid);
+            string[] shown = Shown(grid, -580185289);
+            Assert.Contains(StringDecoder.DecryptString(-580144188), shown);
+            Assert.Contains(StringDecoder.DecryptString(-580144209), shown);
+            Assert.DoesNotContain(StringDecoder.DecryptString(-580248627), shown);
+            Assert.DoesNotContain(StringDecoder.DecryptString(-580250564), shown);
+
+            // Drawn again with nothing changed, the grid asks for no further drawing.
+            bool invalidated = false;
+            grid.Invalidated += (sender, e) => invalidated = true;
+            Draw(grid);
+            Assert.False(invalidated);
         }
 
         [Fact]

@@ -344,11 +344,13 @@ public partial class ImageGridView : DataGridView {
 		
 		try {
 			// The row is shown or hidden only when the grid has this column. Any failure, such as
-			// a missing or non-bool value, is swallowed and leaves the row as it is.
+			// a missing or non-bool value, is swallowed and leaves the row as it is. Mono's grid
+			// repaints on every Visible set, even of the same value, so only a change is set.
 			if (this.Columns.Contains(StringDecoder.DecryptString(-580178393))) {
 				DataGridViewRow row = this.Rows[e.RowIndex];
 				bool visible = ((bool)row.Cells[StringDecoder.DecryptString(-580178393)].Value);
-				row.Visible = visible;
+				if (row.Visible != visible)
+					row.Visible = visible;
 			}
 		} catch (Exception) { }
 		

@@ -21,7 +21,7 @@ public sealed partial class SelectionEventArgs2 : EventArgs
     /// </summary>
     public enum SelectionAction
     {
-        NoneClicked,
         Closed,
+        NoneClicked,
     }
 }

@@ -616,7 +616,7 @@ public sealed class StateBrowserForm : CustomFrameForm, IFixtureList
 		{
 			return;
 		}
-		if (this.selectedItem.GetElementName() != "Cue")
+		if (this.selectedItem.GetElementName() != StringDecoder.DecryptString(-580173439))
 		{
 			return;
 		}
@@ -716,7 +716,7 @@ public sealed class StateBrowserForm : CustomFrameForm, IFixtureList
 		{
 			return StringDecoder.DecryptString(-580173315);
 		}
-		if (elementName == "Cue")
+		if (elementName == StringDecoder.DecryptString(-580173439))
 		{
 			return "Cue";
 		}
@@ -760,7 +760,7 @@ public sealed class StateBrowserForm : CustomFrameForm, IFixtureList
 			}
 			this.OnManualChase(sender, e);
 		}
-		else if (elementName == "Cue")
+		else if (elementName == StringDecoder.DecryptString(-580173439))
 		{
 			CuePanel cuePanel = (CuePanel)FormManager.ShowForm(__FormTypes.CueEdit, this.GetParentForm());
 			cuePanel.LoadCue((Cue)this.selectedItem);

@@ -114,8 +114,17 @@ internal sealed class CuePanel : ManagedPageForm
           this.PageGrid.Columns[StringDecoder.DecryptString(-580178393)].Visible = false;
           foreach (DataGridViewRow row in this.PageGrid.Rows)
           {
-              // Row visibility comes from a per-row boolean column that is itself hidden.
-              row.Visible = (bool)row.Cells[StringDecoder.DecryptString(-580178393)].Value;
+              // Row visibility comes from a per-row boolean column that is itself hidden. Mono's
+              // grid refuses to hide the row at its binding's position (the live stack's first
+              // row, the empty overlay); that row stays shown, as ImageGridView.OnRowPrePaint
+              // leaves it.
+              try
+              {
+                  row.Visible = (bool)row.Cells[StringDecoder.DecryptString(-580178393)].Value;
+              }
+              catch (System.InvalidOperationException)
+              {
+              }
           }
           this.SetLocked(this.Locked);
           this.SetSelectorDocument(this.GetCue());

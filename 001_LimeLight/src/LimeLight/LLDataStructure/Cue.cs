@@ -594,7 +594,7 @@ namespace LimeLight.LLDataStructure {
             if (dt != null && index >= 0) {
                 lock (dt) {
                     var dr = dt.Rows[index];
-                    dr[@"_LL_SlotEnabled"] = ss.IsEnabled();
+                    dr[StringDecoder.DecryptString(-580178414)] = ss.IsEnabled();
                 }
             }
             if (ItemLiveStateChanged != null) {
@@ -692,11 +692,11 @@ namespace LimeLight.LLDataStructure {
             if (dt == null) {
                 dt = new DataTable(GetElementName());
                 lock (dt) {
-                    dt.Columns.Add(@"_LL_StackPosition", typeof(int));
-                    dt.Columns.Add(@"_LL_Name");
-                    dt.Columns.Add(@"_LL_Path");
-                    dt.Columns.Add(@"_LL_SlotEnabled", typeof(bool));
-                    dt.Columns.Add(@"_LL_InEditor", typeof(bool));
+                    dt.Columns.Add(StringDecoder.DecryptString(-580178418), typeof(int));
+                    dt.Columns.Add(StringDecoder.DecryptString(-580185371));
+                    dt.Columns.Add(StringDecoder.DecryptString(-580185289));
+                    dt.Columns.Add(StringDecoder.DecryptString(-580178414), typeof(bool));
+                    dt.Columns.Add(StringDecoder.DecryptString(-580178393), typeof(bool));
                     foreach (CueBinding wrap in stack) {
                         dt.Rows.Add(wrap.FindRow(dt));
                     }
@@ -720,27 +720,27 @@ namespace LimeLight.LLDataStructure {
             switch (e.Action) {
                 case DataRowAction.Add:
                     try {
-                        Fixture2 dat = AppController.ActiveProject().ParseItemReference((string)e.Row[@"_LL_Name"]);
-                        int stackPos = (int)e.Row[@"_LL_StackPosition"];
+                        Fixture2 dat = AppController.ActiveProject().ParseItemReference((string)e.Row[StringDecoder.DecryptString(-580185371)]);
+                        int stackPos = (int)e.Row[StringDecoder.DecryptString(-580178418)];
                         // AddItem inserts another row itself under batchDataTableEdit, so the
                         // table gets a row of its own for the same slot alongside the user's new
                         // row.
                         CueBinding wrap = AddItem(dat, stackPos);
-                        wrap.SetEnabled((bool)e.Row[@"_LL_SlotEnabled"]);
+                        wrap.SetEnabled((bool)e.Row[StringDecoder.DecryptString(-580178414)]);
                     } catch (ArgumentOutOfRangeException) { }
                     return;
                 case DataRowAction.Commit:
                     try {
-                        var stackPos = (int)e.Row[@"_LL_StackPosition"];
+                        var stackPos = (int)e.Row[StringDecoder.DecryptString(-580178418)];
                         var wrap = (CueBinding)stack[stackPos];
-                        wrap.GetResolvedSource().SetDisplayName((string)e.Row[@"_LL_Path"]);
+                        wrap.GetResolvedSource().SetDisplayName((string)e.Row[StringDecoder.DecryptString(-580185289)]);
                         wrap.RefreshFromSource();
-                        wrap.SetEnabled((bool)e.Row[@"_LL_SlotEnabled"]);
+                        wrap.SetEnabled((bool)e.Row[StringDecoder.DecryptString(-580178414)]);
                     } catch (ArgumentOutOfRangeException) { }
                     break;
                 case DataRowAction.Delete:
                     try {
-                        var stackPos = (int)e.Row[@"_LL_StackPosition"];
+                        var stackPos = (int)e.Row[StringDecoder.DecryptString(-580178418)];
                         // Removes straight from the stack without RemoveItem, so the CLC listener
                         // stays attached and no change notifications are sent.
                         stack.RemoveAt(stackPos);
