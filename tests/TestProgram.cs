@@ -38,6 +38,9 @@ namespace LimeLight.Tests
             SettingsStore.SaveToRegistry(StoreScope.Registry);
             AppController.Initialize(null);
             AppController.InitializeTaskQueue();
+            // The tests end as the program does when its main window closes: the show closed, its
+            // devices shut down and its threads stopped, before the test domain goes.
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) => AppController.CloseProject();
             started = true;
         }
 
