@@ -17,11 +17,7 @@ namespace LimeLight.Tests
         [Fact]
         public void AWindowOnTheCustomFrameOpensResizesAndRepaints()
         {
-            TestProgram.Start();
-            Exception thrown = null;
-            ThreadExceptionEventHandler onError = (sender, e) => thrown = e.Exception;
-            Application.ThreadException += onError;
-            try
+            WithoutUiThreadException(() =>
             {
                 using (DelayDialog window = new DelayDialog())
                 {
@@ -39,6 +35,19 @@ namespace LimeLight.Tests
                         Assert.Equal(window.BackColor.ToArgb(), picture.GetPixel(window.Width / 2, window.Height - 4).ToArgb());
                     }
                 }
+            });
+        }
+
+        /// <summary>Runs a window's job with the program started, and fails on an exception its UI thread reports.</summary>
+        private static void WithoutUiThreadException(Action job)
+        {
+            TestProgram.Start();
+            Exception thrown = null;
+            ThreadExceptionEventHandler onError = (sender, e) => thrown = e.Exception;
+            Application.ThreadException += onError;
+            try
+            {
+                job();
             }
             finally
             {
@@ -50,11 +59,7 @@ namespace LimeLight.Tests
         [Fact]
         public void TheLockControlWindowOpensAndPaints()
         {
-            TestProgram.Start();
-            Exception thrown = null;
-            ThreadExceptionEventHandler onError = (sender, e) => thrown = e.Exception;
-            Application.ThreadException += onError;
-            try
+            WithoutUiThreadException(() =>
             {
                 using (LockControlForm window = new LockControlForm())
                 {
@@ -64,12 +69,7 @@ namespace LimeLight.Tests
                     // Its button is shaped by its bevel region, which must leave it an area to show.
                     Assert.NotEmpty(window.Controls[0].Region.GetRegionScans(new System.Drawing.Drawing2D.Matrix()));
                 }
-            }
-            finally
-            {
-                Application.ThreadException -= onError;
-            }
-            Assert.Null(thrown);
+            });
         }
 
         private static int Message(Form window, int msg, int wParam, int x, int y)
