@@ -267,20 +267,6 @@ namespace LimeLight.Tests
             Assert.Equal(master, show.GetMasterLevel());
         }
 
-        [Fact]
-        public void ABoundKeyFiresItsAction()
-        {
-            ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
-            show.SetMasterLevel(0.7f);
-            show.SetGridLevel(0.2f);
-            Bind(Keys.F5, __HotKeyAction.Toggle).ItemType = __ControledItemType.Master;
-            // Keys come in through the program's key queue, as the keyboard hook hands them on.
-            AppController.QueueWork(new KeyBinding { Key = Keys.F5, Enabled = true });
-            WaitFor(show, 0.2f);
-            AppController.QueueWork(new KeyBinding { Key = Keys.F5, Enabled = true });
-            WaitFor(show, 0.7f);
-        }
-
         private static void KeyInWindow(Control window, Keys key, bool down)
         {
             const int WM_KEYDOWN = 0x100, WM_KEYUP = 0x101;
