@@ -206,19 +206,19 @@ namespace LimeLight.Tests
                     if (dialog == null)
                         return;
                     inDialog.Stop();
-                    Field<CheckBox>(dialog, "chkAutoFollow").Checked = false;
-                    Field<NumericUpDown>(dialog, "upPostWait").Value = 1;
-                    Click(Field<Control>(dialog, "btnCancel")); // "Update"
+                    TestProgram.Field<CheckBox>(dialog, "chkAutoFollow").Checked = false;
+                    TestProgram.Field<NumericUpDown>(dialog, "upPostWait").Value = 1;
+                    TestProgram.Click(TestProgram.Field<Control>(dialog, "btnCancel")); // "Update"
                 };
                 inDialog.Start();
-                Click(ButtonOf(editor, "Timing"));
-                Assert.Equal(1000L, Field<CueList>(editor, "cuelist").GetItem(1).GetSettings().GetDuration());
+                TestProgram.Click(ButtonOf(editor, "Timing"));
+                Assert.Equal(1000L, TestProgram.Field<CueList>(editor, "cuelist").GetItem(1).GetSettings().GetDuration());
 
-                Click(ButtonOf(editor, "Go"));
+                TestProgram.Click(ButtonOf(editor, "Go"));
                 Assert.Equal(255, WaitForLevel(universe, 0, 255));
                 Assert.Equal(0, WaitForLevel(universe, 1, 0));
                 DateTime go = DateTime.Now;
-                Click(ButtonOf(editor, "Go"));
+                TestProgram.Click(ButtonOf(editor, "Go"));
                 bool between = false;
                 while (universe.GetLevel(1) != 255 && (DateTime.Now - go).TotalMilliseconds < 3000)
                 {
@@ -228,25 +228,13 @@ namespace LimeLight.Tests
                 double fade = (DateTime.Now - go).TotalMilliseconds;
                 Assert.True(between && fade > 800 && fade < 1500, "faded in " + fade + " ms");
 
-                Click(ButtonOf(editor, "Stop"));
-                Click(ButtonOf(editor, "Save"));
+                TestProgram.Click(ButtonOf(editor, "Stop"));
+                TestProgram.Click(ButtonOf(editor, "Save"));
             }
             Assert.Equal(1, show.GetCueListCollection().Count);
             CueList saved = (CueList)show.GetCueListCollection()[0];
             Assert.Equal(2, saved.CueListSize);
             Assert.Equal(1000L, saved.GetItem(1).GetSettings().GetDuration());
-        }
-
-        internal static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        /// <summary>A user's click on a button of the program (its Click event, through OnClick).</summary>
-        internal static void Click(Control control)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
-            Application.DoEvents();
         }
 
         internal static Button ButtonOf(Form form, string text)
@@ -279,14 +267,9 @@ namespace LimeLight.Tests
             }
         }
 
-        private static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
         private static void Press(object form, string button)
         {
-            object b = Field(form, button);
+            object b = TestProgram.Field<object>(form, button);
             b.GetType().GetMethod("OnClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(b, new object[] { b, EventArgs.Empty });
         }
 
@@ -302,12 +285,12 @@ namespace LimeLight.Tests
                 Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
                 if (dialog is AddressingDialog)
                 {
-                    ((RadioButton)Field(dialog, "everyFixtureRadio")).Checked = true;
+                    TestProgram.Field<RadioButton>(dialog, "everyFixtureRadio").Checked = true;
                     Press(dialog, "okButton");
                 }
                 else if (dialog is FixtureEditorForm)
                 {
-                    ((TextBox)Field(dialog, "tbSelectDipAddress")).Text = "600";
+                    TestProgram.Field<TextBox>(dialog, "tbSelectDipAddress").Text = "600";
                     Press(dialog, "bAccept");
                 }
                 else if (dialog is MessageDialog)
@@ -321,7 +304,7 @@ namespace LimeLight.Tests
             using (FixtureManagerForm manager = new FixtureManagerForm())
             {
                 manager.Show();
-                TreeView library = (TreeView)Field(manager, "tv_Fixtures");
+                TreeView library = TestProgram.Field<TreeView>(manager, "tv_Fixtures");
                 library.SelectedNode = library.Nodes[0].Nodes[0];
                 user.Start();
                 Press(manager, "BTN_New");

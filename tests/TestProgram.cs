@@ -62,6 +62,13 @@ namespace LimeLight.Tests
         public static void Click(Control button)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>A private field of one of the program's windows or controls.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         /// <summary>
@@ -87,9 +94,9 @@ namespace LimeLight.Tests
         /// <summary>The main window, as the start builds it over the open show: the windows it opens report to it.</summary>
         public static MainForm4 MainWindow()
         {
-            if (FormManager.GetMainWindow() == null)
-                new MainForm4().Show();
-            return FormManager.GetMainWindow();
+            MainForm4 main = FormManager.GetMainWindow() ?? new MainForm4();
+            main.Show();
+            return main;
         }
 
         /// <summary>A new show, as NewShow makes it, for a test that works in the show itself.</summary>

@@ -171,7 +171,7 @@ namespace LimeLight.Tests
             TestProgram.MainWindow();
             PulseGenListForm window = new PulseGenListForm();
             window.Show();
-            ShowTests.Click(ShowTests.ButtonOf(window, "New"));
+            TestProgram.Click(ShowTests.ButtonOf(window, "New"));
             Assert.Equal(1, show.GetPulseGenList().Count);
             PulseGen generator = (PulseGen)show.GetPulseGenList()[0];
             PulseGenControl control = window.Controls.OfType<Panel>().Single().Controls.OfType<PulseGenControl>().Single();
@@ -359,18 +359,6 @@ namespace LimeLight.Tests
             }
         }
 
-        private static MainForm4 MainWindow()
-        {
-            MainForm4 main = FormManager.GetMainWindow() ?? new MainForm4();
-            main.Show();
-            return main;
-        }
-
-        private static object Field(object owner, string name)
-        {
-            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         /// <summary>Hands a control a mouse event as Windows Forms does (OnMouseDown, OnMouseMove, OnMouseUp).</summary>
         private static void Mouse(Control control, string handler, int x, int y)
         {
@@ -390,7 +378,7 @@ namespace LimeLight.Tests
             ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
             Fixture[] fixtures = PatchDimmers(3);
             // What Show › Fixtures does.
-            FixturePageForm plan = (FixturePageForm)FormManager.ShowForm(LimeLight.GUI.__FormTypes.Fixtures, MainWindow());
+            FixturePageForm plan = (FixturePageForm)FormManager.ShowForm(LimeLight.GUI.__FormTypes.Fixtures, TestProgram.MainWindow());
             try
             {
                 Application.DoEvents();
@@ -425,7 +413,7 @@ namespace LimeLight.Tests
             Fixture[] fixtures = PatchDimmers(2);
             using (FixtureStripForm strip = new FixtureStripForm())
             {
-                foreach (FaderControl cell in ((ArrayList)Field(strip, "cells")).GetRange(0, 2))
+                foreach (FaderControl cell in TestProgram.Field<ArrayList>(strip, "cells").GetRange(0, 2))
                 {
                     Mouse(cell.Header, "OnMouseDown", 5, 5);
                     Mouse(cell.Header, "OnMouseUp", 5, 5);
@@ -457,15 +445,15 @@ namespace LimeLight.Tests
                 group.addWithPos(new FixtureItem { Fixture = f });
             show.AddFixtureGroup(group);
             fixtures[1].Select();
-            MainForm4 main = MainWindow();
+            MainForm4 main = TestProgram.MainWindow();
             using (FixtureGroupsForm groups = new FixtureGroupsForm())
             {
-                FixtureGroupEditor row = (FixtureGroupEditor)((Control)Field(groups, "groupPanel")).Controls[0];
+                FixtureGroupEditor row = (FixtureGroupEditor)TestProgram.Field<Control>(groups, "groupPanel").Controls[0];
                 Mouse(row, "OnMouseDown", 10, 10);
                 Assert.True(fixtures[0].Selected && fixtures[2].Selected);
                 Assert.False(fixtures[1].Selected);
 
-                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field(row, "editButton"), new object[] { EventArgs.Empty });
+                TestProgram.Click(TestProgram.Field<Control>(row, "editButton"));
                 FixtureEditorForm3 editor = Application.OpenForms.OfType<FixtureEditorForm3>().Single();
                 Assert.Same(main, editor.MdiParent);
                 editor.Close();
