@@ -47,13 +47,17 @@ namespace LimeLight.Tests
 
     public class ArtNetTests
     {
-        // An ArtPollReply from a node on 127.0.0.1 with the given number of output ports.
+        // The test node's own address on this machine: the desk holds 127.0.0.1:6454, and two sockets
+        // sharing one address and port would leave it to the kernel which of them hears a packet.
+        internal static readonly IPAddress NodeAddress = IPAddress.Parse("127.0.0.2");
+
+        // An ArtPollReply from the node with the given number of output ports.
         internal static byte[] PollReply(byte ports, string name, int length = 239)
         {
             byte[] p = new byte[length];
             Encoding.ASCII.GetBytes("Art-Net\0").CopyTo(p, 0);
             p[8] = 0x00; p[9] = 0x21;
-            p[10] = 127; p[11] = 0; p[12] = 0; p[13] = 1;
+            NodeAddress.GetAddressBytes().CopyTo(p, 10);
             p[14] = 0x36; p[15] = 0x19;
             Encoding.ASCII.GetBytes(name).CopyTo(p, 26);
             if (length > 173)
@@ -63,16 +67,15 @@ namespace LimeLight.Tests
 
         internal static void Reply(byte[] packet)
         {
-            using (var sender = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            using (var sender = new UdpClient(new IPEndPoint(NodeAddress, 0)))
                 sender.Send(packet, packet.Length, new IPEndPoint(IPAddress.Loopback, ArtNetTransport.Port));
         }
 
-        // The node's own socket on the Art-Net port, bound after the desk's.
+        // The node's own socket on the Art-Net port.
         internal static Socket BindNode()
         {
             Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            s.Bind(new IPEndPoint(IPAddress.Loopback, ArtNetTransport.Port));
+            s.Bind(new IPEndPoint(NodeAddress, ArtNetTransport.Port));
             s.ReceiveTimeout = 1000;
             return s;
         }
@@ -161,7 +164,7 @@ namespace LimeLight.Tests
                 Thread.Sleep(100);
                 Tuple<IPAddress, byte, string> reply;
                 Assert.True(heard.TryDequeue(out reply));
-                Assert.Equal(IPAddress.Loopback, reply.Item1);
+                Assert.Equal(ArtNetTests.NodeAddress, reply.Item1);
                 Assert.Equal(4, reply.Item2);
                 Assert.Equal("Node", reply.Item3);
                 Assert.Empty(heard);
