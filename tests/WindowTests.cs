@@ -164,6 +164,47 @@ namespace LimeLight.Tests
         }
 
         [Fact]
+        public void KeepInBoundsMovesAnOpenWindowBackInAndLeavesTheProgrammersLevelsOnTheOutput()
+        {
+            Fixture[] dimmers = CoreShow.WithDimmers(2);
+            Universe universe = AppController.ActiveProject().GetUniversesById(0)[0];
+            AppController.Show.SetActiveLevel(dimmers[0], dimmers[0].GetAttrib(0).GetTitle(), new Span(0.5f));
+            AppController.Show.SetActiveLevel(dimmers[1], dimmers[1].GetAttrib(0).GetTitle(), new Span(1f));
+            Assert.Equal(255, ShowTests.WaitForLevel(universe, 11, 255));
+            MainForm4 main = TestProgram.MainWindow();
+            Form stack = FormManager.ShowForm(LimeLight.GUI.__FormTypes.LiveStack, main);
+            stack.Location = new Point(-500, -500);
+            Func<int> built = () => FormManager.standardForms.Cast<FormHost>().Count(host => host.GetExistingForm() != null);
+            int before = built();
+            TestProgram.Field<ToolStripMenuItem>(main, "mnuKeepInBounds").PerformClick();
+            Assert.Equal(new Point(main.Left + 60, main.Top + 60), stack.Location);
+            Assert.Equal(before, built());
+            Assert.Equal(2, AppController.Show.ActiveState.LevelCount);
+            Thread.Sleep(300);
+            Assert.InRange(universe.GetLevel(10), 127, 128);
+            Assert.Equal(255, universe.GetLevel(11));
+            stack.Close();
+        }
+
+        [Fact]
+        public void TheWorkspacesAttributeViewShowsTheLevelsTheOutputWrites()
+        {
+            Fixture[] dimmers = CoreShow.WithDimmers(2);
+            AppController.Show.SetActiveLevel(dimmers[0], dimmers[0].GetAttrib(0).GetTitle(), new Span(0.5f));
+            AppController.Show.SetActiveLevel(dimmers[1], dimmers[1].GetAttrib(0).GetTitle(), new Span(1f));
+            using (Form window = new Form())
+            {
+                FixtureAttributeView view = new FixtureAttributeView();
+                window.Controls.Add(view);
+                window.Show();
+                TreeNodeCollection fixtures = ((TreeView)view.Controls[0]).Nodes;
+                float[] shown = fixtures.Cast<TreeNode>().Select(n => float.Parse(n.Nodes[0].Text.Split(':').Last())).ToArray();
+                Assert.InRange(shown[0], 0.49f, 0.5f);
+                Assert.Equal(1f, shown[1]);
+            }
+        }
+
+        [Fact]
         public void AGeneratorMadeInTheTimingWindowTicksAtItsBpmReadsTapsAndIsLetGoOnClose()
         {
             ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);

@@ -42,7 +42,7 @@ public sealed class FixtureAttributeView : UserControl
 				for (int j = 0; j < fixture.AttribCount; j++)
 				{
 					Channel attribute = fixture.GetAttrib(j);
-					fixtureNode.Nodes.Add(attribute.GetDisplayName() + ": " + attribute.GetLevel().ToString());
+					fixtureNode.Nodes.Add(attribute.GetDisplayName() + ": " + attribute.GetValue().ToString());
 				}
 			}
 		}

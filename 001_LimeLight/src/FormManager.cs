@@ -552,20 +552,20 @@ public static class FormManager
     /// </summary>
     static void KeepFormInBounds(int gLeft, int gTop, int gRight, int gBottom, FormHost form)
     {
-        if (form.GetForm() != null)
+        if (form.GetExistingForm() != null)
         {
             Rectangle i = form.GetSavedBounds();
 
-            if (form.GetForm().Location.X < gLeft)
+            if (form.GetExistingForm().Location.X < gLeft)
                 i.X = gLeft + 60;
 
-            if (form.GetForm().Location.X > gRight - 40)
+            if (form.GetExistingForm().Location.X > gRight - 40)
                 i.X = gRight - 60;
 
-            if (form.GetForm().Location.Y < gTop)
+            if (form.GetExistingForm().Location.Y < gTop)
                 i.Y = gTop + 60;
 
-            if (form.GetForm().Location.Y > gBottom - 40)
+            if (form.GetExistingForm().Location.Y > gBottom - 40)
                 i.Y = gBottom - 60;
 
             form.SetSavedBounds(i);
