@@ -237,6 +237,66 @@ namespace LimeLight.Tests
             Assert.Equal(1000L, saved.GetItem(1).GetSettings().GetDuration());
         }
 
+        [Fact]
+        public void CuesDroppedFromTheCueLibraryOnTheCueListEditorAreAddedInOrder()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.StandAlone);
+            Cue first = show.CreateCue(show.GetNextCueNumber()), second = show.CreateCue(show.GetNextCueNumber());
+            using (CueListForm editor = new CueListForm())
+            {
+                DataGridView grid = TestProgram.Field<DataGridView>(editor, "cueGrid");
+                foreach (Cue cue in new[] { first, second })
+                {
+                    // The library's drag of a clicked cue (StateBrowserForm.OnTreeClick), dropped on the list.
+                    GUIComponents.DragObject drag = new GUIComponents.DragObject(null);
+                    drag.Tags.Add(cue);
+                    DragEventArgs drop = new DragEventArgs(new DataObject(drag), 0, 0, 0, DragDropEffects.Move, DragDropEffects.None);
+                    typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { drop });
+                }
+                CueList list = TestProgram.Field<CueList>(editor, "cuelist");
+                Assert.Equal(2, list.CueListSize);
+                Assert.Same(first, list.GetItem(0).GetResolvedSource());
+                Assert.Same(second, list.GetItem(1).GetResolvedSource());
+            }
+        }
+
+        [Fact]
+        public void AFadeChoiceMadeInTheCueListEditorsFadesWindowIsOnEachSelectedCue()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.StandAlone);
+            Fixture dimmer = Patch(LibraryDimmer(), 0, 0);
+            AppController.Show.SetActiveLevel(dimmer, dimmer.GetAttrib(0).GetTitle(), new Span(1f));
+            AppController.Show.CommitSnapshot(false, show.GetNextStaticStateNumber(), "Full", string.Empty, true);
+            using (CueListForm editor = new CueListForm())
+            {
+                editor.Show();
+                for (int i = 0; i < 2; i++)
+                {
+                    Cue cue = show.CreateCue(show.GetNextCueNumber());
+                    cue.AddItem(show.FindStaticStateByName("Full"));
+                    editor.AddCue(cue);
+                }
+                TestProgram.Field<DataGridView>(editor, "cueGrid").SelectAll();
+                // The window lists the dimmer of the cues, checked since it fades; OK gives that to both.
+                bool shownFading = false;
+                using (TestProgram.InDialog(dialog =>
+                {
+                    TreeView tree = TestProgram.Field<TreeView>(dialog, "outputTree");
+                    shownFading = tree.GetNodeCount(true) == 3 && tree.Nodes[0].Nodes[0].Nodes[0].Checked;
+                    TestProgram.Click(TestProgram.Field<Control>(dialog, "buttonOk"));
+                }))
+                    TestProgram.Click(ButtonOf(editor, "Fades"));
+                Assert.True(shownFading);
+                CueList list = TestProgram.Field<CueList>(editor, "cuelist");
+                for (int i = 0; i < 2; i++)
+                {
+                    FixtureReference choice = (FixtureReference)Assert.Single(list.GetItem(i).GetChildren());
+                    Assert.Same(dimmer.GetAttrib(0), choice.ResolveAttribute());
+                    Assert.Equal(LimeLight.LLOutputManager.FadeMode.Fade, choice.GetFadeMode());
+                }
+            }
+        }
+
         internal static Button ButtonOf(Form form, string text)
         {
             Button button = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == text);

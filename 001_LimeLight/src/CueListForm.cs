@@ -6,10 +6,11 @@ using LimeLight.LLDataStructure;
 
 /// <summary>
 /// The cue list editor: shows the cues of one cue list, lets them be reordered, removed and added
-/// (AddCue), plays the list on the live output, and stores the edited list back in the show. Opened
-/// with no list it edits a new one; Timing sets the selected cues' times and triggers
-/// (CueEditDialog). Cue list hotkeys reach it through the hotkey handler once a list is loaded with
-/// atw.
+/// (AddCue, or a cue dropped from the cue library), plays the list on the live output, and stores
+/// the edited list back in the show. Opened with no list it edits a new one; Timing sets the
+/// selected cues' times and triggers (CueEditDialog), Fades which of their attributes fade and
+/// which snap (OutputSelectionDialog). Cue list hotkeys reach it through the hotkey handler once a
+/// list is loaded with atw.
 /// </summary>
 public sealed class CueListForm : CustomFrameForm
 {
@@ -22,6 +23,7 @@ public sealed class CueListForm : CustomFrameForm
 	private Button stopButton;
 	private Button saveButton;
 	private Button timingButton;
+	private Button fadesButton;
 
 	private CueList cuelist;
 	private CueTracker cueTracker;
@@ -49,18 +51,22 @@ public sealed class CueListForm : CustomFrameForm
 		stopButton = new Button();
 		saveButton = new Button();
 		timingButton = new Button();
+		fadesButton = new Button();
 		SuspendLayout();
 		cueGrid.Location = new Point(8, 8);
-		cueGrid.Size = new Size(280, 264);
+		cueGrid.Size = new Size(280, 298);
 		cueGrid.AllowUserToAddRows = false;
 		cueGrid.AllowUserToDeleteRows = false;
 		cueGrid.ReadOnly = true;
 		cueGrid.RowHeadersVisible = false;
 		cueGrid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 		cueGrid.TabIndex = 0;
-		Button[] buttons = new Button[] { upButton, downButton, removeButton, goButton, backButton, stopButton, saveButton, timingButton };
-		string[] texts = new string[] { "Up", "Down", "Remove", "Go", "Back", "Stop", "Save", "Timing" };
-		EventHandler[] handlers = new EventHandler[] { OnUpClick, OnDownClick, OnRemoveClick, OnGoClick, OnBackClick, OnStopClick, OnSaveClick, OnTimingClick };
+		cueGrid.AllowDrop = true;
+		cueGrid.DragEnter += new DragEventHandler(OnCueDragEnter);
+		cueGrid.DragDrop += new DragEventHandler(OnCueDragDrop);
+		Button[] buttons = new Button[] { upButton, downButton, removeButton, goButton, backButton, stopButton, saveButton, timingButton, fadesButton };
+		string[] texts = new string[] { "Up", "Down", "Remove", "Go", "Back", "Stop", "Save", "Timing", "Fades" };
+		EventHandler[] handlers = new EventHandler[] { OnUpClick, OnDownClick, OnRemoveClick, OnGoClick, OnBackClick, OnStopClick, OnSaveClick, OnTimingClick, OnFadesClick };
 		for (int i = 0; i < buttons.Length; i++)
 		{
 			buttons[i].Location = new Point(296, 8 + i * 34);
@@ -72,7 +78,7 @@ public sealed class CueListForm : CustomFrameForm
 			Controls.Add(buttons[i]);
 		}
 		Controls.Add(cueGrid);
-		SetClientSize(new Size(384, 280));
+		SetClientSize(new Size(384, 314));
 		Name = "CueListForm";
 		Text = "Cue List";
 		ResumeLayout(false);
@@ -112,6 +118,19 @@ public sealed class CueListForm : CustomFrameForm
 		cuelist.AddItem(item);
 		RefreshList();
 		SelectRow(cuelist.CueListSize - 1);
+	}
+
+	private void OnCueDragEnter(object sender, DragEventArgs e)
+	{
+		e.Effect = DragDropEffects.Move;
+	}
+
+	/// <summary>
+	/// A cue dragged from the cue library (its DragObject) is added as the library's Insert adds it.
+	/// </summary>
+	private void OnCueDragDrop(object sender, DragEventArgs e)
+	{
+		AddCue(ItemBinder.ExtractDragObject(e) as Cue);
 	}
 
 	/// <summary>
@@ -226,6 +245,49 @@ public sealed class CueListForm : CustomFrameForm
 		}
 		indices.Sort();
 		CueEditDialog.ShowForCues(cuelist, indices);
+	}
+
+	/// <summary>
+	/// Sets which attributes of the selected cues fade and which snap (OutputSelectionDialog). The
+	/// window lists the attributes the cues hold as the first of them plays them: by its own
+	/// setting, else as PlaybackTrack.ApplyKeyframe does with none; OK gives the choice to each cue.
+	/// </summary>
+	private void OnFadesClick(object sender, EventArgs e)
+	{
+		ArrayList targets = new ArrayList();
+		FadeLevelList levels = new FadeLevelList();
+		foreach (DataGridViewRow row in cueGrid.Rows)
+		{
+			if (!row.Selected)
+			{
+				continue;
+			}
+			CueBinding cue = cuelist.GetItem(row.Index);
+			targets.Add(cue);
+			cue.GetResolvedSource().UpdateOutput();
+			foreach (CueEntry entry in ((IStateSource)cue.GetResolvedSource()).GetAllStates().GetAllItems())
+			{
+				Channel channel = AppController.ActiveProject().GetChannelAttribute(entry.GetCueIndex());
+				if (channel != null)
+				{
+					levels.AddSorted(entry.GetCueIndex(), channel.IsFlagOne() && channel.GetBlendMode() == AttribLevelType.Intensity ? LimeLight.LLOutputManager.FadeMode.Fade : LimeLight.LLOutputManager.FadeMode.Snap);
+				}
+			}
+		}
+		if (targets.Count == 0)
+		{
+			return;
+		}
+		if (((CueBinding)targets[0]).GetChildren() != null)
+		{
+			foreach (FixtureReference reference in ((CueBinding)targets[0]).GetChildren())
+			{
+				levels.AddSorted(reference);
+			}
+		}
+		OutputSelectionDialog dialog = new OutputSelectionDialog();
+		dialog.ApplySelection(targets, levels, targets);
+		dialog.ShowDialog(this);
 	}
 
 	/// <summary>
