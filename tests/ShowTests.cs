@@ -294,6 +294,13 @@ namespace LimeLight.Tests
                     Assert.Same(dimmer.GetAttrib(0), choice.ResolveAttribute());
                     Assert.Equal(LimeLight.LLOutputManager.FadeMode.Fade, choice.GetFadeMode());
                 }
+                // The choice is saved with the cue and read back with it.
+                StringWriter text = new StringWriter();
+                list.GetItem(0).WriteXml(new System.Xml.XmlTextWriter(text));
+                System.Xml.XmlDocument saved = new System.Xml.XmlDocument();
+                saved.LoadXml(text.ToString());
+                CueBinding read = new CueBinding(saved.DocumentElement, list);
+                Assert.Equal(LimeLight.LLOutputManager.FadeMode.Fade, ((FixtureReference)Assert.Single(read.GetChildren())).GetFadeMode());
             }
         }
 

@@ -155,7 +155,7 @@ public sealed class FixtureReference : IComparable
         Channel channel = ResolveAttribute();
         if (channel != null)
         {
-            writer.WriteStartElement(StringDecoder.DecryptString(-580178636));
+            writer.WriteStartElement(StringDecoder.DecryptString(-580253940));
             writer.WriteAttributeString(StringDecoder.DecryptString(-580248834), channel.GetTarget().FixtureId.ToString());
             writer.WriteAttributeString(StringDecoder.DecryptString(-580149592), channel.GetTitle());
             writer.WriteAttributeString(StringDecoder.DecryptString(-580162531), fadeMode.ToString());
@@ -166,7 +166,7 @@ public sealed class FixtureReference : IComparable
         // no name either.
         if (attributeName != null && attributeName != string.Empty)
         {
-            writer.WriteStartElement(StringDecoder.DecryptString(-580178636));
+            writer.WriteStartElement(StringDecoder.DecryptString(-580253940));
             writer.WriteAttributeString(StringDecoder.DecryptString(-580149592), attributeName);
             writer.WriteAttributeString(StringDecoder.DecryptString(-580162531), fadeMode.ToString());
             writer.WriteEndElement();
