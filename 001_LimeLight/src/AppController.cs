@@ -999,7 +999,7 @@ public static class AppController
         if (e.Matches(StringDecoder.DecryptString(-580155660)))
         {
             // We are OK
-            Process.GetCurrentProcess().PriorityClass = (ProcessPriorityClass)SettingsStore.GetEnum(StringDecoder.DecryptString(-580155660), typeof(ProcessPriorityClass), ProcessPriorityClass.AboveNormal, StoreScope.File);
+            Process.GetCurrentProcess().PriorityClass = (ProcessPriorityClass)SettingsStore.GetEnum(StringDecoder.DecryptString(-580155660), typeof(ProcessPriorityClass), ProcessPriorityClass.AboveNormal, StoreScope.Registry);
         }
     }
 

@@ -537,10 +537,10 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 	private void SetDefaults ()
 	{
 		// Defaults are 120 for tempo and 0.5 for the click ratio when nothing has been stored.
-		tempTPM = SettingsStore.GetFloat ("DefaultCueTime", 120f, StoreScope.User);
-		tempClickRatio = SettingsStore.GetFloat ("DefaultClickDutyCycle", 0.5f, StoreScope.User);
+		tempTPM = SettingsStore.GetFloat (StringDecoder.DecryptString (-580152628), 120f, StoreScope.General);
+		tempClickRatio = SettingsStore.GetFloat (StringDecoder.DecryptString (-580152614), 0.5f, StoreScope.General);
 
-		float position = SettingsStore.GetFloat (StringDecoder.DecryptString (-580152588), 0f, StoreScope.User);
+		float position = SettingsStore.GetFloat (StringDecoder.DecryptString (-580152588), 0f, StoreScope.General);
 		// Speed and angle are both set from the same stored value, the one saved from GetAngle.
 		timing.SetSpeed (position);
 		timing.SetAngle (position);
@@ -550,9 +550,9 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 
 	private void SaveTimingState ()
 	{
-		SettingsStore.StoreSetting ("DefaultCueTime", tempTPM, StoreScope.User, AccessLevel.User);
-		SettingsStore.StoreSetting ("DefaultClickDutyCycle", tempClickRatio, StoreScope.User, AccessLevel.User);
-		SettingsStore.StoreSetting (StringDecoder.DecryptString (-580152588), timing.GetAngle (), StoreScope.User, AccessLevel.User);
+		SettingsStore.StoreSetting (StringDecoder.DecryptString (-580152628), tempTPM, StoreScope.General, AccessLevel.User);
+		SettingsStore.StoreSetting (StringDecoder.DecryptString (-580152614), tempClickRatio, StoreScope.General, AccessLevel.User);
+		SettingsStore.StoreSetting (StringDecoder.DecryptString (-580152588), timing.GetAngle (), StoreScope.General, AccessLevel.User);
 	}
 
 	private void ApplyTimingSettings ()

@@ -75,7 +75,7 @@ public sealed class FixtureDisplayRenderer
 
 		//listen for changes in settings here
 		this.OnSettingsChanged(new FilterEventArgs(true, AccessLevel.llSettingAll));
-		SettingsStore.AddSourceOneChanged(new NtCallback(this.OnSettingsChanged));
+		SettingsStore.AddSourceZeroChanged(new NtCallback(this.OnSettingsChanged));
 	}
 
 	#region Render Processing
