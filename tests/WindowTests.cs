@@ -192,6 +192,7 @@ namespace LimeLight.Tests
             Fixture[] dimmers = CoreShow.WithDimmers(2);
             AppController.Show.SetActiveLevel(dimmers[0], dimmers[0].GetAttrib(0).GetTitle(), new Span(0.5f));
             AppController.Show.SetActiveLevel(dimmers[1], dimmers[1].GetAttrib(0).GetTitle(), new Span(1f));
+            Assert.Equal(255, ShowTests.WaitForLevel(AppController.ActiveProject().GetUniversesById(0)[0], 11, 255));
             using (Form window = new Form())
             {
                 FixtureAttributeView view = new FixtureAttributeView();
