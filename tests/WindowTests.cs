@@ -200,6 +200,29 @@ namespace LimeLight.Tests
             Assert.Null(control.GetPulseGen());
         }
 
+        [Fact]
+        public void AGeneratorSetToFollowTheOtherOneFollowsThatOne()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
+            TestProgram.MainWindow();
+            using (PulseGenListForm window = new PulseGenListForm())
+            {
+                window.Show();
+                TestProgram.Click(ShowTests.ButtonOf(window, "New"));
+                TestProgram.Click(ShowTests.ButtonOf(window, "New"));
+                PulseGen first = (PulseGen)show.GetPulseGenList()[0], second = (PulseGen)show.GetPulseGenList()[1];
+                second.CurrentBPM = 90;
+                PulseGenControl control = window.Controls.OfType<Panel>().Single().Controls.OfType<PulseGenControl>().Single(c => c.GetPulseGen() == first);
+                // The first generator's source list: its own BPM, manual taps, then the second generator.
+                OwnerDrawComboBox source = TestProgram.Field<OwnerDrawComboBox>(control, "sourceCombo");
+                source.SelectedIndex = 2;
+                Assert.EndsWith(second.ToString(), (string)source.SelectedItem);
+                Assert.Same(second, first.SourceGen);
+                Pump(() => Math.Abs(first.CurrentBPM - 90) < 0.5, 3000);
+                Assert.InRange(first.CurrentBPM, 89.5, 90.5);
+            }
+        }
+
         private static void Pump(Func<bool> until, int ms)
         {
             DateTime end = DateTime.Now.AddMilliseconds(ms);
@@ -306,6 +329,37 @@ namespace LimeLight.Tests
             {
                 Thread.Sleep(200);
                 Press(Keys.LShiftKey, false);
+            }
+        }
+
+        [Fact]
+        public void AKeyBoundToARecordedStateInTheBindingEditorTogglesItsLevels()
+        {
+            Fixture dimmer = CoreShow.WithDimmers(1)[0];
+            ShowData show = AppController.ActiveProject();
+            Universe universe = show.GetFirstUniverse(0);
+            AppController.Show.SetActiveLevel(dimmer, dimmer.GetAttrib(0).GetTitle(), new Span(0.5f));
+            Assert.Equal(127, ShowTests.WaitForLevel(universe, 10, 127));
+            AppController.Show.CommitSnapshot(false, show.GetNextStaticStateNumber(), "Look", string.Empty, true);
+            AppController.Show.SetActiveLevel(dimmer, dimmer.GetAttrib(0).GetTitle(), new Span(0f));
+            Assert.Equal(0, ShowTests.WaitForLevel(universe, 10, 0));
+            AppController.Show.ClearScene(true);
+
+            // Toggle, then the State type (the first) and the look from the editor's own lists.
+            HotKeyEditorForm editor = new HotKeyEditorForm();
+            editor.Show();
+            editor.actionComboBox.SelectItemByValue(__HotKeyAction.Toggle);
+            Assert.Equal(__ControledItemType.StaticState, editor.GetSelectedItemType());
+            editor.targetComboBox.SelectItemByReference(show.FindStaticStateByName("Look"));
+            Assert.Same(show.FindStaticStateByName("Look"), editor.GetSelectedTarget());
+            editor.OnKeyDown(editor, new KeyEventArgs(Keys.F9));
+            TestProgram.Click(editor.okButton);
+
+            foreach (byte level in new byte[] { 127, 0 })
+            {
+                Press(Keys.F9, true);
+                Press(Keys.F9, false);
+                Assert.Equal(level, ShowTests.WaitForLevel(universe, 10, level));
             }
         }
 

@@ -947,7 +947,7 @@ public class HotKeyEditorForm:CustomFrameForm
         switch (m_ControlItemType)
         {
             case (__ControledItemType.Cue):
-                foreach (Cue i in AppController.ActiveProject().GetCues())
+                foreach (Cue i in AppController.ActiveProject().GetCueCollection())
                 {
                     targetComboBox.Items.Add(i);
                 }
@@ -955,7 +955,7 @@ public class HotKeyEditorForm:CustomFrameForm
                 break;
 
             case (__ControledItemType.CueList):
-                foreach (CueList i in AppController.ActiveProject().GetCueLists())
+                foreach (CueList i in AppController.ActiveProject().GetCueListCollection())
                 {
                     targetComboBox.Items.Add(i);
                 }
@@ -1029,7 +1029,7 @@ public class HotKeyEditorForm:CustomFrameForm
         ArrayList listOfNames = new ArrayList();
         int indexOfInstance;
 
-        foreach (StaticState i in AppController.ActiveProject().GetStaticStates())
+        foreach (StaticState i in AppController.ActiveProject().GetStaticStateList())
         {
             if ((indexOfInstance = listOfNames.BinarySearch(i.GetTag())) < 0)
             {
@@ -1046,7 +1046,7 @@ public class HotKeyEditorForm:CustomFrameForm
             }
             targetComboBox.Items.Add(itemName);
 
-            foreach (StaticState j in AppController.ActiveProject().GetStaticStates())
+            foreach (StaticState j in AppController.ActiveProject().GetStaticStateList())
             {
                 if (j.GetTag() == i)
                 {

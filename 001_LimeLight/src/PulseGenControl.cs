@@ -247,8 +247,8 @@ public sealed class PulseGenControl : UserControl
 	}
 	/// <summary>
 	/// Source combo layout: index 0 is AutoBPM, index 1 is ManualTrigger, and each index from 2 up
-	/// is one generator. If the followed generator is not found, num stays -1 and index 1 is
-	/// selected.
+	/// is one of the other generators. If the followed generator is not found, num stays -1 and
+	/// index 1 is selected.
 	/// </summary>
 	private void SelectCurrentSource()
 	{
@@ -272,6 +272,7 @@ public sealed class PulseGenControl : UserControl
 					num = i;
 				}
 			}
+			if (num > AppController.ActiveProject().GetPulseGenList().IndexOf(this.pulseGen)) num--;
 			this.sourceCombo.SelectedIndex = num + 2;
 			foreach (object current in this.multiplierCombo.Items)
 			{
@@ -438,9 +439,10 @@ public sealed class PulseGenControl : UserControl
 				this.bpmEdit.Visible = true;
 				return;
 			}
-			// Maps the combo position back to the project list; this ignores the self entry
-			// omitted in RefreshSourceItems.
+			// Maps the combo position back to the project list, skipping the self entry omitted in
+			// RefreshSourceItems.
 			int num = this.sourceCombo.SelectedIndex - 2;
+			if (num >= AppController.ActiveProject().GetPulseGenList().IndexOf(this.pulseGen)) num++;
 			if (num < AppController.ActiveProject().GetPulseGenList().Count && num >= 0)
 			{
 				PulseGen sourceGen = this.pulseGen.SourceGen;

@@ -56,15 +56,15 @@ public partial class StateIndicator : ImageToggleButton
     private delegate void UpdateDelegate();
 
     /// <summary>
-    /// Colour changes can arrive from other threads; these are marshalled through the main window's
-    /// Invoke, so they run synchronously on the UI thread.
+    /// Colour changes can arrive from other threads; these are posted through the main window's
+    /// BeginInvoke, so they run later on the UI thread and the caller does not wait for it.
     /// </summary>
     private void UpdateColors()
     {
         if (InvokeRequired)
         {
             UpdateDelegate update = new UpdateDelegate(ApplyColors);
-            FormManager.GetMainWindow().Invoke(update);
+            FormManager.GetMainWindow().BeginInvoke(update);
         }
         else
         {

@@ -695,15 +695,16 @@ public sealed class InlineEditPanel : System.Windows.Forms.Panel
         {
             return this.currentText;
         }
-        // Stores the value and then marshals the control update onto the UI thread when called
-        // from another thread. Setting the text does not raise the value-changed event.
+        // Stores the value and then posts the control update to the UI thread, without waiting
+        // for it, when called from another thread. Setting the text does not raise the
+        // value-changed event.
         set
         {
             this.currentText = value;
             InlineEditPanel.UpdateTextHandler handler = new InlineEditPanel.UpdateTextHandler(this.UpdateText);
             if (this.InvokeRequired)
             {
-                base.Invoke(handler);
+                base.BeginInvoke(handler);
                 return;
             }
             handler();
