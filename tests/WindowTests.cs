@@ -403,6 +403,19 @@ namespace LimeLight.Tests
                 Press(Keys.F9, false);
                 Assert.Equal(level, ShowTests.WaitForLevel(universe, 10, level));
             }
+
+            // A cue list holding the look toggles on again after it was toggled off.
+            CueList list = show.CreateCueList(show.GetNextCueListNumber());
+            list.AddItem(show.FindStaticStateByName("Look"));
+            HotKeyBinding toggle = Bind(Keys.F10, __HotKeyAction.Toggle);
+            toggle.ItemType = __ControledItemType.CueList;
+            toggle.parameters = new object[] { list };
+            foreach (byte level in new byte[] { 127, 0, 127 })
+            {
+                Press(Keys.F10, true);
+                Press(Keys.F10, false);
+                Assert.Equal(level, ShowTests.WaitForLevel(universe, 10, level));
+            }
         }
 
         [Fact]

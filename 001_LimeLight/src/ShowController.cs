@@ -1257,6 +1257,8 @@ public sealed partial class ShowController
                 if (wrapper != null && wrapper.Item == handle)
                 {
                     item = binding.GetResolvedSource();
+                    // A locked cue list plays through its tracker; the list itself is what was locked.
+                    if (item is CueTracker) item = ((CueTracker)item).cueList;
                     _LiveCue.RemoveItem(index);
                     break;
                 }
