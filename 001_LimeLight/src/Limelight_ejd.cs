@@ -469,7 +469,7 @@ public sealed class StartupDialog : Form
     protected override void OnLoad(EventArgs e)
     {
         base.OnLoad(e);
-        NewShowMode showMode = (NewShowMode)SettingsStore.GetEnum("NewShowMode", typeof(NewShowMode), NewShowMode.Ask, StoreScope.CurrentUser);
+        NewShowMode showMode = (NewShowMode)SettingsStore.GetEnum(StringDecoder.DecryptString(-580140198), typeof(NewShowMode), NewShowMode.Ask, StoreScope.CurrentUser);
         switch (showMode)
         {
             case NewShowMode.Ask:
@@ -614,7 +614,7 @@ public sealed class StartupDialog : Form
         // The menu text is parsed as a NewShowMode name, so item texts must match enum member
         // names.
         string modeString = option.Text;
-        SettingsStore.StoreSetting("NewShowMode", Enum.Parse(typeof(NewShowMode), modeString), StoreScope.CurrentUser, AccessLevel.User);
+        SettingsStore.StoreSetting(StringDecoder.DecryptString(-580140198), Enum.Parse(typeof(NewShowMode), modeString), StoreScope.CurrentUser, AccessLevel.User);
         // Clearing every entry and then checking the clicked one keeps exactly one mode checked.
         foreach (ToolStripMenuItem item in this.newShowToolStripMenuItem.DropDownItems)
         {
