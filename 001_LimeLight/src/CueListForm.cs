@@ -234,17 +234,24 @@ public sealed class CueListForm : CustomFrameForm
 	/// </summary>
 	private void OnTimingClick(object sender, EventArgs e)
 	{
+		ArrayList indices = SelectedIndices();
+		if (indices.Count == 0)
+		{
+			return;
+		}
+		CueEditDialog.ShowForCues(cuelist, indices);
+	}
+
+	/// <summary>The positions of the selected cues, in list order.</summary>
+	private ArrayList SelectedIndices()
+	{
 		ArrayList indices = new ArrayList();
 		foreach (DataGridViewRow row in cueGrid.SelectedRows)
 		{
 			indices.Add(row.Index);
 		}
-		if (indices.Count == 0)
-		{
-			return;
-		}
 		indices.Sort();
-		CueEditDialog.ShowForCues(cuelist, indices);
+		return indices;
 	}
 
 	/// <summary>
@@ -256,13 +263,9 @@ public sealed class CueListForm : CustomFrameForm
 	{
 		ArrayList targets = new ArrayList();
 		FadeLevelList levels = new FadeLevelList();
-		foreach (DataGridViewRow row in cueGrid.Rows)
+		foreach (int index in SelectedIndices())
 		{
-			if (!row.Selected)
-			{
-				continue;
-			}
-			CueBinding cue = cuelist.GetItem(row.Index);
+			CueBinding cue = cuelist.GetItem(index);
 			targets.Add(cue);
 			cue.GetResolvedSource().UpdateOutput();
 			foreach (CueEntry entry in ((IStateSource)cue.GetResolvedSource()).GetAllStates().GetAllItems())
