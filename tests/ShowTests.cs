@@ -199,19 +199,13 @@ namespace LimeLight.Tests
                 Application.DoEvents();
 
                 // The timing window of the selected (second) cue: a fade in of 1 s, confirmed.
-                System.Windows.Forms.Timer inDialog = new System.Windows.Forms.Timer { Interval = 100 };
-                inDialog.Tick += (sender, e) =>
+                using (TestProgram.InDialog(dialog =>
                 {
-                    CueEditDialog dialog = Application.OpenForms.OfType<CueEditDialog>().FirstOrDefault();
-                    if (dialog == null)
-                        return;
-                    inDialog.Stop();
                     TestProgram.Field<CheckBox>(dialog, "chkAutoFollow").Checked = false;
                     TestProgram.Field<NumericUpDown>(dialog, "upPostWait").Value = 1;
                     TestProgram.Click(TestProgram.Field<Control>(dialog, "btnCancel")); // "Update"
-                };
-                inDialog.Start();
-                TestProgram.Click(ButtonOf(editor, "Timing"));
+                }))
+                    TestProgram.Click(ButtonOf(editor, "Timing"));
                 Assert.Equal(1000L, TestProgram.Field<CueList>(editor, "cuelist").GetItem(1).GetSettings().GetDuration());
 
                 TestProgram.Click(ButtonOf(editor, "Go"));
