@@ -115,5 +115,22 @@ namespace LimeLight.Tests
             using (CueListPlayerForm chase = new CueListPlayerForm())
                 Assert.Equal((float)cueTime, TestProgram.Field<float>(chase, "tempTPM"));
         }
+
+        [Fact]
+        public void ASubmasterSliderBuiltAfterTheSubPageDisplayIsStoredShowsThatDisplay()
+        {
+            TestProgram.NewShow(AccessLevel2.Dmx);
+            string name = StringDecoder.DecryptString(-580155557);
+            SettingsStore.StoreSetting(name, SubPageLevelSlider.enmSubDispMode.DmxValue, StoreScope.User, AccessLevel.User);
+            try
+            {
+                using (SubPageLevelSlider slider = new SubPageLevelSlider())
+                    Assert.Equal(SubPageLevelSlider.enmSubDispMode.DmxValue, TestProgram.Field<SubPageLevelSlider.enmSubDispMode>(slider, "displayMode"));
+            }
+            finally
+            {
+                SettingsStore.StoreSetting(name, SubPageLevelSlider.enmSubDispMode.Percent, StoreScope.User, AccessLevel.User);
+            }
+        }
     }
 }

@@ -255,6 +255,30 @@ namespace LimeLight.Tests
         }
 
         [Fact]
+        public void AnItemRenamedInItsLibraryShowsItsNewNameInTheOpenLibraries()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.StandAlone);
+            Cue cue = show.CreateCue(show.GetNextCueNumber());
+            Form library = FormManager.ShowForm(LimeLight.GUI.__FormTypes.CueLibrary, TestProgram.MainWindow());
+            // The cue clicked in the library, then Rename: confirmed, then given its new name.
+            typeof(StateBrowserForm).GetField("selectedItem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(library, cue);
+            using (TestProgram.InDialog(confirm =>
+            {
+                TestProgram.InDialog(naming =>
+                {
+                    TestProgram.Field<TextBox>(naming, "inputTextBox").Text = "Cue renamed";
+                    TestProgram.Click(TestProgram.Field<Control>(naming, "firstButton"));
+                });
+                Press(confirm, "button1");
+            }))
+                Press(library, "renameButton");
+            Assert.Equal("Cue renamed", cue.GetDisplayName());
+            TreeView tree = TestProgram.Field<TreeView>(library, "treeView");
+            Assert.Equal("Cue renamed", tree.Nodes.Cast<TreeNode>().SelectMany(root => root.Nodes.Cast<TreeNode>()).Single(node => node.Tag == cue).Text);
+            library.Close();
+        }
+
+        [Fact]
         public void AFadeChoiceMadeInTheCueListEditorsFadesWindowIsOnEachSelectedCue()
         {
             ShowData show = TestProgram.OpenShow(AccessLevel2.StandAlone);

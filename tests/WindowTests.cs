@@ -243,16 +243,16 @@ namespace LimeLight.Tests
         }
 
         [Fact]
-        public void AGeneratorSetToFollowTheOtherOneFollowsThatOne()
+        public void AGeneratorSetToFollowAnotherOneFollowsThatOneOnly()
         {
             ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
             TestProgram.MainWindow();
             using (PulseGenListForm window = new PulseGenListForm())
             {
                 window.Show();
-                TestProgram.Click(ShowTests.ButtonOf(window, "New"));
-                TestProgram.Click(ShowTests.ButtonOf(window, "New"));
-                PulseGen first = (PulseGen)show.GetPulseGenList()[0], second = (PulseGen)show.GetPulseGenList()[1];
+                for (int i = 0; i < 3; i++)
+                    TestProgram.Click(ShowTests.ButtonOf(window, "New"));
+                PulseGen first = (PulseGen)show.GetPulseGenList()[0], second = (PulseGen)show.GetPulseGenList()[1], third = (PulseGen)show.GetPulseGenList()[2];
                 second.CurrentBPM = 90;
                 PulseGenControl control = window.Controls.OfType<Panel>().Single().Controls.OfType<PulseGenControl>().Single(c => c.GetPulseGen() == first);
                 // The first generator's source list: its own BPM, manual taps, then the second generator.
@@ -262,6 +262,16 @@ namespace LimeLight.Tests
                 Assert.Same(second, first.SourceGen);
                 Pump(() => Math.Abs(first.CurrentBPM - 90) < 0.5, 3000);
                 Assert.InRange(first.CurrentBPM, 89.5, 90.5);
+
+                // Switched to the third generator, and picked again: only the third one drives and lists it, once.
+                source.SelectedIndex = 3;
+                source.SelectedIndex = 2;
+                source.SelectedIndex = 3;
+                Func<PulseGen, int> hooks = gen => TestProgram.Field<EventHandler>(gen, "Trigger")?.GetInvocationList().Count(d => d.Target == first) ?? 0;
+                Assert.Equal(new object[] { first }, third.Slaves.ToArray());
+                Assert.Empty(second.Slaves);
+                Assert.Equal(1, hooks(third));
+                Assert.Equal(0, hooks(second));
             }
         }
 

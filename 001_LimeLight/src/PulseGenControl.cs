@@ -450,8 +450,8 @@ public sealed class PulseGenControl : UserControl
 				this.pulseGen.Source = PulseGen.__SourceEnum.SourceGen;
 				if (sourceGen != null)
 				{
-					// Removes the previously followed generator from the new source's Slaves list.
-					this.pulseGen.SourceGen.Slaves.Remove(sourceGen);
+					// Takes this generator off the followers of the generator it followed before.
+					sourceGen.Slaves.Remove(this.pulseGen);
 				}
 				this.pulseGen.SourceGen.Slaves.Add(this.pulseGen);
 				this.multiplierCombo.Visible = true;

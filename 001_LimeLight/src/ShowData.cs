@@ -1171,13 +1171,17 @@ public sealed partial class ShowData
 
     /// <summary>
     /// Asks for the item's new name, starting from its present one, and gives it that name on OK.
+    /// The change is sent on, so the open libraries show the new name.
     /// </summary>
     public void RenameItem(Fixture2 item)
     {
         string name;
         TextInputDialog dialog = new TextInputDialog(StringDecoder.DecryptString(-580126392), StringDecoder.DecryptString(-580167220), item.GetDisplayName());
         if (dialog.ShowInputDialog(out name) == ActionArgs.OK)
+        {
             item.SetDisplayName(name);
+            SendItemChange(new FixturePairEventArgs(item, item));
+        }
     }
 
     /// <summary>

@@ -97,6 +97,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 		});
 		this.UpButton.AddClickHandler(new EventHandler(this.OnUpButtonClick));
 		this.DownButton.AddChangedHandler(new EventHandler(this.OnDownButtonToggled));
+		this.OnSettingsChanged(new FilterEventArgs(true, AccessLevel.llSettingAll));
 		SettingsStore.AddSourceOneChanged(new NtCallback(this.OnSettingsChanged));
 		this.Reset();
 	}

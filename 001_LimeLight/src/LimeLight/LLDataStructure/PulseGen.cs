@@ -31,6 +31,7 @@ namespace LimeLight.LLDataStructure
 
 		private object locker;
 		public PulseGen SourceGen;
+		private PulseGen wiredGen;
 		private __SourceEnum source_;
 		private int historySize_;
 		private int tapCount;
@@ -222,8 +223,8 @@ namespace LimeLight.LLDataStructure
                         return;
                     }
 
-					// Each time SourceGen mode is entered, another Tick subscription is added to
-					// the source's Trigger event. Nothing in this class ever removes one.
+					// Hooks Tick to the source's Trigger event, and off the generator it was hooked to
+					// before, so it follows only the current source, once.
 					WireEvents();
 					this.SourceMultiplierBuf = this.userMultiplier;
 				}
@@ -380,6 +381,9 @@ namespace LimeLight.LLDataStructure
 		{
             // Tick is private, so this adds its current handlers to the source's Trigger. The Tick
             // handler then runs on the source generator's thread.
+            if (wiredGen != null)
+                wiredGen.Trigger -= Tick;
+            wiredGen = SourceGen;
             SourceGen.Trigger += Tick;
         }
 
