@@ -263,7 +263,7 @@ namespace LimeLight.Tests
                 Pump(() => Math.Abs(first.CurrentBPM - 90) < 0.5, 3000);
                 Assert.InRange(first.CurrentBPM, 89.5, 90.5);
 
-                // Switched to the third generator, and picked again: only the third one drives and lists it, once.
+                // Switched to the third generator, back to the second, and to the third again: only the third one drives and lists it, once.
                 source.SelectedIndex = 3;
                 source.SelectedIndex = 2;
                 source.SelectedIndex = 3;
