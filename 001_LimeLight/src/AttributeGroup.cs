@@ -568,19 +568,22 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
                 int position = lower;
                 foreach (ColorSwatch swatch in track) {
                     GridSize2 cell = new GridSize2();
-                    if (position >= swatch.GetThirdChannel()) {
+                    if (position > swatch.GetThirdChannel()) {
                         cell.StartValue = position;
-                        cell.EndValue = swatch.GetThirdChannel();
+                        cell.EndValue = swatch.GetThirdChannel() + 1;
                         cell.XOffset = frameIndex;
                         cell.YOffset = row++;
                         player.segments.Add(cell);
-                        swatch.Palette = cell;
+                        if (previous != null) {
+                            previous.Palette = cell;
+                        }
                     }
                     previous = swatch;
-                    position = swatch.GetThirdChannel() - 1;
+                    position = swatch.GetThirdChannel();
                 }
-                // The closing cell exists only while values remain strictly above the upper bound.
-                if (position > upper) {
+                // The closing cell covers whatever is left down to the upper bound, including the
+                // single value when position equals upper.
+                if (position >= upper) {
                     GridSize2 lastCell = new GridSize2();
                     lastCell.StartValue = position;
                     lastCell.EndValue = upper;
