@@ -47,7 +47,7 @@ public sealed class AutoSuggestTextBox : System.Windows.Forms.TextBox
 		{
 			this.tree.Visible = false;
 			this.tree = null;
-			this.popup_window.Close();
+			this.popup_window?.Close();
 			this.popup_window = null;
 		}
 	}
@@ -190,7 +190,7 @@ public sealed class AutoSuggestTextBox : System.Windows.Forms.TextBox
 			base.Text = this.Text.Remove(--selstart, 1);
 		else if (codeKey == 127 && selstart < this.TextLength - 1)
 			base.Text = this.Text.Remove(selstart, 1);
-		else if (codeKey == (int)Keys.LineFeed || codeKey == (int)Keys.Enter || codeKey == (int)Keys.Escape)
+		else if (codeKey == (int)Keys.LineFeed || codeKey == (int)Keys.Enter || codeKey == (int)Keys.Escape || codeKey == (int)Keys.Back)
 		{}
 		else
 		{
