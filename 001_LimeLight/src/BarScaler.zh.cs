@@ -74,8 +74,8 @@ internal sealed class LevelSorter
                                 n = (ChannelRange)barRegions[j];
                                 if(max < n.MinChannel)
                                 {
+                                    lastEnd = max - minBar + 1 - cummulativeOverlap;
                                     cummulativeOverlap += n.MinChannel-max-1;
-                                    lastEnd = max - minBar + 1;
                                     break;
                                 }
                                 else if(n.MaxChannel > max)
