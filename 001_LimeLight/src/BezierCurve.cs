@@ -236,19 +236,20 @@ public sealed class BezierCurve
 	/// </summary>
 	private bool HitTestCore(Point point, bool direct)
 	{
+		Point raw = point;
 		point.X -= this.origin.X;
 		point.Y -= this.origin.Y;
 		bool flag =false;
 		if (this.next != null && this.handles[3].Contains(point) && this.next.depth > this.depth)
 		{
-			if (this.next.HitTestCore(point, false))
+			if (this.next.HitTestCore(raw, false))
 			{
 				return true;
 			}
 		}
 		else
 		{
-			if (this.depth == 0 && !this.active && this.previous != null && this.handles[0].Contains(point) && this.previous.HitTestCore(point, false))
+			if (this.depth == 0 && !this.active && this.previous != null && this.handles[0].Contains(point) && this.previous.HitTestCore(raw, false))
 			{
 				return true;
 			}
@@ -300,7 +301,7 @@ public sealed class BezierCurve
 		}
 		if (!flag)
 		{
-			return this.next != null && this.next.depth > this.depth && this.next.HitTestCore(point, true);
+			return this.next != null && this.next.depth > this.depth && this.next.HitTestCore(raw, true);
 		}
 		return true;
 	}
@@ -455,6 +456,7 @@ public sealed class BezierCurve
 	{
 		if (this.active)
 		{
+			graphics.TranslateTransform(this.origin.X, this.origin.Y);
 			graphics.DrawLine(Pens.Black, this.points[0], this.points[1]);
 			graphics.DrawLine(Pens.Black, this.points[2], this.points[3]);
 			graphics.FillRectangle(Brushes.White, this.handles[0]);
@@ -465,6 +467,7 @@ public sealed class BezierCurve
 			graphics.DrawEllipse(Pens.Black, this.handles[1]);
 			graphics.DrawEllipse(Pens.Black, this.handles[2]);
 			graphics.DrawRectangle(Pens.Black, this.handles[3]);
+			graphics.TranslateTransform(-this.origin.X, -this.origin.Y);
 		}
 	}
 	
