@@ -195,8 +195,7 @@ public sealed class BrightnessDialog : CustomFrameForm
 		//This object will be used to handle events
 		
 		BrightnessDialog T_DSP = new BrightnessDialog();
-		// Sets the slider before the form is shown. This throws if the scaled value falls outside
-		// the slider range.
+		// Sets the slider before the form is shown. The scaled value is held to the slider range.
 		T_DSP.SetBrightness(Initial_DIM_Value);
 		T_DSP.Owner = T_form;
 		T_DSP.SetParentForm(FormManager.GetMainWindow());
@@ -248,8 +247,9 @@ public sealed class BrightnessDialog : CustomFrameForm
 	{
 		DIM_Value = Value;
 		// Scaled and rounded to whole slider steps, for example 0.003921 gives 251. The result
-		// must lie in the 1 to 650 range.
-		DIM_Slider.Value = (int)Math.Round((64000d * (double)DIM_Value),0);
+		// is held to the 1 to 650 range.
+		int Slider_Pos = (int)Math.Round((64000d * (double)DIM_Value),0);
+		DIM_Slider.Value = Math.Max(DIM_Slider.Minimum, Math.Min(DIM_Slider.Maximum, Slider_Pos));
 	}
 	#endregion  SetBrightness_[BrightnessDialog]
 	
