@@ -714,9 +714,9 @@ public class Channel : FixtureBase, IComparable
     {
         // we also need to pull out the mapping of a channel to its new mapping
 
-        if (b.Name.Length >= 7 && b.Name.Substring(0, 7).ToLower() == "huoutput")
+        if (b.Name.Length >= 8 && b.Name.Substring(0, 8).ToLower() == "huoutput")
         {
-            string m = b.Name.Substring(7);
+            string m = b.Name.Substring(8);
             int n;
             if (!Int32.TryParse(m, out n))
             {
