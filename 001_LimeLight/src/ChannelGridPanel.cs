@@ -263,8 +263,8 @@ internal sealed class ChannelGridPanel : UserControl
 	private RefreshAction refreshAction;
 	public ChannelGridPanel()
 	{
-		// Kept as a delegate so RefreshView can marshal Refresh to the UI thread.
-		this.refreshAction = new RefreshAction(this.Refresh);
+		// Kept as a delegate so RefreshView can marshal itself to the UI thread.
+		this.refreshAction = new RefreshAction(this.RefreshView);
 		this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
 		this.InitializeComponent();
 		// One wheel or arrow step scrolls one row pitch: 40 + 26 = 66 px.
@@ -466,6 +466,12 @@ internal sealed class ChannelGridPanel : UserControl
 		if (totalHeight <= base.Height)
 		{
 			this.scrollBar.Enabled = false;
+			if (this.scrollOffset != 0)
+			{
+				this.scrollOffset = 0;
+				this.scrollBar.Value = 0;
+				this.LayoutCells();
+			}
 			return;
 		}
 		this.scrollBar.Enabled = true;
@@ -541,6 +547,7 @@ internal sealed class ChannelGridPanel : UserControl
 			{
 				this.levelChanged(this, new EventArgs());
 			}
+			this.lastLevel = level;
 		}
 	}
 	protected override void OnMouseClick(MouseEventArgs e)
@@ -570,17 +577,15 @@ internal sealed class ChannelGridPanel : UserControl
 	}
 	public void RefreshView()
 	{
-		this.RedrawLevels();
-		// Levels may be updated off the UI thread. In that case the repaint is posted rather than
-		// called directly.
+		// Levels may be updated off the UI thread. In that case the whole refresh is posted rather
+		// than run directly.
 		if (base.InvokeRequired)
 		{
 			base.BeginInvoke(this.refreshAction);
+			return;
 		}
-		else
-		{
-			this.Refresh();
-		}
+		this.RedrawLevels();
+		this.Refresh();
 		this.CheckLevelChanged();
 	}
 	public ChannelCell GetSelectedCell()
