@@ -157,7 +157,7 @@ public sealed partial class ChannelOperation
 			case OperationMode.Set:
 				// Only the first operand is used.
 				Channel firstOperand = this.operands[0];
-				if (firstOperand.GetValue() != 2f)
+				if (firstOperand.GetValue() != -2f)
 				{
 					computedValue = firstOperand.GetValue();
 				}
