@@ -107,9 +107,9 @@ public sealed class CheckboxItem : AttributeEditorBase {
             target.BeginInvoke(new System.Windows.Forms.MethodInvoker(() =>
             {
                 base.SetCaption(text);
-                if (this.button.Text != GetCaption())
+                if (target.Text != GetCaption())
                 {
-                    this.button.Text = GetCaption();
+                    target.Text = GetCaption();
                 }
             }));
         }
