@@ -507,6 +507,7 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
             mCurrentSelection = selection;
             SetControlState(select2, state);
             UpdateModeText();
+            UpdateLabels();
             if (selectionChanged && mModeChanged != null)
                 mModeChanged(this, new BoolChangedEventArgs(false));
         }
@@ -578,6 +579,7 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
                             {
                                 mCurrentSelection = j;
                                 UpdateModeText();
+                                UpdateLabels();
                                 if (mModeChanged != null) mModeChanged(this, new BoolChangedEventArgs(false));
                             }
                             for (int z = 0; z < k; z++)
