@@ -64,6 +64,11 @@ public sealed partial class ComboTextBoxCell : System.Windows.Forms.DataGridView
     public override object Clone()
     {
         ComboTextBoxCell cell = base.Clone() as ComboTextBoxCell;
+        if (cell != null)
+        {
+            cell.editKind = editKind;
+            cell.dropDownItems = dropDownItems;
+        }
         return cell;
     }
     public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, System.Windows.Forms.DataGridViewCellStyle cellStyle)
@@ -112,7 +117,10 @@ public sealed partial class ComboTextBoxCell : System.Windows.Forms.DataGridView
     private void SelectMatchingItem(OwnerDrawComboBox comboBox, object value)
     {
         int index = IndexOfItem(value);
-        comboBox.SelectedIndex = index < 0 ? 0 : index;
+        if (index >= 0 || (dropDownItems != null && dropDownItems.Count > 0))
+        {
+            comboBox.SelectedIndex = index < 0 ? 0 : index;
+        }
         return;
     }
     /// <summary>
