@@ -70,6 +70,17 @@ public class ControlSurfaceBase : CustomFrameForm
         RefreshTimer.Tick += new EventHandler(fixtureStatusTimer_Tick);
         RefreshTimer.Start();
     }
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing && RefreshTimer != null)
+        {
+            RefreshTimer.Stop();
+            RefreshTimer.Tick -= fixtureStatusTimer_Tick;
+            RefreshTimer.Dispose();
+        }
+        base.Dispose(disposing);
+    }
+
     protected override void OnLoad(EventArgs e)
     {
         base.OnLoad(e);
@@ -121,7 +132,7 @@ public class ControlSurfaceBase : CustomFrameForm
 
         if (SelectedControl != null)
         {
-            SubPageControl spc = o as SubPageControl;
+            SubPageControl spc = SelectedControl as SubPageControl;
             if(spc != null)
                 spc.SubPageChanged -= OnSubPageChanged;
 
