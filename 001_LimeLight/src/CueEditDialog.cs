@@ -506,7 +506,7 @@ public sealed class CueEditDialog : CustomFrameForm
 
         // Stored in milliseconds and shown in seconds, e.g. 2500 becomes 2.5.
         afkForm.upPostWait.Text = (cue.GetSecondLong()/1000f).ToString();
-        afkForm.upDelayTime.Value = (decimal) (cue.GetFirstLong()/1000f);
+        afkForm.upDelayTime.Value = (decimal) Math.Max(0f, cue.GetFirstLong()/1000f);
         afkForm.postWaitManualCheckedDoTask(cue.GetPropertyBag().GetAngle() == -2f, true);
         // Shown as the stored value times 100; line 558 divides by 100 on the way back, e.g. 0.05
         // shows as 5.
