@@ -151,7 +151,7 @@ public class CueEntry : System.IComparable {
     {
         var b = AppController.ActiveProject().GetChannelAttribute(cueIndex);
 
-        return "" + this.GetCueIndex() + ":" + b.GetTarget().FixtureId + ":" + name + ":" + this.GetFixture();
+        return "" + this.GetCueIndex() + ":" + (b != null ? (object) b.GetTarget().FixtureId : "") + ":" + name + ":" + this.GetFixture();
     }
 
     public void OnSubscriptionChanged(object b, FrameEventArgs c)
