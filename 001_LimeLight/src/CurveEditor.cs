@@ -180,7 +180,10 @@ public partial class CurveEditor : System.Windows.Forms.UserControl
 		// Rebuilding the background wipes the canvas, so the trail is restarted to keep it in
 		// step.
 		this.trailCount = 0; // inicializa contador de la estela.
-		this.trail.Clear();
+		if (this.trail != null)
+		{
+			this.trail.Clear();
+		}
 		this.BuildBackground(); // Redibuja bitmaps con gráfico
 		using (System.Drawing.Graphics mg = this.CreateGraphics())
 		{
@@ -350,6 +353,7 @@ public partial class CurveEditor : System.Windows.Forms.UserControl
 
 			part = this.canvas.Clone(region, this.canvas.PixelFormat);
 			mg.DrawImageUnscaled(part, region.Location);
+			part.Dispose();
 		}
 		finally
 		{
@@ -452,7 +456,10 @@ public partial class CurveEditor : System.Windows.Forms.UserControl
 					// Borra la posición anterior con el fondo.
 					if (this.forceRedraw == false)
 					{
-						moe.DrawImageUnscaled(this.background.Clone(this.originRect, this.canvas.PixelFormat), this.originRect.Location);
+						using (System.Drawing.Bitmap originPiece = this.background.Clone(this.originRect, this.canvas.PixelFormat))
+						{
+							moe.DrawImageUnscaled(originPiece, this.originRect.Location);
+						}
 					}
 				}
 				finally
@@ -484,7 +491,10 @@ public partial class CurveEditor : System.Windows.Forms.UserControl
 						{
 							oldest.Inflate(1, 1);
 							oldest = this.ClampRectangle(oldest, this.background.Size);
-							moe.DrawImageUnscaled(this.background.Clone(oldest, this.canvas.PixelFormat), oldest.Location);
+							using (System.Drawing.Bitmap oldestPiece = this.background.Clone(oldest, this.canvas.PixelFormat))
+							{
+								moe.DrawImageUnscaled(oldestPiece, oldest.Location);
+							}
 						}
 						finally
 						{
@@ -513,7 +523,10 @@ public partial class CurveEditor : System.Windows.Forms.UserControl
 							{
 								rect = this.ClampRectangle(rect, this.background.Size);
 								// Copia el pixel del fondo antes de dibujar el dot.
-								moe.DrawImageUnscaled(this.background.Clone(rect, this.canvas.PixelFormat), rect.Location);
+								using (System.Drawing.Bitmap pointPiece = this.background.Clone(rect, this.canvas.PixelFormat))
+								{
+									moe.DrawImageUnscaled(pointPiece, rect.Location);
+								}
 							}
 							finally
 							{
