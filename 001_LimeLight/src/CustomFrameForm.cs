@@ -662,7 +662,8 @@ public partial class CustomFrameForm : System.Windows.Forms.Form, INamed
                     // The size is saved before minimizing or maximizing so that GetRestoredSize
                     // can report it while the window is not Normal.
                     case WindowMessage.WM_SYSCOMMAND:
-                        if (m.WParam == (IntPtr)SC_MINIMIZE || m.WParam == (IntPtr)SC_MAXIMIZE)
+                        int command = (int)((long)m.WParam & 0xFFF0);
+                        if (command == SC_MINIMIZE || command == SC_MAXIMIZE)
                         {
                             restoredSize = Size;
                         }
