@@ -157,6 +157,7 @@ internal sealed class DragInsertListView : ListView
 			Graphics gfx = this.CreateGraphics();
 			gfx.Flush(System.Drawing.Drawing2D.FlushIntention.Sync);
 			gfx.FillRectangle(Brushes.Black, lastPoint);				
+			gfx.Dispose();
 
 			return;
 		}
