@@ -138,6 +138,8 @@ public sealed class Entry : IComparable
 	{
 		// Equality follows the ordering, so an entry equals a string that matches its pattern;
 		// GetHashCode is not overridden to match.
+		if (!(other is Entry) && !(other is string))
+			return false;
 		return CompareTo(other) == 0;
 	}
 
