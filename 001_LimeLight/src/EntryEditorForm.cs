@@ -155,6 +155,11 @@ public sealed class EntryEditorForm : CustomFrameForm
 
 	private void SaveFile( bool confirm )
 	{
+		if( _hornet == null )
+		{
+			return;
+		}
+
 		FileInfo file = new FileInfo( txtFilePath.Text );
 		FileInfo backup = new FileInfo( _hornetFile );
 
@@ -391,6 +396,11 @@ public sealed class EntryEditorForm : CustomFrameForm
 	/// </summary>
 	private void CmdUpdate_Click( object sender, System.EventArgs e )
 	{
+		if( _entry == null )
+		{
+			return;
+		}
+
 		ApplyFields();
 		_hornet.Sort();
 		_hornet.RemoveDuplicates();
@@ -1236,7 +1246,7 @@ public sealed class EntryEditorForm : CustomFrameForm
 		this.chkGroupApply.Click += new System.EventHandler((sender, e) =>
 		{
 			SetControlStates( ControlFlag.Group, ( chkGroupApply.Checked ? ControlState.Overridden : ControlState.Inherited ) );
-			if( !chkGroupApply.Checked )
+			if( !chkGroupApply.Checked && _clipInfo != null )
 			{
 				txtYear.Text = _clipInfo.group;
 			}
