@@ -116,16 +116,16 @@ public struct FadeTransition
 
 		if (FadeTicks > 0L)
 		{
-			// If FadeTicks is below interval, FadeSteps is 0 and the divisions below give infinity
-			// or NaN.
-			FadeSteps = FadeTicks / interval;
+			// If FadeTicks is below interval, FadeSteps is held at 1 so the whole change happens
+			// in one step.
+			FadeSteps = Math.Max(1L, FadeTicks / interval);
 			StepVector = new Span(StepPoint.Start / FadeSteps, StepPoint.GetLength() / FadeSteps);
 			LevelStep = LevelDelta / FadeSteps;
 			FadeStep = 1f / FadeSteps;
 		}
 		else
 		{
-			TotalSteps = 1L;
+			FadeSteps = 1L;
 			StepVector = StepPoint;
 			LevelStep = LevelDelta;
 			FadeStep = 1f;
@@ -133,8 +133,8 @@ public struct FadeTransition
 
 		if (DurationTicks > 0L)
 		{
-			// An interval larger than DurationTicks makes TotalSteps 0 and ProgressStep infinite.
-			TotalSteps = DurationTicks / interval;
+			// An interval larger than DurationTicks makes TotalSteps 1, so progress completes in one step.
+			TotalSteps = Math.Max(1L, DurationTicks / interval);
 			ProgressStep = 1f / TotalSteps;
 		}
 		else
@@ -161,14 +161,14 @@ public struct FadeTransition
 
 		if (FadeTicks > 0L)
 		{
-			FadeSteps = FadeTicks / interval;
+			FadeSteps = Math.Max(1L, FadeTicks / interval);
 			StepVector = new Span(StepPoint.Start / FadeSteps, StepPoint.GetLength() / FadeSteps);
 			LevelStep = LevelDelta / FadeSteps;
 			FadeStep = 1f / FadeSteps;
 		}
 		else
 		{
-			TotalSteps = 1L;
+			FadeSteps = 1L;
 			StepVector = StepPoint;
 			LevelStep = LevelDelta;
 			FadeStep = 1f;
@@ -176,7 +176,7 @@ public struct FadeTransition
 
 		if (DurationTicks > 0L)
 		{
-			TotalSteps = DurationTicks / interval;
+			TotalSteps = Math.Max(1L, DurationTicks / interval);
 			ProgressStep = 1f / TotalSteps;
 		}
 		else
