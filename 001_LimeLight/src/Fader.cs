@@ -233,7 +233,7 @@ public sealed partial class Fader : Fixture2, IStateSource, IColourStackSource, 
 	public void Step()
 	{
 		float num = currentLevel + stepSize;
-		if ((stepSize > 0f && num >= targetLevel) || (stepSize < 0f && num <= targetLevel))
+		if ((stepSize >= 0f && num >= targetLevel) || (stepSize < 0f && num <= targetLevel))
 		{
 			SetLevel(targetLevel, PayloadEventArgs.ChangeMode.Fade);
 			running = false;
@@ -274,10 +274,10 @@ public sealed partial class Fader : Fixture2, IStateSource, IColourStackSource, 
 		{
 		case FadeState.Up:
 			stepSize = num2 / upTime;
-			if (normalizeUp)
+			if (normalizeUp && num != 0f)
 			{
-				// When the distance is zero this divides by zero. The step becomes NaN or
-				// infinite.
+				// A zero distance is not divided, so the step stays zero and the fade ends at
+				// once.
 				stepSize /= Math.Abs(num);
 			}
 			running = true;
@@ -285,7 +285,7 @@ public sealed partial class Fader : Fixture2, IStateSource, IColourStackSource, 
 		case FadeState.Down:
 			stepSize = num2 / downTime;
 			// Down fades are governed by the normalizeUp flag, while step fades use normalizeDown.
-			if (normalizeUp)
+			if (normalizeUp && num != 0f)
 			{
 				stepSize /= Math.Abs(num);
 			}
@@ -293,7 +293,7 @@ public sealed partial class Fader : Fixture2, IStateSource, IColourStackSource, 
 			break;
 		case FadeState.StepUp:
 			stepSize = num2 / upStepTime;
-			if (normalizeDown)
+			if (normalizeDown && num != 0f)
 			{
 				stepSize /= Math.Abs(num);
 			}
@@ -301,7 +301,7 @@ public sealed partial class Fader : Fixture2, IStateSource, IColourStackSource, 
 			break;
 		case FadeState.StepDown:
 			stepSize = num2 / downStepTime;
-			if (normalizeDown)
+			if (normalizeDown && num != 0f)
 			{
 				stepSize /= Math.Abs(num);
 			}
