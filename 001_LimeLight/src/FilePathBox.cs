@@ -72,8 +72,7 @@ public sealed class FilePathBox : UserControl
 
 	private string FormatPath(string path)
 	{
-		FileInfo fileInfo = new FileInfo(path);
-		if (!fileInfo.Exists)
+		if (!File.Exists(path))
 		{
 			return string.Empty;
 		}
