@@ -112,12 +112,39 @@ internal sealed class FilterableTreeView : CheckableTreeView
     }
 
     /// <summary>
-    /// A rename reinserts the second item, which updates the node in place when an item of the same
-    /// level is found.
+    /// A rename removes the nodes holding either item and inserts the second, so it lands under its
+    /// current category and level, or stays out when it no longer passes the filter.
     /// </summary>
     private void Manager_OnLLVariableRename(FixturePairEventArgs sender)
     {
+        RemoveNodeFor(sender.first);
+        RemoveNodeFor(sender.second);
         Add(sender.second, true);
+    }
+
+    private void RemoveNodeFor(Fixture2 v)
+    {
+        for (int rootloop = 0; rootloop < Nodes.Count; rootloop++)
+        {
+            TreeNode root = Nodes[rootloop];
+            if (root.Tag == v)
+            {
+                Nodes.RemoveAt(rootloop);
+                return;
+            }
+            for (int loop = 0; loop < root.Nodes.Count; loop++)
+            {
+                if (root.Nodes[loop].Tag == v)
+                {
+                    root.Nodes.RemoveAt(loop);
+                    if (root.Nodes.Count == 0)
+                    {
+                        Nodes.RemoveAt(rootloop);
+                    }
+                    return;
+                }
+            }
+        }
     }
 
     public void SetGroupByCategory(bool value)
