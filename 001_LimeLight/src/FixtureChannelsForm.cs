@@ -194,7 +194,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 			}
 			// Runs when a watched sequence frame changes: moves the hook to the new active frame
 			// and shares its sequence with strips of the same target.
-			FixtureSelHandler = delegate (object sender, EventArgs e)
+			if (FixtureSelHandler == null) FixtureSelHandler = delegate (object sender, EventArgs e)
 			{
 				SequencePlayer player = (SequencePlayer)sender;
 				LayoutState layoutState = this.SearchCtlForFixture(player);
@@ -239,8 +239,9 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 					strip.SetSequence(((SequenceStrip)player.GetDocument().GetCurrentFrame().GetView()).GetSequence());
 					strip.Refresh();
 				}
-				// Ends with a full rebuild from the selection.
-				this.Stop();
+				// Ends with a full rebuild of the panels.
+				if (this.inFix == null) this.Stop();
+				else if (!this.IsDisposed) this.Invoke(new MethodInvoker(delegate { this.RebuildPanels(false); }));
 			};
 			Fixture fixture = userSpawned ? AppController.ActiveProject().RootGroup.mostSelFixture : inFix;
             bool querForActControl = false ;
@@ -350,6 +351,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 								if (!flag)
 								{
 									ctxCtl.GetFixtureList().AddCell(attributeGroup.GetActiveFrame(), attributeGroup.GetActiveFrame().GetSize());
+									((SequencePlayer)attributeGroup.GetActiveFrame()).RemoveChangedHandler(this.FixtureSelHandler);
 									attributeGroup.GetActiveFrame().AddChangedHandler(this.FixtureSelHandler);
 									flag = true;
 								}
