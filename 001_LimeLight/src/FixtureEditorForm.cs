@@ -125,14 +125,14 @@
             int address;
             // Text that does not parse as an integer cancels the accept step: nothing is written
             // and the dialog stays open.
-            if (!int.TryParse(tbSelectDipAddress.Text, out address))
+            if (!int.TryParse(tbSelectDipAddress.Text, out address) || address < 1)
             {
                 return;
             }
 
             this.fixture.DisplayName = tbChannelName.Text;
             // The text box holds a 1-based address and BaseAddress is 0-based, so an entered 1 is
-            // stored as 0 and 512 as 511. The parsed value is not range-checked here.
+            // stored as 0 and 512 as 511. Values below 1 also cancel the accept step.
             this.fixture.BaseAddress = address - 1;
             this.fixture.FixtUniverse = selectedUniID;
 
