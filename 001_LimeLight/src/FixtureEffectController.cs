@@ -319,9 +319,10 @@ public sealed class FixtureEffectController
 	{
 		// Intensity mode scales by the zoom level. Every other case scales by the tilt level. Only
 		// one factor is ever applied, and a level of exactly 1 leaves the value unchanged.
-		if (group.Mode == EffectMode.Intensity && AppController.ActiveProject().GetZoomLevel() != 1.0f)
+		if (group.Mode == EffectMode.Intensity)
 		{
-			level = level * AppController.ActiveProject().GetZoomLevel();
+			if (AppController.ActiveProject().GetZoomLevel() != 1.0f)
+				level = level * AppController.ActiveProject().GetZoomLevel();
 		}
 		else if (AppController.ActiveProject().GetTiltLevel() != 1.0f)
 		{
