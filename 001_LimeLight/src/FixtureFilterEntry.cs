@@ -49,9 +49,9 @@ public sealed class FixtureFilterEntry {
                     secondValue = c.InnerText;
                     break;
 
-                // ToLower makes the node name lower case, so "dimType" never matches and
-                // thirdValue stays empty.
-                case "dimType":
+                // ToLower makes the node name lower case, so the label is compared in lower
+                // case.
+                case "dimtype":
                     foreach (System.Xml.XmlAttribute h in c.Attributes) {
                         if (h.Name.ToLower() == "strict")
                         {
