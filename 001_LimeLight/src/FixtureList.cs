@@ -59,6 +59,7 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 		{
 			intensity[i] = m_intensityArray[i];
 		}
+		count = intensity.Length;
 		colourStacks = new ColourStack[m_colourStack.Length];
 		for (int j=0; j < colourStacks.Length; j++)
 		{
@@ -276,7 +277,7 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 			intensityIndex = new int[AppController.ActiveProject().GetChannelAttributeCount()];
 
 		// set all to not used
-		for (int i=0; i < intensityIndex.Length; i++)
+		for (int i=0; intensityIndex != null && i < intensityIndex.Length; i++)
 			intensityIndex[i] = -1;
 
 		if (AppController.ActiveProject() != null)
@@ -492,7 +493,9 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 	public bool Contains(CueEntry fixture)
 	{
 		int fixtureID = fixture.GetCueIndex();
-		// Scans every slot including empty entries; throws when the array is null.
+		// Scans every slot including empty entries; false when the array is null.
+		if (intensity == null)
+			return false;
 		foreach (CueEntry fixInCue in intensity)
 			if (fixInCue.GetCueIndex() == fixtureID)
 				return true;
@@ -503,9 +506,9 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 
 	System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
 	{
-		// The list is its own enumerator, so two loops over it at once share one position and
-		// Reset is not called automatically.
-		return (this);
+		// Each call returns a separate enumerator over a copy of the array, so loops do not
+		// share a position.
+		return ToList().GetEnumerator();
 	}
 
 	#endregion
@@ -523,8 +526,8 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 	bool System.Collections.IEnumerator.MoveNext()
 	{
 		// Post-increment compares the old position, so the last call moves one past the end; the
-		// array must be non-null.
-		return (currentIterator++ < intensity.GetUpperBound(0));
+		// null array yields nothing.
+		return (intensity != null && currentIterator++ < intensity.GetUpperBound(0));
 	}
 
 	void System.Collections.IEnumerator.Reset()
