@@ -232,7 +232,7 @@ public sealed class FixtureListForm : CustomFrameForm
         fixtureTreeView.Items.Clear();
         // Each fixture becomes a top-level row and its attributes become child rows, so both kinds
         // can be selected.
-        for (int i = 0; i < AppController.ActiveProject().FixtureCount(); ++i)
+        for (int i = 0; AppController.ActiveProject() != null && i < AppController.ActiveProject().FixtureCount(); ++i)
         {
             Fixture fixt = AppController.ActiveProject().GetFixtureByIndex(i);
             TreeGridRow item = new TreeGridRow(fixt);
