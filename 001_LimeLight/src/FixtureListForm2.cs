@@ -463,15 +463,24 @@ public sealed class FixtureListForm2 : CustomFrameForm, IToggleable
     {
         if (this.NewPalette != null)
         {
-            // NewPalette.Bottom minus the offset approximates the content height checked against
-            // the client height.
-            if ((this.NewPalette.Bottom - this.m_topLeft) > GetClientSize().Height)
+            // The lowest placed panel's bottom minus the offset gives the content height checked
+            // against the client height.
+            int contentBottom = this.NewPalette.Bottom + this.m_topLeft;
+            foreach (ToolbarPanel panel in this.listOfPalettes)
+            {
+                contentBottom = Math.Max(contentBottom, panel.Bottom);
+            }
+            if (this.infoPanel != null && this.infoPanel.Visible)
+                contentBottom = Math.Max(contentBottom, this.infoPanel.Bottom);
+            if (this.onScreenChooser != null && this.onScreenChooser.Visible)
+                contentBottom = Math.Max(contentBottom, this.onScreenChooser.Bottom);
+            if ((contentBottom - this.m_topLeft) > GetClientSize().Height)
             {
                 this.vscroll_PaletteContents.Visible = true;
                 // LargeChange is added because a scrollbar's reachable Value stops at Maximum -
                 // LargeChange + 1.
                 this.vscroll_PaletteContents.Maximum =
-                    this.NewPalette.Bottom - this.m_topLeft - GetClientSize().Height
+                    contentBottom - this.m_topLeft - GetClientSize().Height
                     + this.vscroll_PaletteContents.LargeChange;
                 return;
             }
@@ -500,7 +509,7 @@ public sealed class FixtureListForm2 : CustomFrameForm, IToggleable
             if (previousKey >= 0d)
             {
                 FixtureGroup2 scene = AppController.ActiveProject().GetScene(previousKey);
-                if (scene.HasPulseAttribute(mostSelectedFixture))
+                if (scene != null && scene.HasPulseAttribute(mostSelectedFixture))
                 {
                     m_mostSelPaletteKey = previousKey;
                     onScreenChooser.SetSource(current);
@@ -780,6 +789,7 @@ public sealed class FixtureListForm2 : CustomFrameForm, IToggleable
         SettingsStore.StoreSetting(filterSettingKey, PlayList.GetActiveState(), StoreScope.User, AccessLevel.User);
         // refresh is true so the chooser picks up the changed filter.
         this.Configure(true, false);
+        this.SelectMostSelected();
     }//OnPlayListSwitchClicked()
 
     #endregion
