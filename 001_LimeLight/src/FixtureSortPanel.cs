@@ -181,7 +181,7 @@ public sealed class FixtureSortPanel : UserControl
         this.mediaButton1.SetExternalToolTip(null);
         this.mediaButton1.Size = new System.Drawing.Size(120, 38);
         this.mediaButton1.TabIndex = 14;
-        this.mediaButton1.Text = "White->RGB";
+        this.mediaButton1.Text = "X";
         this.mediaButton1.AddClickHandler(new System.EventHandler(this.onClickPositionX));
         // 
         // mediaButton2
@@ -199,7 +199,7 @@ public sealed class FixtureSortPanel : UserControl
         this.mediaButton2.SetExternalToolTip(null);
         this.mediaButton2.Size = new System.Drawing.Size(120, 38);
         this.mediaButton2.TabIndex = 15;
-        this.mediaButton2.Text = "X";
+        this.mediaButton2.Text = "Y";
         this.mediaButton2.AddClickHandler(new System.EventHandler(this.onClickPositionY));
         // 
         // mediaButton3
@@ -391,6 +391,7 @@ public sealed class FixtureSortPanel : UserControl
     public void SetSelection(FixtureGroup2 cue)
     {
         this.cue = cue;
+        fixtureCount = 1;
         UpdateUXIconImageCurrent(1);
         UpdateSliderTick();
         UXSliderCurrentPosition.SetValue(0f);
