@@ -158,6 +158,8 @@ public sealed class FixtureStripForm : CustomFrameForm, IToggleable
         else
         {
             horizontalScrollBar.Enabled = false;
+            if (horizontalScrollBar.Value != 0)
+                scrollPending = true;
             horizontalScrollBar.Value = 0;
         }
     }
