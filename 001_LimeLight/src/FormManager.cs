@@ -324,7 +324,7 @@ public static class FormManager
                 default:
                     if (n.Name.ToLower().StartsWith("unknowndata"))
                     {
-                        if (!int.TryParse(n.Name.Substring(5), out i))
+                        if (!int.TryParse(n.Name.Substring("unknowndata".Length), out i))
                             continue;
 
                         // Pads the list with zeros so that a given index can be set even when
@@ -370,7 +370,8 @@ public static class FormManager
 
     public static Form ShowForm(__FormTypes fType, Form frm)
     {
-        return RawMoveNonMDIParentTo(GetOrCreateForm(fType, true), frm);
+        FormHost host = GetOrCreateForm(fType, true);
+        return host != null ? RawMoveNonMDIParentTo(host, frm) : null;
     }
 
     public static Form ShowFormWithCallback(__FormTypes fType, Form frm , FormInvokeHandler continueWith)
@@ -404,7 +405,7 @@ public static class FormManager
 
         // Creation is not requested here, so this expects the host to exist already; an unknown
         // type yields a null host.
-        return m.GetExistingForm();
+        return m != null ? m.GetExistingForm() : null;
     }
 
     static Form RawMoveNonMDIParentTo(FormHost mt, Form frm)
@@ -694,7 +695,7 @@ public static class FormManager
                 }
 
                 foreach (XmlNode child in node1)
-                    ProfileDocument.SerializeNode(child);
+                    typeDict.Add(ProfileDocument.SerializeNode(child));
             }
             else if (nodeName == "control" || nodeName == StringDecoder.DecryptString(-580161877))
             {
