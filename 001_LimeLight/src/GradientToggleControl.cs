@@ -166,7 +166,7 @@ public class GradientToggleControl : UserControl
         // If not, we only need a solid color.
         else
         {
-            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(BackColor), rect);
+            using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(BackColor)) e.Graphics.FillRectangle(brush, rect);
         }
 
         // The color we need for the text
@@ -177,10 +177,10 @@ public class GradientToggleControl : UserControl
         System.Drawing.SizeF size = e.Graphics.MeasureString(Text, Font, Width);
 
         // Draw it on the screen
-        e.Graphics.DrawString(Text, Font, new System.Drawing.SolidBrush(color), 0, (this.Height / 2f) - (size.Height / 2f));
+        using (System.Drawing.SolidBrush textBrush = new System.Drawing.SolidBrush(color)) e.Graphics.DrawString(Text, Font, textBrush, 0, (this.Height / 2f) - (size.Height / 2f));
 
         // Draw a bottom border.
-        e.Graphics.DrawLine(new System.Drawing.Pen(ButtonPainter.GetBorderDarkColor()), 0, Height - 1, Width - 1, Height - 1);
+        using (System.Drawing.Pen borderPen = new System.Drawing.Pen(ButtonPainter.GetBorderDarkColor())) e.Graphics.DrawLine(borderPen, 0, Height - 1, Width - 1, Height - 1);
     }
 
 
