@@ -59,6 +59,8 @@ internal sealed class HintOverlay : ImageToggleButton
 		// directly on a Form.
 		if (!(Parent is Form))	//the parent to which this should be added is not known
 			return;
+		// Stop any countdown so the pop up stays while the cursor is over the icon.
+		currentpopUpTimer = -1;
 		// The pop up is created once and only shown or hidden after that.
 		if (popUp != null)	//Unhide the thing
 		{
