@@ -343,6 +343,7 @@ public sealed class HotKeyDialog : CustomFrameForm
         this.chkNumberAll.TabIndex = 6;
         this.chkNumberAll.Text = StringDecoder.DecryptString(-580226378);
         this.chkNumberAll.UseVisualStyleBackColor = true;
+        this.chkNumberAll.Visible = false;
         // 
         // chkTopAll
         // 
@@ -353,6 +354,7 @@ public sealed class HotKeyDialog : CustomFrameForm
         this.chkTopAll.TabIndex = 8;
         this.chkTopAll.Text = StringDecoder.DecryptString(-580226449);
         this.chkTopAll.UseVisualStyleBackColor = true;
+        this.chkTopAll.Visible = false;
         // 
         // cmdCancel
         // 
