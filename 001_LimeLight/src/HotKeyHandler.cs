@@ -262,7 +262,7 @@ public sealed class HotKeyHandler
 					{
 						binding.target = HotKeyBinding.BindingTarget.Timed;
 						SourceWrapper wrapper = FlashItem(binding, HotKeyBinding.BindingTarget.Timed, true);
-						StartTimedRelease(wrapper);
+						StartTimedRelease(wrapper != null ? wrapper : new SourceWrapper(binding));
 					}
 					break;
 				case __HotKeyAction.ClearAllFlash:
