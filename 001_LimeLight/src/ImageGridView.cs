@@ -374,7 +374,7 @@ public partial class ImageGridView : DataGridView {
 				if (dt != null) {
 					Object val = null;
 					try {
-						val = dt.Rows[e.RowIndex][this.imageKey];
+						val = dt.DefaultView[e.RowIndex][this.imageKey];
 					} catch (IndexOutOfRangeException) { }
 					int imageIndex = -1;
 					if (val is String) {
