@@ -76,7 +76,9 @@ internal sealed class ImageStatusGrid : ImageGridView {
     
     public void RefreshImageColumn() {
         // Column -1 is the row-header column, so only that column is repainted.
-        InvalidateColumn(-1);
+        for (int row = 0; row < RowCount; row++) {
+            InvalidateCell(-1, row);
+        }
     }
 }
 #pragma warning restore 1591
