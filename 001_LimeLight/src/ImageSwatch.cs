@@ -59,7 +59,7 @@ public class ImageSwatch : ColorSwatch
 		: base(track, "HeadType", label, defaultValue, maximum, minimum)
 	{
 		// Set the image file name:
-		fileName = AppController.Paths.GetTemplatesFolder() + imageName;
+		fileName = imageName;
 
 		// Set the image display as well:
 		this.SetBitmap(image);
@@ -69,7 +69,7 @@ public class ImageSwatch : ColorSwatch
 		{
 			// Runs only when no image was passed; the path is the templates folder plus the name,
 			// so a missing file throws from the Bitmap constructor.
-			this.SetBitmap(new Bitmap(fileName));
+			this.SetBitmap(new Bitmap(this.GetFullPath()));
 		}
 	}
 
@@ -246,6 +246,8 @@ public class ImageSwatch : ColorSwatch
 			IntPtr memPtr = data.Scan0;
 			Byte[] pixelArray = new Byte[4];
 
+			try
+			{
 			for (Int32 y = 0; y < image.Height; y++)
 			{
 				for (Int32 x = 0; x < image.Width; x++)
@@ -279,15 +281,17 @@ public class ImageSwatch : ColorSwatch
 						}
 					}
 
-					// The pointer is cast to int, so this arithmetic assumes a 32-bit address
+					// The pointer is widened to long, so this arithmetic works in any address
 					// space.
-					memPtr = (IntPtr)((int)memPtr + 4);
+					memPtr = (IntPtr)((long)memPtr + 4);
 				}
 			}
-
-			// Unlock only happens on the success path; an exception before this leaves the bits
-			// locked.
+			}
+			finally
+			{
+			// Unlock runs on every path, so the bits are released even when analysis fails.
 			image.UnlockBits(data);
+			}
 
 			if (histogram.Count == 0)
 			{
