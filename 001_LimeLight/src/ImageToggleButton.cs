@@ -172,6 +172,8 @@ public partial class ImageToggleButton : ImageLabel, HostBase, INamed
 			idleState.Render();
 
 		// Active tiles must follow the new content size too, or they would keep the old TileSize.
+		if (activeState.PrimaryBrush != null)
+			renderPending = true;
 		RenderActiveStates();
 		Invalidate(Bounds);
 
@@ -315,6 +317,8 @@ public partial class ImageToggleButton : ImageLabel, HostBase, INamed
 		activeState.FillColor  = accentColor;
 		pressedState.FillColor = accentColor;
 
+		if (activeState.PrimaryBrush != null)
+			renderPending = true;
 		RenderActiveStates();
 
 		if (active)
