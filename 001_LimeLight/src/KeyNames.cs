@@ -29,7 +29,7 @@ public static class KeyNames
 
     /// <summary>
     /// Returns the text the key produces under the keyboard layout of the main window's thread,
-    /// using the current keyboard state. If the layout or the state cannot be read, it falls back
+    /// using the current keyboard state with the modifier keys released. If the layout or the state cannot be read, it falls back
     /// to the spaced enum name.
     /// </summary>
     static string GetCharsFromKeys(Keys keys)
@@ -45,6 +45,10 @@ public static class KeyNames
 
         Keys[] keyboardState = new Keys[256];
         if (!GetKeyboardState(keyboardState)) return AddSpacesToSentence(keys);
+        foreach (Keys modifier in new[] { Keys.ShiftKey, Keys.LShiftKey, Keys.RShiftKey,
+                                          Keys.ControlKey, Keys.LControlKey, Keys.RControlKey,
+                                          Keys.Menu, Keys.LMenu, Keys.RMenu })
+            keyboardState[(int)modifier] = Keys.None;
 
         StringBuilder sb = new StringBuilder(10);
         // The virtual key code is also passed as the scan code. Only up to 10 characters are read,
