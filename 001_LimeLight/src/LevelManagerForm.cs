@@ -129,7 +129,7 @@ public sealed class LevelManagerForm : CustomFrameForm
 					break;
 				}
 			}
-			if(cancel)
+			if(cancel && need_to_update)
 			{
 				need_to_update = true;
 				prompt_update();
@@ -158,8 +158,7 @@ public sealed class LevelManagerForm : CustomFrameForm
 			Row_To_Add = new SwitchBarControl(new NameWrapper(u));
 			Row_To_Add.AddStateChanged(new ZvCallback(delegate(StateEventArgs2 s)
 			{
-				// Switching a row removes its level from the state straight away.
-				update_state.RemoveLevel(s.State);
+				// Switching a row only marks its level; removal happens when the form closes.
 			}));
 			Row_To_Add.AddLeftBoxClicked(new ZvCallback(On_Double_Click_To_Edit));
 			Row_To_Add.AddRightBoxClicked(new ZvCallback(delegate(StateEventArgs2 s)
