@@ -146,7 +146,8 @@ public sealed class LevelMeterControl : UserControl
 
                     // The range label is redrawn for every column, clearing its strip first so
                     // text does not pile up.
-                    graphics.FillRectangle(new SolidBrush(BackColor), 10, 65, Width - 10, 20);
+                    using (SolidBrush brush = new SolidBrush(BackColor))
+                        graphics.FillRectangle(brush, 10, 65, Width - 10, 20);
                     graphics.DrawString("DMX " + mostRecentLevel.ToString() + "-" + monHigh.ToString(),
                         Font, Brushes.Black, new PointF(10, 65));
                 }
