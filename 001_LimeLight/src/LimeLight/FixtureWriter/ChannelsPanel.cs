@@ -516,7 +516,7 @@ namespace LimeLight.FixtureWriter
 			_btnNEXTCHANIDENTIFY.Size = new Size(98, 32);
 			_btnNEXTCHANIDENTIFY.TabIndex = 19;
 			_btnNEXTCHANIDENTIFY.Text = "Next Channel";
-			_btnNEXTCHANIDENTIFY.AddClickHandler(delegate(object sender, EventArgs args)
+			_btnDELETECHAN.AddClickHandler(delegate(object sender, EventArgs args)
 			{
 				if (_channelTree.Nodes[_selectedIndex].Name != "NEW")
 				{
@@ -537,6 +537,7 @@ namespace LimeLight.FixtureWriter
 			_channelTree.BackColor = Color.White;
 			_channelTree.Dock = DockStyle.Left;
 			_channelTree.ForeColor = Color.Black;
+			_channelTree.ImageList = _imageList;
 			_channelTree.ImageIndex = 1;
 			_channelTree.Location = new Point(0, 0);
 			_channelTree.Name = "_channelTree";
