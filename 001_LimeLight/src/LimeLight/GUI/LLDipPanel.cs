@@ -21,8 +21,7 @@ namespace LimeLight.GUI
         {
             InitializeComponent();
             this.fixt = fixt;
-            // Width sums the image widths without the 6px gaps used in OnPaint, so the last
-            // switches may be clipped.
+            // Width sums the image widths and the 6px gaps used in OnPaint.
             this.Width = ActualWidth;
             this.Height = ActualHeight;
         }
@@ -62,9 +61,9 @@ namespace LimeLight.GUI
 
                 foreach (DipSwitch msc in fixt.FixtureType.GetDataBlocks())
                 {
-                    i += msc.GetImage().Width;
+                    i += msc.GetImage().Width + 6;
                 }
-                return i;
+                return i > 0 ? i - 6 : i;
             }
         }
 
@@ -86,8 +85,8 @@ namespace LimeLight.GUI
         protected override void OnPaint(PaintEventArgs e)
         {
             int offset = 0;
-            // Disposes the Graphics from PaintEventArgs, which belongs to the paint event.
-            using (System.Drawing.Graphics gr = e.Graphics)
+            // Uses the Graphics from PaintEventArgs, which belongs to the paint event.
+            System.Drawing.Graphics gr = e.Graphics;
             {
                 foreach (DipSwitch msc in fixt.FixtureType.GetDataBlocks())
                 {
