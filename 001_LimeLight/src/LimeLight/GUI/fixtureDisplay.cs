@@ -953,10 +953,11 @@ namespace LimeLight.GUI
         }
 
         /// <summary>
-        /// This override does not call base.Dispose, so the base class's disposal never runs.
+        /// This override defers to the base class's disposal.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
         }
         #endregion
 
