@@ -268,9 +268,8 @@ namespace LimeLight.LLDataStructure
                 }
             }
 
-            // FindByNameAndValue searches this snapshot, while removals happen in _cuelist, so the
-            // index it returns refers to the snapshot; after the first removal the two no longer
-            // line up.
+            // FindByNameAndValue searches this snapshot; each match is removed from both the
+            // snapshot and _cuelist, so the index it returns stays valid for both.
             ArrayList ar = new ArrayList(_cuelist);
             while (Fixture2.FindByNameAndValue(ref ar, classType, id, ref i))
             {
@@ -297,6 +296,16 @@ namespace LimeLight.LLDataStructure
                     smallestIdx = i;
                 }
                 _cuelist.RemoveAt(i);
+                ar.RemoveAt(i);
+                if (_cueDataTable != null)
+                {
+                    lock (_cueDataTable)
+                    {
+                        DataRowLock = true;
+                        _cueDataTable.Rows.RemoveAt(i);
+                        DataRowLock = false;
+                    }
+                }
             }
             if (smallestIdx >= 0)
             {
@@ -660,10 +669,19 @@ namespace LimeLight.LLDataStructure
                             // so the row stays in the table with no list item.
                             Fixture2 newMember = AppController.ActiveProject().ParseItemReference((String)e.Row[StringDecoder.DecryptString(-580185371)]);
                             int newOffset = (int)e.Row[StringDecoder.DecryptString(-580178418)];
-                            // AddItem itself inserts a second row into the table for the new
-                            // binding, because DataRowLock is false when a row is added from
-                            // outside.
-                            CueBinding newSelector = AddItem(newMember, newOffset);
+                            // The table is detached while AddItem runs, so AddItem does not insert
+                            // a second row for the row that was added from outside.
+                            DataTable managedTable = _cueDataTable;
+                            _cueDataTable = null;
+                            CueBinding newSelector;
+                            try
+                            {
+                                newSelector = AddItem(newMember, newOffset);
+                            }
+                            finally
+                            {
+                                _cueDataTable = managedTable;
+                            }
 
                             // Column names and setters do not match one to one: Speed goes to the
                             // second long, CFadePercent to the first, Enabled to the third,
