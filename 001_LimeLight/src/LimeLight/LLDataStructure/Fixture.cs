@@ -737,9 +737,12 @@ namespace LimeLight.LLDataStructure
                             attrib.SetLevelDirect(resetBlackOutVal);
                             // Releasing when not blacked out sends -4 straight to the attributes
                             // before the sentinel is reset.
-                            resetBlackOutVal = -4;
                         }
                     }
+                }
+                if (!value)
+                {
+                    resetBlackOutVal = -4;
                 }
             }
             get
@@ -775,9 +778,12 @@ namespace LimeLight.LLDataStructure
                         else
                         {
                             attrib.SetLevelDirect(flashResetVal);
-                            flashResetVal = -4;
                         }
 					}
+				}
+				if (!value)
+				{
+					flashResetVal = -4;
 				}
 			}
 			get
