@@ -524,10 +524,10 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		public int MostSelId {
 			get {
-				// Unlike mostSelFixture this does not range-check the upper bound, so it relies on
-				// mostSelIndex already being valid.
+				// Goes through mostSelFixture, which repairs an index past the last member by
+				// falling back to the first.
 				if(members.Count > 0 && mostSelIndex > -1) {
-					return members[mostSelIndex].Fixture.FixtureId;
+					return mostSelFixture.FixtureId;
 				}
 				return -1;
 			}
