@@ -417,9 +417,8 @@ namespace LimeLight.LLDataStructure {
 		/// </summary>
 		public int UniverseCount {
 			get {
-				// A non-negative univCount is returned as is, including 0; dynUnivCount is only
-				// used when univCount is negative.
-				if (univCount > -1) {
+				// A positive univCount is returned as is; otherwise dynUnivCount is used.
+				if (univCount > 0) {
 					return univCount;
 				}
 				return dynUnivCount;
