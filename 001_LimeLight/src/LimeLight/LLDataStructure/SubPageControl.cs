@@ -134,6 +134,8 @@ namespace LimeLight.LLDataStructure
 
 			double sid = s.GetLevel();
 			int integer = (int)sid;
+			if ((subkey ? -integer : integer) != currentPage)
+				return;
 			// The fractional part holds the sub index in hundredths; rounding absorbs
 			// floating-point error, so -3.07 gives 7.
 			int decimal_ = (int)Math.Round((sid - integer) * 100.0, 0);
