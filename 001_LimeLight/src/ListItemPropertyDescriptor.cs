@@ -70,7 +70,7 @@ public sealed class ListItemPropertyDescriptor : PropertyDescriptor {
 
 	public override Type PropertyType {
 		get {
-			return items.GetItem(index).GetType();
+			return typeof(string);
 		}
 	}
 
