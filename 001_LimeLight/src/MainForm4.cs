@@ -733,6 +733,9 @@ public sealed partial class MainForm4 : CustomFrameForm
 
 	private bool hasSelectedFader()
 	{
+		if (AppController.ActiveProject() == null)
+			return false;
+
 		foreach (Fader fader in AppController.ActiveProject().GetTimedEventList())
 		{
 			if (fader.IsSelected())
