@@ -400,7 +400,8 @@ public class ManagedPageForm : CustomFrameForm
 		this.__PageSelector.AddItemSelectedEventHandler(new SeEventHandler((object sender, SelectionEventArgs2 e) => {
 			if (__PageSelector.GetSelectedItem() != null && e.Selection == 0)
 				SetDocument(__PageSelector.GetSelectedItem());
-			__PageSelector.SetTypedText(GetDocument().GetDisplayName());
+			if (GetDocument() != null)
+				__PageSelector.SetTypedText(GetDocument().GetDisplayName());
 		}));
 		this.__PageSelector.SelectedIndexChanged += new System.EventHandler(this.__PageSelector_SelectedIndexChanged);
 		// 
