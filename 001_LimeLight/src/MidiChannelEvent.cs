@@ -112,11 +112,14 @@ public sealed class MidiChannelEvent : IRefreshable
 	/// </summary>
 	public void Refresh()
 	{
-		this.message = (ChannelMessageValue) MidiChannelEvent.cache[this.data];
-		if (this.message == null)
+		lock (MidiChannelEvent.cache.SyncRoot)
 		{
-			this.message = new ChannelMessageValue(this.data);
-			MidiChannelEvent.cache.Add(this.data, this.message);
+			this.message = (ChannelMessageValue) MidiChannelEvent.cache[this.data];
+			if (this.message == null)
+			{
+				this.message = new ChannelMessageValue(this.data);
+				MidiChannelEvent.cache.Add(this.data, this.message);
+			}
 		}
 	}
 }
