@@ -266,6 +266,9 @@ public sealed class MidiInputDevice : ControlGroup
                 Shutdown();
             }
         }
+        catch (ObjectDisposedException)
+        {
+        }
     }
 
     
