@@ -40,9 +40,14 @@ internal sealed class RecordReader
         stream = new byte[size];
 
         // Read in the midi file
-        int rc = instr.Read(stream, 0, size);
+        int rc = 0;
+        int n;
+        while(rc < size && (n = instr.Read(stream, rc, size - rc)) > 0)
+        {
+            rc += n;
+        }
 
-        if(rc<0)
+        if(rc<size)
         {
             throw new ApplicationFailure(StringDecoder.DecryptString(-580206547));
         }
