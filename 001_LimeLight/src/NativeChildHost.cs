@@ -86,7 +86,7 @@ public sealed class NativeChildHost : IDisposable
 		try
 		{
 			intPtr = Marshal.AllocHGlobal(Marshal.SizeOf(this.info));
-			Marshal.StructureToPtr(this.info, intPtr, true);
+			Marshal.StructureToPtr(this.info, intPtr, false);
 			NativeChildHost.SendMessage(this.window.Handle, 1041, active, intPtr);
 		}
 		finally
@@ -113,7 +113,7 @@ public sealed class NativeChildHost : IDisposable
 		NativeChildHost.ClientToScreen(this.parentControl.Handle, ref this.info.Bounds);
 		NativeChildHost.SetWindowPos(this.window.Handle, NativeChildHost.HWND_TOPMOST, 0, 0, 0, 0, 19);
 		IntPtr intPtr = Marshal.AllocHGlobal(Marshal.SizeOf(this.info));
-		Marshal.StructureToPtr(this.info, intPtr, true);
+		Marshal.StructureToPtr(this.info, intPtr, false);
 		NativeChildHost.SendMessage(this.window.Handle, 1074, 0, intPtr);
 		// Read back so any values filled in by the window are kept in info.
 		this.info = (NativeChildHost.ChildWindowInfo)Marshal.PtrToStructure(intPtr, typeof(NativeChildHost.ChildWindowInfo));
@@ -148,7 +148,7 @@ public sealed class NativeChildHost : IDisposable
 		NativeChildHost.ClientToScreen(this.parentControl.Handle, ref this.info.Bounds);
 		NativeChildHost.SetWindowPos(this.window.Handle, NativeChildHost.HWND_TOPMOST, 0, 0, 0, 0, 19);
 		IntPtr intPtr = Marshal.AllocHGlobal(Marshal.SizeOf(this.info));
-		Marshal.StructureToPtr(this.info, intPtr, true);
+		Marshal.StructureToPtr(this.info, intPtr, false);
 		NativeChildHost.SendMessage(this.window.Handle, 1074, 0, intPtr);
 		this.info = (NativeChildHost.ChildWindowInfo)Marshal.PtrToStructure(intPtr, typeof(NativeChildHost.ChildWindowInfo));
 		this.SetDurationInternal();
