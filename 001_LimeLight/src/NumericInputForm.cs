@@ -83,12 +83,14 @@ public sealed class NumericInputForm : Form
     /// </summary>
     private void FirstTextBox_KeyDown(object sender, KeyEventArgs e)
     {
-        FirstTextBox_TextChanged(sender, new EventArgs());
+        if (e.KeyCode == Keys.Enter)
+            FirstTextBox_TextChanged(sender, new EventArgs());
     }
 
     private void SecondTextBox_KeyDown(object sender, KeyEventArgs e)
     {
-        SecondTextBox_TextChanged(sender, new EventArgs());
+        if (e.KeyCode == Keys.Enter)
+            SecondTextBox_TextChanged(sender, new EventArgs());
     }
 
     protected override void Dispose(bool disposing)
