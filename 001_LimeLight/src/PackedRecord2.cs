@@ -84,11 +84,11 @@ public sealed class PackedRecord2 : IRefreshable
 	}
 
 	/// <summary>
-	/// Reads the high word but SetTertiary writes the third byte.
+	/// Reads the third byte, which SetTertiary writes.
 	/// </summary>
 	public int GetTertiary()
 	{
-		return ChannelValueBase.GetHighWord(this.packed);
+		return ChannelValueBase.GetLowByte(ChannelValueBase.GetHighWord(this.packed));
 	}
 
 	public void SetTertiary(int value)
