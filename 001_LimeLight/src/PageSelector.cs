@@ -75,6 +75,7 @@ public sealed class PageSelector : OwnerDrawComboBox
 		}
 		if(_selectedItem != null)
 		{
+			this.Items.Clear();
 			this.Items.Add(this._selectedItem.GetDisplayName());
 			// The list always holds just the selected name, so index 0 shows it.
 			this.SelectedIndex = 0;
