@@ -312,6 +312,20 @@ public sealed class PaletteItemPanel : GradientToggleControl, IComparable
 
 	public void SetDefinition(ChannelGroup groupID)
 	{
+		AllChannels.Clear();
+		Intensities.Clear();
+		Colors.Clear();
+		Gobos.Clear();
+		Movements.Clear();
+		Beams.Clear();
+		Miscellaneous.Clear();
+		intControls.Visible = false;
+		movControls.Visible = false;
+		colControls.Visible = false;
+		gobControls.Visible = false;
+		beamControls.Visible = false;
+		miscControls.Visible = false;
+		paletteCategory = default(AttributeGroup.PaletteFrameKind);
 		InitGroup(groupID);
 	}
 
