@@ -337,6 +337,10 @@ public sealed class PalettePickerForm : CustomFrameForm
     {
         // The prompt is built from the selected item's id and name, so a selection must exist
         // before it is shown. Nothing is removed unless the dialog returns the confirmed result.
+        if (this.paletteGrid.SelectedItem == null)
+        {
+            return;
+        }
         if (MessageDialog.ShowMessage(StringDecoder.DecryptString(-580131910) + this.paletteGrid.SelectedItem.channelId + StringDecoder.DecryptString(-580161491) + this.paletteGrid.SelectedItem.channelName + StringDecoder.DecryptString(-580131980), StringDecoder.DecryptString(-580132103), StringDecoder.DecryptString(-580160441), StringDecoder.DecryptString(-580161352), string.Empty, ConfirmIconKind) == ConfirmedResult)
         {
             // The selection is captured once so the project removal and the show update both act
