@@ -82,6 +82,7 @@ internal sealed class PercentScaleBar : FocusablePanel
     {
         base.OnPaint(b);
         // buffer stays null until a resize has produced a positive content size.
-        b.Graphics.DrawImageUnscaled(buffer, GetContentPadding().Location);
+        if (buffer != null)
+            b.Graphics.DrawImageUnscaled(buffer, GetContentPadding().Location);
     }
 }
