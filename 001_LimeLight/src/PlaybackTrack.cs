@@ -365,15 +365,21 @@ public sealed class PlaybackTrack
 						this._pending[i].MinLevel = entry.GetHoldTime();
 						this._pending[i].ElapsedTime = entry.GetHoldTime();
 					}
+					if (skipped > 0L)
+						this._pending[i - skipped] = this._pending[i];
 				}
 				else
 				{
 					skipped++;
 				}
 			}
+			else
+			{
+				skipped++;
+			}
 		}
-		// Shrinking drops trailing slots, which are the unfilled ones only if skipped entries came
-		// last.
+		// Shrinking drops trailing slots, which are the unfilled ones since kept entries are moved
+		// forward over skipped ones.
 		ReinitArraySize(ref this._pending, ref this._pendingCount, this._pendingCount - skipped);
 
 		// Null stack entries stay null in the copy.
@@ -470,6 +476,10 @@ public sealed class PlaybackTrack
 					}
 					merged++;
 				}
+			}
+			else
+			{
+				merged++;
 			}
 		}
 		// The array is shrunk by the merged count, so the unused slots must lie at the end.
