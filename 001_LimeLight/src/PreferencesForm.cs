@@ -782,16 +782,22 @@ public sealed class PreferencesForm : CustomFrameForm
             // Add the new control
             NumericUpDown BoxComtaniner = new NumericUpDown();
             BoxComtaniner.Tag = container;
-            // The range is plus or minus 100 times the default.
-            BoxComtaniner.Maximum = (decimal)((float)value * 100f);
+            // The range is plus or minus 100 times the default, widened to hold the stored value;
+            // a zero default keeps the control's own maximum.
+            decimal stored = (decimal)SettingsStore.GetFloat(settingName, value, GetCurrentName());
+            if ((float)value != 0f)
+            {
+                BoxComtaniner.Maximum = (decimal)((float)value * 100f);
+            }
+            BoxComtaniner.Maximum = Math.Max(BoxComtaniner.Maximum, Math.Abs(stored));
             BoxComtaniner.Minimum = BoxComtaniner.Maximum * -1;
             float increment = (float)value / 10;
             // The step is a tenth of the default, but never below 0.1.
             BoxComtaniner.Increment = (decimal)(increment > 0.1f ? increment : 0.1f);
 
-            // The stored value is read after Minimum and Maximum are set, because NumericUpDown
+            // The stored value is assigned after Minimum and Maximum are set, because NumericUpDown
             // rejects a value outside its range.
-            BoxComtaniner.Value = (decimal)SettingsStore.GetFloat(settingName, value, GetCurrentName());
+            BoxComtaniner.Value = stored;
             BoxComtaniner.Location = new System.Drawing.Point(DEFAULT_SIZE * 2 / 5, offsetMark - 5);
             BoxComtaniner.ValueChanged += new EventHandler(floatValueChanged);
 
