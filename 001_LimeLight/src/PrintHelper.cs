@@ -9,7 +9,7 @@ sealed class PrintHelper
 {
     /// <summary>
     /// Static, so the position survives between PrintPage calls and each page continues where the
-    /// last one stopped. The show methods reset these before printing.
+    /// last one stopped. Each print job resets these when it begins.
     /// </summary>
     static int row = 0;
     static int page = 1;
@@ -18,6 +18,7 @@ sealed class PrintHelper
     {
         PrintDocument pdt = new PrintDocument();
         pdt.PrintPage += new PrintPageEventHandler(pdoc_PrintPage);
+        pdt.BeginPrint += (s, ev) => { row = 0; page = 1; };
         return pdt;
     }
 
@@ -46,7 +47,16 @@ sealed class PrintHelper
         SizeF first = e.Graphics.MeasureString("#", fBold);
         SizeF fourth = e.Graphics.MeasureString("Universe", fBold);
         SizeF fifth = e.Graphics.MeasureString("Address", fBold);
-        // "#", Universe and Address take the width of their bold header plus the margin, and
+        for (int k = 0; k < AppController.ActiveProject().FixtureCount(); k++)
+        {
+            Fixture f = AppController.ActiveProject().GetFixtureByIndex(k);
+            SizeF u = e.Graphics.MeasureString("Universe " + Convert.ToString(f.FixtUniverse + 1), fPlain);
+            SizeF c = e.Graphics.MeasureString("Chan " + Convert.ToString(f.BaseAddress + 1), fPlain);
+            if (u.Width > fourth.Width) fourth = u;
+            if (c.Width > fifth.Width) fifth = c;
+        }
+        // "#" takes the width of its bold header, and Universe and Address the wider of their bold
+        // header and their widest data cell, plus the margin, and
         // Description and Type split the rest evenly. For example, with a 700 wide margin and
         // 30+90+70 fixed, 510 remains, so each gets 255.
         columns[0] = first.Width + xMargin;
