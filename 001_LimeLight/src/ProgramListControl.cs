@@ -46,6 +46,7 @@ public sealed class ProgramListControl : UserControl {
 			if (show == null) {
 				return;
 			}
+			sceneListBox.Items.Clear();
 			for (int i = 0; i < show.SceneCount(); i++) {
 				FixtureGroup2 scene = show.GetScene(i + 1);
 				if (scene != null) {
@@ -99,7 +100,9 @@ public sealed class ProgramListControl : UserControl {
 		if (AppController.ActiveProject() != null) {
 			for (int i = 0; i < AppController.ActiveProject().SceneCount(); i++) {
 				FixtureGroup2 scene = AppController.ActiveProject().GetSceneAt(i);
-				sceneListBox.Items.Add(scene);
+				if (scene != null) {
+					sceneListBox.Items.Add(scene);
+				}
 			}
 		}
 	}
