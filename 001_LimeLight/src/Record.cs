@@ -192,12 +192,14 @@ public sealed class Record
             {
                 this.head = node;
                 this.tail = node;
+                this.endNode.SetIndex(this.Length());
+                this.endNode.SetReference(this.tail);
             }
             else if (timeStamp >= this.tail.GetIndex())
             {
                 // A step equal to or after the tail's is appended, so events with equal steps keep
                 // their insertion order. The end node depends only on the tail, so it is moved
-                // only in this branch.
+                // only when the tail changes.
                 node.SetReference(this.tail);
                 this.tail.
                     SetParent(node);
@@ -240,6 +242,8 @@ public sealed class Record
 	public void Clear()
 	{
 		this.head = this.tail = null;
+		this.endNode.SetIndex(this.Length());
+		this.endNode.SetReference(null);
 		// Count goes back to 1 because the end node is still counted.
 		this.count = 1;
 	}
