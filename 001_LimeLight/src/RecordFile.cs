@@ -156,10 +156,12 @@ public sealed class RecordFile : ICollection<Record>, IEnumerable<Record>, IEnum
 		// ReportProgress throws InvalidOperationException unless WorkerReportsProgress is true, so
 		// these flags must stay set.
 		loadWorker.WorkerReportsProgress = true;
+		loadWorker.WorkerSupportsCancellation = true;
 		saveWorker.DoWork += OnSaveDoWork;
 		saveWorker.ProgressChanged += OnSaveProgressChanged;
 		saveWorker.RunWorkerCompleted += OnSaveCompleted;
 		saveWorker.WorkerReportsProgress = true;
+		saveWorker.WorkerSupportsCancellation = true;
 	}
 
 	public void LoadFile(string fileName)
