@@ -33,7 +33,7 @@ public sealed class RecordLimitSetting : IRefreshable
 	/// <param name="message">The block to read.</param>
 	public RecordLimitSetting(ByteMessage message)
 	{
-		// This constructor does not mark the block dirty, so the loaded value is encoded on the
+		// LoadFromBuffer marks the block dirty, so the loaded value is encoded on the
 		// next Refresh.
 		LoadFromBuffer(message);
 	}
@@ -76,6 +76,7 @@ public sealed class RecordLimitSetting : IRefreshable
 			}
 		}
 		mRecordLimit = value;
+		mDirty = true;
 	}
 
 	/// <summary>
