@@ -175,7 +175,7 @@ public sealed class SelectionDialog : CustomFrameForm
 		}
 		else
 		{
-			_ = ((ChannelGroup)groupCombo.SelectedItem).channelName;
+			_ = ((ChannelGroup)groupCombo.SelectedItem)?.channelName;
 		}
 		Close();
 	}
