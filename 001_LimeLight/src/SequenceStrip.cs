@@ -271,7 +271,7 @@ public class SequenceStrip : FocusablePanel
 			OnMouseDown(e);
 			// Dragging with the left button reuses the click logic, then shows the selected swatch
 			// in the status bar.
-			if (FormManager.GetMainWindow() != null && selectedIndex >= 0 && selectedIndex < sequence.GetItemCount())
+			if (FormManager.GetMainWindow() != null && sequence != null && selectedIndex >= 0 && selectedIndex < sequence.GetItemCount())
 			{
 				string text = GetStatusText(selectedIndex);
 				FormManager.GetMainWindow().showStatusWithIcon(text, StringDecoder.DecryptString(-580172388));
@@ -345,7 +345,7 @@ public class SequenceStrip : FocusablePanel
 			pos = max;
 		if (GetSequence().GetPaletteType() == __palType.snap || snapEnabled)
 		{
-			index = xpos / ItemSize();
+			index = Math.Min(xpos / ItemSize(), GetSequence().GetItemCount() - 1);
 			fraction = 0f;
 			pos = index * ItemSize();
 		}
