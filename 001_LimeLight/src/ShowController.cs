@@ -1001,12 +1001,13 @@ public sealed partial class ShowController
         for (i = 0; i < _RunningCueIds.Count; i++)
         {
             // RunCueOrder is reassigned inside the condition. When the loop ends without breaking,
-            // it still holds -(Count), so the next value added is -(Count+1).
+            // it is set below to -(Count+1).
             if (((double)_RunningCueIds[i]) < (RunCueOrder = (-(i + 1))))
             {
                 break;
             }
         }
+        RunCueOrder = -(i + 1);
         // The new value is inserted at position i, so the list stays in descending order: -1, -2,
         // -3 and so on.
         _RunningCueIds.Insert(i, RunCueOrder);
