@@ -347,11 +347,11 @@ public sealed partial class ShowData
     }
 
     /// <summary>
-    /// Sets columns 0 to 998 back to -1 in every row that ResetLevelColumn covers.
+    /// Sets every slot column back to -1 in every row that ResetLevelColumn covers.
     /// </summary>
     private void ResetAllLevels()
     {
-        for (int i = 0; i < 999; i++)
+        for (int i = 0; i < levels.GetLength(1); i++)
         {
             ResetLevelColumn(i);
         }
@@ -785,7 +785,7 @@ public sealed partial class ShowData
 
         if (ret != null)
         {
-            ret.FixtureId = fixtures.Count;
+            ret.FixtureId = (fixtures.Count == 0) ? 0 : ((Fixture)fixtures[fixtures.Count - 1]).FixtureId + 1;
             AddFixture(ret);
         }
 
@@ -922,7 +922,9 @@ public sealed partial class ShowData
     public void RemoveFixture(LimeLight.LLDataStructure.Fixture fixt)
     {
         fixtures.Remove(fixt);
-        ((FixturePageForm)FormManager.GetOrCreateForm(__FormTypes.Fixtures, false).GetForm()).ShowFixture(fixt); // hack to make it update if it is shown, but not build the form if not already visible
+        FormHost fixtForm = FormManager.GetOrCreateForm(__FormTypes.Fixtures, false);
+        if (fixtForm != null)
+            ((FixturePageForm)fixtForm.GetForm()).ShowFixture(fixt); // hack to make it update if it is shown, but not build the form if not already visible
         if (fixtureRemoved != null)
             fixtureRemoved(new FixtureEventArgs(fixt));
         AppController.AutoSaveIfNeeded();
@@ -1166,7 +1168,16 @@ public sealed partial class ShowData
     public void UpdateTimelineItem(Fixture2 item)
     {
         //Find the list the item is from
-        RemoveTimelineItem(item.GetElementName(), item.GetLevel());
+        string listType = item.GetElementName();
+        ArrayList list = null;
+        if (listType == StaticStateTag)
+            list = staticStates;
+        else if (listType == CueTag)
+            list = cues;
+        else if (listType == CueListTag)
+            list = cueLists;
+        if (list != null)
+            StoreItem(list, item);
     }
 
     /// <summary>
@@ -1245,6 +1256,7 @@ public sealed partial class ShowData
             if (state != null && state.GetElementName() == type && state.GetLevel() == id)
             {
                 hotkeys.RemoveAt(i);
+                i--;
                 changed = true;
             }
         }
@@ -1272,6 +1284,7 @@ public sealed partial class ShowData
                 ((Fader)faders[i]).SetLevel(0f, PayloadEventArgs.ChangeMode.None);
                 ((Fader)faders[i]).SetSource(null);
                 RemoveTimedEvent((Fader)faders[i]);
+                i--;
             }
         }
     }
@@ -1404,6 +1417,9 @@ public sealed partial class ShowData
             }
             itemLocIndex++;
         }
+
+        if (fixtGrp == null)
+            return;
 
         itemLocIndex = 0;
         while (itemLocIndex < fixtGrp.CountShapes())
@@ -2067,6 +2083,7 @@ public sealed partial class ShowData
             {
                 ErrorReporter.LogMessage("LoadFile.1: Not a LimeLight document (LLsetup section)", string.Empty);
                 AppController.SetSaveSuppressed(false);
+                isLoading = false;
                 AppController.Log(LimeLight.LogDetail.Important, this, "Is not a LimeLight settings xml document", "At LimeLightSettings.sLoad - Second test");
                 return false;
             }
@@ -2255,8 +2272,15 @@ public sealed partial class ShowData
         {
             ErrorReporter.LogMessage("LoadFile: An XML problem was detected - The error details follow:\n ", e.Message);
             AppController.SetSaveSuppressed(false);
+            isLoading = false;
             AppController.Log(LimeLight.LogDetail.Important, this, e.Message, "LimeLightSettings.sLoad - Max exception");
             return false;
+        }
+        catch (Exception)
+        {
+            AppController.SetSaveSuppressed(false);
+            isLoading = false;
+            throw;
         }
 
         // The second pass has to follow this order. Fixtures are populated first so their
@@ -2550,8 +2574,8 @@ public sealed partial class ShowData
                             if (string.Equals(valueNode.Name, "fixtId", StringComparison.OrdinalIgnoreCase))
                             {
                                 // A fixture ID that cannot be parsed stops the load with a
-                                // LightingException. LoadFile catches only XmlException, so this
-                                // one reaches the caller.
+                                // LightingException. LoadFile clears its loading state and
+                                // rethrows it, so this one reaches the caller.
                                 if (!int.TryParse(valueNode.InnerText, out fixtureId))
                                     throw new LightingException(BadFixtureIdMessage);
                             }
@@ -2637,7 +2661,13 @@ public sealed partial class ShowData
             if (Fixture2.BinarySearchByValue(ref staticStates, Link, ref itemLocIndex))
                 return false; //The link already exists somewhere
             if (Fixture2.BinarySearchByValue(ref staticStates, id, ref itemLocIndex))
-                ((LimeLight.LLDataStructure.StaticState)staticStates[itemLocIndex]).SetLevel(Link);
+            {
+                LimeLight.LLDataStructure.StaticState movedState = (LimeLight.LLDataStructure.StaticState)staticStates[itemLocIndex];
+                staticStates.RemoveAt(itemLocIndex);
+                movedState.SetLevel(Link);
+                Fixture2.BinarySearchByValue(ref staticStates, Link, ref itemLocIndex);
+                staticStates.Insert(itemLocIndex, movedState);
+            }
             else return false; //Couldn't find the object
         }
         else if (type == CueTag)
@@ -2645,7 +2675,13 @@ public sealed partial class ShowData
             if (Fixture2.BinarySearchByValue(ref cues, Link, ref itemLocIndex))
                 return false; //The link already exists somewhere
             if (Fixture2.BinarySearchByValue(ref cues, id, ref itemLocIndex))
-                ((LimeLight.LLDataStructure.Cue)cues[itemLocIndex]).SetLevel(Link);
+            {
+                LimeLight.LLDataStructure.Cue movedCue = (LimeLight.LLDataStructure.Cue)cues[itemLocIndex];
+                cues.RemoveAt(itemLocIndex);
+                movedCue.SetLevel(Link);
+                Fixture2.BinarySearchByValue(ref cues, Link, ref itemLocIndex);
+                cues.Insert(itemLocIndex, movedCue);
+            }
             else return false; //Couldn't find the object
         }
         else if (type == CueListTag)
@@ -2653,7 +2689,13 @@ public sealed partial class ShowData
             if (Fixture2.BinarySearchByValue(ref cueLists, Link, ref itemLocIndex))
                 return false; //The link already exists somewhere
             if (Fixture2.BinarySearchByValue(ref cueLists, id, ref itemLocIndex))
-                ((LimeLight.LLDataStructure.CueList)cueLists[itemLocIndex]).SetLevel(Link);
+            {
+                LimeLight.LLDataStructure.CueList movedList = (LimeLight.LLDataStructure.CueList)cueLists[itemLocIndex];
+                cueLists.RemoveAt(itemLocIndex);
+                movedList.SetLevel(Link);
+                Fixture2.BinarySearchByValue(ref cueLists, Link, ref itemLocIndex);
+                cueLists.Insert(itemLocIndex, movedList);
+            }
             else return false; //Couldn't find the object
         }
         else
