@@ -73,6 +73,10 @@ public sealed class StatusPanel : UserControl
 	/// </summary>
 	protected override void Dispose(bool disposing)
 	{
+		if (disposing && (source != null))
+		{
+			source.RemoveTickHandler(tickHandler);
+		}
 		if (disposing && (components != null))
 		{
 			components.Dispose();
