@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -30,6 +31,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 	private SubPageLevelSlider.UpdateCallback updateCallback;
 	private int highlightIndex;
 	private bool enabled;
+	private HashSet<CueTracker> cueTrackers = new HashSet<CueTracker>();
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void AddContentChanged(EventHandler handler)
 	{
@@ -368,7 +370,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 			{
 				this.isCueSource = true;
 			}
-			if (this.isCueSource)
+			if (this.isCueSource && this.cueTrackers.Add((CueTracker)this.fader.GetSource()))
 			{
 				((CueTracker)this.fader.GetSource()).AddStateListener(new LimeLight.LLDataStructure.ListStateEventHandler(delegate(object sender, StateChangedEventArgs2 e)
 				{
@@ -376,7 +378,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 					{
 						return;
 					}
-					if (this.fader.GetSource() is CueTracker)
+					if (this.fader.GetSource() is CueTracker && (object)this.fader.GetSource() == sender)
 					{
 						if (((CueTracker)sender).GetPlayStatus() != 0)
 						{
@@ -402,6 +404,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 			this.RefreshDisplay();
 			this.SetLevel(0f);
 			this.fader = null;
+			this.isCueSource = false;
 		}
 		this.ApplyZeroLevelState();
 		this.UpdateCueText();
