@@ -240,8 +240,12 @@ public sealed class SwitchBarControl : TreeGridRow
 	/// <param name="data">The event data.</param>
 	public void OnToggleClicked(StateEventArgs2 data)
 	{
-		// Toggling only flips the state and repaints. No listener is called.
+		// Toggling flips the state, repaints and notifies the state changed listeners.
 		SetIsOn(!IsOn());
+		if (mStateChanged != null)
+		{
+			mStateChanged(data);
+		}
 	}
 
 	/// <summary>
