@@ -110,7 +110,7 @@ public struct TileRenderer
 				{
 					// A Transparent FillColor means "no custom colour", so the hover brush is used
 					// instead.
-					Brush pBrush = FillColor != Color.Transparent ?
+					Brush pBrush = FillColor != Color.Transparent && !FillColor.IsEmpty ?
 						new SolidBrush(FillColor) :
 						ButtonPainter.GetHoverBrush();
 					pGraphics.FillRectangle(pBrush, 1, 1, TileSize.Width - 2, TileSize.Height - 2);
