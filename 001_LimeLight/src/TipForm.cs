@@ -43,6 +43,10 @@ public sealed class TipForm : Form
 	/// </summary>
 	protected override void Dispose(bool disposing)
 	{
+		if (disposing && (closeTimer != null))
+		{
+			closeTimer.Dispose();
+		}
 		if (disposing && (components != null))
 		{
 			components.Dispose();
