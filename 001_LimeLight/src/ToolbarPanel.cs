@@ -41,6 +41,11 @@ public sealed class ToolbarPanel : UserControl
             components.Dispose();
         }
 
+        if (disposing && source != null)
+        {
+            source.RemoveChangedHandler(new EventHandler(Source_Changed));
+        }
+
         base.Dispose(disposing);
     }
 
