@@ -74,7 +74,10 @@ public sealed class TransferMessage : IDataBlock, System.Collections.IEnumerable
 
     public override int GetHashCode()
     {
-        return data.GetHashCode();
+        int h = data.Length;
+        foreach(byte b in data)
+            h = unchecked(h * 31 + b);
+        return h;
     }
 
     public byte GetByte(int index)
