@@ -222,12 +222,12 @@ public sealed class ValueSliderControl : System.Windows.Forms.UserControl, IFixt
     /// gives position 0.2. Equal minimum and maximum divide by zero.
     /// </summary>
     private void UpdatePositionFromValue() {
-        // Negative values add the minimum instead of subtracting it, so the range is applied as
-        // mirrored around zero.
+        // Negative values subtract the minimum just as positive ones do, so the range is applied
+        // the same way on both sides of zero.
         if (intensity >= 0f) {
             position = (intensity - minimum) / (maximum - minimum);
         } else {
-            position = (intensity + minimum) / (maximum - minimum);
+            position = (intensity - minimum) / (maximum - minimum);
         }
     }
     
