@@ -370,8 +370,8 @@ public sealed partial class VerticalScrollBar : UserControl
 
         if (direction != 0)
         {
-            // Arrow keys always move by the fine step, one tenth of a wheel step per key press.
-            SetValueInternal(GetValue() + direction * fineStep, ScrollChangeKind.Key);
+            // Arrow keys always move by one notch at the fine step, one tenth of a wheel notch per key press.
+            SetValueInternal(GetValue() + direction * SystemInformation.MouseWheelScrollDelta * fineStep, ScrollChangeKind.Key);
         }
 
         base.OnKeyDown(e);
