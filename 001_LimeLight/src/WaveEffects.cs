@@ -133,7 +133,7 @@ public sealed class WaveEffects
         int pixelsPerCurve = totalPixel / curves.Count;
         // Stage 0 is replaced by pixelsPerCurve before the curve index is taken.
         int position = theXyz.Stage == 0 ? pixelsPerCurve : theXyz.Stage;
-        int curveIndex = position / pixelsPerCurve;
+        int curveIndex = Math.Min( position / pixelsPerCurve, curves.Count - 1 );
 
         if( theXyz.GetFractionOne() == ScaleSettings.FallbackValue )
         {
@@ -150,7 +150,7 @@ public sealed class WaveEffects
         if( theXyz.GetFractionTwo() == ScaleSettings.FallbackValue )
         {
             position = theXyz.Tier == 0 ? pixelsPerCurve : theXyz.Tier;
-            curveIndex = position / pixelsPerCurve;
+            curveIndex = Math.Min( position / pixelsPerCurve, curves.Count - 1 );
             BezierCurve curveY = (BezierCurve)curves[ curveIndex ];
             float valY = curveY.EvaluateNormalized( (float)theXyz.Tier % (float)pixelsPerCurve / pixelsPerCurve, true ).Y;
             valY -= 0.5f;
@@ -779,7 +779,7 @@ public sealed class WaveEffects
                 // In the second half, mirrored runs from 0 down to negative values.
                 double mirrored = totalPixel / 2 - theXyz.Stage;
                 double angleX = 2.0 * Math.PI * ( mirrored / totalPixel );
-                theXyz.SetFractionOne( (float)Math.Log10( angleX ) );
+                theXyz.SetFractionOne( (float)Math.Log10( Math.Abs( angleX ) ) );
             }
         }
 
