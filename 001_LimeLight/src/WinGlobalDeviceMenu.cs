@@ -453,17 +453,16 @@ sealed public class WinGlobalDeviceMenu : CustomFrameForm
     }
     /// <summary>
     /// This handler adds the active devices first. base.OnLoad then raises Load, which appends the
-    /// project's MIDI groups after them. If there are no active devices, the method returns early
-    /// and neither base.OnLoad nor Load runs.
+    /// project's MIDI groups after them. If there are no active devices, only the project's MIDI
+    /// groups are listed.
     /// </summary>
     protected override void OnLoad(EventArgs e)
     {
         AppController.RefreshDevices();
-        if (AppController.activeDevices == null)
+        if (AppController.activeDevices != null)
         {
-            return;
+            comboBoxMIDIPorts.Items.AddRange(AppController.activeDevices.ToArray());
         }
-        comboBoxMIDIPorts.Items.AddRange(AppController.activeDevices.ToArray());
         base.OnLoad(e);
     }
     private void mlDialog1_Click(object sender, EventArgs e)
@@ -512,6 +511,7 @@ sealed public class WinGlobalDeviceMenu : CustomFrameForm
                 addControlsToGroup(subPage1);
                 break;
             case MessageDialog.MessageResult.Cancel:
+                currentDevice.MappableControls.Remove(subPage1);
                 return;
         }
 
