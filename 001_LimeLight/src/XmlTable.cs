@@ -15,7 +15,7 @@ public sealed class XmlTable
         doc.XmlResolver = null;
         doc.Load(xmlFileName);
 
-        XmlNode rootNode = doc.FirstChild;
+        XmlNode rootNode = doc.DocumentElement;
         foreach (XmlNode n in rootNode.ChildNodes)
         {
             if (n.Name == TableEntry.DefaultKey) 
