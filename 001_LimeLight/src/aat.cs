@@ -67,6 +67,7 @@ internal sealed class CuePanel : ManagedPageForm
       this.stopButton = new ImageToggleButton();
       this.stopButton.Text = StringDecoder.DecryptString(-580178315);
       this.stopButton.SetImage(ButtonPainter.GetResourceImage(StringDecoder.DecryptString(-580180394)));
+      this.stopButton.Click += new EventHandler(this.OnStopButtonClick);
       this.AddFooterControl(this.stopButton, true);
       this.PageGrid.ContextMenuStrip = this.contextMenu;
       this.PageGrid.SetImageList(this.imageList);
@@ -287,8 +288,9 @@ internal sealed class CuePanel : ManagedPageForm
       this.removeMenuItem.Text = StringDecoder.DecryptString(-580178503);
       this.removeMenuItem.Click += delegate(object sender, global::System.EventArgs e)
       {
-          foreach (DataGridViewRow row in this.PageGrid.Rows)
+          for (int i = this.PageGrid.Rows.Count - 1; i >= 0; i--)
           {
+              DataGridViewRow row = this.PageGrid.Rows[i];
               if ((row.State & global::System.Windows.Forms.DataGridViewElementStates.Selected) != global::System.Windows.Forms.DataGridViewElementStates.None)
               {
                   this.RemoveRowAt(row.Index);
@@ -321,6 +323,10 @@ internal sealed class CuePanel : ManagedPageForm
   {
       // The button alternates between stopping all slots and resetting them, and its image and
       // text swap to match.
+      if (this.GetCue() == null)
+      {
+          return;
+      }
       if (this.stopPending)
       {
           this.stopButton.SetImage(ButtonPainter.GetResourceImage(StringDecoder.DecryptString(-580178584)));
