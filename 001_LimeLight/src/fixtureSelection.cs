@@ -43,6 +43,8 @@ public sealed class TreeNodeTextComparer : System.Collections.IComparer
                 // A leading "Zn" is ignored for ordering, so "Zn3 Wash" sorts as "3 Wash".
                 if (tx.StartsWith("Zn")) { tx = tx.Substring(2); }
                 if (ty.StartsWith("Zn")) { ty = ty.Substring(2); }
+                if (tx == string.Empty || ty == string.Empty)
+                    return tx.ToLower().CompareTo(ty.ToLower());
 
                 // Both names need a space for the numeric rule: "2 Spot" sorts before "10 Spot" by
                 // number, not by text.
