@@ -106,8 +106,10 @@ public sealed class MainForm3 : ControlSurfaceBase {
     if (tracks != null) {
       var b = 0;
       // Rows have no upper bound; the loop ends only once all twenty tracks are placed. If the
-      // client area is too narrow for even one column, the inner loop never runs and this loop
-      // never exits.
+      // client area is too narrow for even one column, layout is skipped until a later resize.
+      if (1 * (6) + toolPanel.Right > GetClientSize().Width - ButtonSize().Width - 1 * (6)) {
+        return;
+      }
       for (var c = 1 * (6); ; c += 1 * (6) + ButtonSize().Height) {
         // Columns start just right of the tool panel, spaced by one button width plus a 6-pixel
         // gap, and stop while a full button still fits before the right margin.
