@@ -173,7 +173,7 @@ public class LevelTrack : System.Collections.IEnumerable, IDataTableManager
             else if (this.IsLooping)
             {
                 right = (ColorSwatch)this.items[0];
-                int span = this.LowerBound - left.GetThirdChannel() + (right.GetThirdChannel() - this.UpperBound);
+                int span = left.GetThirdChannel() - this.UpperBound + (this.LowerBound - right.GetThirdChannel());
                 lrFrac = (float)(left.GetThirdChannel() - x) / (float)span;
                 return left;
             }
@@ -368,7 +368,7 @@ public class LevelTrack : System.Collections.IEnumerable, IDataTableManager
             {
                 if (((ColorSwatch)this.items[j]).GetThirdChannel() <= level)
                 {
-                    result = current;
+                    result = (ColorSwatch)this.items[j];
                     current = (ColorSwatch)this.items[j];
                 }
             }
