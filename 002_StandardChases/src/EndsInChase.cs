@@ -117,10 +117,11 @@ namespace StandardChases
         public float GetStep(int f, int s)
         {
             int n;
-            // Same on/off and wrap test as the linear chase, applied to f directly.
+            // Same on/off and wrap test as the linear chase, applied to f within one on/off cycle.
             if (f < halfNRepeat)
             {
-                if ((s >= f && s - f < nOn) || (f > nOff + s))
+                n = (nOn + nOff) > 0 ? f % (nOn + nOff) : f;
+                if ((s >= n && s - n < nOn) || (n > nOff + s))
                     return 1;
                 return 0;
             }
@@ -129,6 +130,7 @@ namespace StandardChases
                 // The second half maps onto its mirror index, so 4 behaves as 0 and 3 as 1 when
                 // nRepeat=5.
                 n = nRepeat - f - 1;
+                n = (nOn + nOff) > 0 ? n % (nOn + nOff) : n;
                 if ((s >= n && s - n < nOn) || (n > nOff + s))
                     return 1;
                 return 0;
