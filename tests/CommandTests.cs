@@ -94,6 +94,20 @@ namespace LimeLight.Tests
                 Assert.Equal(0.1f * (i + 1), steps[i], 3);
             Assert.Equal(FadeState.Held, fader.GetFadeState());
         }
+
+        [Fact]
+        public void AnUpToTheLevelAFaderAlreadyHoldsEndsThereAndKeepsItsLevel()
+        {
+            CoreShow.WithDimmers(1);
+            Fader fader = new Fader(4.0);
+            fader.SetUpTime(1000);
+            fader.Go(1f, Fader.FadeCommand.Up);
+            Assert.True(CoreShow.WaitFor(() => !fader.IsRunning(), 5000));
+            fader.Go(1f, Fader.FadeCommand.Up); // pressed again at the level it holds
+            Assert.True(CoreShow.WaitFor(() => !fader.IsRunning(), 5000));
+            Assert.Equal(1f, fader.GetCurrentLevel());
+            Assert.Equal(FadeState.Held, fader.GetFadeState());
+        }
     }
 
     public class FadeRuleTests
