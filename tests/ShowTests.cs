@@ -352,6 +352,26 @@ namespace LimeLight.Tests
             }
         }
 
+        [Fact]
+        public void AShowFileWithAnUnreadableFixtureIdIsRefusedAndSavingIsAllowedAgain()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
+            string root = StringDecoder.DecryptString(-580247820);
+            string bad = Path.Combine(Path.GetTempPath(), "limelight-test-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                // A palette level (ShowData.WriteSubControls) whose fixture id is not a number.
+                File.WriteAllText(bad, "<?xml version=\"1.0\"?><" + root + "><CSubControl><sc scid=\"1\" name=\"Half\">" +
+                    "<CAttribInfo><fixtId>one</fixtId></CAttribInfo></sc></CSubControl></" + root + ">");
+                Assert.Throws<LightingException>(() => show.LoadFile(bad, false));
+                Assert.False(AppController.IsSaveSuppressed());
+            }
+            finally
+            {
+                File.Delete(bad);
+            }
+        }
+
         private static void Press(object form, string button)
         {
             object b = TestProgram.Field<object>(form, button);
