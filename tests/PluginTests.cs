@@ -40,6 +40,13 @@ namespace LimeLight.Tests
         }
 
         [Fact]
+        public void EndsInChaseRepeatsAShortOnOffCycleAcrossEachHalf()
+        {
+            // Ten fixtures, one pair on and one pair off: no fixture stays lit at every step.
+            Assert.Equal(Rows("1 0 1 0 1 1 0 1 0 1", "0 1 0 1 0 0 1 0 1 0"), Cycle(new EndsInChase(), 10, 1, 1));
+        }
+
+        [Fact]
         public void RandomChaseLightsTheSameNumberEachStepAndKeepsEachStepsDraw()
         {
             var chase = new RandomChase();
