@@ -542,6 +542,23 @@ namespace LimeLight.Tests
         }
 
         [Fact]
+        public void ASubmasterMovedOffItsCueListToAnEmptyPageIgnoresItsGoButton()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.StandAlone);
+            Fixture2 dropped = show.CreateCueList(show.GetNextCueListNumber());
+            using (PulseSequenceForm subs = new PulseSequenceForm())
+            {
+                SubPageLevelSlider strip = TestProgram.Field<SubPageLevelSlider[]>(subs, "neuroButtons")[0];
+                // As a cue list dropped on the first submaster binds it (SubPageLevelSlider.OnDragDrop).
+                ItemBinder.AssignDropped(strip, ref dropped);
+                Assert.IsType<CueTracker>(strip.GetSource().GetSource());
+                subs.OnPageChanged(2);
+                Assert.Null(strip.GetSource());
+                TestProgram.Click(strip.DownButton);
+            }
+        }
+
+        [Fact]
         public void FixturesThePlanHasNotShownCanBeSelectedTogether()
         {
             ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
