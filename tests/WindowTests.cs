@@ -478,6 +478,23 @@ namespace LimeLight.Tests
             }
         }
 
+        [Fact]
+        public void ATimedMasterFlashHoldsTheGridLevelThenReleasesIt()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.Dmx);
+            show.SetMasterLevel(0.5f);
+            show.SetGridLevel(0.9f);
+            // The binding editor stores a timed flash's hold time, in seconds, as the second parameter.
+            HotKeyBinding timed = Bind(Keys.F8, __HotKeyAction.TimedFlash);
+            timed.ItemType = __ControledItemType.Master;
+            timed.parameters = new object[] { null, 0.3d };
+            Press(Keys.F8, true);
+            Press(Keys.F8, false);
+            Assert.Equal(0.9f, show.GetMasterLevel());
+            WaitFor(show, 0.5f);
+            Assert.Equal(HotKeyBinding.BindingTarget.Off, timed.target);
+        }
+
         /// <summary>Hands a control a mouse event as Windows Forms does (OnMouseDown, OnMouseMove, OnMouseUp).</summary>
         private static void Mouse(Control control, string handler, int x, int y)
         {
