@@ -5,7 +5,7 @@ internal sealed class MuaModeValidator : ProcessorBase {
     /// <summary>
     /// Valid only while the owner's current index equals this processor's index.
     /// </summary>
-    public override bool __nbe7d06bbce4eb75dc1ed4d83()
+    public override bool IsSatisfied()
     {
         if (owner.GetValue() == index)
         {

@@ -9,7 +9,7 @@ internal abstract class ProcessorBase
 {
     public IValueProvider owner;
     public int index;
-    public abstract bool __nbe7d06bbce4eb75dc1ed4d83();
+    public abstract bool IsSatisfied();
     public ProcessorBase() : this(null, 0)
     {
     }

@@ -8,7 +8,7 @@ using LimeLight.LLDataStructure;
 /// </summary>
 internal sealed class StateChangeCheck : ProcessorBase
 {
-	public override bool __nbe7d06bbce4eb75dc1ed4d83()
+	public override bool IsSatisfied()
 	{
 		bool changed = false;
 		if (this.owner.GetValue() != this.index)

@@ -7,7 +7,7 @@ internal sealed class TimeThresholdCondition : ProcessorBase
     /// <summary>
     /// Strictly greater: elapsed equal to the threshold is not yet satisfied.
     /// </summary>
-    public override bool __nbe7d06bbce4eb75dc1ed4d83()
+    public override bool IsSatisfied()
     {
         if (owner.GetValue() > index)
         {

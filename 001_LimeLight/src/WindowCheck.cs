@@ -4,7 +4,7 @@ internal sealed class WindowCheck : ProcessorBase
     {
     }
 
-    public override bool __nbe7d06bbce4eb75dc1ed4d83()
+    public override bool IsSatisfied()
     {
         // Passes only when the owner's value is strictly below index.
         if (owner.GetValue() < index)
