@@ -7,7 +7,7 @@ public sealed class ItemGroup
 {
 	#region Fields
 	/// <summary>The source of the group</summary>
-	public ao Source;
+	public ItemGroupSource Source;
 	/// <summary>Name of the group</summary>
 	public string name;
 	/// <summary>Description of the group</summary>
