@@ -1,5 +1,5 @@
 /// <summary>
-/// The type byte of a MIDI meta message (ByteMessage). MidiParser casts the type byte read from a
+/// The type byte of a MIDI meta message (ByteMessage). RecordReader casts the type byte read from a
 /// file straight to it, so the values are the standard meta types. The nine text kinds (1 to 9)
 /// are the ones TextPayload carries; RecordLimit is the three-byte tempo block
 /// (RecordLimitSetting, MultimediaClock) and XInputMidiCode the four-byte time signature block

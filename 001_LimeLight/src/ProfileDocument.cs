@@ -1,6 +1,6 @@
-// A Stairville fixture profile (*.ssd), as the fixture writer imports it (LimeLight.2.cs,
+// A Stairville fixture profile (*.ssd), as the fixture writer imports it (FixtureEditorForm2.cs,
 // LoadFromStairville and the batch conversion), and the serializer the XML readers use to keep
-// the attributes and nodes they do not know (FormManager, NodeAttributes, Cue, pwy).
+// the attributes and nodes they do not know (FormManager, NodeAttributes, Cue, LevelTrack).
 // SerializeNode does its work. The import itself does not: the layout of a *.ssd file (which
 // elements hold the sections, the devices and their references) and how a section becomes a
 // fixture definition are not part of this source, so the constructor and the three import members

@@ -1,6 +1,6 @@
 // Stand-in for the outside Sanford C# MIDI Toolkit (Sanford.Multimedia.Midi.ControllerType), which
 // no package registry here serves. LimeLight lists every member by name and number (CommandEditor,
-// MidiPortsForm), so the members are the controller numbers of the MIDI 1.0 specification.
+// MidiManagerForm), so the members are the controller numbers of the MIDI 1.0 specification.
 using System.ComponentModel;
 
 namespace Sanford.Multimedia.Midi
