@@ -3,8 +3,8 @@ using System.Runtime.InteropServices;
 
 /// <summary>
 /// One Windows MIDI In device: counts and describes the installed inputs, opens one, and hands each
-/// channel message it receives to the handlers added through oin, on the queue's thread rather than
-/// inside the driver callback.
+/// channel message it receives to the handlers added through AddChannelMessageHandler, on the
+/// queue's thread rather than inside the driver callback.
 /// </summary>
 public sealed class DeviceCounter : MidiDeviceBase
 {
@@ -94,7 +94,7 @@ public sealed class DeviceCounter : MidiDeviceBase
 	}
 
 	/// <summary> Adds a handler for the channel messages the device receives. </summary>
-	public void oin(EventHandler<PayloadEventArgs2> handler)
+	public void AddChannelMessageHandler(EventHandler<PayloadEventArgs2> handler)
 	{
 		lock (syncRoot)
 		{
@@ -103,7 +103,7 @@ public sealed class DeviceCounter : MidiDeviceBase
 	}
 
 	/// <summary> Starts receiving messages. </summary>
-	public void ojg()
+	public void StartRecording()
 	{
 		if (IsDisposed)
 		{
@@ -117,7 +117,7 @@ public sealed class DeviceCounter : MidiDeviceBase
 	}
 
 	/// <summary> Stops receiving messages; the device stays open. </summary>
-	public void ojh()
+	public void StopRecording()
 	{
 		if (IsDisposed)
 		{

@@ -82,7 +82,7 @@ public sealed class MidiInputDevice : ControlGroup
         {
             if (inDevice != null)
             {
-                inDevice.ojh();
+                inDevice.StopRecording();
                 inDevice.Dispose();
             }
         }
@@ -123,7 +123,7 @@ public sealed class MidiInputDevice : ControlGroup
                     midiInClose(0);
                     inDevice = new DeviceCounter(devID);
                 }
-                inDevice.oin(inDevice_ChannelMessageReceived);
+                inDevice.AddChannelMessageHandler(inDevice_ChannelMessageReceived);
 
                 inDevice.Error +=
                     new EventHandler<ErrorEventArgs>(inDevice_Error);
@@ -171,7 +171,7 @@ public sealed class MidiInputDevice : ControlGroup
     {
         try
         {
-            inDevice.ojg();
+            inDevice.StartRecording();
         }
         catch (Exception en)
         {
