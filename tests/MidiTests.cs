@@ -28,7 +28,7 @@ namespace LimeLight.Tests
             TestProgram.OpenShow(AccessLevel2.Dmx);
             MidiInputDevice input = OpenInput();
             var received = new BlockingCollection<ControlChangedEventArgs>();
-            LfEventHandler listener = (sender, e) => received.Add(e);
+            ControlChangedEventHandler listener = (sender, e) => received.Add(e);
             input.InputReceived += listener;
             try
             {
@@ -56,7 +56,7 @@ namespace LimeLight.Tests
             show.SetGridLevel(0.9f);
             MidiInputDevice input = OpenInput();
             var received = new BlockingCollection<ControlChangedEventArgs>();
-            LfEventHandler listener = (sender, e) => received.Add(e);
+            ControlChangedEventHandler listener = (sender, e) => received.Add(e);
             input.InputReceived += listener;
             HotkeyControlMap map = null;
             try
@@ -109,7 +109,7 @@ namespace LimeLight.Tests
             Assert.False(new MidiInputDevice(DeviceCounter.GetDeviceCount()).IsConnected);
 
             var received = new BlockingCollection<ControlChangedEventArgs>();
-            LfEventHandler listener = (sender, e) => received.Add(e);
+            ControlChangedEventHandler listener = (sender, e) => received.Add(e);
             input.InputReceived += listener;
             try
             {

@@ -528,7 +528,7 @@ public static class AppController
 
         // Read the preferences file
         OnSettingsChanged(new FilterEventArgs(true, AccessLevel.User));
-        SettingsStore.AddSettingChanged(new NtCallback(OnSettingsChanged));
+        SettingsStore.AddSettingChanged(new FilterCallback(OnSettingsChanged));
 
         FrameRateMonitor.Start();
 
@@ -1299,8 +1299,8 @@ public static class AppController
                 ActiveProject().StartAllOutput();
             }
         }
-        ActiveProject().AddFixtureAdded(new MhCallback(OnFixturesChanged));
-        ActiveProject().AddFixtureRemoved(new MhCallback(OnFixturesChanged));
+        ActiveProject().AddFixtureAdded(new FixtureCallback(OnFixturesChanged));
+        ActiveProject().AddFixtureRemoved(new FixtureCallback(OnFixturesChanged));
         if (FormManager.GetMainWindow() != null)
         {
             FormManager.GetMainWindow().RefreshPanels();

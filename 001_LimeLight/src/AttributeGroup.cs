@@ -311,7 +311,7 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
             slider.segments.Add(firstRange);
             slider.segments.Add(secondRange);
         }
-        element.AddValueChanged(new GsEventHandler(OnValueChanged));
+        element.AddValueChanged(new ValueChangedEventHandler(OnValueChanged));
         element.AddRefreshRequested(new System.EventHandler(OnRefreshRequested));
         elements.Add(element);
         channel.GetLayers().Add(element);
@@ -319,13 +319,13 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
     public void AttachElement(AttributeEditorBase element, Channel channel) {
         element.SetDocument(this);
         element.SetBoundTarget(channel);
-        element.AddValueChanged(new GsEventHandler(OnValueChanged));
+        element.AddValueChanged(new ValueChangedEventHandler(OnValueChanged));
         element.AddRefreshRequested(new System.EventHandler(OnRefreshRequested));
         elements.Add(element);
         channel.GetLayers().Add(element);
     }
     public void DetachElement(AttributeEditorBase element) {
-        element.RemoveValueChanged(new GsEventHandler(OnValueChanged));
+        element.RemoveValueChanged(new ValueChangedEventHandler(OnValueChanged));
         element.RemoveRefreshRequested(new System.EventHandler(OnRefreshRequested));
         elements.Remove(element);
         element.GetBoundTarget().GetLayers().Remove(element);
@@ -340,7 +340,7 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
         int listIndex = elements.IndexOf(oldElement);
         int layerIndex = oldElement.GetBoundTarget().GetLayers().IndexOf(oldElement);
         DetachElement(oldElement);
-        newElement.AddValueChanged(new GsEventHandler(OnValueChanged));
+        newElement.AddValueChanged(new ValueChangedEventHandler(OnValueChanged));
         newElement.AddRefreshRequested(new System.EventHandler(OnRefreshRequested));
         elements.Insert(listIndex, newElement);
         newElement.GetBoundTarget().GetLayers().Insert(layerIndex, newElement);
@@ -1027,7 +1027,7 @@ public partial class AttributeGroup : System.Collections.IEnumerable {
         return channelIndex;
     }
     public void AddElement(AttributeEditorBase element) {
-        element.AddValueChanged(new GsEventHandler(OnValueChanged));
+        element.AddValueChanged(new ValueChangedEventHandler(OnValueChanged));
         element.AddRefreshRequested(new System.EventHandler(OnRefreshRequested));
         elements.Add(element);
     }

@@ -5,7 +5,7 @@ public partial class ChannelPanelControl : System.Windows.Forms.UserControl {
     protected StateButton selectorButton;
     protected StateIndicator titleLabel;
     protected TilePanel fixtureList;
-    private AjnEventHandler selectionChanged;
+    private StateChangedEventHandler selectionChanged;
     public int baseTop;
     public LimeLight.LLDataStructure.Fixture fixture;
     public int selectedIndex;
@@ -120,7 +120,7 @@ public partial class ChannelPanelControl : System.Windows.Forms.UserControl {
         this.selectorButton.TabIndex = 1;
         this.selectorButton.Text = "ledPanel1";
         this.selectorButton.SetButtonStyle(StateButton.ButtonStyle.Square);
-        this.selectorButton.AddStateChanged(new AjnEventHandler(this.OnSelectorChanged));
+        this.selectorButton.AddStateChanged(new StateChangedEventHandler(this.OnSelectorChanged));
         this.sidebar.BackColor = System.Drawing.Color.Transparent;
         this.sidebar.SetContentBounds(new System.Drawing.Rectangle(3, 2, 54, 146));
         this.sidebar.Dock = System.Windows.Forms.DockStyle.Left;
@@ -141,7 +141,7 @@ public partial class ChannelPanelControl : System.Windows.Forms.UserControl {
         this.ResumeLayout(false);
     }
 
-    public void AddSelectionChanged(AjnEventHandler b)
+    public void AddSelectionChanged(StateChangedEventHandler b)
     {
         lock (this)
         {
@@ -149,7 +149,7 @@ public partial class ChannelPanelControl : System.Windows.Forms.UserControl {
         }
     }
 
-    public void RemoveSelectionChanged(AjnEventHandler b)
+    public void RemoveSelectionChanged(StateChangedEventHandler b)
     {
         lock (this)
         {

@@ -14,7 +14,7 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
     private System.Windows.Forms.Label label3;
     private System.Windows.Forms.Label label5;
     private StateIndicator render;
-    private RxEventHandler mModeChanged;
+    private BoolChangedEventHandler mModeChanged;
     public int XOffset = 0;
     public int YOffset = 0;
     private bool mResizeAlreadyFixed = true;
@@ -37,8 +37,8 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
         ctlRate.SetButtonStyle(StateButton.ButtonStyle.Toggle);
         ctlMix.SetButtonStyle(StateButton.ButtonStyle.Toggle);
         titleLabel.Location = new Point(5, 5);
-        ctlRate.AddStateChanged(new AjnEventHandler(UpdateRate));
-        ctlMix.AddStateChanged(new AjnEventHandler(UpdateMix));
+        ctlRate.AddStateChanged(new StateChangedEventHandler(UpdateRate));
+        ctlMix.AddStateChanged(new StateChangedEventHandler(UpdateMix));
     }
 
     /// <summary>
@@ -241,13 +241,13 @@ public sealed partial class ColorMixerPanel : ChannelPanelControl
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddModeChanged(RxEventHandler handler)
+    public void AddModeChanged(BoolChangedEventHandler handler)
     {
         mModeChanged += handler;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveModeChanged(RxEventHandler handler)
+    public void RemoveModeChanged(BoolChangedEventHandler handler)
     {
         mModeChanged -= handler;
     }

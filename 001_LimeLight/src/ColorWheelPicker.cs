@@ -18,7 +18,7 @@ public sealed partial class ColorWheelPicker : UserControl
 
 	private EventHandler valueChanged;
 
-	private AjnEventHandler colorSelected;
+	private StateChangedEventHandler colorSelected;
 
 	private Bitmap im = new Bitmap(200, 200);
 
@@ -130,7 +130,7 @@ public sealed partial class ColorWheelPicker : UserControl
 		this.palette.TabIndex = 10;
 		this.palette.Text = "hexTextBox";
 		this.palette.Visible = false;
-		this.palette.AddColorChanged(new KyEventHandler((object a, ColourChangedEventArgs e) =>
+		this.palette.AddColorChanged(new ColourChangedEventHandler((object a, ColourChangedEventArgs e) =>
 			{
 				this.ApplyColor(e.Colour);
 				this.OnValueChanged(LevelChangedEventArgs.StatusFlags.Hue | LevelChangedEventArgs.StatusFlags.Saturation | LevelChangedEventArgs.StatusFlags.Value);
@@ -367,13 +367,13 @@ public sealed partial class ColorWheelPicker : UserControl
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddColorSelected(AjnEventHandler value)
+	public void AddColorSelected(StateChangedEventHandler value)
 	{
 		colorSelected += value;
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveColorSelected(AjnEventHandler value)
+	public void RemoveColorSelected(StateChangedEventHandler value)
 	{
 		colorSelected -= value;
 	}

@@ -8,8 +8,8 @@ public partial class ColumnTreeView : FocusablePanel
 {
     private DragEventHandler dragDropHandler;
     private EventHandler selectionHandler;
-    private KbEventHandler itemInsertedHandler;
-    private HrEventHandler itemDroppedHandler;
+    private ItemChangedEventHandler2 itemInsertedHandler;
+    private LevelChangedEventHandler2 itemDroppedHandler;
     private ZjEventHandler dropCompletedHandler;
     public ColumnList Columns;
     public ItemCollection Items;
@@ -84,22 +84,22 @@ public partial class ColumnTreeView : FocusablePanel
         this.selectionHandler -= b;
     }
 
-    public void AddItemInsertedHandler(KbEventHandler b)
+    public void AddItemInsertedHandler(ItemChangedEventHandler2 b)
     {
         this.itemInsertedHandler += b;
     }
 
-    public void RemoveItemInsertedHandler(KbEventHandler b)
+    public void RemoveItemInsertedHandler(ItemChangedEventHandler2 b)
     {
         this.itemInsertedHandler -= b;
     }
 
-    public void AddItemDroppedHandler(HrEventHandler b)
+    public void AddItemDroppedHandler(LevelChangedEventHandler2 b)
     {
         this.itemDroppedHandler += b;
     }
 
-    public void RemoveItemDroppedHandler(HrEventHandler b)
+    public void RemoveItemDroppedHandler(LevelChangedEventHandler2 b)
     {
         this.itemDroppedHandler -= b;
     }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// </summary>
 public class ControlGroup
 {
-    private LfEventHandler inputReceived;
+    private ControlChangedEventHandler inputReceived;
     /// <summary>
     /// This is the default name until a derived class sets it; Name has no setter.
     /// </summary>
@@ -14,7 +14,7 @@ public class ControlGroup
 
     public ControlGroup() { }
 
-    public event LfEventHandler InputReceived
+    public event ControlChangedEventHandler InputReceived
     {
         // Synchronized add and remove lock on the instance, so handlers added from several threads
         // are not lost.

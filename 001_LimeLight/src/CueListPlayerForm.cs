@@ -579,7 +579,7 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 
 		editSettings.Location = PointToScreen (new Point (btnRemove.Left, btnRemove.Bottom));
 
-		editSettings.AddScrollListener (new JnEventHandler (
+		editSettings.AddScrollListener (new ChannelLevelEventHandler (
 			delegate (object Sender, ChannelLevelEventArgs e)
 			{
 				// Channels follow the order the bars were added: 0 is tempo, 1 is click ratio, and

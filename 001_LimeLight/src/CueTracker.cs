@@ -390,9 +390,9 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 				// allStates so the fade starts from what was last output.
 				playbackHandle = AppController.Show.GetSceneIndex().AllocateSlot();
 				playback = AppController.Show.GetSceneIndex().GetSlot(playbackHandle);
-				playback.AddHandlerOnStarted(new UnEventHandler(OnCueStarted));
-				playback.AddHandlerHoldFinished(new UnEventHandler(OnCueEnded));
-				playback.AddDataReadyHandler(new UnEventHandler(OnCueDataReady));
+				playback.AddHandlerOnStarted(new TrackEventHandler(OnCueStarted));
+				playback.AddHandlerHoldFinished(new TrackEventHandler(OnCueEnded));
+				playback.AddDataReadyHandler(new TrackEventHandler(OnCueDataReady));
 				if (currentCueItem.GetResolvedSource().GetDataReadyFlag().TestAndClear()) {
 					currentCueItem.GetResolvedSource().UpdateOutput();
 				}
@@ -439,9 +439,9 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 			return;
 		}
 		playback.Stop();
-		playback.RemoveHandlerOnStarted(new UnEventHandler(OnCueStarted));
-		playback.RemoveHandlerHoldFinished(new UnEventHandler(OnCueEnded));
-		playback.RemoveDataReadyHandler(new UnEventHandler(OnCueDataReady));
+		playback.RemoveHandlerOnStarted(new TrackEventHandler(OnCueStarted));
+		playback.RemoveHandlerHoldFinished(new TrackEventHandler(OnCueEnded));
+		playback.RemoveDataReadyHandler(new TrackEventHandler(OnCueDataReady));
 	}
 
 	/// <summary>

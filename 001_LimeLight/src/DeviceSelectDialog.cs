@@ -166,7 +166,7 @@ public sealed class DeviceSelectDialog : CustomFrameForm
         // Unhooks the previous device first, so only one device feeds the dialog at a time.
         if (_inputInterface != null)
         {
-            _inputInterface.InputReceived -= new LfEventHandler(_focus_ControlChanged);
+            _inputInterface.InputReceived -= new ControlChangedEventHandler(_focus_ControlChanged);
         }
 
         MidiInputDevice d = inlist.SelectedItem as MidiInputDevice;
@@ -177,7 +177,7 @@ public sealed class DeviceSelectDialog : CustomFrameForm
         }
 
         // The handler is attached before StartDevice, so the first message is not missed.
-        d.InputReceived += new LfEventHandler(_focus_ControlChanged);
+        d.InputReceived += new ControlChangedEventHandler(_focus_ControlChanged);
         d.StartDevice();
         _inputInterface = d;
     }

@@ -78,7 +78,7 @@ public sealed partial class DimmerControl : System.Windows.Forms.UserControl, IF
         this.tabBtn1.Size = new System.Drawing.Size(48, 25);
         this.tabBtn1.TabIndex = 3;
         this.tabBtn1.Text = StringDecoder.DecryptString(-580170089);
-        this.tabBtn1.AddStateChanged(new AjnEventHandler(tabBtn1_Click));
+        this.tabBtn1.AddStateChanged(new StateChangedEventHandler(tabBtn1_Click));
         // 
         // DimmerControl
         // 

@@ -10,9 +10,9 @@ public sealed partial class Fader : Fixture2, IStateSource, IColourStackSource, 
 {
 	private EventHandler dataReady;
 
-	private AmEventHandler stepListeners;
+	private PayloadEventHandler stepListeners;
 
-	private AmEventHandler levelListeners;
+	private PayloadEventHandler levelListeners;
 
 	private EventHandler outputChanged;
 
@@ -113,35 +113,35 @@ public sealed partial class Fader : Fixture2, IStateSource, IColourStackSource, 
 		}
 	}
 
-	public void AddStepListener(AmEventHandler listener)
+	public void AddStepListener(PayloadEventHandler listener)
 	{
 		lock (this)
 		{
-			stepListeners = (AmEventHandler)Delegate.Combine(stepListeners, listener);
+			stepListeners = (PayloadEventHandler)Delegate.Combine(stepListeners, listener);
 		}
 	}
 
-	public void RemoveStepListener(AmEventHandler listener)
+	public void RemoveStepListener(PayloadEventHandler listener)
 	{
 		lock (this)
 		{
-			stepListeners = (AmEventHandler)Delegate.Remove(stepListeners, listener);
+			stepListeners = (PayloadEventHandler)Delegate.Remove(stepListeners, listener);
 		}
 	}
 
-	public void AddLevelListener(AmEventHandler listener)
+	public void AddLevelListener(PayloadEventHandler listener)
 	{
 		lock (this)
 		{
-			levelListeners = (AmEventHandler)Delegate.Combine(levelListeners, listener);
+			levelListeners = (PayloadEventHandler)Delegate.Combine(levelListeners, listener);
 		}
 	}
 
-	public void RemoveLevelListener(AmEventHandler listener)
+	public void RemoveLevelListener(PayloadEventHandler listener)
 	{
 		lock (this)
 		{
-			levelListeners = (AmEventHandler)Delegate.Remove(levelListeners, listener);
+			levelListeners = (PayloadEventHandler)Delegate.Remove(levelListeners, listener);
 		}
 	}
 

@@ -473,7 +473,7 @@ public class FaderControl : UserControl
 		this.Meter.TabIndex = 1;
 		this.Meter.SetValue( 0F );
 		this.Meter.SetWheelDivisions( 20 );
-		this.Meter.AddValueChanged( new HkEventHandler( this.OnMeterValueChanged ) );
+		this.Meter.AddValueChanged( new ItemEventHandler2( this.OnMeterValueChanged ) );
 		this.Meter.AddMouseClicked( new System.Windows.Forms.MouseEventHandler( this.OnMeterMouseClicked ) );
 		// 
 		// FaderControl

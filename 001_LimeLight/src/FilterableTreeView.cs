@@ -61,10 +61,10 @@ internal sealed class FilterableTreeView : CheckableTreeView
         }
         if (AppController.ActiveProject() != null)
         {
-            AppController.ActiveProject().AddTimelineItemAdded(new AfoCallback(Manager_OnLLVariableSetAdd));
-            AppController.ActiveProject().AddTimelineItemRemoved(new AfoCallback(Manager_OnLLVariableSetRemove));
-            AppController.ActiveProject().AddTimelineItemReplaced(new AdlCallback(Manager_OnLLVariableRename));
-            AppController.ActiveProject().AddItemChanged(new AdlCallback(Manager_OnLLVariableRename));
+            AppController.ActiveProject().AddTimelineItemAdded(new CueSelectedCallback(Manager_OnLLVariableSetAdd));
+            AppController.ActiveProject().AddTimelineItemRemoved(new CueSelectedCallback(Manager_OnLLVariableSetRemove));
+            AppController.ActiveProject().AddTimelineItemReplaced(new FixturePairCallback(Manager_OnLLVariableRename));
+            AppController.ActiveProject().AddItemChanged(new FixturePairCallback(Manager_OnLLVariableRename));
         }
     }
 
@@ -78,10 +78,10 @@ internal sealed class FilterableTreeView : CheckableTreeView
     {
         if (AppController.ActiveProject() != null)
         {
-            AppController.ActiveProject().RemoveTimelineItemAdded(new AfoCallback(Manager_OnLLVariableSetAdd));
-            AppController.ActiveProject().RemoveTimelineItemRemoved(new AfoCallback(Manager_OnLLVariableSetRemove));
-            AppController.ActiveProject().RemoveTimelineItemReplaced(new AdlCallback(Manager_OnLLVariableRename));
-            AppController.ActiveProject().RemoveItemChanged(new AdlCallback(Manager_OnLLVariableRename));
+            AppController.ActiveProject().RemoveTimelineItemAdded(new CueSelectedCallback(Manager_OnLLVariableSetAdd));
+            AppController.ActiveProject().RemoveTimelineItemRemoved(new CueSelectedCallback(Manager_OnLLVariableSetRemove));
+            AppController.ActiveProject().RemoveTimelineItemReplaced(new FixturePairCallback(Manager_OnLLVariableRename));
+            AppController.ActiveProject().RemoveItemChanged(new FixturePairCallback(Manager_OnLLVariableRename));
         }
         base.Dispose(disposing);
     }

@@ -278,7 +278,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 									newSelector.selectedIndex = attributeGroup.GetChannelCount();
 									newSelector.GetFixtureList().AddCell(prop, prop.GetSize());
 									newSelector.AddModeChangedHandler(new EventHandler(this.amControl_LoadChannel));
-									newSelector.AddSelectionChanged(new AjnEventHandler(this.Cmm_FixtureSelection));
+									newSelector.AddSelectionChanged(new StateChangedEventHandler(this.Cmm_FixtureSelection));
 									lock (this.ccslck)
 									{
 										this.ccsBusy = true;
@@ -306,7 +306,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 									newMixer.fixture = fixture;
 									newMixer.SetChannel(prop.ResolveTarget().GetColourMix(), prop.ResolveTarget());
 									newMixer.GetFixtureList().AddCell(prop, prop.GetSize());
-									newMixer.AddModeChanged(new RxEventHandler(delegate (object sender, BoolChangedEventArgs e)
+									newMixer.AddModeChanged(new BoolChangedEventHandler(delegate (object sender, BoolChangedEventArgs e)
 									{
 										ColorMixerPanel mixer = (ColorMixerPanel)sender;
 										ChannelSlider slider = (ChannelSlider)mixer.GetFixtureList().GetItem(0);
@@ -327,7 +327,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 											picker.NotifyModeChanged();
 										}
 									}));
-									newMixer.AddSelectionChanged(new AjnEventHandler(this.Cmm_FixtureSelection));
+									newMixer.AddSelectionChanged(new StateChangedEventHandler(this.Cmm_FixtureSelection));
 									lock (this.ccslck)
 									{
 										this.ccsBusy = true;
@@ -366,7 +366,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 						// empty generic panel.
 						if (ctxCtl.GetFixtureList().GetCellCount() > 0)
 						{
-							ctxCtl.AddSelectionChanged(new AjnEventHandler(this.Cmm_FixtureSelection));
+							ctxCtl.AddSelectionChanged(new StateChangedEventHandler(this.Cmm_FixtureSelection));
 							lock (this.ccslck)
 							{
 								this.ccsBusy = true;

@@ -137,17 +137,17 @@ public class FixtureDefinition
 	/// <summary>
 	/// event raised when the fixtures folder cannot be found
 	/// </summary>
-	private event SpCallback onConfigDirectoryMissing;
+	private event StatusCallback onConfigDirectoryMissing;
 
 	/// <summary>
 	/// event raised when the images folder cannot be found
 	/// </summary>
-	private event SpCallback onImageDirectoryMissing;
+	private event StatusCallback onImageDirectoryMissing;
 
 	/// <summary>
 	/// event raised when the definition file cannot be found
 	/// </summary>
-	private event SpCallback onFileMissing;
+	private event StatusCallback onFileMissing;
 
 	#endregion
 
@@ -195,22 +195,22 @@ public class FixtureDefinition
 	#region EVENT METHODS
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddConfigDirectoryMissing(SpCallback l) { onConfigDirectoryMissing += l; }
+	public void AddConfigDirectoryMissing(StatusCallback l) { onConfigDirectoryMissing += l; }
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveConfigDirectoryMissing(SpCallback l) { onConfigDirectoryMissing -= l; }
+	public void RemoveConfigDirectoryMissing(StatusCallback l) { onConfigDirectoryMissing -= l; }
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddImageDirectoryMissing(SpCallback l) { onImageDirectoryMissing += l; }
+	public void AddImageDirectoryMissing(StatusCallback l) { onImageDirectoryMissing += l; }
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveImageDirectoryMissing(SpCallback l) { onImageDirectoryMissing -= l; }
+	public void RemoveImageDirectoryMissing(StatusCallback l) { onImageDirectoryMissing -= l; }
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddFileMissing(SpCallback l) { onFileMissing += l; }
+	public void AddFileMissing(StatusCallback l) { onFileMissing += l; }
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveFileMissing(SpCallback l) { onFileMissing -= l; }
+	public void RemoveFileMissing(StatusCallback l) { onFileMissing -= l; }
 
 	#endregion
 

@@ -75,7 +75,7 @@ public sealed class FixtureDisplayRenderer
 
 		//listen for changes in settings here
 		this.OnSettingsChanged(new FilterEventArgs(true, AccessLevel.llSettingAll));
-		SettingsStore.AddSourceZeroChanged(new NtCallback(this.OnSettingsChanged));
+		SettingsStore.AddSourceZeroChanged(new FilterCallback(this.OnSettingsChanged));
 	}
 
 	#region Render Processing

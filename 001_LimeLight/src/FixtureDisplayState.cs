@@ -117,8 +117,8 @@ public sealed class FixtureDisplayState : UserControl
 		this.RefreshFixtures();
 		this.CreateScrollBars();
 		this.UpdateCanvasBounds();
-		AppController.ActiveProject().AddFixtureAdded(new MhCallback(this.OnParameterChanged));
-		AppController.ActiveProject().AddFixtureRemoved(new MhCallback(this.OnParameterChanged));
+		AppController.ActiveProject().AddFixtureAdded(new FixtureCallback(this.OnParameterChanged));
+		AppController.ActiveProject().AddFixtureRemoved(new FixtureCallback(this.OnParameterChanged));
 	}
 	protected override void Dispose(bool b)
 	{
@@ -701,7 +701,7 @@ public sealed class FixtureDisplayState : UserControl
 		int num = c + 1;
 		b.Name = StringDecoder.DecryptString(-580127627) + num;
 		b.TabIndex = num;
-		b.GfxChanged += new MqEventHandler(this.OnFixtureGfxChanged);
+		b.GfxChanged += new PageEventHandler(this.OnFixtureGfxChanged);
 	}
 	/// <summary>
 	/// Copies each display's location back into its fixture.

@@ -47,7 +47,7 @@ public sealed class FixtureEditorForm2 : CustomFrameForm
 		batchButton.Visible = false;
 
 		LimeLight.FixtureWriter.FixtureInfoPanel infoPanel = new LimeLight.FixtureWriter.FixtureInfoPanel();
-		infoPanel.EmbeddedImageRequest += new JgEventHandler(OnEmbeddedImageRequest);
+		infoPanel.EmbeddedImageRequest += new ImageEventHandler2(OnEmbeddedImageRequest);
 		userControls.Add(infoPanel);
 		userControls.Add(new LimeLight.FixtureWriter.ChannelsPanel());
 		userControls.Add(new LimeLight.FixtureWriter.AttributesPanel());
@@ -613,7 +613,7 @@ public abstract class AttributeEditorBase
 {
 	#region Members
 
-	private GsEventHandler valueChanged;
+	private ValueChangedEventHandler valueChanged;
 	private EventHandler refreshRequested;
 	private volatile bool pending;
 	private Channel boundTarget;
@@ -651,13 +651,13 @@ public abstract class AttributeEditorBase
 	#region Events
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddValueChanged(GsEventHandler newHandler)
+	public void AddValueChanged(ValueChangedEventHandler newHandler)
 	{
 		valueChanged += newHandler;
 	}
 	
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveValueChanged(GsEventHandler newHandler)
+	public void RemoveValueChanged(ValueChangedEventHandler newHandler)
 	{
 		valueChanged -= newHandler;
 	}

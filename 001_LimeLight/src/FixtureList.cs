@@ -41,7 +41,7 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 		// Without an active project no frame handler is registered, and the index map stays
 		// unallocated.
 		if (AppController.ActiveProject() != null)
-			AppController.ActiveProject().AddChannelRemoved(new JvEventHandler(OnFrame));
+			AppController.ActiveProject().AddChannelRemoved(new FrameEventHandler(OnFrame));
 	}
 
 	public FixtureList(List<CueEntry> m_intensityArray, ColourStack[] m_colourStack)
@@ -99,7 +99,7 @@ public sealed class FixtureList : IEnumerable, IEnumerator
 	public void Disconnect()
 	{
 		if(AppController.ActiveProject() != null)
-			AppController.ActiveProject().RemoveChannelRemoved(new JvEventHandler(OnFrame));
+			AppController.ActiveProject().RemoveChannelRemoved(new FrameEventHandler(OnFrame));
 	}
 
 	/// <summary>

@@ -56,7 +56,7 @@ public sealed partial class FixturePageForm : CustomFrameForm
         // Subscribe before applying the stored value, so a change made elsewhere updates this
         // window. fixtureDisplay is still null here, so ApplyAutoPage only sets the button and
         // navigator.
-        SettingsStore.AddSourceTwoChanged(new NtCallback(OnSettingChanged));
+        SettingsStore.AddSourceTwoChanged(new FilterCallback(OnSettingChanged));
         // Defaults to true when nothing is stored yet.
         ApplyAutoPage(SettingsStore.GetBool(StringDecoder.DecryptString(-580127971), true, StoreScope.Show));
     }

@@ -20,7 +20,7 @@ public sealed partial class HotKeyBinding : IComparable
     /// </summary>
     public HotKeyBinding(bool _easy)
     {
-        AppController.ActiveProject().AddItemChanged(new AdlCallback((FixturePairEventArgs change) =>
+        AppController.ActiveProject().AddItemChanged(new FixturePairCallback((FixturePairEventArgs change) =>
         {
             if (this.parameters == null)
                 return;
@@ -50,7 +50,7 @@ public sealed partial class HotKeyBinding : IComparable
     public HotKeyBinding(XmlNode _node)
     {
         this.ReadXml( _node);
-        AppController.ActiveProject().AddItemChanged(new AdlCallback((FixturePairEventArgs change) =>
+        AppController.ActiveProject().AddItemChanged(new FixturePairCallback((FixturePairEventArgs change) =>
         {
             if (this.parameters == null)
                 return;

@@ -16,11 +16,11 @@ public partial class ImageGridView : DataGridView {
 	/// <summary>
 	/// Event that gets triggered when a dragged item has been added to a cue or cue list.
 	/// </summary>
-	private DpEventHandler itemDropped;
+	private ObjectIndexEventHandler itemDropped;
 	/// <summary>
 	/// Event that gets triggered when the row headers need to know which image to draw.
 	/// </summary>
-	private HoEventHandler requestImage;
+	private ImageEventHandler requestImage;
 	/// <summary>
 	/// Event that gets triggered when the selection has changed.
 	/// </summary>
@@ -110,40 +110,40 @@ public partial class ImageGridView : DataGridView {
 	}
 	
 	/// <summary>
-	/// Allows an outside object to add a DpEventHandler to listen to the item dropped event.
+	/// Allows an outside object to add a ObjectIndexEventHandler to listen to the item dropped event.
 	/// </summary>
-	/// <param name="h">The DpEventHandler to be added to the event list.</param>
-	public void AddItemDroppedHandler(DpEventHandler h) {
+	/// <param name="h">The ObjectIndexEventHandler to be added to the event list.</param>
+	public void AddItemDroppedHandler(ObjectIndexEventHandler h) {
 		lock (this) {
 				this.itemDropped += h;
 		}
 	}
 
 	/// <summary>
-	/// Allows an outside object to remove a DpEventHandler to listen to the item dropped event.
+	/// Allows an outside object to remove a ObjectIndexEventHandler to listen to the item dropped event.
 	/// </summary>
-	/// <param name="h">The DpEventHandler to be removed to the event list.</param>
-	public void RemoveItemDroppedHandler(DpEventHandler h) {
+	/// <param name="h">The ObjectIndexEventHandler to be removed to the event list.</param>
+	public void RemoveItemDroppedHandler(ObjectIndexEventHandler h) {
 		lock (this) {
 			this.itemDropped -= h;
 		}
 	}
 	
 	/// <summary>
-	/// Allows an outside object to add a HoEventHandler to listen to the image request event.
+	/// Allows an outside object to add a ImageEventHandler to listen to the image request event.
 	/// </summary>
-	/// <param name="h">The HoEventHandler to be added to the event list.</param>
-	public void AddImageRequestHandler(HoEventHandler h) {
+	/// <param name="h">The ImageEventHandler to be added to the event list.</param>
+	public void AddImageRequestHandler(ImageEventHandler h) {
 		lock (this) {
 			this.requestImage += h;
 		}
 	}
 
 	/// <summary>
-	/// Allows an outside object to remove a HoEventHandler to listen to the image request event.
+	/// Allows an outside object to remove a ImageEventHandler to listen to the image request event.
 	/// </summary>
-	/// <param name="h">The HoEventHandler to be removed to the event list.</param>
-	public void RemoveImageRequestHandler(HoEventHandler h) {
+	/// <param name="h">The ImageEventHandler to be removed to the event list.</param>
+	public void RemoveImageRequestHandler(ImageEventHandler h) {
 		lock (this) {
 			this.requestImage -= h;
 		}

@@ -199,7 +199,7 @@ public sealed class ColorPickerDialog : CustomFrameForm
 
 sealed class ColorPaletteControl : Control
 {
-	private KyEventHandler OnLEDColor;
+	private ColourChangedEventHandler OnLEDColor;
 	private int startX = 0;
 	private int startY = 0;
 
@@ -225,13 +225,13 @@ sealed class ColorPaletteControl : Control
 	/// handler.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddColorChanged(KyEventHandler pHandler)
+	public void AddColorChanged(ColourChangedEventHandler pHandler)
 	{
 		OnLEDColor += pHandler;
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveColorChanged(KyEventHandler pHandler)
+	public void RemoveColorChanged(ColourChangedEventHandler pHandler)
 	{
 		OnLEDColor -= pHandler;
 	}

@@ -156,12 +156,12 @@ public sealed class LevelManagerForm : CustomFrameForm
 		foreach(FixtureSetting u in update_state.GetAllLevels(false))
 		{
 			Row_To_Add = new SwitchBarControl(new NameWrapper(u));
-			Row_To_Add.AddStateChanged(new ZvCallback(delegate(StateEventArgs2 s)
+			Row_To_Add.AddStateChanged(new StateCallback2(delegate(StateEventArgs2 s)
 			{
 				// Switching a row only marks its level; removal happens when the form closes.
 			}));
-			Row_To_Add.AddLeftBoxClicked(new ZvCallback(On_Double_Click_To_Edit));
-			Row_To_Add.AddRightBoxClicked(new ZvCallback(delegate(StateEventArgs2 s)
+			Row_To_Add.AddLeftBoxClicked(new StateCallback2(On_Double_Click_To_Edit));
+			Row_To_Add.AddRightBoxClicked(new StateCallback2(delegate(StateEventArgs2 s)
 			{
 				SizeInputForm sizeform = new SizeInputForm(s.State);
 				sizeform.SetParentForm(FormManager.GetMainWindow());

@@ -11,12 +11,12 @@ using System.Windows.Forms;
 public sealed class LockControlForm : CustomFrameForm
 {
 	private ImageToggleButton btnLock;
-	private NtCallback settingChanged;
+	private FilterCallback settingChanged;
 
 	public LockControlForm()
 	{
 		InitializeComponent();
-		settingChanged = new NtCallback(OnSettingChanged);
+		settingChanged = new FilterCallback(OnSettingChanged);
 		SettingsStore.AddSourceZeroChanged(settingChanged);
 		ShowLocked(IsLocked());
 	}

@@ -35,7 +35,7 @@ public sealed class MainForm3 : ControlSurfaceBase {
 
     LoadAppearance();
 
-    SettingsStore.AddSettingChanged(new NtCallback(OnSettingChanged));
+    SettingsStore.AddSettingChanged(new FilterCallback(OnSettingChanged));
 
     // Sizes the client area for four columns and five rows of large buttons with 6-pixel gaps,
     // plus the tool panel on the left. This fixes the initial 4x5 grid of twenty tracks.

@@ -241,7 +241,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 		// Event Handlers
 		AppController.LogMessage(LogDetail.Fine, this, StringDecoder.DecryptString(-580138035));
 
-		SettingsStore.AddSourceZeroChanged(new NtCallback(delegate(FilterEventArgs e)
+		SettingsStore.AddSourceZeroChanged(new FilterCallback(delegate(FilterEventArgs e)
 		{
 			if (e.Matches(StringDecoder.DecryptString(-580132188)))
 			{
@@ -672,7 +672,7 @@ public sealed partial class MainForm4 : CustomFrameForm
 		{
 			requestUpdate();
 		}));
-		AppController.Show.AddProcessedHandler(new AgpEventHandler(UpdateSpectrum));
+		AppController.Show.AddProcessedHandler(new TimestampEventHandler(UpdateSpectrum));
 
 		setShowLoaded(AppController.ActiveProject().GetCueList(0d) != null);
 

@@ -397,7 +397,7 @@ public class ManagedPageForm : CustomFrameForm
 		this.__PageSelector.SetSelectedItem(null);
 		this.__PageSelector.Size = new System.Drawing.Size(264, 23);
 		this.__PageSelector.TabIndex = 1;
-		this.__PageSelector.AddItemSelectedEventHandler(new SeEventHandler((object sender, SelectionEventArgs2 e) => {
+		this.__PageSelector.AddItemSelectedEventHandler(new SelectionEventHandler2((object sender, SelectionEventArgs2 e) => {
 			if (__PageSelector.GetSelectedItem() != null && e.Selection == 0)
 				SetDocument(__PageSelector.GetSelectedItem());
 			if (GetDocument() != null)
@@ -503,7 +503,7 @@ public class ManagedPageForm : CustomFrameForm
 		this.PageGrid.TabIndex = 12;
 		this.PageGrid.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.__PageGrid_CellDoubleClick);
 		this.PageGrid.AddDragDropHandler(new System.Windows.Forms.DragEventHandler(this.__PageGrid_DragDrop));
-		this.PageGrid.AddItemDroppedHandler(new DpEventHandler((object sender, ObjectIndexEventArgs e) => { Dirty = true; }));
+		this.PageGrid.AddItemDroppedHandler(new ObjectIndexEventHandler((object sender, ObjectIndexEventArgs e) => { Dirty = true; }));
 		this.PageGrid.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.__PageGrid_DataBindingComplete);
 		this.PageGrid.RowHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler((object sender, DataGridViewCellMouseEventArgs e) => { OnRowHeaderClicked(e.RowIndex); });
 		this.PageGrid.ColumnAdded += new System.Windows.Forms.DataGridViewColumnEventHandler((object sender, DataGridViewColumnEventArgs e) => {e.Column.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;});

@@ -36,9 +36,9 @@ public sealed class ModeSelector : ChannelPanelControl
 	{
 		initialized = true;
 		SetupComponent();
-		terrain.AddStateChanged(new AjnEventHandler(OnTerrainChanged));
+		terrain.AddStateChanged(new StateChangedEventHandler(OnTerrainChanged));
 
-		fixtureList.AddSelectionChanged(new AcsEventHandler(delegate(object sender, ChangeEventArgs args)
+		fixtureList.AddSelectionChanged(new ChangeEventHandler(delegate(object sender, ChangeEventArgs args)
 		{
 			// While interception is enabled, the panel follows the active view's lock mode. While
 			// it is disabled, only the stored mode is cleared to None; the buttons and images keep
@@ -62,7 +62,7 @@ public sealed class ModeSelector : ChannelPanelControl
 			}
 		}
 		));
-		SettingsStore.AddSourceOneChanged(new NtCallback(onPluginOptionsChange));
+		SettingsStore.AddSourceOneChanged(new FilterCallback(onPluginOptionsChange));
 		// The stored flag is inverted: a true setting turns interception off. The default of true
 		// means interception starts disabled when nothing is stored.
 		ToolSelectInterceptEnable = ! SettingsStore.GetBool(StringDecoder.DecryptString(-580177016), true, StoreScope.User);
@@ -92,7 +92,7 @@ public sealed class ModeSelector : ChannelPanelControl
 
 	public void SubscribeSettings()
 	{
-		SettingsStore.RemoveSourceOneChanged(new NtCallback(onPluginOptionsChange));
+		SettingsStore.RemoveSourceOneChanged(new FilterCallback(onPluginOptionsChange));
 	}
 
 	/// <summary>

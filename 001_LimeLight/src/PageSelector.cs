@@ -9,7 +9,7 @@ using System.Runtime.CompilerServices;
 public sealed class PageSelector : OwnerDrawComboBox
 {
 	#region properties
-	SeEventHandler _itemSelectedEventHandler;
+	SelectionEventHandler2 _itemSelectedEventHandler;
 	ArrayList _searchDirectories;
 	Fixture2 _selectedItem;
 	Type _type;
@@ -28,13 +28,13 @@ public sealed class PageSelector : OwnerDrawComboBox
 	#region events
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddItemSelectedEventHandler(SeEventHandler itemSelectedEventHandler) 
+	public void AddItemSelectedEventHandler(SelectionEventHandler2 itemSelectedEventHandler) 
 	{
 		this._itemSelectedEventHandler += itemSelectedEventHandler;
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveItemSelectedEventHandler(SeEventHandler itemSelectedEventHandler) 
+	public void RemoveItemSelectedEventHandler(SelectionEventHandler2 itemSelectedEventHandler) 
 	{
 		this._itemSelectedEventHandler -= itemSelectedEventHandler;
 	}

@@ -12,10 +12,10 @@ public sealed class PlaybackTrack
 {
 	#region Variables
 	#region Events
-	private UnEventHandler _onStarted;
-	private UnEventHandler _onFadeFinished;
-	private UnEventHandler _onHoldFinished;
-	private UnEventHandler _onDataReady;
+	private TrackEventHandler _onStarted;
+	private TrackEventHandler _onFadeFinished;
+	private TrackEventHandler _onHoldFinished;
+	private TrackEventHandler _onDataReady;
 	#endregion
 	private bool _suspended;
 	private long _fadeCount;
@@ -71,31 +71,31 @@ public sealed class PlaybackTrack
 
 	#region Events
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddHandlerOnStarted(UnEventHandler value)
+	public void AddHandlerOnStarted(TrackEventHandler value)
 	{ _onStarted += value; }
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveHandlerOnStarted(UnEventHandler value)
+	public void RemoveHandlerOnStarted(TrackEventHandler value)
 	{ _onStarted -= value; }
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddHandlerFadeFinished(UnEventHandler value)
+	public void AddHandlerFadeFinished(TrackEventHandler value)
 	{ _onFadeFinished += value; }
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveHandlerFadeFinished(UnEventHandler value)
+	public void RemoveHandlerFadeFinished(TrackEventHandler value)
 	{ _onFadeFinished -= value; }
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddHandlerHoldFinished(UnEventHandler value)
+	public void AddHandlerHoldFinished(TrackEventHandler value)
 	{ _onHoldFinished += value; }
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveHandlerHoldFinished(UnEventHandler value)
+	public void RemoveHandlerHoldFinished(TrackEventHandler value)
 	{ _onHoldFinished -= value; }
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddDataReadyHandler(UnEventHandler value)
+	public void AddDataReadyHandler(TrackEventHandler value)
 	{ _onDataReady += value; }
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveDataReadyHandler(UnEventHandler value)
+	public void RemoveDataReadyHandler(TrackEventHandler value)
 	{ _onDataReady -= value; }
 
 	public void RaiseStarted()

@@ -41,7 +41,7 @@ public sealed class PlotForm : CustomFrameForm
 
 		// Data-change notices only set a flag while the timer runs, so bursts of changes cost one
 		// grid refresh per tick.
-		AppController.Show.AddProcessedHandler(new AgpEventHandler(RefreshData_CmnSeq));
+		AppController.Show.AddProcessedHandler(new TimestampEventHandler(RefreshData_CmnSeq));
 
 		RefreshConfig_AppConfig();
 	}

@@ -297,7 +297,7 @@ public sealed class PulseSequenceForm : ControlSurfaceBase
                     "ms",
                     1,
                     location,
-                    new JnEventHandler(RewardChartForm_onParamChanged));
+                    new ChannelLevelEventHandler(RewardChartForm_onParamChanged));
             }
             else
             {

@@ -7,42 +7,42 @@ using System;
 public static class SettingsStore
 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public static void AddSettingChanged(NtCallback handler)
+    public static void AddSettingChanged(FilterCallback handler)
     {
         mValueChanged += handler;
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public static void RemoveSettingChanged(NtCallback handler)
+    public static void RemoveSettingChanged(FilterCallback handler)
     {
         mValueChanged -= handler;
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public static void AddSourceZeroChanged(NtCallback handler)
+    public static void AddSourceZeroChanged(FilterCallback handler)
     {
         mMemoryChanged += handler;
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public static void RemoveSourceZeroChanged(NtCallback handler)
+    public static void RemoveSourceZeroChanged(FilterCallback handler)
     {
         mMemoryChanged -= handler;
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public static void AddSourceOneChanged(NtCallback handler)
+    public static void AddSourceOneChanged(FilterCallback handler)
     {
         mRegistryChanged += handler;
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public static void RemoveSourceOneChanged(NtCallback handler)
+    public static void RemoveSourceOneChanged(FilterCallback handler)
     {
         mRegistryChanged -= handler;
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public static void AddSourceTwoChanged(NtCallback handler)
+    public static void AddSourceTwoChanged(FilterCallback handler)
     {
         mSourceTwoChanged += handler;
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public static void RemoveSourceTwoChanged(NtCallback handler)
+    public static void RemoveSourceTwoChanged(FilterCallback handler)
     {
         mSourceTwoChanged -= handler;
     }
@@ -312,10 +312,10 @@ public static class SettingsStore
         }
     }
 
-    private static NtCallback mValueChanged;
-    private static NtCallback mMemoryChanged;
-    private static NtCallback mRegistryChanged;
-    private static NtCallback mSourceTwoChanged;
+    private static FilterCallback mValueChanged;
+    private static FilterCallback mMemoryChanged;
+    private static FilterCallback mRegistryChanged;
+    private static FilterCallback mSourceTwoChanged;
     /// <summary>
     /// Holds NamedValue objects ordered by name. BinarySearch is given a string, so comparing a
     /// record with a name has to work.

@@ -18,9 +18,9 @@ public struct VersionInfo2
 	public int Flags;
 }
 
-public delegate void DpEventHandler(object sender, ObjectIndexEventArgs e);
+public delegate void ObjectIndexEventHandler(object sender, ObjectIndexEventArgs e);
 
-public delegate void NtCallback(FilterEventArgs args);
+public delegate void FilterCallback(FilterEventArgs args);
 
 public interface IDataBlock
 {
@@ -29,11 +29,11 @@ public interface IDataBlock
 	MessageKind GetHeader();
 }
 
-public delegate void JnEventHandler(object sender, ChannelLevelEventArgs e);
+public delegate void ChannelLevelEventHandler(object sender, ChannelLevelEventArgs e);
 
-public delegate void AjnEventHandler(object sender, StateChangedEventArgs e);
+public delegate void StateChangedEventHandler(object sender, StateChangedEventArgs e);
 
-public delegate void HkEventHandler(object sender, ItemEventArgs2 e);
+public delegate void ItemEventHandler2(object sender, ItemEventArgs2 e);
 
 public interface IFixtureList
 {
@@ -93,7 +93,7 @@ internal unsafe struct PackedCell
 	public fixed byte Bytes[4];
 }
 
-public delegate void AgpEventHandler(object sender, TimestampEventArgs e);
+public delegate void TimestampEventHandler(object sender, TimestampEventArgs e);
 
 public interface IChannelSettings
 {
@@ -125,7 +125,7 @@ internal interface ILevelSource
 	int LevelCount { get; }
 }
 
-public delegate void AcsEventHandler(object sender, ChangeEventArgs e);
+public delegate void ChangeEventHandler(object sender, ChangeEventArgs e);
 
 /// <summary>
 /// Buffer is an unmanaged pointer; whatever it points to must stay valid while the struct is in
@@ -151,7 +151,7 @@ public struct TypeBinding
 	public StoreScope Target;
 }
 
-public delegate void GsEventHandler(object sender, ValueChangedEventArgs e);
+public delegate void ValueChangedEventHandler(object sender, ValueChangedEventArgs e);
 
 public interface IValueProvider
 {
@@ -183,9 +183,9 @@ internal unsafe struct PackedSlot
 	public fixed byte Overlay[4];
 }
 
-public delegate void AdlCallback(FixturePairEventArgs args);
+public delegate void FixturePairCallback(FixturePairEventArgs args);
 
-public delegate void LfEventHandler(object sender, ControlChangedEventArgs e);
+public delegate void ControlChangedEventHandler(object sender, ControlChangedEventArgs e);
 
 public delegate void AbkNotifier(StringRecord record);
 
@@ -203,7 +203,7 @@ public interface IDisplaySettings
 	Size GetBounds();
 }
 
-public delegate void ZvCallback(StateEventArgs2 args);
+public delegate void StateCallback2(StateEventArgs2 args);
 
 internal interface IStateSource
 {
@@ -220,7 +220,7 @@ public interface IToggleable
 	void Stop();
 }
 
-public delegate void AfoCallback(CueSelectedEventArgs args);
+public delegate void CueSelectedCallback(CueSelectedEventArgs args);
 
 /// <summary>
 /// Pack 1 with Payload at offset 1 leaves the uint unaligned, so the struct takes 5 bytes.
@@ -234,9 +234,9 @@ public struct TaggedValue
 	public uint Payload;
 }
 
-public delegate void SpCallback(StatusEventArgs args);
+public delegate void StatusCallback(StatusEventArgs args);
 
-public delegate void AhnEventHandler(object sender, SelectionEventArgs e);
+public delegate void SelectionEventHandler(object sender, SelectionEventArgs e);
 
 public struct NamedCount
 {
@@ -259,9 +259,9 @@ public unsafe struct PackedRecord
 	public fixed byte TailField[34];
 }
 
-public delegate void WpEventHandler(object sender, SelectionEventArgs3 e);
+public delegate void SelectionEventHandler3(object sender, SelectionEventArgs3 e);
 
-public delegate void MhCallback(FixtureEventArgs args);
+public delegate void FixtureCallback(FixtureEventArgs args);
 
 internal interface IColourStackSource
 {
@@ -275,7 +275,7 @@ internal interface IFixtureLookup
 	int GetFixtureCount();
 }
 
-public delegate void RxEventHandler(object sender, BoolChangedEventArgs e);
+public delegate void BoolChangedEventHandler(object sender, BoolChangedEventArgs e);
 
 public interface IDataTableManager
 {
@@ -290,7 +290,7 @@ public interface IDataTableManager
 
 public delegate void EventArgsHandler(object sender, EventArgs e);
 
-public delegate void HrEventHandler(object sender, LevelChangedEventArgs2 e);
+public delegate void LevelChangedEventHandler2(object sender, LevelChangedEventArgs2 e);
 
 public delegate void AbzEventHandler(object sender, ObjectIndexEventArgs e);
 
@@ -357,7 +357,7 @@ public struct ExtendedInfo
 
 public delegate void FloatCallback(float value);
 
-public delegate void UnEventHandler(object sender, TrackEventArgs e);
+public delegate void TrackEventHandler(object sender, TrackEventArgs e);
 
 public struct GroupBinding
 {
@@ -365,9 +365,9 @@ public struct GroupBinding
 	public LimeLight.LLDataStructure.fixtureGroup Group;
 }
 
-public delegate void AmEventHandler(object sender, PayloadEventArgs e);
+public delegate void PayloadEventHandler(object sender, PayloadEventArgs e);
 
-public delegate void KbEventHandler(object sender, ItemChangedEventArgs2 e);
+public delegate void ItemChangedEventHandler2(object sender, ItemChangedEventArgs2 e);
 
 public delegate void BoolCallback(bool value);
 
@@ -387,7 +387,7 @@ public struct PointAnchor
 	public IntPtr Handle;
 }
 
-public delegate void KyEventHandler(object sender, ColourChangedEventArgs e);
+public delegate void ColourChangedEventHandler(object sender, ColourChangedEventArgs e);
 
 internal struct NativeWindowInfo
 {
@@ -400,7 +400,7 @@ internal struct NativeWindowInfo
 	public uint Flags;
 }
 
-public delegate void HiEventHandler(object sender, CoordinateEventArgs e);
+public delegate void CoordinateEventHandler(object sender, CoordinateEventArgs e);
 
 internal struct NamedIndex
 {
@@ -423,7 +423,7 @@ internal interface ISlotHandler
 	void Attach(ItemBinder.CellState state);
 }
 
-public delegate void JvEventHandler(object sender, FrameEventArgs e);
+public delegate void FrameEventHandler(object sender, FrameEventArgs e);
 
 public struct ItemGroup2
 {
@@ -485,7 +485,7 @@ public interface INamed
 
 public delegate void AbkListener(StringRecord record);
 
-public delegate void QnEventHandler(object sender, BoundsEventArgs e);
+public delegate void BoundsEventHandler(object sender, BoundsEventArgs e);
 
 public struct FloatQuad
 {
@@ -504,7 +504,7 @@ public interface IAttributeSource
 
 public delegate void ZjEventHandler(object sender, KeyArgs e);
 
-public delegate void MqEventHandler(object sender, PageEventArgs e);
+public delegate void PageEventHandler(object sender, PageEventArgs e);
 
 public interface IFreshCopyable
 {
@@ -525,13 +525,13 @@ public struct StringRecord
 	public long Size;
 }
 
-public delegate void HoEventHandler(object sender, ImageEventArgs e);
+public delegate void ImageEventHandler(object sender, ImageEventArgs e);
 
 internal interface ISlotReferencer
 {
 	void UpdateSlotReferences();
 }
 
-public delegate void SeEventHandler(object sender, SelectionEventArgs2 e);
+public delegate void SelectionEventHandler2(object sender, SelectionEventArgs2 e);
 
-public delegate void JgEventHandler(object sender, ImageEventArgs2 e);
+public delegate void ImageEventHandler2(object sender, ImageEventArgs2 e);

@@ -11,7 +11,7 @@ public sealed partial class ShowController
 
     private EventHandler _AnyChanged;
     private EventHandler _LevelsChanged;
-    private AgpEventHandler _Processed;
+    private TimestampEventHandler _Processed;
     private EventHandler _StateReset;
     private LimeLight.LLDataStructure.StaticState _PendingState;
     private IFixtureList _PendingList;
@@ -27,7 +27,7 @@ public sealed partial class ShowController
     private ArrayList _RunningCueIds;
     private ArrayList _ActiveFaders;
     private ArrayList _LockedItems;
-    private AmEventHandler _StepListener;
+    private PayloadEventHandler _StepListener;
     private ThreadWorker _OutputWorker;
     public TimedItemList TimedItems;
     private int _RefreshControlTimeout = 25;
@@ -66,7 +66,7 @@ public sealed partial class ShowController
         // Runs on every fader step. While the fader level is above 0, the fader is added to the
         // live cue once, guarded by isRegistered. When the level falls to 0 or below, it is
         // removed.
-        _StepListener = new AmEventHandler((object sender, PayloadEventArgs args) =>
+        _StepListener = new PayloadEventHandler((object sender, PayloadEventArgs args) =>
         {
             Fader fader = (Fader)sender;
             if (fader.GetCurrentLevel() > 0f)
@@ -119,13 +119,13 @@ public sealed partial class ShowController
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddProcessedHandler(AgpEventHandler handler)
+    public void AddProcessedHandler(TimestampEventHandler handler)
     {
         _Processed += handler;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveProcessedHandler(AgpEventHandler handler)
+    public void RemoveProcessedHandler(TimestampEventHandler handler)
     {
         _Processed -= handler;
     }

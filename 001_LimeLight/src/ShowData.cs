@@ -78,15 +78,15 @@ public sealed partial class ShowData
     private EventHandler groupsChanged;
     private EventHandler playStarted;
     private EventHandler playStopped;
-    private AfoCallback timelineItemAdded;
-    private AfoCallback timelineItemRemoved;
-    private AdlCallback timelineItemReplaced;
-    private AdlCallback itemChanged;
-    private MhCallback fixtureAdded;
-    private MhCallback fixtureRemoved;
-    private MhCallback fixtureModified;
-    private JvEventHandler channelRemoved;
-    private SpCallback fileRequested;
+    private CueSelectedCallback timelineItemAdded;
+    private CueSelectedCallback timelineItemRemoved;
+    private FixturePairCallback timelineItemReplaced;
+    private FixturePairCallback itemChanged;
+    private FixtureCallback fixtureAdded;
+    private FixtureCallback fixtureRemoved;
+    private FixtureCallback fixtureModified;
+    private FrameEventHandler channelRemoved;
+    private StatusCallback fileRequested;
     private ArrayList groupSearchResults = new ArrayList();
     private bool autoUpdate = true;
     private int totalUniverseCount;
@@ -167,7 +167,7 @@ public sealed partial class ShowData
         ResetAllLevels();
 
         RootGroup = new LimeLight.LLDataStructure.fixtureGroup(0.0, "Global fixture group"); //This is the static fixture group
-        SettingsStore.AddSourceTwoChanged(new NtCallback(OnSettingsFilterChanged));
+        SettingsStore.AddSourceTwoChanged(new FilterCallback(OnSettingsFilterChanged));
 
         IdNamePair stateControl = new IdNamePair("Global Mixer State");
         // Key 0 is taken by this global mixer layout. LoadFile skips loaded layouts with id 0, so
@@ -239,109 +239,109 @@ public sealed partial class ShowData
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddTimelineItemAdded(AfoCallback b)
+    public void AddTimelineItemAdded(CueSelectedCallback b)
     {
         timelineItemAdded += b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveTimelineItemAdded(AfoCallback b)
+    public void RemoveTimelineItemAdded(CueSelectedCallback b)
     {
         timelineItemAdded -= b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddTimelineItemRemoved(AfoCallback b)
+    public void AddTimelineItemRemoved(CueSelectedCallback b)
     {
         timelineItemRemoved += b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveTimelineItemRemoved(AfoCallback b)
+    public void RemoveTimelineItemRemoved(CueSelectedCallback b)
     {
         timelineItemRemoved -= b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddTimelineItemReplaced(AdlCallback b)
+    public void AddTimelineItemReplaced(FixturePairCallback b)
     {
         timelineItemReplaced += b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveTimelineItemReplaced(AdlCallback b)
+    public void RemoveTimelineItemReplaced(FixturePairCallback b)
     {
         timelineItemReplaced -= b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddItemChanged(AdlCallback b)
+    public void AddItemChanged(FixturePairCallback b)
     {
         itemChanged += b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveItemChanged(AdlCallback b)
+    public void RemoveItemChanged(FixturePairCallback b)
     {
         itemChanged -= b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddFixtureAdded(MhCallback b)
+    public void AddFixtureAdded(FixtureCallback b)
     {
         fixtureAdded += b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveFixtureAdded(MhCallback b)
+    public void RemoveFixtureAdded(FixtureCallback b)
     {
         fixtureAdded -= b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddFixtureRemoved(MhCallback b)
+    public void AddFixtureRemoved(FixtureCallback b)
     {
         fixtureRemoved += b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveFixtureRemoved(MhCallback b)
+    public void RemoveFixtureRemoved(FixtureCallback b)
     {
         fixtureRemoved -= b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddFixtureModified(MhCallback b)
+    public void AddFixtureModified(FixtureCallback b)
     {
         fixtureModified += b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveFixtureModified(MhCallback b)
+    public void RemoveFixtureModified(FixtureCallback b)
     {
         fixtureModified -= b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddChannelRemoved(JvEventHandler b)
+    public void AddChannelRemoved(FrameEventHandler b)
     {
         channelRemoved += b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveChannelRemoved(JvEventHandler b)
+    public void RemoveChannelRemoved(FrameEventHandler b)
     {
         channelRemoved -= b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddFileRequested(SpCallback b)
+    public void AddFileRequested(StatusCallback b)
     {
         fileRequested += b;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveFileRequested(SpCallback b)
+    public void RemoveFileRequested(StatusCallback b)
     {
         fileRequested -= b;
     }
@@ -994,9 +994,9 @@ public sealed partial class ShowData
 
         // Create a new document
         FixtureDefinition newDoc = new FixtureDefinition();
-        newDoc.AddConfigDirectoryMissing(new SpCallback(OnFileRequested));
-        newDoc.AddFileMissing(new SpCallback(OnFileRequested));
-        newDoc.AddImageDirectoryMissing(new SpCallback(OnFileRequested));
+        newDoc.AddConfigDirectoryMissing(new StatusCallback(OnFileRequested));
+        newDoc.AddFileMissing(new StatusCallback(OnFileRequested));
+        newDoc.AddImageDirectoryMissing(new StatusCallback(OnFileRequested));
         newDoc.SetFilePaths(forType, rootNode);
         fixtureDefinitions.Add(newDoc);
         return newDoc;
@@ -2729,7 +2729,7 @@ public sealed partial class ShowData
     private void LoadSettings(XmlNode node)
     {
         SettingsStore.LoadFromXml(node, StoreScope.Setup);
-        SettingsStore.AddSourceTwoChanged(new NtCallback(OnSettingsFilterChanged));
+        SettingsStore.AddSourceTwoChanged(new FilterCallback(OnSettingsFilterChanged));
     }
 
     //Saves the settings

@@ -42,7 +42,7 @@ public partial class StateButton : StateIndicator
 	private StateButton.ColorScheme theme;
 	private Size imageSize = Size.Empty;
 	private Color accentColor;
-	private AjnEventHandler stateChanged;
+	private StateChangedEventHandler stateChanged;
 
 	public StateButton()
 	{
@@ -56,7 +56,7 @@ public partial class StateButton : StateIndicator
 		this.RefreshState();
 	}
 
-	public void AddStateChanged(AjnEventHandler handler)
+	public void AddStateChanged(StateChangedEventHandler handler)
 	{
 		lock (this)
 		{
@@ -170,7 +170,7 @@ public partial class StateButton : StateIndicator
 				next = value > this.stateCount ? FixtureAttribApplier.BindingTarget.Off : (FixtureAttribApplier.BindingTarget)value;
 			}
 			this.SetState(next);
-			AjnEventHandler handler = this.stateChanged;
+			StateChangedEventHandler handler = this.stateChanged;
 			if (handler != null)
 			{
 				handler(this, new StateChangedEventArgs(next != FixtureAttribApplier.BindingTarget.Off, next));

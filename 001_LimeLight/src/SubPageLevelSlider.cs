@@ -100,7 +100,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 		this.UpButton.AddClickHandler(new EventHandler(this.OnUpButtonClick));
 		this.DownButton.AddChangedHandler(new EventHandler(this.OnDownButtonToggled));
 		this.OnSettingsChanged(new FilterEventArgs(true, AccessLevel.llSettingAll));
-		SettingsStore.AddSourceOneChanged(new NtCallback(this.OnSettingsChanged));
+		SettingsStore.AddSourceOneChanged(new FilterCallback(this.OnSettingsChanged));
 		this.Reset();
 	}
 	private void OnSettingsChanged(FilterEventArgs args)
@@ -116,7 +116,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 	/// </summary>
 	public void SubscribeDisplayMode()
 	{
-		SettingsStore.RemoveSourceOneChanged(new NtCallback(this.OnSettingsChanged));
+		SettingsStore.RemoveSourceOneChanged(new FilterCallback(this.OnSettingsChanged));
 	}
 	public Fader GetSource()
 	{
@@ -352,7 +352,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 		// previous fader would keep driving this strip after a rebind.
 		if (this.fader != null)
 		{
-			this.fader.RemoveLevelListener(new AmEventHandler(this.OnLevelChanged));
+			this.fader.RemoveLevelListener(new PayloadEventHandler(this.OnLevelChanged));
 			this.fader.RemoveOutputChanged(new EventHandler(this.OnOutputChanged));
 			this.fader.RemoveFlagChanged(new EventHandler(this.OnFlagChanged));
 			this.Meter.SetIndicatorVisible(false);
@@ -393,7 +393,7 @@ public sealed partial class SubPageLevelSlider : FaderControl, IChannelControl
 				}));
 			}
 			this.SetPageTitle(this.fader.GetSource().GetDisplayName());
-			this.fader.AddLevelListener(new AmEventHandler(this.OnLevelChanged));
+			this.fader.AddLevelListener(new PayloadEventHandler(this.OnLevelChanged));
 			this.fader.AddOutputChanged(new EventHandler(this.OnOutputChanged));
 			this.fader.AddFlagChanged(new EventHandler(this.OnFlagChanged));
 			this.SetLevel(this.fader.GetCurrentLevel());

@@ -16,17 +16,17 @@ public sealed class SwitchBarControl : TreeGridRow
 	/// <summary>
 	/// The state changed listeners.
 	/// </summary>
-	private ZvCallback mStateChanged;
+	private StateCallback2 mStateChanged;
 
 	/// <summary>
 	/// The event to raise when the left box is clicked.
 	/// </summary>
-	private ZvCallback mLeftBoxClicked;
+	private StateCallback2 mLeftBoxClicked;
 
 	/// <summary>
 	/// The event to raise when the right box is clicked.
 	/// </summary>
-	private ZvCallback mRightBoxClicked;
+	private StateCallback2 mRightBoxClicked;
 
 	/// <summary>
 	/// The clickable regions of the row.
@@ -179,7 +179,7 @@ public sealed class SwitchBarControl : TreeGridRow
 	/// </summary>
 	/// <param name="eventHandler">The handling method.</param>
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-	public void AddStateChanged(ZvCallback eventHandler)
+	public void AddStateChanged(StateCallback2 eventHandler)
 	{
 		mStateChanged += eventHandler;
 	}
@@ -189,7 +189,7 @@ public sealed class SwitchBarControl : TreeGridRow
 	/// </summary>
 	/// <param name="eventHandler">The event handling method.</param>
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-	public void RemoveStateChanged(ZvCallback eventHandler)
+	public void RemoveStateChanged(StateCallback2 eventHandler)
 	{
 		mStateChanged -= eventHandler;
 	}
@@ -199,7 +199,7 @@ public sealed class SwitchBarControl : TreeGridRow
 	/// </summary>
 	/// <param name="eventHandler">The handling method.</param>
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-	public void AddLeftBoxClicked(ZvCallback eventHandler)
+	public void AddLeftBoxClicked(StateCallback2 eventHandler)
 	{
 		mLeftBoxClicked += eventHandler;
 	}
@@ -209,7 +209,7 @@ public sealed class SwitchBarControl : TreeGridRow
 	/// </summary>
 	/// <param name="eventHandler">The event handling method.</param>
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-	public void RemoveLeftBoxClicked(ZvCallback eventHandler)
+	public void RemoveLeftBoxClicked(StateCallback2 eventHandler)
 	{
 		mLeftBoxClicked -= eventHandler;
 	}
@@ -219,7 +219,7 @@ public sealed class SwitchBarControl : TreeGridRow
 	/// </summary>
 	/// <param name="eventHandler">The handling method.</param>
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-	public void AddRightBoxClicked(ZvCallback eventHandler)
+	public void AddRightBoxClicked(StateCallback2 eventHandler)
 	{
 		mRightBoxClicked += eventHandler;
 	}
@@ -229,7 +229,7 @@ public sealed class SwitchBarControl : TreeGridRow
 	/// </summary>
 	/// <param name="eventHandler">The event handling method.</param>
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-	public void RemoveRightBoxClicked(ZvCallback eventHandler)
+	public void RemoveRightBoxClicked(StateCallback2 eventHandler)
 	{
 		mRightBoxClicked -= eventHandler;
 	}

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 public sealed class TilePanel : System.Windows.Forms.UserControl, IEnumerable {
 	private System.ComponentModel.IContainer components;
 
-	private AcsEventHandler OnPlace;
+	private ChangeEventHandler OnPlace;
 	private int numberOfRows = -1;	// set by SetPreferredHeight
 	private int numberOfRowsInCollection = -1;	// taken from the controls to place on the canvas
 	
@@ -86,11 +86,11 @@ public sealed class TilePanel : System.Windows.Forms.UserControl, IEnumerable {
 	/// cannot interleave.
 	/// </summary>
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-	public void AddSelectionChanged( AcsEventHandler e ) {
+	public void AddSelectionChanged( ChangeEventHandler e ) {
 		OnPlace += e;
 	}
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-	public void RemoveSelectionChanged( AcsEventHandler e ) {
+	public void RemoveSelectionChanged( ChangeEventHandler e ) {
 		OnPlace -= e;
 	}
 

@@ -96,12 +96,12 @@ public sealed class TipForm : Form
 	}
 	#endregion
 
-	public void AddScrollListener(JnEventHandler value)
+	public void AddScrollListener(ChannelLevelEventHandler value)
 	{
 		scrollHandler += value;
 	}
 
-	public void RemoveScrollListener(JnEventHandler value)
+	public void RemoveScrollListener(ChannelLevelEventHandler value)
 	{
 		scrollHandler -= value;
 	}
@@ -213,7 +213,7 @@ public sealed class TipForm : Form
 		}
 	}
 
-	public static TipForm Create(string name, float minimum, float maximum, float value, int digits, string unit, float step, Point location, JnEventHandler ev)
+	public static TipForm Create(string name, float minimum, float maximum, float value, int digits, string unit, float step, Point location, ChannelLevelEventHandler ev)
 	{
 		return CreateWithPayload(name, minimum, maximum, value, digits, unit, step, location, ev, null);
 	}
@@ -222,7 +222,7 @@ public sealed class TipForm : Form
 	/// The form is shown modelessly before returning, so the caller owns the returned instance and
 	/// ev is already attached.
 	/// </summary>
-	public static TipForm CreateWithPayload(string name, float minimum, float maximum, float value, int digits, string unit, float step, Point location, JnEventHandler ev, object tag)
+	public static TipForm CreateWithPayload(string name, float minimum, float maximum, float value, int digits, string unit, float step, Point location, ChannelLevelEventHandler ev, object tag)
 	{
 		TipForm result = new TipForm(name, minimum, maximum, value, digits, unit, step);
 		result.Location = location;
@@ -238,7 +238,7 @@ public sealed class TipForm : Form
 
 	private ValueSlider mainSlider;
 
-	private JnEventHandler scrollHandler;
+	private ChannelLevelEventHandler scrollHandler;
 
 	public System.Collections.Generic.List<ValueSlider> extraBars;
 

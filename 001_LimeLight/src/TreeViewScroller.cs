@@ -71,7 +71,7 @@ internal sealed class CuePanel : ManagedPageForm
       this.AddFooterControl(this.stopButton, true);
       this.PageGrid.ContextMenuStrip = this.contextMenu;
       this.PageGrid.SetImageList(this.imageList);
-      this.PageGrid.AddImageRequestHandler(new HoEventHandler(this.OnRowHeaderImageNeeded));
+      this.PageGrid.AddImageRequestHandler(new ImageEventHandler(this.OnRowHeaderImageNeeded));
       this.SetSelectorItems(AppController.ActiveProject().GetCueCollection());
       return;
   }
@@ -1124,7 +1124,7 @@ internal sealed partial class LevelTrackControl : StateIndicator, IChannelContro
   {
       if (this.fader != null)
       {
-          this.fader.RemoveLevelListener(new AmEventHandler(this.OnFaderLevelChanged));
+          this.fader.RemoveLevelListener(new PayloadEventHandler(this.OnFaderLevelChanged));
           this.fader.RemoveOutputChanged(new System.EventHandler(this.OnFaderOutputChanged));
       }
       // The fader is looked up by the combined key from channel and priority, which is why both
@@ -1135,7 +1135,7 @@ internal sealed partial class LevelTrackControl : StateIndicator, IChannelContro
       if (this.fader != null && this.fader.GetSource() != null)
       {
           this.SetCaption(this.fader.GetSource().GetDisplayName());
-          this.fader.AddLevelListener(new AmEventHandler(this.OnFaderLevelChanged));
+          this.fader.AddLevelListener(new PayloadEventHandler(this.OnFaderLevelChanged));
           this.fader.AddOutputChanged(new System.EventHandler(this.OnFaderOutputChanged));
           this.SetLevel(this.fader.GetCurrentLevel());
       }

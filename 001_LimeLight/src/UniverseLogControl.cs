@@ -132,7 +132,7 @@ public sealed class UniverseLogControl : System.Windows.Forms.UserControl
 		execButton.SetImage(ButtonPainter.GetResourceImage("stop_btn"));
 
 		// Set up our update methods
-		AppController.Show.AddProcessedHandler(new AgpEventHandler(doUpdate));
+		AppController.Show.AddProcessedHandler(new TimestampEventHandler(doUpdate));
 	}
 
 	/// <summary>
@@ -142,7 +142,7 @@ public sealed class UniverseLogControl : System.Windows.Forms.UserControl
 	private void halt()
 	{
 		// Teardown
-		AppController.Show.RemoveProcessedHandler(new AgpEventHandler(doUpdate));
+		AppController.Show.RemoveProcessedHandler(new TimestampEventHandler(doUpdate));
 		execButton.SetImage(ButtonPainter.GetResourceImage("play_btn"));
 		execButton.Text = LimeLight.Properties.Resources.function_start_logger;
 

@@ -75,7 +75,7 @@ public sealed class ValueSliderControl : System.Windows.Forms.UserControl, IFixt
         channelModeButton.Size = new System.Drawing.Size(48, 25);
         channelModeButton.TabIndex = 3;
         channelModeButton.Text = "Off";
-        channelModeButton.AddStateChanged(new AjnEventHandler(HandleChannelModeChanged));
+        channelModeButton.AddStateChanged(new StateChangedEventHandler(HandleChannelModeChanged));
         AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
         Controls.Add(attributeScroll);
         Controls.Add(channelModeButton);

@@ -10,7 +10,7 @@ public sealed partial class VerticalScrollBar : UserControl
     /// Vertical fader: the value is 0 at the bottom and 1 at the top, and the thumb is drawn at a
     /// display position that may be blended towards a scale.
     /// </summary>
-    private HkEventHandler valueChanged;
+    private ItemEventHandler2 valueChanged;
     private MouseEventHandler mouseClicked;
     private TransparentControl thumb;
     private TransparentControl indicator;
@@ -78,7 +78,7 @@ public sealed partial class VerticalScrollBar : UserControl
     //</summary>
     //<param name="handler"> The new callback function </param>
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddValueChanged(HkEventHandler handler)
+    public void AddValueChanged(ItemEventHandler2 handler)
     {
         valueChanged += handler;
     }
@@ -88,7 +88,7 @@ public sealed partial class VerticalScrollBar : UserControl
     //</summary>
     //<param name="handler"> The callback function to remove </param>
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveValueChanged(HkEventHandler handler)
+    public void RemoveValueChanged(ItemEventHandler2 handler)
     {
         valueChanged -= handler;
     }

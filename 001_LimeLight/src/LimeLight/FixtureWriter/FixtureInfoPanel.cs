@@ -290,7 +290,7 @@ namespace LimeLight.FixtureWriter
 		/// <summary>
 		/// Raised to resolve an image referenced through a file: path.
 		/// </summary>
-		public event JgEventHandler EmbeddedImageRequest;
+		public event ImageEventHandler2 EmbeddedImageRequest;
 		
 		/// <summary>
 		/// Event handler opening a file browser so the user can select

@@ -12,7 +12,7 @@ namespace LimeLight.GUI
     /// </summary>
     public class fixtureDisplay : ImageLabel
     {
-        private MqEventHandler gfxChanged;
+        private PageEventHandler gfxChanged;
 
         private System.Drawing.Rectangle FixtureLabel = new System.Drawing.Rectangle();
         private string SmallTextBuf = "";
@@ -176,7 +176,7 @@ namespace LimeLight.GUI
             RefreshGfxBufferFull();
         }
 
-        public event MqEventHandler GfxChanged
+        public event PageEventHandler GfxChanged
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
