@@ -14,7 +14,7 @@ using LimeLight.LLDataStructure;
 public class FixtureChannelsForm : CustomFrameForm, IToggleable
 {
 	private System.ComponentModel.IContainer components;
-	private bool ccsBusy;
+	private bool panelsBusy;
 
 	private Label LblNoCtl;
 
@@ -26,7 +26,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 
 	private bool winshown;
 
-	private ModeSelector tcl;
+	private ModeSelector lastModeSelector;
 
 	private readonly Random ctl;
 
@@ -36,9 +36,9 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 
 	private volatile bool guiuppending;
 
-	private List<ChannelPanelControl> ccs = new List<ChannelPanelControl>();
+	private List<ChannelPanelControl> panels = new List<ChannelPanelControl>();
 
-	private readonly object ccslck = new object();
+	private readonly object panelsLock = new object();
 
 	/// <summary>
 	/// Parameterless form for the designer and default use: kind Other with a stored title.
@@ -175,22 +175,22 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 		{
 			// The previous mode selector is handed back before the controls holding it are
 			// cleared.
-			if (tcl != null)
+			if (lastModeSelector != null)
 			{
-				tcl.SubscribeSettings();
+				lastModeSelector.SubscribeSettings();
 			}
-			tcl = null;
+			lastModeSelector = null;
 
 			Controls.Clear();
 
-			// Other threads wait on ccsBusy under this lock; the Pulse wakes one of them once the
+			// Other threads wait on panelsBusy under this lock; the Pulse wakes one of them once the
 			// list is stable again.
-			lock (ccslck)
+			lock (panelsLock)
 			{
-				ccsBusy = true;
-				ccs.Clear();
-				ccsBusy = false;
-				Monitor.Pulse(ccslck);
+				panelsBusy = true;
+				panels.Clear();
+				panelsBusy = false;
+				Monitor.Pulse(panelsLock);
 			}
 			// Runs when a watched sequence frame changes: moves the hook to the new active frame
 			// and shares its sequence with strips of the same target.
@@ -212,13 +212,13 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 				// Strips are gathered under the lock and updated after it, so no UI work runs
 				// while the lock is held.
 				List<SequenceStrip> strips = new List<SequenceStrip>();
-				lock (this.ccslck)
+				lock (this.panelsLock)
 				{
-					while (this.ccsBusy)
+					while (this.panelsBusy)
 					{
-						Monitor.Wait(this.ccslck);
+						Monitor.Wait(this.panelsLock);
 					}
-					foreach (ChannelPanelControl panel in this.ccs)
+					foreach (ChannelPanelControl panel in this.panels)
 					{
 						foreach (LayoutState state in panel.GetFixtureList())
 						{
@@ -279,15 +279,15 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 									newSelector.GetFixtureList().AddCell(prop, prop.GetSize());
 									newSelector.AddModeChangedHandler(new EventHandler(this.amControl_LoadChannel));
 									newSelector.AddSelectionChanged(new StateChangedEventHandler(this.Cmm_FixtureSelection));
-									lock (this.ccslck)
+									lock (this.panelsLock)
 									{
-										this.ccsBusy = true;
-										this.ccs.Add(newSelector);
-										this.ccsBusy = false;
-										Monitor.Pulse(this.ccslck);
+										this.panelsBusy = true;
+										this.panels.Add(newSelector);
+										this.panelsBusy = false;
+										Monitor.Pulse(this.panelsLock);
 									}
 									this.Controls.Add(newSelector);
-									this.tcl = newSelector;
+									this.lastModeSelector = newSelector;
 								}
 								else
 								{
@@ -328,12 +328,12 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 										}
 									}));
 									newMixer.AddSelectionChanged(new StateChangedEventHandler(this.Cmm_FixtureSelection));
-									lock (this.ccslck)
+									lock (this.panelsLock)
 									{
-										this.ccsBusy = true;
-										this.ccs.Add(newMixer);
-										this.ccsBusy = false;
-										Monitor.Pulse(this.ccslck);
+										this.panelsBusy = true;
+										this.panels.Add(newMixer);
+										this.panelsBusy = false;
+										Monitor.Pulse(this.panelsLock);
 									}
 									this.Controls.Add(newMixer);
 								}
@@ -367,12 +367,12 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 						if (ctxCtl.GetFixtureList().GetCellCount() > 0)
 						{
 							ctxCtl.AddSelectionChanged(new StateChangedEventHandler(this.Cmm_FixtureSelection));
-							lock (this.ccslck)
+							lock (this.panelsLock)
 							{
-								this.ccsBusy = true;
-								this.ccs.Add(ctxCtl);
-								this.ccsBusy = false;
-								Monitor.Pulse(this.ccslck);
+								this.panelsBusy = true;
+								this.panels.Add(ctxCtl);
+								this.panelsBusy = false;
+								Monitor.Pulse(this.panelsLock);
 							}
 							this.Controls.Add(ctxCtl);
 						}
@@ -380,7 +380,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 					// A rebuild asked for during this one stops it right after the current group.
 					if (guiuppending)
 					{
-						Monitor.Pulse(this.ccslck);
+						Monitor.Pulse(this.panelsLock);
 						return;
 					}
 				}
@@ -449,13 +449,13 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 		{
 			return null;
 		}
-		lock (this.ccslck)
+		lock (this.panelsLock)
 		{
-			while (this.ccsBusy)
+			while (this.panelsBusy)
 			{
-				Monitor.Wait(this.ccslck);
+				Monitor.Wait(this.panelsLock);
 			}
-			foreach (ChannelPanelControl panel in this.ccs)
+			foreach (ChannelPanelControl panel in this.panels)
 			{
 				foreach (LayoutState state in panel.GetFixtureList())
 				{
@@ -475,13 +475,13 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 	/// </summary>
 	private LayoutState SearchCtlForFixture(AttributeEditorBase prop)
 	{
-		lock (this.ccslck)
+		lock (this.panelsLock)
 		{
-			while (this.ccsBusy)
+			while (this.panelsBusy)
 			{
-				Monitor.Wait(this.ccslck);
+				Monitor.Wait(this.panelsLock);
 			}
-			foreach (ChannelPanelControl panel in this.ccs)
+			foreach (ChannelPanelControl panel in this.panels)
 			{
 				foreach (LayoutState state in panel.GetFixtureList())
 				{
@@ -530,13 +530,13 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 		int num = -1;
 		int num2 = 0;
 		int num3 = 1;
-		lock (this.ccslck)
+		lock (this.panelsLock)
 		{
-			while (this.ccsBusy)
+			while (this.panelsBusy)
 			{
-				Monitor.Wait(this.ccslck);
+				Monitor.Wait(this.panelsLock);
 			}
-			foreach (ChannelPanelControl ctxCtl in this.ccs)
+			foreach (ChannelPanelControl ctxCtl in this.panels)
 			{
 				if (ctxCtl.GetFixtureList().GetPreferredHeight() > num)
 				{
@@ -555,7 +555,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 			// val becomes the widest measured panel; if it beats the label width, every panel is
 			// measured again at val.
 			int val = num;
-			foreach (ChannelPanelControl ctxCtl2 in this.ccs)
+			foreach (ChannelPanelControl ctxCtl2 in this.panels)
 			{
 				ctxCtl2.GetFixtureList().SetFallbackHeight(num);
 				Size size = ctxCtl2.GetFixtureList().GetSize();
@@ -564,7 +564,7 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 					val = size.Width;
 				}
 			}
-			foreach (ChannelPanelControl ctxCtl3 in this.ccs)
+			foreach (ChannelPanelControl ctxCtl3 in this.panels)
 			{
 				if (val != num)
 				{
@@ -617,15 +617,15 @@ public class FixtureChannelsForm : CustomFrameForm, IToggleable
 			if (this.winshown)
 			{
 				List<ChannelPanelControl> list = null;
-				lock (this.ccslck)
+				lock (this.panelsLock)
 				{
-					while (this.ccsBusy)
+					while (this.panelsBusy)
 					{
-						Monitor.Wait(this.ccslck);
+						Monitor.Wait(this.panelsLock);
 					}
 					// The copy lets panels be updated without holding the list lock.
-					list = new List<ChannelPanelControl>(this.ccs);
-					Monitor.Pulse(this.ccslck);
+					list = new List<ChannelPanelControl>(this.panels);
+					Monitor.Pulse(this.panelsLock);
 				}
 				foreach (ChannelPanelControl ctxCtl in list)
 				{
