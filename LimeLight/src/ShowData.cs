@@ -1168,7 +1168,16 @@ public sealed partial class ShowData
     public void UpdateTimelineItem(Fixture2 item)
     {
         //Find the list the item is from
-        string listType = item.GetElementName();
+        ArrayList list = GetTimelineList(item.GetElementName());
+        if (list != null)
+            StoreItem(list, item);
+    }
+
+    /// <summary>
+    /// The list that holds the items of a static state, cue or cue list tag; null for any other.
+    /// </summary>
+    private ArrayList GetTimelineList(string listType)
+    {
         ArrayList list = null;
         if (listType == StaticStateTag)
             list = staticStates;
@@ -1176,8 +1185,7 @@ public sealed partial class ShowData
             list = cues;
         else if (listType == CueListTag)
             list = cueLists;
-        if (list != null)
-            StoreItem(list, item);
+        return list;
     }
 
     /// <summary>
@@ -1202,13 +1210,7 @@ public sealed partial class ShowData
     /// </summary>
     public void RemoveTimelineItem(string listType, double id)
     {
-        ArrayList list = null;
-        if (listType == StaticStateTag)
-            list = staticStates;
-        else if (listType == CueTag)
-            list = cues;
-        else if (listType == CueListTag)
-            list = cueLists;
+        ArrayList list = GetTimelineList(listType);
 
         if (list == null)
             return;
@@ -2643,6 +2645,19 @@ public sealed partial class ShowData
     #region Saving and Loading code
 
     /// <summary>
+    /// Gives the item at the index its new level and moves it to where that level sorts, so the
+    /// list stays in order for the binary searches.
+    /// </summary>
+    private static void MoveToLevel(ArrayList list, int index, double level)
+    {
+        Fixture2 moved = (Fixture2)list[index];
+        list.RemoveAt(index);
+        moved.SetLevel(level);
+        Fixture2.BinarySearchByValue(ref list, level, ref index);
+        list.Insert(index, moved);
+    }
+
+    /// <summary>
     /// Moves the item of the specified type from one id to another.
     /// </summary>
     /// <param name="type">The type of object to be moved.</param>
@@ -2661,13 +2676,7 @@ public sealed partial class ShowData
             if (Fixture2.BinarySearchByValue(ref staticStates, Link, ref itemLocIndex))
                 return false; //The link already exists somewhere
             if (Fixture2.BinarySearchByValue(ref staticStates, id, ref itemLocIndex))
-            {
-                LimeLight.LLDataStructure.StaticState movedState = (LimeLight.LLDataStructure.StaticState)staticStates[itemLocIndex];
-                staticStates.RemoveAt(itemLocIndex);
-                movedState.SetLevel(Link);
-                Fixture2.BinarySearchByValue(ref staticStates, Link, ref itemLocIndex);
-                staticStates.Insert(itemLocIndex, movedState);
-            }
+                MoveToLevel(staticStates, itemLocIndex, Link);
             else return false; //Couldn't find the object
         }
         else if (type == CueTag)
@@ -2675,13 +2684,7 @@ public sealed partial class ShowData
             if (Fixture2.BinarySearchByValue(ref cues, Link, ref itemLocIndex))
                 return false; //The link already exists somewhere
             if (Fixture2.BinarySearchByValue(ref cues, id, ref itemLocIndex))
-            {
-                LimeLight.LLDataStructure.Cue movedCue = (LimeLight.LLDataStructure.Cue)cues[itemLocIndex];
-                cues.RemoveAt(itemLocIndex);
-                movedCue.SetLevel(Link);
-                Fixture2.BinarySearchByValue(ref cues, Link, ref itemLocIndex);
-                cues.Insert(itemLocIndex, movedCue);
-            }
+                MoveToLevel(cues, itemLocIndex, Link);
             else return false; //Couldn't find the object
         }
         else if (type == CueListTag)
@@ -2689,13 +2692,7 @@ public sealed partial class ShowData
             if (Fixture2.BinarySearchByValue(ref cueLists, Link, ref itemLocIndex))
                 return false; //The link already exists somewhere
             if (Fixture2.BinarySearchByValue(ref cueLists, id, ref itemLocIndex))
-            {
-                LimeLight.LLDataStructure.CueList movedList = (LimeLight.LLDataStructure.CueList)cueLists[itemLocIndex];
-                cueLists.RemoveAt(itemLocIndex);
-                movedList.SetLevel(Link);
-                Fixture2.BinarySearchByValue(ref cueLists, Link, ref itemLocIndex);
-                cueLists.Insert(itemLocIndex, movedList);
-            }
+                MoveToLevel(cueLists, itemLocIndex, Link);
             else return false; //Couldn't find the object
         }
         else
