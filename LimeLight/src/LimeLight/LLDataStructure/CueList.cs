@@ -191,6 +191,14 @@ namespace LimeLight.LLDataStructure
 
             _cuelist.RemoveAt(listPos);
             UpdateSubsequentItemPositions(listPos);
+            RemoveTableRow(listPos);
+        }
+
+        /// <summary>
+        /// Removes the table row of the item that was at the position, if a table is kept.
+        /// </summary>
+        private void RemoveTableRow(int listPos)
+        {
             if (_cueDataTable != null)
             {
                 lock (_cueDataTable)
@@ -297,15 +305,7 @@ namespace LimeLight.LLDataStructure
                 }
                 _cuelist.RemoveAt(i);
                 ar.RemoveAt(i);
-                if (_cueDataTable != null)
-                {
-                    lock (_cueDataTable)
-                    {
-                        DataRowLock = true;
-                        _cueDataTable.Rows.RemoveAt(i);
-                        DataRowLock = false;
-                    }
-                }
+                RemoveTableRow(i);
             }
             if (smallestIdx >= 0)
             {
