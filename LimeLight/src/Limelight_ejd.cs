@@ -387,14 +387,14 @@ public sealed class StartupDialog : Form
         // 
         showAlwaysToolStripMenuItem.Name = "showAlwaysToolStripMenuItem";
         showAlwaysToolStripMenuItem.Size = new System.Drawing.Size(112, 22);
-        showAlwaysToolStripMenuItem.Text = "Show Always";
+        showAlwaysToolStripMenuItem.Text = "Ask";
         showAlwaysToolStripMenuItem.Click += new System.EventHandler(newShowModeToolStripMenuItem_Click);
         // 
         // showBuskToolStripMenuItem
         // 
         showBuskToolStripMenuItem.Name = "showBuskToolStripMenuItem";
         showBuskToolStripMenuItem.Size = new System.Drawing.Size(112, 22);
-        showBuskToolStripMenuItem.Text = "Busk Mode";
+        showBuskToolStripMenuItem.Text = "Busk";
         showBuskToolStripMenuItem.Click += new System.EventHandler(newShowModeToolStripMenuItem_Click);
         // 
         // showEventToolStripMenuItem
@@ -476,13 +476,13 @@ public sealed class StartupDialog : Form
                 showAlwaysToolStripMenuItem.Checked = true;
                 break;
             case NewShowMode.Busk:
-                showEventToolStripMenuItem.Checked = true;
+                showBuskToolStripMenuItem.Checked = true;
                 break;
             case NewShowMode.Theatre:
-                showFullToolStripMenuItem.Checked = true;
+                showEventToolStripMenuItem.Checked = true;
                 break;
             case NewShowMode.Full:
-                showBuskToolStripMenuItem.Checked = true;
+                showFullToolStripMenuItem.Checked = true;
                 break;
             default:
                 break;
