@@ -60,10 +60,10 @@ public sealed class InputDialog : CustomFrameForm
 		this.colorMatching.TabIndex = 0;
 		this.colorMatching.Text = "colorMatching";
 		this.colorMatching.AddCancelledHandler(new EventHandler((object sender, EventArgs e) => {
-			DialogResult = System.Windows.Forms.DialogResult.OK;
+			DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.Close(); }));
 		this.colorMatching.AddAcceptedHandler(new EventHandler((object sender, EventArgs e) => {
-			DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.Close(); }));
 		this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 14F);
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
