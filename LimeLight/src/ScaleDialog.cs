@@ -136,7 +136,7 @@ public sealed class ScaleDialog : CustomFrameForm
         this.cancelButton.TabIndex = 4;
         this.cancelButton.Text = "Cancel";
         this.cancelButton.AddClickHandler(delegate(object o, EventArgs e) {
-            this.DialogResult = DialogResult.OK;
+            this.DialogResult = DialogResult.Cancel;
 
             this.Close();
         });
@@ -155,7 +155,7 @@ public sealed class ScaleDialog : CustomFrameForm
         this.okButton.TabIndex = 5;
         this.okButton.Text = "Okay";
         okButton.AddClickHandler(delegate(object o, EventArgs e) {
-            this.DialogResult = DialogResult.Cancel;
+            this.DialogResult = DialogResult.OK;
 
             this.Close();
         });
