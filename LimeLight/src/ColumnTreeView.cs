@@ -131,22 +131,24 @@ public partial class ColumnTreeView : FocusablePanel
         {
             if (this.Items.Count > 0)
             {
+                // The selected row's siblings, or the top-level rows while nothing is selected.
+                ArrayList rows = (this.GetSelectedItem() == null) ? this.Items : this.GetSelectedItem().GetSiblings();
                 if (b == Keys.Down)
                 {
-                    // Down wraps from the last top-level row to the first, and Up wraps from the
-                    // first to the last. Only top-level siblings are walked.
-                    if ((this.GetSelectedItem() == null) || (this.GetSelectedItem().IndexInSiblings() == (this.Items.Count - 1)))
+                    // Down wraps from the last row to the first, and Up wraps from the
+                    // first to the last. Only the selected row's siblings are walked.
+                    if ((this.GetSelectedItem() == null) || (this.GetSelectedItem().IndexInSiblings() == (rows.Count - 1)))
                     {
                         if (this.GetSelectedItem() != null)
                         {
-                            this.Items.GetItem(this.Items.Count - 1).SetSelected(false, this, new Point());
+                            ((TreeGridRow)rows[rows.Count - 1]).SetSelected(false, this, new Point());
                         }
-                        this.Items.GetItem(0).SetSelected(true, this, new Point());
+                        ((TreeGridRow)rows[0]).SetSelected(true, this, new Point());
                     }
                     else
                     {
-                        this.Items.GetItem(((int)(this.GetSelectedItem().IndexInSiblings()))).SetSelected(false, this, new Point());
-                        this.Items.GetItem(((int)((this.GetSelectedItem().IndexInSiblings() + 1)))).SetSelected(true, this, new Point());
+                        ((TreeGridRow)rows[((int)(this.GetSelectedItem().IndexInSiblings()))]).SetSelected(false, this, new Point());
+                        ((TreeGridRow)rows[((int)((this.GetSelectedItem().IndexInSiblings() + 1)))]).SetSelected(true, this, new Point());
                     }
 
                     this.Refresh();
@@ -159,14 +161,14 @@ public partial class ColumnTreeView : FocusablePanel
                     {
                         if (this.GetSelectedItem() != null)
                         {
-                            this.Items.GetItem(0).SetSelected(false, this, new Point());
+                            ((TreeGridRow)rows[0]).SetSelected(false, this, new Point());
                         }
-                        this.Items.GetItem(this.Items.Count - 1).SetSelected(true, this, new Point());
+                        ((TreeGridRow)rows[rows.Count - 1]).SetSelected(true, this, new Point());
                     }
                     else
                     {
-                        this.Items.GetItem(((int)(this.GetSelectedItem().IndexInSiblings()))).SetSelected(false, this, new Point());
-                        this.Items.GetItem(((int)((this.GetSelectedItem().IndexInSiblings() - 1)))).SetSelected(true, this, new Point());
+                        ((TreeGridRow)rows[((int)(this.GetSelectedItem().IndexInSiblings()))]).SetSelected(false, this, new Point());
+                        ((TreeGridRow)rows[((int)((this.GetSelectedItem().IndexInSiblings() - 1)))]).SetSelected(true, this, new Point());
                     }
 
                     this.Refresh();
