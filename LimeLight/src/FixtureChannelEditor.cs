@@ -257,17 +257,18 @@ internal sealed class FixtureChannelEditor : FaderControl
 
     /// <summary>
     /// Flips selection on the fixture right away and marks fixtures dirty; the selection list
-    /// itself is updated when the header is released.
+    /// itself is updated when the header is released. A strip with no fixture only passes the
+    /// press on.
     /// </summary>
     protected override void OnHeaderMouseDown(MouseEventArgs e)
     {
-        if (GetTheme() == FaderControl.ColorScheme.Selected)
+        if (mFixture != null && GetTheme() == FaderControl.ColorScheme.Selected)
         {
             SetTheme(FaderControl.ColorScheme.Normal);
             mFixture.Selected = false;
             FixtureRefreshWorker.MarkFixturesDirty();
         }
-        else if (GetTheme() == FaderControl.ColorScheme.Normal)
+        else if (mFixture != null && GetTheme() == FaderControl.ColorScheme.Normal)
         {
             SetTheme(FaderControl.ColorScheme.Selected);
             mFixture.Selected = true;
