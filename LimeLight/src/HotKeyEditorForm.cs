@@ -691,7 +691,7 @@ public class HotKeyEditorForm:CustomFrameForm
         toSet.Action = m_HotKeyAction;
         
         object hotKeyDataItem = targetComboBox.SelectedItem;
-        if (m_HotKeyAction == __HotKeyAction.OpenWindow) {
+        if ((m_HotKeyAction == __HotKeyAction.OpenWindow) || (m_HotKeyAction == __HotKeyAction.BringToFrontWindow) || (m_HotKeyAction == __HotKeyAction.SendBackWindow)) {
             hotKeyDataItem = ((ListItem)hotKeyDataItem).Tag;
         }
 
