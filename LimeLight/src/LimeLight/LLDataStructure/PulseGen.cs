@@ -611,9 +611,9 @@ namespace LimeLight.LLDataStructure
                         break;
 
                     case "TimeSpan":
-                        // Each TimeSpan element passes itself to ReadHistory, which sizes the
-                        // history from that element's own child count.
-                        ReadHistory(cNode);
+                        // SaveToFile writes one TimeSpan element per entry, so the history is
+                        // read from all of them; each one reads the same list again.
+                        ReadHistory(pgNode.SelectNodes("TimeSpan"));
                         break;
 
                     case "SourceGen":
@@ -652,15 +652,15 @@ namespace LimeLight.LLDataStructure
         }
 
 
-        private void ReadHistory(System.Xml.XmlNode hisNode)
+        private void ReadHistory(System.Xml.XmlNodeList spans)
         {
             // The field is written directly so the TapHistorySize setter does not copy the old
             // history.
-            this.historySize_ = hisNode.ChildNodes.Count;
+            this.historySize_ = spans.Count;
 
             this.tapHistory = new System.TimeSpan[this.TapHistorySize];
             int i = 0;
-			foreach (System.Xml.XmlNode span in hisNode.ChildNodes)
+			foreach (System.Xml.XmlNode span in spans)
 			{
                 // Spans are stored as text milliseconds and converted to ticks. For example, 500
                 // ms is 5,000,000 ticks.
