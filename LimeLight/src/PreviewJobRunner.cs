@@ -54,14 +54,18 @@ public static class PreviewJobRunner
     if (!PreviewJobRunner.BuildSteps(data, group))
     {
       PreviewJobRunner.previewState = (StaticState) null;
+      PreviewJobRunner.previewBusy = false;
       FormManager.GetMainWindow().Invoke((Delegate) data.Layout, (object) ShapeGeneratorForm.PreviewStatus.PreviewFailed);
     }
     else
     {
-      // When the shape is not selected, the method returns here with previewBusy still true, and
-      // the layout callback is never told the result.
+      // When the shape is not selected, the method returns here, no longer busy, and the layout
+      // callback is not told a result.
       if (!data.IsSelected)
+      {
+        PreviewJobRunner.previewBusy = false;
         return;
+      }
       // First pass: attach the generated steps to each fixture and queue its preview levels. The
       // channel looked up here is set again in the second pass below.
       foreach (FixtureItem item in (IEnumerable) data.Fixtures)
