@@ -185,10 +185,6 @@ public sealed class AutoFlowPanel : System.Windows.Forms.Panel {
                 {
                     f.Height = this.itemHeight;
                 }
-                if (f.Height > c)
-                {
-                    c = f.Height;
-                }
                 // Wrap only when the row already has an item, so an item wider than the panel
                 // still gets its own row.
                 if (b.X > 0 && b.X + f.Width > this.Width && this.wrap)
@@ -197,6 +193,10 @@ public sealed class AutoFlowPanel : System.Windows.Forms.Panel {
                     // Wrapped rows restart at x 0 rather than the left margin.
                     b.Y += c + this.verticalSpacing;
                     c = 0;
+                }
+                if (f.Height > c)
+                {
+                    c = f.Height;
                 }
                 f.Location = b;
                 b.X = f.Right + this.horizontalSpacing;
