@@ -424,7 +424,10 @@ public sealed class FixtureRefreshWorker {
         StartWorker();
     }
     public  void  WorkerLoop() {
-        worker.RecordThreadId();
+        // The loop keeps its own worker: StartWorker replaces the field, and the stop signal goes
+        // to the worker this thread runs.
+        ThreadWorker current = worker;
+        current.RecordThreadId();
         FixtureStripForm stripForm;
         FixtureRefreshWorker.InvokeAction startAction;
         System.InvalidOperationException invalidOperation;
@@ -435,7 +438,7 @@ public sealed class FixtureRefreshWorker {
                 // This sleep sets the refresh rate. When the display is hidden, the second sleep
                 // below makes each pass about 240 ms.
                 System.Threading.Thread.Sleep(120);
-                if (worker.WaitWhilePaused() == ThreadWorker.WaitResult.TerminationSignaled) {
+                if (current.WaitWhilePaused() == ThreadWorker.WaitResult.TerminationSignaled) {
                     watchdogTimer.Stop();
                     AppController.LogMessage(LimeLight.LogDetail.Normal, StringDecoder.DecryptString(-580134359), StringDecoder.DecryptString(-580134525));
                     break;
@@ -502,7 +505,7 @@ public sealed class FixtureRefreshWorker {
                 }
             }
         }
-        worker.MarkFinished();
+        current.MarkFinished();
     }
     /// <summary>
     /// Any existing worker is signalled to stop before it is replaced. That signal is skipped when
