@@ -204,6 +204,8 @@ public sealed class ChannelPanel : CustomFrameForm, IToggleable
 				tempChanCtrlr.SetWidth(0f);
 				tempChanCtrlr.SetHeight(255f);
 				tempChanCtrlr.SetSpec(DimmerControl.DisplayMode.Normal);
+				tempChanCtrlr.AddFixtureChangedListener(decorateChanCtrlr);
+				tempChanCtrlr.AddModeChangedListener(lightStatusFromChanCtrlr);
 				
 				/// Add the controller to our array list
 				channelControllerIDs.Add(tempChanCtrlr);
