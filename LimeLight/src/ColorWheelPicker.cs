@@ -592,10 +592,10 @@ public sealed partial class ColorWheelPicker : UserControl
 			value.SetHueFraction(hsv.GetHueFraction());
 			value.SetSaturationFraction(hsv.GetSaturationFraction());
 		}
-		this.OnValueChanged(direction);
-		// Listeners are notified before the color is applied. The event carries the wheel color
-		// from before this scroll.
+		// The color is applied before listeners are notified, as SetColor does, so the event
+		// carries the color of this scroll.
 		this.ApplyColor(hsv, value);
+		this.OnValueChanged(direction);
 	}
 
 	protected override void WndProc(ref Message m)
