@@ -649,8 +649,8 @@ public class FixtureDefinition
 					case ChannelSlider.Axis.Green: group.NamedAttributeSlot2 = channel; break;
 					case ChannelSlider.Axis.Blue: group.NamedAttributeSlot3 = channel; break;
 					case ChannelSlider.Axis.Cyan: group.NamedAttributeSlot4 = channel; break;
-					case ChannelSlider.Axis.Magenta: group.NamedAttributeSlot5 = channel; break;
-					case ChannelSlider.Axis.Yellow: group.NamedAttributeSlot6 = channel; break;
+					case ChannelSlider.Axis.Magenta: group.NamedAttributeSlot6 = channel; break;
+					case ChannelSlider.Axis.Yellow: group.NamedAttributeSlot5 = channel; break;
 					case ChannelSlider.Axis.Hue: group.NamedAttributeSlot7 = channel; break;
 					case ChannelSlider.Axis.Saturation: group.NamedAttributeSlot8 = channel; break;
 					case ChannelSlider.Axis.Lightness: group.NamedAttributeSlot9 = channel; break;
@@ -672,9 +672,8 @@ public class FixtureDefinition
 				// triple is left as it is.
 				if (group.NamedAttributeSlot4 == null && group.NamedAttributeSlot6 == null && group.NamedAttributeSlot5 == null)
 				{
-					// Magenta goes to NamedAttributeSlot6 and yellow to NamedAttributeSlot5 here,
-					// the reverse of the axis switch above; the cell slots below follow the same
-					// swapped mapping.
+					// Magenta goes to NamedAttributeSlot6 and yellow to NamedAttributeSlot5, as in
+					// the axis switch above; the cell slots below follow the same mapping.
 					group.NamedAttributeSlot4 = CreateColourChannel('c', group, cell);
 					group.NamedAttributeSlot6 = CreateColourChannel('m', group, cell);
 					group.NamedAttributeSlot5 = CreateColourChannel('y', group, cell);
