@@ -549,9 +549,10 @@ public sealed class FixtureDisplayRenderer
     {
         Bitmap bitmap = new Bitmap(FixtureDisplayRenderer.imageSize.Width, FixtureDisplayRenderer.imageSize.Height);
         HsvColor colour = new HsvColor();
-        colour.SetRedFraction(this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Red).GetRedLevel());
-        colour.SetGreenFraction(this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Green).GetGreenLevel());
-        colour.SetBlueFraction(this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Blue).GetBlueLevel());
+        // A fixture that mixes cyan, magenta and yellow takes each primary from its complement.
+        colour.SetRedFraction((this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Red) ?? this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Cyan)).GetRedLevel());
+        colour.SetGreenFraction((this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Green) ?? this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Magenta)).GetGreenLevel());
+        colour.SetBlueFraction((this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Blue) ?? this.FindColourPart(LimeLight.LLDataStructure.__colMixPart.Yellow)).GetBlueLevel());
         using (Graphics graphics = Graphics.FromImage(bitmap))
         {
             graphics.Clear(colour.ToColor());
