@@ -211,7 +211,6 @@ public sealed class FixtureEditDialog : CustomFrameForm
         this.m_cbInXAxis.Size = new System.Drawing.Size(209, 23);
         this.m_cbInXAxis.TabIndex = 14;
         this.m_cbInXAxis.SelectedIndexChanged += new System.EventHandler(this.m_cbAxisCombo_SelectedIndexChanged);
-        this.m_cbInXAxis.Click += new System.EventHandler(this.m_cbAxisCombo_SelectedIndexChanged);
         // 
         // m_cbInXAmp
         // 
@@ -711,7 +710,7 @@ public sealed class FixtureEditDialog : CustomFrameForm
 
     /// <summary>
     /// The axis is taken from the last character of the control's Name, so Names must end in X, Y
-    /// or Z. X also runs this on Click, rebuilding its attribute combo.
+    /// or Z.
     /// </summary>
     private void m_cbAxisCombo_SelectedIndexChanged(object sender, EventArgs e)
     {
