@@ -90,10 +90,7 @@ public sealed class SettingsForm : CustomFrameForm
 			bool found = false;
 			foreach (TreeNode treeNode in this.treeKeys.Nodes)
 			{
-				// This compares references, not string contents, so a freshly built string seldom
-				// matches an existing group Tag; in practice each new binding tends to get its own
-				// group.
-				if (treeNode.Tag == (object)str)
+				if (str.Equals(treeNode.Tag))
 				{
 					this.AddBindingNode(treeNode, binding);
 					found = true;
