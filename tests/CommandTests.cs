@@ -216,5 +216,41 @@ namespace LimeLight.Tests
                 Assert.Equal(Enumerable.Range(0, 3).Select(s => s == k ? 100f : 0f), pair.steps.Select(s => s.levelZ));
             }
         }
+
+        [Fact]
+        public void APreviewItsChaseRefusesStillLetsLeavingPreviewTakeOffTheLastOne()
+        {
+            Fixture[] dimmers = CoreShow.WithDimmers(3);
+            TestProgram.MainWindow();
+            fixtureGroup grid = new fixtureGroup(1);
+            foreach (Fixture d in dimmers)
+                grid.addWithPos(new FixtureItem(d));
+            List<ShapeGeneratorForm.PreviewStatus> told = new List<ShapeGeneratorForm.PreviewStatus>();
+            // As the Shape Generator builds it (BuildShapeData): one lit, and off as given.
+            Func<int, ShapeData> shape = off =>
+            {
+                ShapeData s = ShapeData.CreateDefault();
+                s.Shape = new PluginReference("chase", new StandardChases.LinearChase());
+                s.Fixtures = grid;
+                s.Values = new object[] { 0f, 100f };
+                s.Address = 3;
+                s.Channel = 1;
+                s.Universe = off;
+                s.IsSelected = true;
+                s.Layout = status => told.Add(status);
+                return s;
+            };
+            Cue live = AppController.Show.GetMasterCue();
+            int before = live.StackSize();
+            PreviewJobRunner.RunPreview(shape(2));
+            Assert.Equal(before + 1, live.StackSize());
+            // One on and one off cannot cover three fixtures: the chase refuses, with a message.
+            using (TestProgram.InDialog(d => d.Close()))
+                PreviewJobRunner.RunPreview(shape(1));
+            Assert.Equal(ShapeGeneratorForm.PreviewStatus.PreviewFailed, told.Last());
+            // The window leaves preview on that report (ShapeGeneratorForm.SetPreviewing(false)).
+            PreviewJobRunner.CancelPreview(0);
+            Assert.Equal(before, live.StackSize());
+        }
     }
 }

@@ -54,6 +54,15 @@ namespace LimeLight.Tests
             list.SetDisplayName("Act one");
             list.AddItem(show.FindStaticStateByName("Look"));
 
+            // A generator's tap history: three taps give two intervals of about 100 ms.
+            PulseGen generator = show.CreatePulseGen(show.GetNextPulseGenNumber());
+            for (int i = 0; i < 3; i++)
+            {
+                Thread.Sleep(100);
+                generator.Tap();
+            }
+            TimeSpan[] history = TestProgram.Field<TimeSpan[]>(generator, "tapHistory");
+
             AppController.SaveProject(file);
             AppController.OpenProjectFile(file);
             ShowData again = AppController.ActiveProject();
@@ -86,6 +95,9 @@ namespace LimeLight.Tests
             Assert.NotNull(listAgain);
             Assert.Equal(1, listAgain.CueListSize);
             Assert.Same(look, listAgain.GetItem(0).GetResolvedSource());
+
+            PulseGen generatorAgain = (PulseGen)again.GetPulseGenList().Cast<object>().Single();
+            Assert.Equal(history.Select(span => Math.Round(span.TotalMilliseconds)), TestProgram.Field<TimeSpan[]>(generatorAgain, "tapHistory").Select(span => Math.Round(span.TotalMilliseconds)));
         }
 
         /// <summary>Waits for the output thread to put a level on a universe slot.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -18,6 +19,24 @@ namespace LimeLight.Tests
             Application.DoEvents();
             Assert.True(main.Visible);
             Assert.Same(main, FormManager.GetMainWindow());
+        }
+
+        [Fact]
+        public void TheStartupDialogsMenuChecksTheStoredNewShowChoiceAndStoresThePickedOne()
+        {
+            TestProgram.Start();
+            string key = StringDecoder.DecryptString(-580140198);
+            SettingsStore.StoreSetting(key, NewShowMode.Theatre, StoreScope.CurrentUser, AccessLevel.User);
+            using (StartupDialog dialog = new StartupDialog())
+            {
+                dialog.Show();
+                Assert.True(TestProgram.Field<ToolStripMenuItem>(dialog, "showEventToolStripMenuItem").Checked);
+                foreach (var pick in new[] { Tuple.Create("showBuskToolStripMenuItem", NewShowMode.Busk), Tuple.Create("showAlwaysToolStripMenuItem", NewShowMode.Ask) })
+                {
+                    TestProgram.Field<ToolStripMenuItem>(dialog, pick.Item1).PerformClick();
+                    Assert.Equal(pick.Item2, (NewShowMode)SettingsStore.GetEnum(key, typeof(NewShowMode), NewShowMode.Full, StoreScope.CurrentUser));
+                }
+            }
         }
     }
 }

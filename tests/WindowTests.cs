@@ -426,6 +426,15 @@ namespace LimeLight.Tests
                 Press(Keys.F10, false);
                 Assert.Equal(level, ShowTests.WaitForLevel(universe, 10, level));
             }
+
+            // A bring-to-front key keeps the window it names, as an open-window key does.
+            HotKeyEditorForm windows = new HotKeyEditorForm();
+            windows.Show();
+            windows.actionComboBox.SelectItemByValue(__HotKeyAction.BringToFrontWindow);
+            windows.targetComboBox.SelectedItem = windows.targetComboBox.Items.Cast<ListItem>().First(i => !i.IsChecked);
+            windows.OnKeyDown(windows, new KeyEventArgs(Keys.F11));
+            TestProgram.Click(windows.okButton);
+            Assert.IsType<LimeLight.GUI.__FormTypes>(show.FindHotkey(Keys.F11).GetFirstParameter());
         }
 
         [Fact]
@@ -496,6 +505,46 @@ namespace LimeLight.Tests
         }
 
         /// <summary>Hands a control a mouse event as Windows Forms does (OnMouseDown, OnMouseMove, OnMouseUp).</summary>
+        [Fact]
+        public void DialogsAnswerOkForTheirOkButtonAndCancelForTheirCancelButton()
+        {
+            TestProgram.Start();
+            foreach (bool ok in new[] { true, false })
+            {
+                // The channel name dialog of the fixture editor (AttributesPanel).
+                string name = "Pan", code = "P";
+                using (TestProgram.InDialog(d => TestProgram.Click(TestProgram.Field<ImageToggleButton>(TestProgram.Field<PickerControl>(d, "colorMatching"), ok ? "btnOK" : "btnCancel"))))
+                    Assert.Equal(ok ? DialogResult.OK : DialogResult.Cancel, InputDialog.ShowInputDialog(ref name, ref code));
+                // The tempo scale dialog of the Timing window (PulseGenControl).
+                using (ScaleDialog scale = new ScaleDialog())
+                using (TestProgram.InDialog(d => TestProgram.Click(TestProgram.Field<ImageToggleButton>(d, ok ? "okButton" : "cancelButton"))))
+                    Assert.Equal(ok ? DialogResult.OK : DialogResult.Cancel, scale.ShowDialog());
+            }
+        }
+
+        [Fact]
+        public void UpAndDownWalkTheSelectedRowsSiblingsInATreeGrid()
+        {
+            TestProgram.Start();
+            using (CurveEditorPanel panel = new CurveEditorPanel())
+            {
+                // The panel's list: a first row with two child rows, then top-level rows.
+                ColumnTreeView tree = TestProgram.Field<ColumnTreeView>(panel, "setsTree");
+                TreeGridRow first = tree.Items.GetItem(0);
+                TreeGridRow[] children = first.GetChildren().Cast<TreeGridRow>().ToArray();
+                children[0].SetSelected(true, tree, Point.Empty);
+                MethodInfo key = typeof(ColumnTreeView).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach (int next in new[] { 1, 0 })
+                {
+                    key.Invoke(tree, new object[] { Keys.Down });
+                    Assert.Same(children[next], tree.GetSelectedItem());
+                }
+                key.Invoke(tree, new object[] { Keys.Up });
+                Assert.Same(children[1], tree.GetSelectedItem());
+                Assert.False(tree.Items.GetItem(1).IsSelected());
+            }
+        }
+
         private static void Mouse(Control control, string handler, int x, int y)
         {
             typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
@@ -554,6 +603,8 @@ namespace LimeLight.Tests
                     Mouse(cell.Header, "OnMouseDown", 5, 5);
                     Mouse(cell.Header, "OnMouseUp", 5, 5);
                 }
+                // A strip past the patched fixtures has none to select.
+                Mouse(((FaderControl)TestProgram.Field<ArrayList>(strip, "cells")[2]).Header, "OnMouseDown", 5, 5);
             }
             Assert.True(fixtures.All(f => f.Selected));
         }
