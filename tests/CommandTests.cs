@@ -193,10 +193,9 @@ namespace LimeLight.Tests
 
     public class ChaseStepTests
     {
-        [Fact]
-        public void AChasePluginGivesEachFixtureItsLevelAtEachStep()
+        /// <summary>A linear chase over the dimmers, three steps long, one fixture lit and off as given.</summary>
+        private static ShapeData LinearChase(Fixture[] dimmers, int off)
         {
-            Fixture[] dimmers = CoreShow.WithDimmers(3);
             fixtureGroup grid = new fixtureGroup(1);
             foreach (Fixture d in dimmers)
                 grid.addWithPos(new FixtureItem(d));
@@ -206,7 +205,15 @@ namespace LimeLight.Tests
             shape.Values = new object[] { 0f, 100f };
             shape.Address = 3;
             shape.Channel = 1;
-            shape.Universe = 2;
+            shape.Universe = off;
+            return shape;
+        }
+
+        [Fact]
+        public void AChasePluginGivesEachFixtureItsLevelAtEachStep()
+        {
+            Fixture[] dimmers = CoreShow.WithDimmers(3);
+            ShapeData shape = LinearChase(dimmers, 2);
             FixtureGroup2 group = new FixtureGroup2(1);
             Assert.True(PreviewJobRunner.BuildSteps(shape, group));
             Assert.Equal(3, group.ShapeRecords.Count);
@@ -222,20 +229,11 @@ namespace LimeLight.Tests
         {
             Fixture[] dimmers = CoreShow.WithDimmers(3);
             TestProgram.MainWindow();
-            fixtureGroup grid = new fixtureGroup(1);
-            foreach (Fixture d in dimmers)
-                grid.addWithPos(new FixtureItem(d));
             List<ShapeGeneratorForm.PreviewStatus> told = new List<ShapeGeneratorForm.PreviewStatus>();
-            // As the Shape Generator builds it (BuildShapeData): one lit, and off as given.
+            // As the Shape Generator builds it (BuildShapeData), selected and reporting to its window.
             Func<int, ShapeData> shape = off =>
             {
-                ShapeData s = ShapeData.CreateDefault();
-                s.Shape = new PluginReference("chase", new StandardChases.LinearChase());
-                s.Fixtures = grid;
-                s.Values = new object[] { 0f, 100f };
-                s.Address = 3;
-                s.Channel = 1;
-                s.Universe = off;
+                ShapeData s = LinearChase(dimmers, off);
                 s.IsSelected = true;
                 s.Layout = status => told.Add(status);
                 return s;

@@ -504,7 +504,6 @@ namespace LimeLight.Tests
             Assert.Equal(HotKeyBinding.BindingTarget.Off, timed.target);
         }
 
-        /// <summary>Hands a control a mouse event as Windows Forms does (OnMouseDown, OnMouseMove, OnMouseUp).</summary>
         [Fact]
         public void DialogsAnswerOkForTheirOkButtonAndCancelForTheirCancelButton()
         {
@@ -545,6 +544,7 @@ namespace LimeLight.Tests
             }
         }
 
+        /// <summary>Hands a control a mouse event as Windows Forms does (OnMouseDown, OnMouseMove, OnMouseUp).</summary>
         private static void Mouse(Control control, string handler, int x, int y)
         {
             typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
