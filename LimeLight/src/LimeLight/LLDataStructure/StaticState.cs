@@ -855,9 +855,9 @@ namespace LimeLight.LLDataStructure
 
             i = 0;
             ChannelSetting autoFixt;
-            // Only the filled prefix of the rule array is written, up to the first null. A full
-            // array of 100 rules would read past the end here and throw.
-            while ((autoFixt = this.autoLEDFixts[i++]) != null)
+            // Only the filled prefix of the rule array is written, up to the first null or the
+            // array's end.
+            while (i < this.autoLEDFixts.Length && (autoFixt = this.autoLEDFixts[i++]) != null)
                 autoFixt.WriteXml(saveFile);
 
            
