@@ -832,17 +832,20 @@ public class FixtureDefinition
 	/// </summary>
 	public ColourCell[] BuildFixtureStacks(Fixture fixture)
 	{
-		// Needs a completed Full load: colourGroups is null before it, and a group with no
-		// hostContext makes Clone fail.
+		// Needs a completed Full load: colourGroups is null before it. A group with no complete
+		// triple has no hostContext and makes no stack.
 		ColourCell[] cells = new ColourCell[colourGroups.Count];
 		int I = 0;
 		foreach (FixtureAttributeApplier group in colourGroups)
 		{
+			if (group.hostContext == null)
+				continue;
 			// Each fixture gets its own copy of the template cell, so the shared cell in
 			// colourGroups is not altered.
 			cells[I] = group.hostContext.Clone();
 			group.ApplyAttributes(fixture, cells[I++]);
 		}
+		Array.Resize(ref cells, I);
 		return cells;
 	}
 
