@@ -87,7 +87,7 @@ public sealed class EntryDialog : CustomFrameForm
 				typeId = type.Id;
 			}
 
-			// int.Parse throws if the number box does not hold a whole number.
+			// Save has already checked that the number box holds a whole number.
 			ChannelGroup connect = new ChannelGroup(int.Parse(txtNum.Text), txtLabel.Text, null, typeId);
 			return connect;
 		}
@@ -157,6 +157,13 @@ public sealed class EntryDialog : CustomFrameForm
 		this.darkButton1.AddClickHandler(new System.EventHandler(
 			delegate(object sender, EventArgs e)
 			{
+				// Save closes the dialog only once the number box holds a whole number.
+				int number;
+				if (!int.TryParse(this.txtNum.Text, out number))
+				{
+					this.txtNum.Focus();
+					return;
+				}
 				this.DialogResult = DialogResult.OK;
 				this.Close();
 			}));
