@@ -237,7 +237,8 @@ public sealed class SettingsForm : CustomFrameForm
 		{
 			if (this.treeKeys.SelectedNode != null)
 			{
-				HotKeyBinding tag = (HotKeyBinding)this.treeKeys.SelectedNode.Tag;
+				// A group header's tag is its action name, so it has no binding to remove.
+				HotKeyBinding tag = this.treeKeys.SelectedNode.Tag as HotKeyBinding;
 				if (tag == null)
 				{
 					MessageDialog.ShowMessage("Error removing hotkeyDetail, no node's tag", "Remove Hotkey", "Okay", "", "", MessageDialog.IconKind.Warning);
