@@ -129,14 +129,17 @@ public sealed class PlaybackScheduler {
 	private void FaderLoop() {
 		faderWorker.RecordThreadId();
 		while (faderWorker.WaitWhilePaused() != ThreadWorker.WaitResult.TerminationSignaled) {
-			for (int i = 0; i < faders.Count; i++) {
-				Fader fader = (Fader)faders[i];
-				if (!fader.IsRunning()) {
-					// Finished faders are removed in place; the index goes back one so the shifted
-					// item is not skipped.
-					faders.RemoveAt(i--);
-				} else {
-					fader.Step();
+			// The list is locked while it is walked, as ScheduleItem adds to it from other threads.
+			lock (faders) {
+				for (int i = 0; i < faders.Count; i++) {
+					Fader fader = (Fader)faders[i];
+					if (!fader.IsRunning()) {
+						// Finished faders are removed in place; the index goes back one so the
+						// shifted item is not skipped.
+						faders.RemoveAt(i--);
+					} else {
+						fader.Step();
+					}
 				}
 			}
 			Thread.Sleep(faderInterval);
@@ -145,8 +148,10 @@ public sealed class PlaybackScheduler {
 	}
 
 	public void ScheduleItem(Fader fader) {
-		if (!faders.Contains(fader)) {
-			faders.Add(fader);
+		lock (faders) {
+			if (!faders.Contains(fader)) {
+				faders.Add(fader);
+			}
 		}
 		if (faderWorker.GetState() == ThreadState.Unstarted) {
 			faderWorker.Start();
