@@ -538,8 +538,7 @@ public sealed class StateBrowserForm : CustomFrameForm, IFixtureList
 			// clicked item's text.
 			this.contextMenu.Items.Add("Bring to front (overwrite)", null, new EventHandler(this.OnBringToFront));
 			this.contextMenu.Items.Add("Bring to front (merge)", null, new EventHandler(this.OnBringToFront));
-			// OnBlackout compares the text against "Bring to front", which neither Blackout label
-			// starts with, so both Blackout entries take the same path.
+			// OnBlackout tells its two entries apart by their text in the same way.
 			this.contextMenu.Items.Add("Blackout (overwrite)", null, new EventHandler(this.OnBlackout));
 			this.contextMenu.Items.Add("Blackout (merge)", null, new EventHandler(this.OnBlackout));
 		}
@@ -639,9 +638,9 @@ public sealed class StateBrowserForm : CustomFrameForm, IFixtureList
 		{
 			return;
 		}
-		// Only the "Bring to front (overwrite)" entry starts with this prefix; the merge entry
-		// skips clearing the foreground.
-		if (toolStripItem.Text.StartsWith("Bring to front"))
+		// Only the "Bring to front (overwrite)" entry clears the foreground; the merge entry
+		// skips it.
+		if (toolStripItem.Text.StartsWith("Bring to front (overwrite)"))
 		{
 			AppController.Show.ClearAll();
 		}
@@ -665,7 +664,7 @@ public sealed class StateBrowserForm : CustomFrameForm, IFixtureList
 		{
 			return;
 		}
-		if (toolStripItem.Text.StartsWith("Bring to front"))
+		if (toolStripItem.Text.StartsWith("Blackout (overwrite)"))
 		{
 			AppController.Show.ClearPrimary();
 		}
