@@ -819,12 +819,19 @@ public partial class ColumnTreeView : FocusablePanel
                             // list before the drop, still points at the marker position. Removing
                             // first would shift every later slot left by one.
                             sourceList.RemoveAt(oldIndex);
+                            // A row taken from before the insert point moves the later slots,
+                            // the insert point among them, one place left.
+                            if ((sourceList == this.dropTarget) && (oldIndex < insertIndex))
+                            {
+                                insertIndex--;
+                            }
                         }
                         if (this.itemDroppedHandler != null)
                         {
                             // The reported new index is insertIndex - 1 because insertIndex was
-                            // post-incremented by the insert above. If the row had no valid old
-                            // index, nothing was inserted and that value is off by one.
+                            // post-incremented by the insert above (and moved back with a removal
+                            // before it). If the row had no valid old index, nothing was inserted
+                            // and that value is off by one.
                             this.itemDroppedHandler(this, new LevelChangedEventArgs2(row, oldIndex, (insertIndex - 1)));
                         }
                     }
@@ -842,7 +849,16 @@ public partial class ColumnTreeView : FocusablePanel
                     // The overridable hook may swap in a different row through the ref parameter.
                     // Whatever row it leaves is the one inserted.
                     this.OnDroppingItem(tag, ref newRow, this.dropIndex);
-                    this.Items.InsertItem(insertIndex++, newRow);
+                    // The row goes into the list the marker is in, which is a row's children for
+                    // a drop inside or beside a nested row.
+                    if (this.dropTarget is TreeGridRow.ChildRowCollection)
+                    {
+                        ((TreeGridRow.ChildRowCollection)this.dropTarget).InsertRow(insertIndex++, newRow);
+                    }
+                    else
+                    {
+                        this.Items.InsertItem(insertIndex++, newRow);
+                    }
                 }
 
                 this.Items.EndBulkUpdate();
@@ -860,7 +876,14 @@ public partial class ColumnTreeView : FocusablePanel
 
                 TreeGridRow newRow = new TreeGridRow(data);
                 this.OnDroppingItem(data, ref newRow, this.dropIndex);
-                this.Items.InsertItem(this.dropIndex, newRow);
+                if (this.dropTarget is TreeGridRow.ChildRowCollection)
+                {
+                    ((TreeGridRow.ChildRowCollection)this.dropTarget).InsertRow(this.dropIndex, newRow);
+                }
+                else
+                {
+                    this.Items.InsertItem(this.dropIndex, newRow);
+                }
                 // EndBulkUpdate here is not paired with a BeginBulkUpdate. It forces a
                 // RefreshItems call and sets notify back to true.
                 this.Items.EndBulkUpdate();
