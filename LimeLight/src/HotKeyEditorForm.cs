@@ -616,8 +616,8 @@ public class HotKeyEditorForm:CustomFrameForm
 
         // A binding found for the same combination counts as a conflict only when it is not the
         // binding being edited. Confirming with the user removes the conflict from the project
-        // only when editing an existing binding. For a new binding the old one stays in the
-        // project, and only the settings view drops it.
+        // only when editing an existing binding. For a new binding, AddHotkey below puts the new
+        // one in the old one's place, as the project keeps one binding per key.
         if ((conflictHotKey = AppController.ActiveProject().FindHotkey(toSet)) != null)
         {
             if (m_HotKeyToModify != conflictHotKey)
