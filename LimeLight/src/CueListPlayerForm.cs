@@ -41,8 +41,8 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 	private PlaybackMode playbackMode;
 	private RefreshHandler refreshHandler;
 	private TipForm editSettings;
-	private float tempTPM;
-	private float tempClickRatio;
+	private float tempTPM = 120f;
+	private float tempClickRatio = 0.5f;
 	public CueListPlayerForm ()
 		: this (null)
 	{
@@ -71,7 +71,7 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 			cuelist = new LLDataStructure.CueList (0d, "Visual Timing");
 
 			// Defaults are loaded only for a new list. A list passed in keeps the timing fields at
-			// their initial values.
+			// their initial values, the same 120 and 0.5 that apply when nothing is stored.
 			SetDefaults ();
 		}
 		else
@@ -470,10 +470,8 @@ public sealed partial class CueListPlayerForm : CustomFrameForm
 			delegate (object sender, System.Windows.Forms.FormClosingEventArgs e)
 			{
 				// canclose is set by the save-and-close button, which has already saved. This
-				// skips the prompt.
-				if (canclose)
-					return;
-				if (e.CloseReason == CloseReason.UserClosing || e.CloseReason == CloseReason.MdiFormClosing)
+				// skips the prompt; playback is still stopped below.
+				if (!canclose && (e.CloseReason == CloseReason.UserClosing || e.CloseReason == CloseReason.MdiFormClosing))
 				{
 					MessageDialog.MessageResult result = MessageDialog.ShowMessage ("Do you want to save this Cue list?", "Save Cue List",
 						StringDecoder.DecryptString (-580158109), StringDecoder.DecryptString (-580158103),
