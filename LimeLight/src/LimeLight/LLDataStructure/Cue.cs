@@ -320,6 +320,18 @@ namespace LimeLight.LLDataStructure {
             CueBinding temp = (CueBinding)stack[fromIndex];
             stack.RemoveAt(fromIndex);
             stack.Insert(toIndex, temp);
+            if (dt != null) {
+                lock (dt) {
+                    batchDataTableEdit = true;
+                    // The row moves with its slot; a removed row holds no data, so the slot
+                    // gets a new one.
+                    dt.Rows.RemoveAt(fromIndex);
+                    temp.ReleaseRow();
+                    dt.Rows.InsertAt(temp.FindRow(dt), toIndex);
+                    batchDataTableEdit = false;
+                }
+            }
+            updateFromPosition(Math.Min(fromIndex, toIndex));
             notifyNewData();
             if (StackOrderChanged != null) {
                 StackOrderChanged(this, new EventArgs());
