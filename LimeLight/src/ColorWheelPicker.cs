@@ -238,8 +238,9 @@ public sealed partial class ColorWheelPicker : UserControl
 		this.colorPicker.SetPosition(0);
 		this.colorPicker.AddValueChanged(new EventHandler((object a, EventArgs b) =>
 			{
-				UpdateChannelsFromModeAndIndex();
+				// currentColor takes the new brightness first, so the sliders show it.
 				OnValueChanged(GetModeFlags());
+				UpdateChannelsFromModeAndIndex();
 			}));
 		base.AutoScaleDimensions = new SizeF(6f, 13f);
 		base.AutoScaleMode = AutoScaleMode.Font;
