@@ -176,6 +176,15 @@ public sealed class AutoFlowPanel : System.Windows.Forms.Panel {
         var c = 0;
         ImageToggleButton f;
 
+        // A button taken off the item list leaves the panel too.
+        for (int i = this.Controls.Count - 1; i >= 0; i--)
+        {
+            if (!this.items.Contains(this.Controls[i]))
+            {
+                this.Controls.RemoveAt(i);
+            }
+        }
+
         foreach (HostBase e in this.items) {
             if (e is ImageToggleButton)
             {
