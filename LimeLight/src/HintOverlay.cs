@@ -110,8 +110,7 @@ internal sealed class HintOverlay : ImageToggleButton
 	/// <returns>The number of milliseconds</returns>
 	public int GetDelay()
 	{
-		// This returns a hundred times the interval, so the default of 500 reads as 50000.
-		return TimerInterval * 100;
+		return TimerInterval;
 	}
 
 	/// <summary>
@@ -120,9 +119,7 @@ internal sealed class HintOverlay : ImageToggleButton
 	/// <param name="value"></param>
 	public void SetDelay(int value)
 	{
-		// Integer division: any value below 100 gives an interval of 0, and Timer rejects an
-		// interval of 0.
-		TimerInterval = value / 100;
+		TimerInterval = value;
 		mouseHoverTimer.Interval = TimerInterval;
 	}
 
