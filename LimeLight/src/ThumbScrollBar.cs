@@ -509,15 +509,15 @@ internal sealed class ThumbScrollBar : Control
 	{
 		if (pos < _intMin)
 		{
-			SetPos(_intMin);
+			SetPos(_intMin, source);
 		}
 		else if (pos > _intMax)
 		{
-			SetPos(_intMax);
+			SetPos(_intMax, source);
 		}
 		else
 		{
-			SetPos(pos);
+			SetPos(pos, source);
 		}
 		// The track is redrawn after every position change, because the thumb lives in the cached
 		// bitmap.
