@@ -33,8 +33,8 @@ internal sealed class ValueWatcher
     }
     public override string ToString()
     {
-        // Calling HasChanged here updates LastValue, so displaying the watcher consumes a pending
-        // change.
-        return Source.GetTitle() + ": " + (HasChanged() ? "true" : "false");
+        // Compares without storing, so displaying the watcher leaves a pending change for the
+        // next HasChanged.
+        return Source.GetTitle() + ": " + (Source.GetOutputValue() != LastValue ? "true" : "false");
     }
 }
