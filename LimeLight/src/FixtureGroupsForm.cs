@@ -9,6 +9,7 @@ public sealed class FixtureGroupsForm : CustomFrameForm {
     private System.Windows.Forms.FlowLayoutPanel toolbarPanel;
     private ImageToggleButton selectionModeButton;
     private HelpButton helpButton;
+    private System.EventHandler groupsChanged;
     
     public FixtureGroupsForm() {
         InitializeComponent();
@@ -17,11 +18,13 @@ public sealed class FixtureGroupsForm : CustomFrameForm {
         addGroupButton.SetImage(ButtonPainter.GetResourceImage("effect_seq_i.png"));
         selectionModeButton.SetImage(ButtonPainter.GetResourceImage("ch_overview_settingsA.png"));
         RefreshGroups();
-        // The list reloads whenever the active project reports a change to its groups.
-        AppController.ActiveProject().AddGroupsChanged(new System.EventHandler((object sender, System.EventArgs e) => {
+        // The list reloads whenever the active project reports a change to its groups, until
+        // the window is disposed.
+        groupsChanged = new System.EventHandler((object sender, System.EventArgs e) => {
             RefreshGroups();
             return;
-        } ));
+        } );
+        AppController.ActiveProject().AddGroupsChanged(groupsChanged);
         UpdateSelectionModeButton();
     }
     
@@ -91,6 +94,7 @@ public sealed class FixtureGroupsForm : CustomFrameForm {
         if (disposing && components != null) {
             components.Dispose();
         }
+        AppController.ActiveProject()?.RemoveGroupsChanged(groupsChanged);
 
         base.Dispose(disposing);
     }
