@@ -128,6 +128,7 @@ public sealed class MainForm5 : CustomFrameForm
 		{
 			components.Dispose();
 		}
+		SettingsStore.RemoveSourceOneChanged(OnSettingsChanged);
 		base.Dispose(disposing);
 	}
 	private void InitializeComponent()
@@ -924,6 +925,7 @@ public sealed class OptionsForm : CustomFrameForm
 		{
 			components.Dispose();
 		}
+		SettingsStore.RemoveSourceTwoChanged(OnSettingsChanged);
 		base.Dispose(disposing);
 	}
 	private void InitializeComponent()
