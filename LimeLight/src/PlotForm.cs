@@ -48,9 +48,11 @@ public sealed class PlotForm : CustomFrameForm
 
 	protected override void Dispose(bool disposing)
 	{
-		// The timer is stopped before disposal so no tick reaches the grid after its handle is
-		// gone.
+		// The timer is stopped and the hooks are let go before disposal, so no tick or change
+		// reaches the grid after its handle is gone.
 		_timerRefresh.Stop();
+		SettingsStore.RemoveSourceOneChanged(RefreshConfig);
+		AppController.Show?.RemoveProcessedHandler(new TimestampEventHandler(RefreshData_CmnSeq));
 
 		if (disposing && (components != null))
 		{
