@@ -94,6 +94,14 @@ public sealed class ArtNetTransport
 		}
 	}
 
+	public void RemoveMessageHandler(EventHandler handler)
+	{
+		lock (sync)
+		{
+			messageHandlers -= handler;
+		}
+	}
+
 	/// <summary>
 	/// Opens the socket on the local address, starts listening and polls the network.
 	/// </summary>

@@ -54,6 +54,8 @@ public sealed class ControlPanel : UserControl
 
 	protected override void Dispose(bool disposing)
 	{
+		// The driver can outlive the panel, so the panel stops listening to it.
+		transport.RemoveMessageHandler(OnMessageReceived);
 		if (disposing && components != null)
 		{
 			components.Dispose();
