@@ -33,6 +33,33 @@ namespace LimeLight.Tests
         }
 
         [Fact]
+        public void AFixtureWhoseOnlyColourIsOneRedSliderPatchesWithNoColourStack()
+        {
+            TestProgram.OpenShow(AccessLevel2.StandAlone);
+            // The library's dimmer made a colour channel whose range is a red slider, saved where
+            // the library's definitions are read from (both the folder and the fixture's path).
+            string folder = AppController.Paths.GetFixturesFolder(), name = "red only.xml";
+            string dimmer = File.ReadAllText(Path.Combine(folder, LibraryDimmer().GetFileName()));
+            string range = StringDecoder.DecryptString(-580159997), slider = StringDecoder.DecryptString(-580170546);
+            string red = dimmer.Replace("\"intensity\"", "\"colour\"").Replace(">Intensity<", ">Colour<")
+                .Replace("<" + range + ">", "<" + slider + " " + StringDecoder.DecryptString(-580163331) + "=\"" + StringDecoder.DecryptString(-580243362) + "\">")
+                .Replace("</" + range + ">", "</" + slider + ">");
+            string[] paths = { Path.Combine(folder, name), folder + name };
+            foreach (string path in paths)
+                File.WriteAllText(path, red);
+            try
+            {
+                Fixture fixture = Patch(new FixtureDefinition(paths[0], FixtureDefinition.LoadMode.Full), 0, 0);
+                Assert.Equal(0, fixture.ColAttribCount);
+            }
+            finally
+            {
+                foreach (string path in paths)
+                    File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void AShowSavedAndOpenedAgainHasItsFixturesGroupsAndLooks()
         {
             // A show in the mode that keeps cue lists (ShowData.LoadFile drops them in the others).
@@ -185,6 +212,22 @@ namespace LimeLight.Tests
         }
 
         [Fact]
+        public void SavingAndClosingTheVisualTimingWindowWhileItPlaysTakesItsChaseOffTheLiveCue()
+        {
+            TestProgram.OpenShow(AccessLevel2.StandAlone);
+            Cue live = AppController.Show.GetMasterCue();
+            int before = live.StackSize();
+            CueListPlayerForm chase = (CueListPlayerForm)FormManager.ShowForm(LimeLight.GUI.__FormTypes.ManualChase, TestProgram.MainWindow());
+            Press(chase, "btnSave");
+            Assert.Equal(before + 1, live.StackSize());
+            // Save and close, with the save dialog cancelled.
+            using (TestProgram.InDialog(dialog => dialog.Close()))
+                Press(chase, "btnTapTempo");
+            Assert.True(chase.IsDisposed);
+            Assert.Equal(before, live.StackSize());
+        }
+
+        [Fact]
         public void ACueFadeSetInTheCueListEditorsTimingWindowIsTheFadeTheListPlaysAndSaves()
         {
             TestProgram.NewShow(AccessLevel2.StandAlone);
@@ -287,6 +330,43 @@ namespace LimeLight.Tests
             Assert.Equal("Cue renamed", cue.GetDisplayName());
             TreeView tree = TestProgram.Field<TreeView>(library, "treeView");
             Assert.Equal("Cue renamed", tree.Nodes.Cast<TreeNode>().SelectMany(root => root.Nodes.Cast<TreeNode>()).Single(node => node.Tag == cue).Text);
+            library.Close();
+        }
+
+        [Fact]
+        public void AStatesMergeEntriesKeepWhatIsOnAndItsOverwriteEntriesClearIt()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.StandAlone);
+            FixtureDefinition def = LibraryDimmer();
+            Fixture[] dimmers = { Patch(def, 0, 0), Patch(def, 0, 1) };
+            foreach (Fixture dimmer in dimmers)
+            {
+                AppController.Show.SetActiveLevel(dimmer, dimmer.GetAttrib(0).GetTitle(), new Span(1f));
+                AppController.Show.CommitSnapshot(false, show.GetNextStaticStateNumber(), "Look " + dimmer.FixtureId, string.Empty, true);
+            }
+            StaticState first = show.FindStaticStateByName("Look " + dimmers[0].FixtureId), second = show.FindStaticStateByName("Look " + dimmers[1].FixtureId);
+            Form library = FormManager.ShowForm(LimeLight.GUI.__FormTypes.StateLibrary, TestProgram.MainWindow());
+            // A state right-clicked in the library, then one of its menu entries.
+            Action<StaticState, string> pick = (state, entry) =>
+            {
+                typeof(StateBrowserForm).GetField("selectedItem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(library, state);
+                typeof(StateBrowserForm).GetMethod("ShowContextMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(library, new object[] { System.Drawing.Point.Empty });
+                ContextMenuStrip menu = TestProgram.Field<ContextMenuStrip>(library, "contextMenu");
+                menu.Items.Cast<ToolStripItem>().Single(item => item.Text == entry).PerformClick();
+                menu.Close();
+            };
+            AppController.Show.ClearAll();
+            pick(first, "Bring to front (overwrite)");
+            pick(second, "Bring to front (merge)");
+            Assert.Equal(2, AppController.Show.ActiveState.LevelCount);
+            pick(first, "Bring to front (overwrite)");
+            Assert.Equal(1, AppController.Show.ActiveState.LevelCount);
+            pick(first, "Blackout (merge)");
+            pick(second, "Blackout (overwrite)");
+            Assert.Equal(1, AppController.Show.PrimaryState.LevelCount);
+            pick(first, "Blackout (merge)");
+            Assert.Equal(2, AppController.Show.PrimaryState.LevelCount);
+            AppController.Show.ClearPrimary();
             library.Close();
         }
 
@@ -439,13 +519,21 @@ namespace LimeLight.Tests
             Channel channel = dimmer.GetAttrib(0);
             AppController.Show.SetActiveLevel(dimmer, channel.GetTitle(), new Span(0.5f));
 
-            // Custom Palettes › New (PalettePickerForm.NewButton_Click); the user names it and saves.
+            // Custom Palettes › New (PalettePickerForm.NewButton_Click); the user names it and saves,
+            // once with the number box emptied, which keeps the dialog open.
+            DialogResult emptied = DialogResult.Abort;
             using (TestProgram.InDialog(dialog =>
             {
                 dialog.Controls["txtLabel"].Text = "Half";
+                string number = dialog.Controls["txtNum"].Text;
+                dialog.Controls["txtNum"].Text = string.Empty;
+                TestProgram.Click(dialog.Controls["controlStrip1"]);
+                emptied = dialog.DialogResult;
+                dialog.Controls["txtNum"].Text = number;
                 TestProgram.Click(dialog.Controls["controlStrip1"]);
             }))
                 AppController.Show.ApplyPalette();
+            Assert.Equal(DialogResult.None, emptied);
 
             ChannelGroup palette = (ChannelGroup)Assert.Single(show.GetSlotSettingsList());
             Assert.Equal("Half", palette.channelName);

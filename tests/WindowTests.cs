@@ -544,6 +544,67 @@ namespace LimeLight.Tests
             }
         }
 
+        [Fact]
+        public void RowsDroppedOnATreeGridLandAtItsMarker()
+        {
+            TestProgram.Start();
+            using (CurveEditorPanel panel = new CurveEditorPanel())
+            {
+                ColumnTreeView tree = TestProgram.Field<ColumnTreeView>(panel, "setsTree");
+                TreeGridRow[] rows = tree.Items.Cast<TreeGridRow>().ToArray();
+                // Where the marker stands after a drag over the list (OnDragOver), then the drop.
+                Action<System.Collections.ArrayList, int, object> drop = (target, index, data) =>
+                {
+                    typeof(ColumnTreeView).GetField("dropTarget", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tree, target);
+                    typeof(ColumnTreeView).GetField("dropIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tree, index);
+                    typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(tree, new object[] { new DragEventArgs(new DataObject(data), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
+                };
+                // The second and third rows dragged down to just before the fifth.
+                GUIComponents.DragObject drag = new GUIComponents.DragObject(tree);
+                drag.ListItems.Add(rows[1]);
+                drag.ListItems.Add(rows[2]);
+                drop(tree.Items, 4, drag);
+                Assert.Equal(new[] { rows[0], rows[3], rows[1], rows[2], rows[4] }, tree.Items.Cast<TreeGridRow>().Take(5));
+                // A text dropped from outside inside the first row.
+                drop(rows[0].GetChildren(), 0, "dropped");
+                Assert.Equal("dropped", ((TreeGridRow)rows[0].GetChildren()[0]).GetDataItem());
+                Assert.Equal(rows.Length, tree.Items.Count);
+            }
+        }
+
+        [Fact]
+        public void TheColourWheelsBrightnessBarMovesItsValueSlider()
+        {
+            TestProgram.Start();
+            using (ColorWheelPicker wheel = new ColorWheelPicker())
+            {
+                wheel.SetMode(ColorWheelPicker.PickerMode.Hsv);
+                // The bar pressed at its top: full brightness.
+                ColorSlider brightness = TestProgram.Field<ColorSlider>(wheel, "colorPicker");
+                Mouse(brightness, "OnMouseDown", 5, 2);
+                Assert.Equal(1f, TestProgram.Field<ValueSlider>(wheel, "thirdSlider").GetValue(), 2);
+            }
+        }
+
+        [Fact]
+        public void AClosedOutputViewNoLongerFollowsItsRefreshRate()
+        {
+            TestProgram.OpenShow(AccessLevel2.Dmx);
+            Form output = FormManager.ShowForm(LimeLight.GUI.__FormTypes.OutputView, TestProgram.MainWindow());
+            output.Close();
+            string rate = StringDecoder.DecryptString(-580156412);
+            try
+            {
+                SettingsStore.StoreSetting(rate, 5, StoreScope.User, AccessLevel.User);
+                Assert.False(TestProgram.Field<System.Windows.Forms.Timer>(output, "_timerRefresh").Enabled);
+            }
+            finally
+            {
+                SettingsStore.StoreSetting(rate, 3, StoreScope.User, AccessLevel.User);
+            }
+        }
+
         /// <summary>Hands a control a mouse event as Windows Forms does (OnMouseDown, OnMouseMove, OnMouseUp).</summary>
         private static void Mouse(Control control, string handler, int x, int y)
         {
