@@ -337,8 +337,7 @@ namespace LimeLight.Tests
         public void AStatesMergeEntriesKeepWhatIsOnAndItsOverwriteEntriesClearIt()
         {
             ShowData show = TestProgram.OpenShow(AccessLevel2.StandAlone);
-            FixtureDefinition def = LibraryDimmer();
-            Fixture[] dimmers = { Patch(def, 0, 0), Patch(def, 0, 1) };
+            Fixture[] dimmers = WindowTests.PatchDimmers(2);
             foreach (Fixture dimmer in dimmers)
             {
                 AppController.Show.SetActiveLevel(dimmer, dimmer.GetAttrib(0).GetTitle(), new Span(1f));

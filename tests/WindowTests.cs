@@ -612,7 +612,7 @@ namespace LimeLight.Tests
                 .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
         }
 
-        private static Fixture[] PatchDimmers(int count)
+        internal static Fixture[] PatchDimmers(int count)
         {
             FixtureDefinition dimmer = ShowTests.LibraryDimmer();
             return Enumerable.Range(0, count).Select(i => ShowTests.Patch(dimmer, 0, i)).ToArray();
