@@ -2341,6 +2341,12 @@ public sealed partial class ShowData
             ((Fader)faders[i]).SetDataSource(this);
         }
 
+        DateTime pulseSync = DateTime.Now;
+        for (i = 0; i < pulseGens.Count; i++) //For each PulseGen, once all are loaded
+        {
+            ((LimeLight.LLDataStructure.PulseGen)pulseGens[i]).populate(pulseSync);
+        }
+
         if (unDialog)
             progDia.ReportProgress(6, ProgScenes);
         for (i = 0; i < scenes.Count; i++) //For each fixture group

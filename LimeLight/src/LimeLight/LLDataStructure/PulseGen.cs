@@ -606,7 +606,7 @@ namespace LimeLight.LLDataStructure
 
                     case "Source":
                         // The source field is set directly, bypassing the Source setter, so no
-                        // events are wired here and the multiplier buffer is left unchanged.
+                        // events are wired here; populate wires them once every generator is loaded.
                         this.source_ = (__SourceEnum)Enum.Parse(typeof(__SourceEnum), cNode.InnerText);
                         break;
 
@@ -646,7 +646,11 @@ namespace LimeLight.LLDataStructure
         {
             // Set the source gen to this PG's parent if one was recorded
             if (this.parentPGID > -1)
+            {
                 this.SourceGen = AppController.ActiveProject().GetPulseGen(this.parentPGID);
+                // The Source setter wires this generator to its source's triggers.
+                this.Source = this.source_;
+            }
 
             this.Sync(syncTime);
         }
