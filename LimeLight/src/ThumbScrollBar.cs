@@ -398,7 +398,8 @@ internal sealed class ThumbScrollBar : Control
 
 	protected override void OnMouseMove(MouseEventArgs e)
 	{
-		if (e.Button == MouseButtons.Left)
+		// Only a press on the thumb or the track drags the thumb; a press on an arrow does not.
+		if (e.Button == MouseButtons.Left && _rctThumbTrack.Contains(_pntScrollBar))
 		{
 			ThumbMove_LLDriver(
 				e.Location,
@@ -469,9 +470,25 @@ internal sealed class ThumbScrollBar : Control
 	}
 
 
+	/// <summary>
+	/// A position left outside a new range moves to its nearer end. It is stored before the
+	/// listeners are told, so one that sets the range again finds it inside.
+	/// </summary>
+	private void MoveIntoRange()
+	{
+		int pos = Math.Max(_intMin, Math.Min(_intMax, _intPos));
+		if (pos != _intPos)
+		{
+			int old = _intPos;
+			_intPos = pos;
+			OnScroll(old, pos, null);
+		}
+	}
+
 	public void SetMinimum(int min)
 	{
 		_intMin = min;
+		MoveIntoRange();
 		SetLargeChange(GetLargeChange());
 		SetSmallChange(GetSmallChange());
 		InitTrack();
@@ -485,6 +502,7 @@ internal sealed class ThumbScrollBar : Control
 	public void SetMaximum(int max)
 	{
 		_intMax = max;
+		MoveIntoRange();
 		SetLargeChange(GetLargeChange());
 		SetSmallChange(GetSmallChange());
 		InitTrack();
