@@ -13,6 +13,7 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 	protected EventHandler outputChangedHandler;
 	private PulseGen controlPulse;
 	private EventHandler pulseHandler;
+	private EventHandler playStartedHandler;
 	private bool waitingForTime;
 	private CueBinding pendingCue;
 	private TimeSourceClock timeSource;
@@ -50,7 +51,7 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 		if (AppController.ActiveProject() != null) {
 			// Remembers the state at play start so OnPlayStopped only advances when this list was
 			// not already stopped.
-			AppController.ActiveProject().AddPlayStarted(new EventHandler((sender, e) => {
+			AppController.ActiveProject().AddPlayStarted(playStartedHandler = new EventHandler((sender, e) => {
 				previousState = playState;
 				MarkRefresh();
 			}));
@@ -105,6 +106,23 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 	private void OnPlayStopped(object sender, EventArgs e) {
 		if (previousState != PlayState.Stopped) {
 			Advance();
+		}
+	}
+
+	/// <summary>
+	/// A released tracker stops listening to the show's play start and stop, so a stop does not
+	/// start it again; it listens again when its playback starts.
+	/// </summary>
+	private void ListenToPlay(bool listen) {
+		ShowData project = AppController.ActiveProject();
+		if (project == null) {
+			return;
+		}
+		project.RemovePlayStarted(playStartedHandler);
+		project.RemovePlayStopped(new EventHandler(OnPlayStopped));
+		if (listen) {
+			project.AddPlayStarted(playStartedHandler);
+			project.AddPlayStopped(new EventHandler(OnPlayStopped));
 		}
 	}
 
@@ -363,6 +381,7 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 			needsRefresh = false;
 			// An out-of-range index skips set-up, yet the previous slot is still activated below.
 			if (index < cueList.CueListSize) {
+				ListenToPlay(true);
 				if (GetPlayStatus() != PlayState.Stopped) {
 					playback.Stop();
 				}
@@ -435,6 +454,7 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 		foreach (CueTracker member in cueList.MemberCLCs) {
 			member.Release();
 		}
+		ListenToPlay(false);
 		if (playback == null) {
 			return;
 		}
