@@ -122,12 +122,12 @@ public static class PreviewJobRunner
   }
 
   /// <summary>
-  /// If a finished preview exists, its state is merged directly instead of being rebuilt. Otherwise
-  /// the full generation runs in the background.
+  /// If a finished preview exists, its state is merged directly instead of being rebuilt. Otherwise,
+  /// or while a preview is still being built, the full generation runs in the background.
   /// </summary>
   public static void StartGenerate(ShapeData b)
   {
-    if (PreviewJobRunner.previewState != null)
+    if (PreviewJobRunner.previewState != null && !PreviewJobRunner.previewBusy)
     {
       AppController.Show.PrimaryState.MergeStaticState(PreviewJobRunner.previewState);
       FormManager.GetMainWindow().Invoke((Delegate) b.Layout, (object) ShapeGeneratorForm.PreviewStatus.Normal);
@@ -267,10 +267,10 @@ public static class PreviewJobRunner
                 }
                 else if (data.Values[(int) step] is Color)
                 {
-                  ArrayList nearestColour = fixtAt.GetNearestColour((Color) data.Values[(int) step], ColourStack.__ColSpace.Hsl);
+                  // GetNearestColour gives null when the fixture has no colour to match.
+                  ArrayList nearestColour = fixtAt.GetNearestColour((Color) data.Values[(int) step], ColourStack.__ColSpace.Hsl) ?? new ArrayList();
                   // The first fixture to need a colour mapping creates it from up to three nearest
-                  // colours. Element 0 is read again for IsGobo, so an empty match list throws and
-                  // the catch makes the method return false.
+                  // colours; with no match, its names stay empty and it is no gobo.
                   if (fixt == null)
                   {
                     string hN1 = string.Empty;
@@ -286,7 +286,7 @@ public static class PreviewJobRunner
                           hN3 = ((ColourEntry) nearestColour[2]).Item.GetTitle();
                       }
                     }
-                    fixt = group.CreateAttributeMapping(fixtAt.FixtureId, hN1, hN2, hN3, ((ColourEntry) nearestColour[0]).Item.IsGobo());
+                    fixt = group.CreateAttributeMapping(fixtAt.FixtureId, hN1, hN2, hN3, nearestColour.Count > 0 && ((ColourEntry) nearestColour[0]).Item.IsGobo());
                   }
                   if (fixt != null)
                   {
