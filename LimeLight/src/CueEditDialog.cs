@@ -598,6 +598,7 @@ public sealed class CueEditDialog : CustomFrameForm
                 if (afkForm.radAtTime.Checked)
                 {
                     //Auto-follow time of day. Set the transition times to none (default).
+                    cueAtIndex.SetOffset(-1L);
                     if (preCueAtIndex != null)
                     {
                         // -1 clears the transition time, so the cue no longer follows.
@@ -607,7 +608,7 @@ public sealed class CueEditDialog : CustomFrameForm
                 else if (afkForm.radFollows.Checked)
                 {
                     //Time based 
-
+                    cueAtIndex.SetOffset(-1L);
                     if (preCueAtIndex != null)
                     {
                         preCueAtIndex.GetPropertyBag().SetSeed((long) (afkForm.transitionTime*1000));
@@ -617,8 +618,8 @@ public sealed class CueEditDialog : CustomFrameForm
                 {
                     //Jump to a specific time.
                     cueAtIndex.SetOffsetLabel(afkForm.cboTimeType.SelectedItem.ToString());
-                    // Only the timecode option changes the offset; the other options leave an
-                    // existing offset as it is.
+                    // Only this option sets an offset; the other two clear it (-1), so the cue
+                    // no longer waits for a timecode.
                     cueAtIndex.SetOffset(afkForm.timecodeTimestamp);
                 }
             }
