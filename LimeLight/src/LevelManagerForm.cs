@@ -195,10 +195,10 @@ public sealed class LevelManagerForm : CustomFrameForm
 		editform.SetParentForm(FormManager.GetMainWindow());
 		editform.AddApplyHandler(new RatioEditForm.ResultHandler(delegate(RegionChangedEventArgs args)
 		{
-			// Apply updates every setting whose attribute name matches the label, in all settings.
+			// Apply updates the edited fixture's setting whose attribute name matches the label, as OK does.
 			foreach(FixtureSetting setting in update_state.GetAllLevels(true))
 			{
-				if(setting.AttribName == args.Label)
+				if(setting.Fixture == state.Fixture && setting.AttribName == args.Label)
 				{
 					setting.endLevel = args.Width;
 					setting.SetHoldTime(args.X);
