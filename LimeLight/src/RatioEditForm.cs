@@ -344,9 +344,11 @@ public sealed class RatioEditForm : CustomFrameForm
 	private void btn_Reset_Click(object sender, EventArgs e)
 	{
 		// With the parameterless constructor the fixture stays null, so no handler is called and
-		// the button only closes the form.
+		// the button only closes the form. Otherwise the values a new setting starts with are
+		// applied.
 		if (fixture != null) {
-			applyHandler(CurrentValuesToStructure());
+			FixtureSetting defaults = new FixtureSetting();
+			applyHandler(new RegionChangedEventArgs(defaults.GetHoldTime(), defaults.startLevel, defaults.endLevel, defaults.level, defaults.delay, defaults.speed, fixture.AttribName));
 		}
 		Close();
 	}
