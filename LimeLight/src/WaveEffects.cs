@@ -433,8 +433,9 @@ public sealed class WaveEffects
         {
             double angleX = 2.0 * Math.PI * theXyz.Stage / totalPixel;
             angleX *= theParams.GetOffsetX();
-            // This includes a factor of cos(1 / Stage).
-            valX = Math.Cos( 1.0 / theXyz.Stage ) * Math.Cos( angleX );
+            // This includes a factor of cos(1 / Stage), taken as 1 at stage 0, where 1 / Stage has
+            // no value.
+            valX = ( theXyz.Stage == 0 ? 1.0 : Math.Cos( 1.0 / theXyz.Stage ) ) * Math.Cos( angleX );
             theXyz.SetFractionOne( (float)valX );
         }
 
