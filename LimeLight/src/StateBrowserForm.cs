@@ -394,6 +394,8 @@ public sealed class StateBrowserForm : CustomFrameForm, IFixtureList
 		this.treeView.TabIndex = 6;
 		this.treeView.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e)
 		{
+			// A right click does not select the node it is on: the clicked node is selected here.
+			this.treeView.SelectedNode = e.Node;
 			if (this.treeView.SelectedNode == null)
 			{
 				this.UpdateButtons(false, false);
