@@ -1069,6 +1069,7 @@ public partial class ColumnTreeView : FocusablePanel
             {
                 int index = 0;
                 int xPos = b.X + horizontalScrollBar.GetValue();
+                LabelItem previous = null;
 
                 foreach (LabelItem column in Columns)
                 {
@@ -1078,15 +1079,15 @@ public partial class ColumnTreeView : FocusablePanel
                     }
                     ImageLabel headerLabel = column.Display;
                     // A header edge grabs within 3 pixels on either side of a column boundary.
-                    // Grabbing the left edge of a column means resizing the column before it. The
-                    // first column's left edge resizes nothing.
+                    // Grabbing the left edge of a column means resizing the shown column before it.
+                    // The first column's left edge resizes nothing.
                     if (((xPos >= headerLabel.Left) && (xPos < (headerLabel.Left + 3))) || ((xPos < headerLabel.Right) && (xPos >= (headerLabel.Right - 3))))
                     {
                         if ((xPos >= headerLabel.Left) && (xPos < (headerLabel.Left + 3)))
                         {
                             if (index > 0)
                             {
-                                hoverColumn = ((LabelItem)(this.Columns[index - 1]));
+                                hoverColumn = previous;
                                 break;
                             }
                             else
@@ -1106,13 +1107,14 @@ public partial class ColumnTreeView : FocusablePanel
                     // earlier column never carries over.
                     hoverColumn = null;
                     index++;
+                    previous = column;
                 }
 
-                // The left edge of the filler header acts as the right edge of the last column.
-                // This lets the last column widen into the empty space.
+                // The left edge of the filler header acts as the right edge of the last shown
+                // column. This lets the last column widen into the empty space.
                 if ((hoverColumn == null) && (fillerHeader != null) && (xPos >= fillerHeader.Left) && (xPos < (fillerHeader.Left + 3)))
                 {
-                    hoverColumn = ((LabelItem)(this.Columns[Columns.Count - 1]));
+                    hoverColumn = previous;
                 }
 
                 if (hoverColumn != null)
