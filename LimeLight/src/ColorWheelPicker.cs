@@ -195,7 +195,7 @@ public sealed partial class ColorWheelPicker : UserControl
 		this.hsvButton.Name = "rgbRadioButton";
 		this.hsvButton.Size = new Size(56, 25);
 		this.hsvButton.TabIndex = 2;
-		this.hsvButton.Text = "RGB";
+		this.hsvButton.Text = "HSV";
 		this.hsvButton.AddClickHandler(new EventHandler(this.OnHsvClick));
 		this.cmyButton.BackColor = Color.Transparent;
 		this.cmyButton.SetContentBounds(new Rectangle(3, 2, 50, 21));
@@ -208,7 +208,7 @@ public sealed partial class ColorWheelPicker : UserControl
 		this.cmyButton.Name = "hsvRadioButton";
 		this.cmyButton.Size = new Size(56, 25);
 		this.cmyButton.TabIndex = 1;
-		this.cmyButton.Text = "HSV";
+		this.cmyButton.Text = "CMY";
 		this.cmyButton.AddClickHandler(new EventHandler(this.OnCmyClick));
 		this.rgbButton.BackColor = Color.Transparent;
 		this.rgbButton.SetContentBounds(new Rectangle(3, 2, 50, 21));
@@ -221,7 +221,7 @@ public sealed partial class ColorWheelPicker : UserControl
 		this.rgbButton.Name = "hslRadioButton";
 		this.rgbButton.Size = new Size(56, 25);
 		this.rgbButton.TabIndex = 0;
-		this.rgbButton.Text = "HSL";
+		this.rgbButton.Text = "RGB";
 		this.rgbButton.AddClickHandler(new EventHandler(this.OnRgbClick));
 		this.colorPicker.BackColor = Color.Transparent;
 		this.colorPicker.SetContentBounds(new Rectangle(3, 2, 39, 228));
