@@ -633,9 +633,10 @@ public sealed class FixtureRefreshWorker {
     }
     public static  float GetSelectedAttribValue(string attribName) {
         LimeLight.LLDataStructure.Fixture fixture = AppController.ActiveProject().RootGroup.mostSelFixture;
-        if (fixture != null) {
-            // GetAttrib's result is used without a null check.
-            return fixture.GetAttrib(attribName).GetValue();
+        // A fixture without the attribute gives 0, as no selected fixture does.
+        Channel attrib = fixture != null ? fixture.GetAttrib(attribName) : null;
+        if (attrib != null) {
+            return attrib.GetValue();
         }
         return 0f;
     }
