@@ -87,6 +87,8 @@ namespace LimeLight.GUI
             int offset = 0;
             // Uses the Graphics from PaintEventArgs, which belongs to the paint event.
             System.Drawing.Graphics gr = e.Graphics;
+            // Without a fixture (as the designer makes the panel) there are no switches to draw.
+            if (fixt != null)
             {
                 foreach (DipSwitch msc in fixt.FixtureType.GetDataBlocks())
                 {
