@@ -222,6 +222,21 @@ namespace LimeLight.Tests
                 int k = Array.IndexOf(dimmers, pair.fixture);
                 Assert.Equal(Enumerable.Range(0, 3).Select(s => s == k ? 100f : 0f), pair.steps.Select(s => s.levelZ));
             }
+            // Colours on dimmers: no colour is near, so each step stays dark and the build goes on.
+            shape.Values = new object[] { System.Drawing.Color.Red, System.Drawing.Color.Blue };
+            FixtureGroup2 colours = new FixtureGroup2(2);
+            Assert.True(PreviewJobRunner.BuildSteps(shape, colours));
+            Assert.Equal(3, colours.ShapeRecords.Count);
+        }
+
+        [Fact]
+        public void ACosineProductEffectHasAValueAtItsFirstPixel()
+        {
+            TestProgram.OpenShow(AccessLevel2.Dmx);
+            // As the effect engine samples a period (ChannelBinder.RefreshAll), from pixel 0.
+            ScaleSettings xyz = new ScaleSettings(ScaleSettings.FallbackValue, ScaleSettings.FallbackValue, ScaleSettings.FallbackValue);
+            WaveEffects.ApplyEffectMode(EffectMode.CosineProduct, new ShapeSettings(), ref xyz, 600);
+            Assert.False(float.IsNaN(xyz.GetFractionOne()));
         }
 
         [Fact]

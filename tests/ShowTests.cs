@@ -89,6 +89,10 @@ namespace LimeLight.Tests
                 generator.Tap();
             }
             TimeSpan[] history = TestProgram.Field<TimeSpan[]>(generator, "tapHistory");
+            // A second generator that follows the first's triggers.
+            PulseGen follower = show.CreatePulseGen(show.GetNextPulseGenNumber());
+            follower.SourceGen = generator;
+            follower.Source = PulseGen.__SourceEnum.SourceGen;
 
             AppController.SaveProject(file);
             AppController.OpenProjectFile(file);
@@ -123,8 +127,15 @@ namespace LimeLight.Tests
             Assert.Equal(1, listAgain.CueListSize);
             Assert.Same(look, listAgain.GetItem(0).GetResolvedSource());
 
-            PulseGen generatorAgain = (PulseGen)again.GetPulseGenList().Cast<object>().Single();
+            Assert.Equal(2, again.GetPulseGenList().Count);
+            PulseGen generatorAgain = again.GetPulseGenList().Cast<PulseGen>().Single(p => p.Source != PulseGen.__SourceEnum.SourceGen);
             Assert.Equal(history.Select(span => Math.Round(span.TotalMilliseconds)), TestProgram.Field<TimeSpan[]>(generatorAgain, "tapHistory").Select(span => Math.Round(span.TotalMilliseconds)));
+            // The follower is joined to the loaded first generator again, and each of its triggers
+            // counts as a tap of the follower's.
+            PulseGen followerAgain = again.GetPulseGenList().Cast<PulseGen>().Single(p => p.Source == PulseGen.__SourceEnum.SourceGen);
+            Assert.Same(generatorAgain, followerAgain.SourceGen);
+            int taps = TestProgram.Field<int>(followerAgain, "tapCount");
+            Assert.True(CoreShow.WaitFor(() => TestProgram.Field<int>(followerAgain, "tapCount") > taps));
         }
 
         /// <summary>Waits for the output thread to put a level on a universe slot.</summary>
@@ -253,15 +264,19 @@ namespace LimeLight.Tests
                 editor.AddCue(show.FindStaticStateByName("Look 1"));
                 Application.DoEvents();
 
-                // The timing window of the selected (second) cue: a fade in of 1 s, confirmed.
+                // The timing window of the selected (second) cue, which waited for a timecode: a
+                // fade in of 1 s at the time of day, confirmed.
+                TestProgram.Field<CueList>(editor, "cuelist").GetItem(1).SetOffset(5000L);
                 using (TestProgram.InDialog(dialog =>
                 {
                     TestProgram.Field<CheckBox>(dialog, "chkAutoFollow").Checked = false;
                     TestProgram.Field<NumericUpDown>(dialog, "upPostWait").Value = 1;
+                    TestProgram.Field<RadioButton>(dialog, "radAtTime").Checked = true;
                     TestProgram.Click(TestProgram.Field<Control>(dialog, "btnCancel")); // "Update"
                 }))
                     TestProgram.Click(ButtonOf(editor, "Timing"));
                 Assert.Equal(1000L, TestProgram.Field<CueList>(editor, "cuelist").GetItem(1).GetSettings().GetDuration());
+                Assert.Equal(-1L, TestProgram.Field<CueList>(editor, "cuelist").GetItem(1).GetOffset());
 
                 TestProgram.Click(ButtonOf(editor, "Go"));
                 Assert.Equal(255, WaitForLevel(universe, 0, 255));
@@ -284,6 +299,32 @@ namespace LimeLight.Tests
             CueList saved = (CueList)show.GetCueListCollection()[0];
             Assert.Equal(2, saved.CueListSize);
             Assert.Equal(1000L, saved.GetItem(1).GetSettings().GetDuration());
+        }
+
+        [Fact]
+        public void AListStoppedInTheCueListEditorIsNotStartedAgainWhenTheShowStopsPlaying()
+        {
+            ShowData show = TestProgram.OpenShow(AccessLevel2.StandAlone);
+            using (CueListForm editor = new CueListForm())
+            {
+                editor.Show();
+                for (int i = 0; i < 2; i++)
+                    editor.AddCue(show.CreateCue(show.GetNextCueNumber()));
+                CueTracker tracker = TestProgram.Field<CueTracker>(editor, "cueTracker");
+                // The show plays (MainForm4's play button) while the list runs; the list is stopped,
+                // then the show stops.
+                TestProgram.Click(ButtonOf(editor, "Go"));
+                show.TogglePlay();
+                TestProgram.Click(ButtonOf(editor, "Stop"));
+                show.TogglePlay();
+                Assert.Equal(0, tracker.GetTargetIndex());
+                // Started again, the list moves on when the show stops, as before.
+                TestProgram.Click(ButtonOf(editor, "Go"));
+                show.TogglePlay();
+                show.TogglePlay();
+                Assert.Equal(1, tracker.GetTargetIndex());
+                TestProgram.Click(ButtonOf(editor, "Stop"));
+            }
         }
 
         [Fact]
@@ -345,11 +386,12 @@ namespace LimeLight.Tests
             }
             StaticState first = show.FindStaticStateByName("Look " + dimmers[0].FixtureId), second = show.FindStaticStateByName("Look " + dimmers[1].FixtureId);
             Form library = FormManager.ShowForm(LimeLight.GUI.__FormTypes.StateLibrary, TestProgram.MainWindow());
-            // A state right-clicked in the library, then one of its menu entries.
+            // A state's node right-clicked in the library, then one of its menu entries.
+            TreeView tree = TestProgram.Field<TreeView>(library, "treeView");
             Action<StaticState, string> pick = (state, entry) =>
             {
-                typeof(StateBrowserForm).GetField("selectedItem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(library, state);
-                typeof(StateBrowserForm).GetMethod("ShowContextMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(library, new object[] { System.Drawing.Point.Empty });
+                TreeNode node = tree.Nodes.Cast<TreeNode>().SelectMany(root => root.Nodes.Cast<TreeNode>()).Single(n => n.Tag == state);
+                typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Right, 1, 0, 0) });
                 ContextMenuStrip menu = TestProgram.Field<ContextMenuStrip>(library, "contextMenu");
                 menu.Items.Cast<ToolStripItem>().Single(item => item.Text == entry).PerformClick();
                 menu.Close();

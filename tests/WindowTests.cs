@@ -584,6 +584,104 @@ namespace LimeLight.Tests
                 ColorSlider brightness = TestProgram.Field<ColorSlider>(wheel, "colorPicker");
                 Mouse(brightness, "OnMouseDown", 5, 2);
                 Assert.Equal(1f, TestProgram.Field<ValueSlider>(wheel, "thirdSlider").GetValue(), 2);
+                // Each mode button's caption names the values its sliders then show.
+                foreach (string name in new[] { "rgbButton", "cmyButton", "hsvButton" })
+                {
+                    ImageToggleButton button = TestProgram.Field<ImageToggleButton>(wheel, name);
+                    TestProgram.Click(button);
+                    Assert.Equal(button.Text, string.Concat(new[] { "firstSlider", "secondSlider", "thirdSlider" }.Select(slider => TestProgram.Field<ValueSlider>(wheel, slider).Text[0])));
+                }
+            }
+        }
+
+        [Fact]
+        public void ADipPanelPaintsBeforeItHasAFixture()
+        {
+            // As the fixture editor's designer makes it (FixtureEditorForm.InitializeComponent).
+            WithoutUiThreadException(() =>
+            {
+                using (LimeLight.GUI.LLDipPanel panel = new LimeLight.GUI.LLDipPanel())
+                using (Bitmap picture = new Bitmap(217, 16))
+                {
+                    panel.Size = picture.Size;
+                    panel.DrawToBitmap(picture, new Rectangle(Point.Empty, picture.Size));
+                }
+            });
+        }
+
+        [Fact]
+        public void AScrollBarKeepsItsValueInItsRangeAndOnlyAThumbOrTrackPressDragsTheThumb()
+        {
+            TestProgram.OpenShow(AccessLevel2.Dmx);
+            TestProgram.MainWindow();
+            using (ThumbScrollBar bar = new ThumbScrollBar())
+            {
+                bar.SetValue(200);
+                bar.SetMaximum(100);
+                Assert.Equal(100, bar.GetValue());
+                bar.SetMaximum(255);
+                bar.SetMinimum(150);
+                Assert.Equal(150, bar.GetValue());
+                bar.SetMinimum(0);
+                // The back arrow pressed, then the mouse moved a pixel with the button held.
+                bar.SimulateMouseDown(new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                Assert.Equal(149, bar.GetValue());
+                bar.SimulateMouseMove(new MouseEventArgs(MouseButtons.Left, 0, 6, 5, 0));
+                Assert.Equal(149, bar.GetValue());
+            }
+        }
+
+        [Fact]
+        public void AHeaderEdgeGrabsTheShownColumnBeforeItPastHiddenOnes()
+        {
+            TestProgram.Start();
+            using (ColumnTreeView tree = new ColumnTreeView())
+            {
+                tree.Size = new Size(400, 200);
+                LabelItem first = new LabelItem("First", 80), second = new LabelItem("Second", 80);
+                LabelItem[] columns = { new LabelItem("Hidden", 50), first, second, new LabelItem("Hidden too", 50) };
+                columns[0].IsHidden = columns[3].IsHidden = true;
+                foreach (LabelItem column in columns)
+                    tree.Columns.Add(column);
+                tree.RebuildColumns();
+                int y = tree.GetContentPadding().Top + 2;
+                MethodInfo move = typeof(ColumnTreeView).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance);
+                // The left edge of the second column, then the left edge of the filler after it.
+                foreach (int x in new[] { second.Display.Left + 1, second.Display.Right + 1 })
+                {
+                    move.Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.None, 0, x, y, 0) });
+                    Assert.Same(x < second.Display.Right ? first : second, TestProgram.Field<LabelItem>(tree, "hoverColumn"));
+                }
+            }
+        }
+
+        [Fact]
+        public void TheLevelEditorsResetGivesTheEditedFixtureTheDefaultsAndLeavesTheOthers()
+        {
+            TestProgram.OpenShow(AccessLevel2.StandAlone);
+            Fixture[] dimmers = PatchDimmers(2);
+            string attribute = dimmers[0].GetAttrib(0).GetTitle();
+            StaticState state = new StaticState(AppController.ActiveProject().GetNextStaticStateNumber(), "Look");
+            foreach (Fixture dimmer in dimmers)
+            {
+                FixtureSetting level = new FixtureSetting(dimmer, attribute, new Span(1f), 1f);
+                level.endLevel = 0.5f;
+                state.AddLevel(level);
+            }
+            TestProgram.MainWindow();
+            using (LevelManagerForm levels = new LevelManagerForm(state))
+            {
+                levels.Show();
+                Application.DoEvents();
+                // The first row's edit box (LevelManagerForm.On_Double_Click_To_Edit).
+                SwitchBarControl row = TestProgram.Field<ContainerForm>(levels, "listView1").Items.Cast<SwitchBarControl>().First();
+                FixtureSetting edited = ((NameWrapper)row.GetDataItem()).GetItem();
+                row.RaiseLeftBoxClicked(new StateEventArgs2(edited));
+                RatioEditForm editor = Application.OpenForms.OfType<RatioEditForm>().Single();
+                TestProgram.Click(TestProgram.Field<ImageToggleButton>(editor, "btn_Reset"));
+                FixtureSetting other = state.GetAllLevels(true).Single(level => level != edited);
+                Assert.Equal(new[] { 0f, 1f, 0f, 1f, 1f, 0f }, new[] { edited.startLevel, edited.endLevel, edited.GetHoldTime(), edited.speed, edited.level, edited.delay });
+                Assert.Equal(0.5f, other.endLevel);
             }
         }
 
