@@ -48,15 +48,13 @@ public sealed class CueTracker : MeasureSetting, IStateSource, IColourStackSourc
 		elementName = StringDecoder.DecryptString(-580230752);
 		base.SetLevel(cueList.GetLevel());
 		base.SetDisplayName(cueList.GetDisplayName());
-		if (AppController.ActiveProject() != null) {
-			// Remembers the state at play start so OnPlayStopped only advances when this list was
-			// not already stopped.
-			AppController.ActiveProject().AddPlayStarted(playStartedHandler = new EventHandler((sender, e) => {
-				previousState = playState;
-				MarkRefresh();
-			}));
-			AppController.ActiveProject().AddPlayStopped(new EventHandler(OnPlayStopped));
-		}
+		// Remembers the state at play start so OnPlayStopped only advances when this list was
+		// not already stopped.
+		playStartedHandler = new EventHandler((sender, e) => {
+			previousState = playState;
+			MarkRefresh();
+		});
+		ListenToPlay(true);
 		allStates = new FixtureList();
 		outputChangedHandler = new EventHandler((sender, e) => {
 			notifyNewData();
