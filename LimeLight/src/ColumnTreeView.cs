@@ -1067,7 +1067,6 @@ public partial class ColumnTreeView : FocusablePanel
         {
             if ((b.Y >= (GetContentPadding().Top)) && (b.Y < (GetContentPadding().Top + headerHeight)))
             {
-                int index = 0;
                 int xPos = b.X + horizontalScrollBar.GetValue();
                 LabelItem previous = null;
 
@@ -1085,7 +1084,7 @@ public partial class ColumnTreeView : FocusablePanel
                     {
                         if ((xPos >= headerLabel.Left) && (xPos < (headerLabel.Left + 3)))
                         {
-                            if (index > 0)
+                            if (previous != null)
                             {
                                 hoverColumn = previous;
                                 break;
@@ -1106,7 +1105,6 @@ public partial class ColumnTreeView : FocusablePanel
                     // This resets hoverColumn when the column was not hit, so a match from an
                     // earlier column never carries over.
                     hoverColumn = null;
-                    index++;
                     previous = column;
                 }
 
